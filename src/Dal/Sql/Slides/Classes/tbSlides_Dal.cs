@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System;
+using System.Data;
+using System.Linq;
+using System.Text;
+using Dal.GestocOnline.Data.Slides.Interfaces;
+using Dal.GestocOnline.Model.Slides;
+
+namespace Dal.GestocOnline.Data.Slides.Classes {
+    public class tbSlides_Dal : ItbSlides_Dal {
+        private readonly IConnection _connection;
+
+        /// <summary>
+        /// Ligação à base de dados.
+        /// </summary>
+        /// <param name="connection">IConnection Ligação à base de dados</param>
+        public tbSlides_Dal(IConnection connection) {
+            _connection = connection;
+        }
+
+        /// <summary>
+        /// Ligação à base de dados.
+        /// </summary>
+        /// <param name="bd">string Nome da base de dados</param>
+        public tbSlides_Dal(string bd) {
+            _connection = new Connection(bd);
+        }
+
+        /// <summary>
+        /// Query para devolução de informação.
+        /// </summary>
+        /// <returns>string</returns>
+        internal string QueryPrincipal() {
+            var mySql = "";
+            //O ORDER BY é inserido nas querys para fazer a paginação.
+            //Tem de ter o ORDER BY com o nome no campo inicial. ( tabela.campo - tbtabela.tbCampo ) e na Qyuery tem que ter ORDER BY tabela.campo
+            mySql = @"" +
+                     @" SELECT " +
+                     @"      tbSlides.Id, " +
+                     @"      tbSlides.Designacao, " +
+                     @"      tbSlides.Ordem, " +
+                     @"      tbSlides.Caminho, " +
+                     @"      tbSlides.Ativo, " +
+                     @"      tbSlides.UtilizadorCriacao, " +
+                     @"      tbSlides.DataCriacao, " +
+                     @"      tbSlides.UtilizadorAlteracao, " +
+                     @"      tbSlides.DataAlteracao " +
+                     @" FROM tbSlides " +
+                     @" WHERE tbSlides.Id> 0 " +
+                     @" ##WHERE## " +
+                     @" ORDER BY tbSlides.Id ";
+
+            return mySql;
+        }
+
+        /// <summary>
+        /// Devolucao de registos da Base de dados.
+        /// Não tem fetch de outre tabelas, utilizar o do model ou do bll
+        /// </summary>
+        /// <param name="id">int id a pesquisar</param>
+        /// <param name="nome">string nome a pesquisar</param>
+        /// <returns>List<tbSlides_Model> lista com valores da query</returns>
+        public List<tbSlides_Model> DevolveRegistos(int id, string nome) {
+            var parametros = new List<Connection.ParametrosSql>();
+            var mySql = QueryPrincipal();
+            var aux = string.Empty;
+            if(id > 0) {
+                aux += " AND Id = @Id";
+                parametros.Add(new Connection.ParametrosSql("@Id", id + ""));
+            }
+
+            if(!string.IsNullOrEmpty(nome)) {
+                aux += " AND Designacao LIKE '%' + @Designacao + '%'";
+                parametros.Add(new Connection.ParametrosSql(@"@Designacao", nome.Trim()));
+            }
+            mySql = mySql.Replace("##WHERE##", aux);
+
+            var consultaSql = _connection.GetRegistos(mySql, parametros);
+            return consultaSql.Tables[0].AsEnumerable().Select(tabela => {
+                return new tbSlides_Model(tabela);
+            }).ToList();
+        }
+
+        /// <summary>
+        /// Devolucao de registos da Base de dados.
+        /// Não tem fetch de outre tabelas, utilizar o do model ou do bll
+        /// </summary>
+        /// <param name="id">int id a pesquisar</param>
+        /// <returns>tbSlides_Model Com a informação da coluna da BD</returns>
+        public tbSlides_Model DevolveRegistosPorId(int id) {
+            var parametros = new List<Connection.ParametrosSql>();
+            var mySql = QueryPrincipal();
+            var aux = string.Empty;
+            if(id > 0) {
+                aux += " AND tbSlides.Id = @Id";
+                parametros.Add(new Connection.ParametrosSql("@Id", id));
+            }
+            mySql = mySql.Replace("##WHERE##", aux);
+
+            var consultaSql = _connection.GetRegistos(mySql, parametros);
+            return consultaSql.Tables[0].AsEnumerable().Select(tabela => {
+                return new tbSlides_Model(tabela);
+            }).FirstOrDefault();
+        }
+
+
+        /// <summary>
+        /// Novo registo na Base de dados.
+        /// Não tem autocarregamento de Eventos, utilize o do bll.
+        /// </summary>
+        /// <param name="documentacao">tbSlides_Model</param>
+        /// <param name="saiMensagem">string De saida com o resultado do processamento</param>
+        /// <param name="saiId">int De saida com o id do novo registo</param>
+        /// <returns>bool</returns>
+        public bool NovoRegisto(tbSlides_Model documentacao, out string saiMensagem, out int saiId) {
+            var mySql = "";
+            mySql += " INSERT INTO tbSlides( Designacao, Ordem, Caminho, Ativo, UtilizadorCriacao, DataCriacao, UtilizadorAlteracao, DataAlteracao) ";
+            mySql += " VALUES(@Designacao, @Ordem, @Caminho, @Ativo, @UtilizadorCriacao, @DataCriacao, @UtilizadorAlteracao, @DataAlteracao)  ";
+
+            var parametros = new List<Connection.ParametrosSql>();
+            parametros.Add(new Connection.ParametrosSql(@"@Designacao", documentacao.Designacao));
+            parametros.Add(new Connection.ParametrosSql(@"@Ordem", documentacao.Ordem));
+            parametros.Add(new Connection.ParametrosSql(@"@Caminho", documentacao.Caminho));
+            parametros.Add(new Connection.ParametrosSql(@"@Ativo", documentacao.Ativo));
+            parametros.Add(new Connection.ParametrosSql(@"@DataAlteracao", documentacao.DataAlteracao));
+            parametros.Add(new Connection.ParametrosSql(@"@UtilizadorAlteracao", documentacao.UtilizadorAlteracao));
+            parametros.Add(new Connection.ParametrosSql(@"@UtilizadorCriacao", documentacao.UtilizadorCriacao));
+            parametros.Add(new Connection.ParametrosSql(@"@DataCriacao", documentacao.DataCriacao));
+            try {
+                mySql += "; SELECT SCOPE_IDENTITY() AS [SCOPE_IDENTITY]; ";
+                saiId = _connection.SetExecuta(mySql, parametros);
+                saiMensagem = "OK";
+                return true;
+            }
+            catch(Exception ex) {
+                saiId = 0;
+                saiMensagem = "Erro - " + ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Atualizar um registo na Base de dados.
+        /// Não tem autocarregamento de Eventos, utilize o do bll.
+        /// </summary>
+        /// <param name="documentacao">tbSlides_Model</param>
+        /// <param name="saiMensagem">string De saida com o resultado do processamento</param>
+        /// <returns>bool</returns>
+        public bool AlteraRegisto(tbSlides_Model documentacao, out string saiMensagem) {
+            var mySql = new StringBuilder();
+            mySql.Append(@" UPDATE tbSlides ");
+            mySql.Append(@" SET Designacao = @Designacao, Ordem = @Ordem, Caminho = @Caminho, Ativo = @Ativo, DataAlteracao = @DataAlteracao, UtilizadorAlteracao = @UtilizadorAlteracao");
+            mySql.Append(@" WHERE Id = @Id");
+
+            var parametros = new List<Connection.ParametrosSql>();
+            parametros.Add(new Connection.ParametrosSql(@"@Designacao", documentacao.Designacao));
+            parametros.Add(new Connection.ParametrosSql(@"@Ordem", documentacao.Ordem));
+            parametros.Add(new Connection.ParametrosSql(@"@Caminho", documentacao.Caminho));
+            parametros.Add(new Connection.ParametrosSql(@"@Ativo", documentacao.Ativo));
+            parametros.Add(new Connection.ParametrosSql(@"@DataAlteracao", documentacao.DataAlteracao));
+            parametros.Add(new Connection.ParametrosSql(@"@UtilizadorAlteracao", documentacao.UtilizadorAlteracao));
+            parametros.Add(new Connection.ParametrosSql(@"@Id", documentacao.Id));
+            try {
+                _connection.SetExecuta(mySql.ToString(), parametros);
+                saiMensagem = "OK";
+                return true;
+            }
+            catch(Exception ex) {
+                saiMensagem = "Erro - " + ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Apagar um registo da Base de dados.
+        /// </summary>
+        /// <param name="id">int Com o valor que queremos apagar</param>
+        /// <param name="saiMensagem">string De saida com o resultado do processamento</param>
+        /// <returns>bool</returns>
+        public bool ApagaRegisto(int id, out string saiMensagem) {
+            var mySql = new StringBuilder();
+            mySql.Append(@" DELETE FROM tbSlides");
+            mySql.Append(@" WHERE Id = @id");
+            var parametros = new List<Connection.ParametrosSql>();
+            parametros.Add(new Connection.ParametrosSql("@id", id));
+            try {
+                _connection.SetExecuta(mySql.ToString(), parametros);
+                saiMensagem = "OK";
+                return true;
+            }
+            catch(Exception ex) {
+                saiMensagem = "Erro - " + ex.Message;
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+using System.IO;
+using Connection;
+using Model;
+
+namespace Dal.Zensazo
+{
+	public class tbRapel_Excecao_Dal
+	{
+		private Connection.Connection coneccao;
+		public tbRapel_Excecao_Dal(String bd)
+		{
+			coneccao = new Connection.Connection(bd);
+		}
+		internal String QueryPrincipal(String ficheiro)
+		{
+			StringBuilder sb = new StringBuilder();
+			StreamReader sr = new StreamReader(ficheiro);
+			sb.Append(sr.ReadToEnd());
+			sr.Close();
+			return sb.ToString();
+		}
+		public List<Model.Gestoc.tbRapel_Excecao_Model> DevolveRegisto(int inCodigo, int inRapel, string ficheiro)
+		{
+			List<ParametrosSql> lstParametros = new List<ParametrosSql>();
+			string sql = QueryPrincipal(ficheiro);
+			string s = "";
+			if (inCodigo > 0)
+			{
+				s = "   AND tbRapel_Excecao.inCodigo= @inCodigo ";
+				sql = sql.Replace("@inCodigo", s);
+				lstParametros.Add(new ParametrosSql("@inCodigo", inCodigo.ToString()));
+			}
+			else
+			{
+				sql = sql.Replace("@inCodigo", "");
+			}
+			if (inRapel>0)
+			{
+				s = "   AND tbRapel_Excecao.inRapel= @inRapel ";
+				sql = sql.Replace("@inRapel", s);
+				lstParametros.Add(new ParametrosSql("@inRapel", inRapel.ToString()));
+			}
+			else
+			{
+				sql = sql.Replace("@inRapel", "");
+			}
+			DataSet dt = coneccao.GetRegistos(sql, lstParametros);
+			return dt.Tables[0].AsEnumerable().Select(tabela => new Model.Gestoc.tbRapel_Excecao_Model(tabela)).ToList();
+		}			
+		public bool AdicionaRegisto(Model.Gestoc.tbRapel_Excecao_Model modelo, out String saiMensagem,out int saiId)
+        {
+			saiMensagem = "";
+			string sql = "";
+			modelo.inCodigo = GetMaxInCodigo();
+			sql = "INSERT INTO  tbRapel_Excecao (inCodigo,inRapel,inMarca,inFamilia,inSubFamilia,inArtigo_Grupo) VALUES(@inCodigo, @inRapel, @inMarca, @inFamilia, @inSubFamilia, @inArtigo_Grupo)";
+			List<ParametrosSql> lstParametros = new List<ParametrosSql>();
+			lstParametros.Add(new ParametrosSql("@inCodigo",(object)modelo.inCodigo));
+			lstParametros.Add(new ParametrosSql("@inRapel",(object)modelo.inRapel));
+			lstParametros.Add(new ParametrosSql("@inMarca",(object)modelo.inMarca));
+			lstParametros.Add(new ParametrosSql("@inFamilia",(object)modelo.inFamilia));
+			lstParametros.Add(new ParametrosSql("@inSubFamilia",(object)modelo.inSubFamilia));
+			lstParametros.Add(new ParametrosSql("@inArtigo_Grupo",(object)modelo.inArtigo_Grupo));
+			try
+			{
+				coneccao.SetExecuta(sql, lstParametros);
+				saiMensagem = "OK";
+				saiId = modelo.inCodigo;
+				return true;
+			}
+			catch (Exception e)
+			{
+
+				 saiMensagem = e.Message;
+				saiId = 0;
+				return false;
+			}
+
+		}
+		public Boolean ApagaRegisto(Model.Gestoc.tbRapel_Excecao_Model modelo, out String saiMensagem)
+        {
+			string sql = "";
+			
+			sql = " DELETE FROM tbRapel_Excecao  WHERE inCodigo=@inCodigo ";
+			
+			List<ParametrosSql> lstParametros = new List<ParametrosSql>  
+			{
+			new ParametrosSql("@inCodigo", (object)modelo.inCodigo)
+			};
+			try
+			{
+				coneccao.SetExecuta(sql.ToString(), lstParametros);
+				saiMensagem = "OK";
+				return true;
+			}
+			catch (Exception e)
+			{
+
+				saiMensagem = e.Message;
+				return false;
+
+			}
+		}
+		private int GetMaxInCodigo()
+
+		{
+
+			return int.Parse(coneccao.GetValor("SELECT ISNULL(MAX(inCodigo),0) from tbRapel_Excecao")) + 1;
+
+		}
+	}
+}
