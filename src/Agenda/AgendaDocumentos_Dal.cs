@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Agenda;
 using System;
 using System.Collections.Generic;
@@ -11,11 +11,11 @@ namespace Dal.Agenda
 {
     public class AgendaDocumentos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public AgendaDocumentos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

@@ -1,6 +1,6 @@
 namespace Dal.AnaliseGrafica
 {
-    using Connection;
+    using static Dal.Connection;
     using Model.AnaliseGrafica;
     using System;
     using System.Collections.Generic;
@@ -10,11 +10,11 @@ namespace Dal.AnaliseGrafica
 
     public class ClientesTotais_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public ClientesTotais_Dal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
 
         public List<ClientesTotais_Model> DevolveTotaisVendas( String ficheiro)

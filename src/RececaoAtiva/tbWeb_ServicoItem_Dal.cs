@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.RececaoAtiva;
 using System.Collections.Generic;
 using System.Data;
@@ -15,7 +15,7 @@ namespace Dal.RececaoAtiva
         /// <summary>
         /// Ligação á base de dados
         /// </summary>
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Construtor da classe
@@ -24,7 +24,7 @@ namespace Dal.RececaoAtiva
         public tbWeb_ServicoItem_Dal(string bd)
         {
             ///Criar ligação á base de dados
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Connection;
+using static Dal.Connection;
 using System.IO;
 using Model.Tornevan;
 
@@ -10,11 +10,11 @@ namespace Dal.Tornevan
 {
     public class Artigo_Cativo_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public Artigo_Cativo_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

@@ -2,18 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Connection;
+using static Dal.Connection;
 using Model.Tornevan;
 
 namespace Dal.Tornevan
 {
     public class tbVendasCabecalhos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbVendasCabecalhos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         public List<tbVendasCabecalhos_Model> DevolveDocumentosIntegrar()

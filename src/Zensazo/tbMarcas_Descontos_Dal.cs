@@ -4,7 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 
 namespace Dal.Zensazo
@@ -17,13 +17,13 @@ namespace Dal.Zensazo
         #region Public
 
         #region Vars Globais
-        Connection.Connection coneccao;
+        Connection coneccao;
         #endregion
 
         #region Construtor
         public tbMarcas_Descontos_Dal(String bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
         #endregion
 

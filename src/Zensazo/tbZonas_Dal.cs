@@ -1,6 +1,6 @@
 namespace Dal.Zensazo
 {
-    using Connection;
+    using static Dal.Connection;
     using Model.Zensazo;
     using System;
     using System.Collections.Generic;
@@ -13,11 +13,11 @@ namespace Dal.Zensazo
 
     public class tbZonas_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbZonas_Dal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
 
     

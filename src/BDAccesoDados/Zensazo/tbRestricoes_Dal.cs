@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ namespace Dal.Zensazo
     {
         #region Variaveis
 
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         #endregion
 
@@ -28,7 +28,7 @@ namespace Dal.Zensazo
         /// </summary>
         public tbRestricoes_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         #endregion

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Gestoc;
 using System.Collections.Generic;
 using System.Data;
@@ -13,7 +13,7 @@ namespace Dal.Zensazo
     {
         #region Variaveis
 
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         #endregion
 
@@ -25,7 +25,7 @@ namespace Dal.Zensazo
         /// </summary>
         public tbRotas_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         #endregion

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace Dal.Zensazo
 
         #region Variaveis
 
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         #endregion
 
@@ -27,7 +27,7 @@ namespace Dal.Zensazo
         /// </summary>
         public tbSeguradoras_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         #endregion

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
-using Dal.GestocOnline.Data.Configuracoes.Classes;
+using Dal.ZensazoOnline.Data.Configuracoes.Classes;
 using System.IO;
 using System.Web;
 using System.Text.RegularExpressions;
@@ -418,7 +418,7 @@ namespace Dal
                 .DevolveRegistoUnico(ficheiroConfiguracoes, "Global_GuardaQueryExecutadas").Valor;
             bool grava_querys = !string.IsNullOrEmpty(guardarquerys) && bool.Parse(guardarquerys);
 
-            string pastaquerys = System.Web.HttpContext.Current.Server.MapPath("~/QuerysExecutadas/");
+            string pastaquerys = HttpContext.Current == null ? "" : System.Web.HttpContext.Current.Server.MapPath("~/QuerysExecutadas/");
             if (grava_querys && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS)
             {
                 try

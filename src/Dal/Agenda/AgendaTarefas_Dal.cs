@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Agenda;
 using System;
 using System.Collections.Generic;
@@ -11,11 +11,11 @@ namespace Dal.Agenda
 {
     public class AgendaTarefas_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public AgendaTarefas_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         #region Leitura ApoioAgenda

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.AnaliseGrafica;
 using Model.GestocSistema;
 using Model.Utilitarios;

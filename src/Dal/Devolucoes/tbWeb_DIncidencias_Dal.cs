@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Devolucoes;
 using System;
 using System.Collections.Generic;
@@ -10,10 +10,10 @@ namespace Dal.Devolucoes
 {
     public class tbWeb_DIncidencias_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbWeb_DIncidencias_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal()

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.GestocSistema;
 using System.Collections.Generic;
 using System.Data;
@@ -10,10 +10,10 @@ namespace Dal.GestocSistema
 {
     public class tbOperadores_Perfil_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbOperadores_Perfil_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
        
         internal string QueryPrincipal(string ficheiro)

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -13,13 +13,13 @@ namespace Dal.Zensazo
     public class tbLocalizacao_Dal
     {
         #region Vars Globais
-        Connection.Connection coneccao;
+        Connection coneccao;
         #endregion
 
         #region Constructor
         public tbLocalizacao_Dal(String bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
         #endregion
 

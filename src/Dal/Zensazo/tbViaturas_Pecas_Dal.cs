@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -10,11 +10,11 @@ namespace Dal.Zensazo
 {
     public class tbViaturas_Pecas_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         public tbViaturas_Pecas_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         public List<tbViaturas_Pecas_Model> DevolveRegistos(string teMatricula, int inArtigo)

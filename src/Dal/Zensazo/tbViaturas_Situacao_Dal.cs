@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -11,11 +11,11 @@ namespace Dal.Zensazo
 {
     public class tbViaturas_Situacao_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         public tbViaturas_Situacao_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model;
 using Model.Zensazo;
 using System;
@@ -11,11 +11,11 @@ namespace Dal.Zensazo
 {
     public class tbWebS_CatalogosArtigos_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         public tbWebS_CatalogosArtigos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -4,17 +4,17 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Model.Zensazo;
-using Connection;
+using static Dal.Connection;
 using System.Data;
 
 namespace Dal.Zensazo
 {
     public class tbWeb_Mensagens_Oficina_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
         public tbWeb_Mensagens_Oficina_Dal(String bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
         internal string QueryPrincipal(string ficheiro)
         {

@@ -3,18 +3,18 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Connection;
+using static Dal.Connection;
 using Model.Devolucoes;
 
 namespace Dal.Devolucoes
 {
     public class tbWeb_DTiposIncidencia_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWeb_DTiposIncidencia_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal()

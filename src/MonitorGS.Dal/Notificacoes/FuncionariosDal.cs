@@ -10,14 +10,14 @@ namespace Dal.Notificacoes
     public class FuncionariosDal
     {
         //FAZER A LIGAÇÃO A BASE DE DADOS
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Construtor
         /// </summary>
         public FuncionariosDal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
         
 

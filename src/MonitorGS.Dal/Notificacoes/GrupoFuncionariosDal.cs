@@ -9,14 +9,14 @@ namespace Dal.Notificacoes
     public class GrupoFuncionariosDal
     {
         //FAZER A LIGAÇÃO A BASE DE DADOS
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Construtor
         /// </summary>
         public GrupoFuncionariosDal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
         
 

@@ -9,14 +9,14 @@ namespace Dal.Notificacoes
     public class NotificacoesDal
     {
         //FAZER A LIGAÇÃO A BASE DE DADOS
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Construtor
         /// </summary>
         public NotificacoesDal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
 
 

@@ -10,14 +10,14 @@ namespace Dal.Notificacoes
     public class VendasDal
     {
         //FAZER A LIGAÇÃO A BASE DE DADOS
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Construtor
         /// </summary>
         public VendasDal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
 
 

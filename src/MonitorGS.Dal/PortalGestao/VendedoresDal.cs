@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.PortalGestao;
 using System;
 using System.Collections.Generic;
@@ -12,14 +12,14 @@ namespace Dal.PortalGestao
     public class VendedoresDal
     {
         //FAZER A LIGAÇÃO A BASE DE DADOS
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Construtor
         /// </summary>
         public VendedoresDal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -12,11 +12,11 @@ namespace Dal.OfiMaster
 {
     public class OfiServicos_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         public OfiServicos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

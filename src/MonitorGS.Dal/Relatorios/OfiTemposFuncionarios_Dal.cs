@@ -10,11 +10,11 @@ namespace Dal.OfiMaster
 {
     public class OfiTemposFuncionarios_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         public OfiTemposFuncionarios_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

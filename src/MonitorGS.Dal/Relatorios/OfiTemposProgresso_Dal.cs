@@ -10,11 +10,11 @@ namespace Dal.OfiMaster
 {
     public class OfiTemposProgresso_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
 
         public OfiTemposProgresso_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

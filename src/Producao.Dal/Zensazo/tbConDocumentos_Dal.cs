@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
@@ -11,10 +11,10 @@ namespace Dal.Zensazo
 {
     public class tbConDocumentos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbConDocumentos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

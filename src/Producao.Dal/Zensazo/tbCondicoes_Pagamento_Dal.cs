@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
@@ -10,10 +10,10 @@ namespace Dal.Zensazo
 {
     public class tbCondicoes_Pagamento_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbCondicoes_Pagamento_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

@@ -5,18 +5,18 @@ using System.Text;
 using System.Data;
 using Model.Zensazo;
 using System.IO;
-using Connection;
+using static Dal.Connection;
 
 namespace Dal.Zensazo
 {
     public class tbViaturas_Estados_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
 
         public tbViaturas_Estados_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Connection;
+using static Dal.Connection;
 using System.IO;
 using Model.Zensazo;
 using System.Data;
@@ -11,12 +11,12 @@ namespace Dal.Zensazo
 {
     public class tbViaturas_Garantias_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
 
         public tbViaturas_Garantias_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         #region "métodos"   

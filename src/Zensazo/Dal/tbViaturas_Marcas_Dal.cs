@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
-using Connection;
+using static Dal.Connection;
 using System.IO;
 using Model.Zensazo;
 
@@ -11,11 +11,11 @@ namespace Dal.Zensazo
 {
     public class tbViaturas_Marcas_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbViaturas_Marcas_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
        
         /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
-using Connection;
+using static Dal.Connection;
 using System.IO;
 using Model.Zensazo;
 
@@ -12,12 +12,12 @@ namespace Dal.Zensazo
     public class tbViaturas_Modelos_Dal
     {
 
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
 
         public tbViaturas_Modelos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -14,14 +14,14 @@ namespace Dal.Zensazo
     /// </summary>	
     public class tbViatura_Propostas_Conteudo_Dal
     {
-        Connection.Connection coneccao;
+        Connection coneccao;
         /// <summary>
         /// Inicializa uma nova instância da classe <see cref="tbViatura_Propostas_Conteudo_Dal"/>.
         /// </summary>
         /// <param name="bd">The bd.</param>
         public tbViatura_Propostas_Conteudo_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

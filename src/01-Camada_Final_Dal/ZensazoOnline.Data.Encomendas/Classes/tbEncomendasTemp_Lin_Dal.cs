@@ -4,8 +4,8 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Dal.ZensazoOnline.Data.Encomendas.Interfaces;
-using Dal.ZensazoOnline.Model.Encomendas;
+using Dal.GestocOnline.Data.Encomendas.Interfaces;
+using Dal.GestocOnline.Model.Encomendas;
 
 namespace Dal.ZensazoOnline.Data.Encomendas.Classes
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using Connection;
+using static Dal.Connection;
 using System.Text;
 using Model.Gestoc;
 using System.IO;
@@ -11,10 +11,10 @@ namespace Dal.Zensazo
 {
     public class tbFeriados_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbFeriados_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

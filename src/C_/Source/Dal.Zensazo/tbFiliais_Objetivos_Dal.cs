@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Model.Gestoc;
-using Connection;
+using static Dal.Connection;
 using System.Data;
 using System.IO;
 
@@ -12,11 +12,11 @@ namespace Dal.Zensazo
 {
     public class tbFiliais_Objetivos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbFiliais_Objetivos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

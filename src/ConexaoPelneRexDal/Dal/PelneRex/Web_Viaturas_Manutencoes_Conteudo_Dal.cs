@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Connection;
+using static Dal.Connection;
 using Model.PelneRex;
 
 namespace Dal.PelneRex {
     public class Web_Viaturas_Manutencoes_Conteudo_Dal {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public Web_Viaturas_Manutencoes_Conteudo_Dal(string bd) {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
         internal string QueryPrincipal(string ficheiro) {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();

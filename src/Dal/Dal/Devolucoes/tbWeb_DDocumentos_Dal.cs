@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Devolucoes;
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace Dal.Devolucoes
     /// </summary>
     public class tbWeb_DDocumentos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Dal das Devoluções
@@ -21,7 +21,7 @@ namespace Dal.Devolucoes
         /// <param name="bd">Base de dados a utilizar</param>
         public tbWeb_DDocumentos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal()

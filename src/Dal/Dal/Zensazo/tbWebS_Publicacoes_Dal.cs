@@ -3,7 +3,7 @@ using System.Data;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
-using Connection;
+using static Dal.Connection;
 using System.Data.SqlClient;
 using System.Web.UI;
 using Model.Zensazo;
@@ -12,11 +12,11 @@ namespace Dal.Zensazo
 {
     public class tbWebS_Publicacoes_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWebS_Publicacoes_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -5,18 +5,18 @@ using System.Text;
 using System.Data;
 using System.IO;
 using System.Data.SqlClient;
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 
 namespace Dal.Zensazo
 {
     public class tbWebS_SubFamiliasStd_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWebS_SubFamiliasStd_Dal(String bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Connection;
+using static Dal.Connection;
 using System.Data.SqlClient;
 using System.Web.UI;
 using Model.Zensazo;
@@ -13,11 +13,11 @@ namespace Dal.Zensazo
 {
     public class tbWebViaturas_Combustivel_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWebViaturas_Combustivel_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

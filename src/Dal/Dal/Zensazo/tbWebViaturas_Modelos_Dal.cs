@@ -6,18 +6,18 @@ using System.Linq;
 using System.IO;
 using System.Data.SqlClient;
 using System.Web.UI;
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 
 namespace Dal.Zensazo
 {
     public class tbWebViaturas_Modelos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWebViaturas_Modelos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

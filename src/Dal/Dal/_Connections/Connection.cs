@@ -9,7 +9,7 @@ namespace Dal
     {
         #region EXECUTE SQL QUERY WITH PARAMETERS
 
-        List<Connection.ParametrosSql> QueryBuilder(string tabela, List<(string key, Object value)> parametros, ref string query);
+        List<Connection.ParametrosSql> QueryBuilder(string tabela, List<(string parametros, object valor)> parametros, ref string query);
 
         #endregion
 

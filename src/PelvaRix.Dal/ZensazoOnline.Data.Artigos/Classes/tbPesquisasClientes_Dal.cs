@@ -1,5 +1,5 @@
-using Dal.ZensazoOnline.Data.Artigos.Interfaces;
-using Dal.ZensazoOnline.Model.Artigos;
+using Dal.GestocOnline.Data.Artigos.Interfaces;
+using Dal.GestocOnline.Model.Artigos;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Dal.ZensazoOnline.Data.Configuracoes.Interfaces;
-using Dal.ZensazoOnline.Model.Configuracoes;
+using Dal.GestocOnline.Data.Configuracoes.Interfaces;
+using Dal.GestocOnline.Model.Configuracoes;
 
 using System;
 using System.IO;

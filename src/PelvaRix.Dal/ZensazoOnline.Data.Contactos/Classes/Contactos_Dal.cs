@@ -4,9 +4,9 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Dal.ZensazoOnline.Data.Contactos.Interfaces;
-using Dal.ZensazoOnline.Model.Artigos;
-using Dal.ZensazoOnline.Model.Contactos;
+using Dal.GestocOnline.Data.Contactos.Interfaces;
+using Dal.GestocOnline.Model.Artigos;
+using Dal.GestocOnline.Model.Contactos;
 
 namespace Dal.ZensazoOnline.Data.Contactos.Classes
 {

@@ -1,5 +1,5 @@
-using Dal.ZensazoOnline.Data.Documentacao.Interfaces;
-using Dal.ZensazoOnline.Model.Documentacao;
+using Dal.GestocOnline.Data.Documentacao.Interfaces;
+using Dal.GestocOnline.Model.Documentacao;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,18 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Connection;
+using static Dal.Connection;
 using Model.Devolucoes;
 
 namespace Dal.Devolucoes
 {
     public class tbWeb_DUtilizadores_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWeb_DUtilizadores_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal()

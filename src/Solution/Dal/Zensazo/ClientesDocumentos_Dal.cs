@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.AnaliseGrafica;
 using System.Collections.Generic;
 using System.Data;
@@ -10,11 +10,11 @@ namespace Dal.Zensazo
 {
     public class ClientesDocumentos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public ClientesDocumentos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.AnaliseGrafica;
 using System;
 using System.Collections.Generic;
@@ -12,11 +12,11 @@ namespace Dal.Zensazo
 {
     public class Fornecedores_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public Fornecedores_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

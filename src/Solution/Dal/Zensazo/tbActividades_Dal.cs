@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -13,11 +13,11 @@ namespace Dal.Zensazo
 {
     public class tbActividades_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbActividades_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
         
         internal string QueryPrincipal(string ficheiro)

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,11 +10,11 @@ namespace Dal.Solrovo
 {
     public class VendasCabecalhos_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public VendasCabecalhos_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

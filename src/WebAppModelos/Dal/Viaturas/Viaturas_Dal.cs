@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Solrovo;
 using Model.Viaturas;
 using System;
@@ -12,11 +12,11 @@ namespace Dal.Viaturas
 {
     public class Viaturas_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public Viaturas_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

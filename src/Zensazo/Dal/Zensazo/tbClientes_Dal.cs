@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System.Data;
 using System.IO;
@@ -12,10 +12,10 @@ namespace Dal.Zensazo
 {
     public class tbClientes_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbClientes_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal(string ficheiro)

@@ -4,17 +4,17 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Connection;
+using static Dal.Connection;
 using Model.Gestoc;
 
 namespace Dal.Zensazo
 {
     public class tbTerceiros_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbTerceiros_Dal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
         #region Queries
         internal string QueryPrincipal(string ficheiro)

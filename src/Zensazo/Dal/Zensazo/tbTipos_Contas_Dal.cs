@@ -4,17 +4,17 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using Model.Gestoc;
-using Connection;
+using static Dal.Connection;
 using System.IO;
 
 namespace Dal.Zensazo
 {
     public class tbTipos_Contas_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbTipos_Contas_Dal(string bd)
         {
-            this.coneccao = new Connection.Connection(bd);
+            this.coneccao = new Connection(bd);
         }
         #region Queries
         internal string QueryPrincipal(string ficheiro)

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -11,11 +11,11 @@ namespace Dal.Zensazo
 {
     public class tbFuncionarios_Horario_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbFuncionarios_Horario_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -11,12 +11,12 @@ namespace Dal.Zensazo
 {
     public class tbGavetas_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
 
         public tbGavetas_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System.Data;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace Dal.Zensazo
     /// </summary>
     public class tbGlobais_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         /// <summary>
         /// Inicializa a classe tbGlobais_Dal
@@ -19,7 +19,7 @@ namespace Dal.Zensazo
         /// <param name="bd">String de Ligação da bd</param>
         public tbGlobais_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
 

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -14,10 +14,10 @@ namespace Dal.Zensazo
     /// </summary>
     public class tbIva_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
         public tbIva_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;
@@ -14,12 +14,12 @@ namespace Dal.Zensazo
     /// </summary>
     public class tbLocalidades_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
 
         public tbLocalidades_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         /// <summary>

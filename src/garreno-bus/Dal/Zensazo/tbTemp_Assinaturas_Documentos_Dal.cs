@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 namespace Dal.Zensazo
 {
-   using Connection;
+   using static Dal.Connection;
    using Model.Gestoc;
    using System;
    using System.Collections.Generic;

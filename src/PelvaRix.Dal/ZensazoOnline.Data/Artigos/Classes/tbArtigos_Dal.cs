@@ -5,8 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Dal.ZensazoOnline.Data;
-using Dal.ZensazoOnline.Data.Artigos.Interfaces;
-using Dal.ZensazoOnline.Model.Artigos;
+using Dal.GestocOnline.Data.Artigos.Interfaces;
+using Dal.GestocOnline.Model.Artigos;
 
 namespace Dal.ZensazoOnline.Data.Classes
 {

@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.IO;
-using Connection;
+using static Dal.Connection;
 using Model;
 
 namespace Dal.Zensazo
@@ -12,10 +12,10 @@ namespace Dal.Zensazo
 
 	public class tbNumero_ONU_Dal
 	{
-		private Connection.Connection coneccao;
+		private Connection coneccao;
 		public tbNumero_ONU_Dal(String bd)
 		{
-			coneccao = new Connection.Connection(bd);
+			coneccao = new Connection(bd);
 		}
 		internal String QueryPrincipal(String ficheiro)
 		{

@@ -4,17 +4,17 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Connection;
+using static Dal.Connection;
 using Model;
 
 namespace Dal.Zensazo
 {
 	public class tbPneus_Marcas_Dal
 	{
-		private Connection.Connection coneccao;
+		private Connection coneccao;
 		public tbPneus_Marcas_Dal(String bd)
 		{
-			coneccao = new Connection.Connection(bd);
+			coneccao = new Connection(bd);
 		}
 		internal String QueryPrincipal(String ficheiro)
 		{

@@ -4,17 +4,17 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.IO;
-using Connection;
+using static Dal.Connection;
 using Model;
 
 namespace Dal.Zensazo
 {
 	public class tbRapel_Excecao_Dal
 	{
-		private Connection.Connection coneccao;
+		private Connection coneccao;
 		public tbRapel_Excecao_Dal(String bd)
 		{
-			coneccao = new Connection.Connection(bd);
+			coneccao = new Connection(bd);
 		}
 		internal String QueryPrincipal(String ficheiro)
 		{

@@ -3,19 +3,19 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Connection;
-using Dal.ZensazoOnline.Data.Utilizadores.Interfaces;
-using Dal.ZensazoOnline.Model.Utilizadores;
+using static Dal.Connection;
+using Dal.GestocOnline.Data.Utilizadores.Interfaces;
+using Dal.GestocOnline.Model.Utilizadores;
 
 namespace Dal.ZensazoOnline.Data.Utilizadores.Classes
 {
     public class tbGruposUtilizadores_Dal : ItbGruposUtilizadores_Dal
     {
-        private readonly Connection.Connection _coneccao;
+        private readonly Connection _coneccao;
 
         public tbGruposUtilizadores_Dal(string bd)
         {
-            _coneccao = new Connection.Connection(bd);
+            _coneccao = new Connection(bd);
         }
 
         /// <summary>

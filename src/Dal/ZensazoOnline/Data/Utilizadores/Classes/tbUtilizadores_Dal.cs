@@ -1,9 +1,9 @@
 namespace Dal.ZensazoOnline.Data.Utilizadores.Classes
 {
     //Bibliotecas
-    using Connection;
-    using Dal.ZensazoOnline.Data.Utilizadores.Interfaces;
-    using Dal.ZensazoOnline.Model.Utilizadores;
+    using static Dal.Connection;
+    using Dal.GestocOnline.Data.Utilizadores.Interfaces;
+    using Dal.GestocOnline.Model.Utilizadores;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -21,7 +21,7 @@ namespace Dal.ZensazoOnline.Data.Utilizadores.Classes
 
         public tbUtilizadores_Dal(string bd)
         {
-            _connection = new Connection.Connection(bd);
+            _connection = new Connection(bd);
         }
 
         /// <summary>

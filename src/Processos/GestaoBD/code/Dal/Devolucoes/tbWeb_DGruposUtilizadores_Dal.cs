@@ -1,4 +1,4 @@
-using Connection;
+using static Dal.Connection;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,11 +9,11 @@ namespace Dal.Devolucoes
 {
     public class tbWeb_DGruposUtilizadores_Dal
     {
-        private Connection.Connection coneccao;
+        private Connection coneccao;
 
         public tbWeb_DGruposUtilizadores_Dal(string bd)
         {
-            coneccao = new Connection.Connection(bd);
+            coneccao = new Connection(bd);
         }
 
         internal string QueryPrincipal()
