@@ -1,0 +1,27 @@
+using System;
+using System.Data;
+
+namespace Model.Gestoc
+{
+    public class tbArtigos_Caracteristicas_Model
+    {
+        #region Propriedades
+        public int inArtigo { get; set; }
+        public string teDescricao { get; set; }
+        #endregion
+
+        #region Construtores
+        public tbArtigos_Caracteristicas_Model()
+        {
+            inArtigo = 0;
+            teDescricao = "";
+        }
+
+        public tbArtigos_Caracteristicas_Model(DataRow linha)
+        {
+            inArtigo = linha["inArtigo"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inArtigo"]);
+            teDescricao = linha["teDescricao"] == DBNull.Value ? "" : linha["teDescricao"].ToString();
+        }
+        #endregion
+    }
+}
