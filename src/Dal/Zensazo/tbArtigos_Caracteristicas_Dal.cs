@@ -66,7 +66,7 @@ namespace Dal.Zensazo
 
             if (!string.IsNullOrEmpty(teDescricao))
             {
-                filtro = "   AND tbMesas.teDescricao = @teDescricao ";
+                filtro = "   AND tbArtigos_Caracteristicas.teDescricao = @teDescricao ";
                 query = query.Replace("@teDescricao", filtro);
                 parms.Add(new Connection.ParametrosSql("@teDescricao", teDescricao));
             }

@@ -38,7 +38,7 @@ namespace Dal.Zensazo
 
             if (inCatalogo > 0)
             {
-                filtro = "   AND tbCatalogacao.inCodigo = @inCatalogo ";
+                filtro = "   AND tbCatalogacao.inCatalogo = @inCatalogo ";
                 query = query.Replace("@inCatalogo", filtro);
                 parametros.Add(new ParametrosSql("@inCatalogo", inCatalogo.ToString()));
             }

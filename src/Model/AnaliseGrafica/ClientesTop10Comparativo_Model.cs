@@ -6,15 +6,19 @@ namespace Model.AnaliseGrafica
     public class ClientesTop10Comparativo_Model
     {
         #region Propriedades
+        public int inCliente { get; set; }
+        public string teNome { get; set; }
+        public decimal moTotal_Atual { get; set; }
+        public decimal moTotal_Anterior { get; set; }
         #endregion
 
         #region Construtores
-        public ClientesTop10Comparativo_Model()
-        {
-        }
-
         public ClientesTop10Comparativo_Model(DataRow linha)
         {
+            inCliente = linha["inCliente"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inCliente"]);
+            teNome = linha["teNome"] == DBNull.Value ? "" : linha["teNome"].ToString();
+            moTotal_Atual = linha["moTotal_Atual"] == DBNull.Value ? 0 : Convert.ToDecimal(linha["moTotal_Atual"]);
+            moTotal_Anterior = linha["moTotal_Anterior"] == DBNull.Value ? 0 : Convert.ToDecimal(linha["moTotal_Anterior"]);
         }
         #endregion
     }

@@ -6,15 +6,17 @@ namespace Model.Gestoc
     public class tbArtigos_Classificacoes_Model
     {
         #region Propriedades
+        public int inCodigo { get; set; }
+        public string teDesignacao { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
-        public tbArtigos_Classificacoes_Model()
-        {
-        }
-
         public tbArtigos_Classificacoes_Model(DataRow linha)
         {
+            inCodigo = linha["inCodigo"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inCodigo"]);
+            teDesignacao = linha["teDesignacao"] == DBNull.Value ? "" : linha["teDesignacao"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

@@ -10,6 +10,7 @@ namespace Model.Gestoc
         public string teCodigo { get; set; }
         public string teFiliais_Numeradores { get; set; }
         public string teNumExterno { get; set; }
+        public string teDescricao { get; set; }
         #endregion
 
         #region Construtores
@@ -19,6 +20,7 @@ namespace Model.Gestoc
             teCodigo = "";
             teFiliais_Numeradores = "";
             teNumExterno = "";
+            teDescricao = "";
         }
 
         public tbCCForDocumentos_Model(DataRow linha)
@@ -27,6 +29,7 @@ namespace Model.Gestoc
             teCodigo = linha["teCodigo"] == DBNull.Value ? "" : linha["teCodigo"].ToString();
             teFiliais_Numeradores = linha["teFiliais_Numeradores"] == DBNull.Value ? "" : linha["teFiliais_Numeradores"].ToString();
             teNumExterno = linha["teNumExterno"] == DBNull.Value ? "" : linha["teNumExterno"].ToString();
+            teDescricao = linha["teDescricao"] == DBNull.Value ? "" : linha["teDescricao"].ToString();
         }
         #endregion
     }

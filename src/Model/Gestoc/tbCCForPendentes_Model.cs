@@ -29,6 +29,7 @@ namespace Model.Gestoc
         public string teDocNumExterno { get; set; }
         public string teDocTipo { get; set; }
         public string teDocumentos_Liquidacao { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
@@ -57,6 +58,7 @@ namespace Model.Gestoc
             teDocNumExterno = "";
             teDocTipo = "";
             teDocumentos_Liquidacao = "";
+            Total = 0;
         }
 
         public tbCCForPendentes_Model(DataRow linha)
@@ -84,6 +86,7 @@ namespace Model.Gestoc
             teDocNumExterno = linha["teDocNumExterno"] == DBNull.Value ? "" : linha["teDocNumExterno"].ToString();
             teDocTipo = linha["teDocTipo"] == DBNull.Value ? "" : linha["teDocTipo"].ToString();
             teDocumentos_Liquidacao = linha["teDocumentos_Liquidacao"] == DBNull.Value ? "" : linha["teDocumentos_Liquidacao"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

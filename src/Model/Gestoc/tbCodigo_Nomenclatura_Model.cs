@@ -10,6 +10,7 @@ namespace Model.Gestoc
         public bool loAlterado { get; set; }
         public string teCodigo { get; set; }
         public string teDescricao { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
@@ -19,6 +20,7 @@ namespace Model.Gestoc
             loAlterado = false;
             teCodigo = "";
             teDescricao = "";
+            Total = 0;
         }
 
         public tbCodigo_Nomenclatura_Model(DataRow linha)
@@ -27,6 +29,7 @@ namespace Model.Gestoc
             loAlterado = linha["loAlterado"] == DBNull.Value ? false : Convert.ToBoolean(linha["loAlterado"]);
             teCodigo = linha["teCodigo"] == DBNull.Value ? "" : linha["teCodigo"].ToString();
             teDescricao = linha["teDescricao"] == DBNull.Value ? "" : linha["teDescricao"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

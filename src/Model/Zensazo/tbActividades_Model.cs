@@ -6,15 +6,17 @@ namespace Model.Zensazo
     public class tbActividades_Model
     {
         #region Propriedades
+        public int inCodigo { get; set; }
+        public string teDescricao { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
-        public tbActividades_Model()
-        {
-        }
-
         public tbActividades_Model(DataRow linha)
         {
+            inCodigo = linha["inCodigo"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inCodigo"]);
+            teDescricao = linha["teDescricao"] == DBNull.Value ? "" : linha["teDescricao"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

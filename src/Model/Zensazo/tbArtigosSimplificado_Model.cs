@@ -35,36 +35,6 @@ namespace Model.Zensazo
         #endregion
 
         #region Construtores
-        public tbArtigosSimplificado_Model()
-        {
-            inNumero = 0;
-            teDesignacao = "";
-            teReferencia = "";
-            inFamilia = 0;
-            inSubFamilia = 0;
-            inMarca = 0;
-            byArmazem = 0;
-            moPreco_Custo = 0;
-            moPreco_Custo_Ultimo = 0;
-            moPreco_Custo_Medio = 0;
-            moPreco_Venda = 0;
-            moPreco_Revenda = 0;
-            nuStock_Real = 0;
-            nuStock_Minimo = 0;
-            nuStock_Maximo = 0;
-            nuStock_Encomenda = 0;
-            inArtigo_Grupo = 0;
-            TaxaIva = 0;
-            moPreco_Primeiro = 0;
-            moPreco_Segundo = 0;
-            moPreco_Terceiro = 0;
-            teReferencia_Segunda = "";
-            loStock = false;
-            teUnidade = "";
-            teMarca_Descricao = "";
-            loEcoValor = false;
-        }
-
         public tbArtigosSimplificado_Model(DataRow linha)
         {
             inNumero = linha["inNumero"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inNumero"]);

@@ -61,6 +61,7 @@ namespace Model.Zensazo
         public string teOperador_Chave { get; set; }
         public string teOperador_Nome { get; set; }
         public string teValor_Extenso { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
@@ -121,6 +122,7 @@ namespace Model.Zensazo
             teOperador_Chave = "";
             teOperador_Nome = "";
             teValor_Extenso = "";
+            Total = 0;
         }
 
         public tbCCCliHistorico_Model(DataRow linha)
@@ -180,6 +182,7 @@ namespace Model.Zensazo
             teOperador_Chave = linha["teOperador_Chave"] == DBNull.Value ? "" : linha["teOperador_Chave"].ToString();
             teOperador_Nome = linha["teOperador_Nome"] == DBNull.Value ? "" : linha["teOperador_Nome"].ToString();
             teValor_Extenso = linha["teValor_Extenso"] == DBNull.Value ? "" : linha["teValor_Extenso"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

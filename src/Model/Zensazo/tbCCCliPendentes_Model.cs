@@ -30,6 +30,7 @@ namespace Model.Zensazo
         public string teDocNumExterno { get; set; }
         public string teDocTipo { get; set; }
         public string teDocumentos_Liquidacao { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
@@ -59,6 +60,7 @@ namespace Model.Zensazo
             teDocNumExterno = "";
             teDocTipo = "";
             teDocumentos_Liquidacao = "";
+            Total = 0;
         }
 
         public tbCCCliPendentes_Model(DataRow linha)
@@ -87,6 +89,7 @@ namespace Model.Zensazo
             teDocNumExterno = linha["teDocNumExterno"] == DBNull.Value ? "" : linha["teDocNumExterno"].ToString();
             teDocTipo = linha["teDocTipo"] == DBNull.Value ? "" : linha["teDocTipo"].ToString();
             teDocumentos_Liquidacao = linha["teDocumentos_Liquidacao"] == DBNull.Value ? "" : linha["teDocumentos_Liquidacao"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

@@ -88,6 +88,7 @@ namespace Model.Zensazo
         public string teTelefone { get; set; }
         public string teWeb_Email { get; set; }
         public string teWeb_Senha { get; set; }
+        public int Total { get; set; }
         #endregion
 
         #region Construtores
@@ -175,6 +176,7 @@ namespace Model.Zensazo
             teTelefone = "";
             teWeb_Email = "";
             teWeb_Senha = "";
+            Total = 0;
         }
 
         public tbClientes_Model(DataRow linha)
@@ -261,6 +263,7 @@ namespace Model.Zensazo
             teTelefone = linha["teTelefone"] == DBNull.Value ? "" : linha["teTelefone"].ToString();
             teWeb_Email = linha["teWeb_Email"] == DBNull.Value ? "" : linha["teWeb_Email"].ToString();
             teWeb_Senha = linha["teWeb_Senha"] == DBNull.Value ? "" : linha["teWeb_Senha"].ToString();
+            Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
     }

@@ -33,6 +33,7 @@ namespace Model.Zensazo
         public string teSegundo_Nome { get; set; }
         public string teSite { get; set; }
         public string teTelefone { get; set; }
+        public int inCodigo { get; set; }
         #endregion
 
         #region Construtores
@@ -65,6 +66,7 @@ namespace Model.Zensazo
             teSegundo_Nome = "";
             teSite = "";
             teTelefone = "";
+            inCodigo = 0;
         }
 
         public tbContactos_Model(DataRow linha)
@@ -96,6 +98,7 @@ namespace Model.Zensazo
             teSegundo_Nome = linha["teSegundo_Nome"] == DBNull.Value ? "" : linha["teSegundo_Nome"].ToString();
             teSite = linha["teSite"] == DBNull.Value ? "" : linha["teSite"].ToString();
             teTelefone = linha["teTelefone"] == DBNull.Value ? "" : linha["teTelefone"].ToString();
+            inCodigo = linha["inCodigo"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inCodigo"]);
         }
         #endregion
     }
