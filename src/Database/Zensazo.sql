@@ -27,6 +27,882 @@ CREATE TABLE tbSlides (
 
 -- ==== zensazo-1 ====
 
+CREATE TABLE tbActividades (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbArmazens (
+    byCodigo int NOT NULL,
+    byFilial int NULL,
+    loInactivo bit NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (byCodigo)
+);
+
+CREATE TABLE tbArmazens_Fornecedores_Internos (
+    byArmazem int NOT NULL,
+    inFornecedor int NOT NULL,
+    PRIMARY KEY (byArmazem, inFornecedor)
+);
+
+CREATE TABLE tbArtigos (
+    inNumero int NOT NULL,
+    byArmazem int NULL,
+    byArtigo_Stock_Tipo int NULL,
+    byIva int NULL,
+    inArtigo_Grupo int NULL,
+    inFamilia int NULL,
+    inMarca int NULL,
+    inSubFamilia int NULL,
+    loCozinha bit NULL,
+    loEcoValor bit NULL,
+    loInactivo bit NULL,
+    loServico_Externo bit NULL,
+    loServico_Interno bit NULL,
+    loStock bit NULL,
+    loSuspenso bit NULL,
+    loWeb_Destaque bit NULL,
+    moPreco_Custo decimal(18,4) NULL,
+    moPreco_Custo_Medio decimal(18,4) NULL,
+    moPreco_Custo_Ultimo decimal(18,4) NULL,
+    moPreco_Primeiro decimal(18,4) NULL,
+    moPreco_Revenda decimal(18,4) NULL,
+    moPreco_Segundo decimal(18,4) NULL,
+    moPreco_Terceiro decimal(18,4) NULL,
+    moPreco_Venda decimal(18,4) NULL,
+    nuStock_Encomenda float NULL,
+    nuStock_Maximo float NULL,
+    nuStock_Minimo float NULL,
+    nuStock_Real float NULL,
+    teCodigo_Barras nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL,
+    teMarca_Descricao nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    teReferencia_Primeira nvarchar(255) NULL,
+    teReferencia_Quarta nvarchar(255) NULL,
+    teReferencia_Quinta nvarchar(255) NULL,
+    teReferencia_Segunda nvarchar(255) NULL,
+    teReferencia_Terceira nvarchar(255) NULL,
+    teUnidade nvarchar(255) NULL,
+    byAlteracao_Operador int NULL,
+    byDesconto_Codigo int NULL,
+    byIsencao_Tipo int NULL,
+    byPreco_Desconto int NULL,
+    byServico_Interno_Tipo int NULL,
+    dhAlteracao_Data datetime NULL,
+    dhData_Criacao datetime NULL,
+    dhData_Encomendas datetime NULL,
+    dhData_Entrada datetime NULL,
+    dhData_Saida datetime NULL,
+    inEstado int NULL,
+    inEtiqueta_Tipo int NULL,
+    inEtiquetas_Numero_Artigos int NULL,
+    inEtiquetas_Numero_Etiquetas int NULL,
+    inFornecedor_Encomendas int NULL,
+    inFornecedor_Habitual int NULL,
+    inLocalizacao int NULL,
+    inMotivo_Isencao int NULL,
+    inOperador_Encomendas int NULL,
+    inPedidos_Fornecedor int NULL,
+    inPreFornecedor_Encomendas int NULL,
+    inReferencia_Numerica int NULL,
+    inTecDoc int NULL,
+    inUltimo_Fornecedor int NULL,
+    inWeb_Codigo int NULL,
+    loAlterado bit NULL,
+    loAlterado_Armazens bit NULL,
+    loArtigo_Stock bit NULL,
+    loControla_Precos bit NULL,
+    loGenerico bit NULL,
+    loMono_Externo bit NULL,
+    loMovimenta_Faltas bit NULL,
+    loNumero_Serie bit NULL,
+    loPrecos bit NULL,
+    loRetencao bit NULL,
+    loSeleccionado bit NULL,
+    loTexto bit NULL,
+    loWeb bit NULL,
+    meObservacoes nvarchar(max) NULL,
+    meWeb_Observacoes nvarchar(max) NULL,
+    moPrePreco_Encomendas decimal(18,4) NULL,
+    moPreco_Temporario_Custo decimal(18,4) NULL,
+    moPreco_Temporario_Primeiro decimal(18,4) NULL,
+    moPreco_Temporario_Revenda decimal(18,4) NULL,
+    moPreco_Temporario_Segundo decimal(18,4) NULL,
+    moPreco_Temporario_Terceiro decimal(18,4) NULL,
+    moPreco_Temporario_Venda decimal(18,4) NULL,
+    nuAcerto_Stock_Real float NULL,
+    nuDesconto_Cliente_Primeiro float NULL,
+    nuDesconto_Cliente_Segundo float NULL,
+    nuDesconto_Cliente_Terceiro float NULL,
+    nuDesconto_Percentagem float NULL,
+    nuEncomendas float NULL,
+    nuFalta float NULL,
+    nuMargem_Media_Revenda float NULL,
+    nuMargem_Media_Venda float NULL,
+    nuMargem_Primeiro float NULL,
+    nuMargem_Revenda float NULL,
+    nuMargem_Segundo float NULL,
+    nuMargem_Temporario_Primeiro float NULL,
+    nuMargem_Temporario_Revenda float NULL,
+    nuMargem_Temporario_Segundo float NULL,
+    nuMargem_Temporario_Terceiro float NULL,
+    nuMargem_Temporario_Venda float NULL,
+    nuMargem_Terceiro float NULL,
+    nuMargem_Venda float NULL,
+    nuMedia_Vendas float NULL,
+    nuPedidos float NULL,
+    nuPeso float NULL,
+    nuPreDesconto_Encomendas float NULL,
+    nuPreEncomendas float NULL,
+    nuQuantidade_Movimentar float NULL,
+    nuQuantidade_Vendida float NULL,
+    nuRequisicoes float NULL,
+    teAbreviatura nvarchar(255) NULL,
+    teAlteracao_Dados nvarchar(255) NULL,
+    teCaminho_Imagem nvarchar(255) NULL,
+    teCodigo nvarchar(255) NULL,
+    teCodigo_Indice nvarchar(255) NULL,
+    teCodigo_Nomenclatura nvarchar(255) NULL,
+    teDesconto_Codigo nvarchar(255) NULL,
+    teDesignacao_Indice nvarchar(255) NULL,
+    teImportacao nvarchar(255) NULL,
+    teLocalizacao nvarchar(255) NULL,
+    teMarca_Indice nvarchar(255) NULL,
+    teMarca_Referencia_Indice nvarchar(255) NULL,
+    teNumero_ONU nvarchar(255) NULL,
+    tePreReferencia_Fornecedor_Encomendas nvarchar(255) NULL,
+    tePrecos_Alteracao nvarchar(255) NULL,
+    teQuantidade_Filiais nvarchar(255) NULL,
+    teReferencia_Indice nvarchar(255) NULL,
+    teReferencia_Quarta_Indice nvarchar(255) NULL,
+    teReferencia_Segunda_Indice nvarchar(255) NULL,
+    teTecla nvarchar(255) NULL,
+    teWeb_Designacao nvarchar(255) NULL,
+    teWeb_Tag_Descricao nvarchar(255) NULL,
+    teWeb_Tag_Palavra_Chave nvarchar(255) NULL,
+    teWeb_Tag_Produto nvarchar(255) NULL,
+    teWeb_Tag_Titulo nvarchar(255) NULL,
+    PRIMARY KEY (inNumero)
+);
+
+CREATE TABLE tbArtigos_Arrumo (
+    byArmazem int NOT NULL,
+    inArtigo int NOT NULL,
+    inLocalizacao int NOT NULL,
+    dhData_Alteracao datetime NULL,
+    loPrincipal bit NULL,
+    nuStock float NULL,
+    PRIMARY KEY (byArmazem, inArtigo, inLocalizacao)
+);
+
+CREATE TABLE tbArtigos_Associados (
+    inArtigo int NOT NULL,
+    inArtigo_Associado int NOT NULL,
+    nuQuantidade float NULL,
+    PRIMARY KEY (inArtigo, inArtigo_Associado)
+);
+
+CREATE TABLE tbArtigos_Caracteristicas (
+    inNumero int NOT NULL,
+    inArtigo int NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inNumero)
+);
+
+CREATE TABLE tbArtigos_Classificacoes (
+    inCodigo int NOT NULL,
+    teDesignacao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbArtigos_Grupos (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbArtigos_Relacionados (
+    inArtigo int NOT NULL,
+    inArtigo_Relacionado int NOT NULL,
+    PRIMARY KEY (inArtigo, inArtigo_Relacionado)
+);
+
+CREATE TABLE tbAvaliacoes (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCabecalhos_Servicos (
+    teDocumento_Tipo nvarchar(50) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inServico int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inServico)
+);
+
+CREATE TABLE tbCabecalhos_checklist (
+    teDocumento_tipo nvarchar(50) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inParteViatura int NOT NULL,
+    teObservacoes nvarchar(255) NULL,
+    PRIMARY KEY (teDocumento_tipo, inDocumento_Numero, inParteViatura)
+);
+
+CREATE TABLE tbCanal_Venda (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCatalogacao (
+    inCatalogo int NOT NULL,
+    inArtigo int NOT NULL,
+    PRIMARY KEY (inCatalogo, inArtigo)
+);
+
+CREATE TABLE tbCatalogos (
+    inCodigo int NOT NULL,
+    teReferencia1 nvarchar(255) NULL,
+    teReferencia2 nvarchar(255) NULL,
+    teReferencia3 nvarchar(255) NULL,
+    teReferencia4 nvarchar(255) NULL,
+    teReferencia5 nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCategorias (
+    teCodigo nvarchar(50) NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbCCCliDocumentos (
+    teCodigo nvarchar(50) NOT NULL,
+    teIntegracao_Interna_Documentos nvarchar(255) NULL,
+    inNumerador int NULL,
+    teFiliais_Numeradores nvarchar(255) NULL,
+    teNumExterno nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    loComercial bit NULL,
+    tePerfis nvarchar(255) NULL,
+    byAmbito int NULL,
+    loRequisicoes_Movimenta bit NULL,
+    loStock_Movimenta bit NULL,
+    byProcesso int NULL,
+    loLiquidacao bit NULL,
+    loLetra bit NULL,
+    loConta_Corrente bit NULL,
+    loInvisivel bit NULL,
+    teDocumento_Fiscal nvarchar(255) NULL,
+    inOrdem int NULL,
+    byTipo int NULL,
+    loCredito_Limite bit NULL,
+    teTipo_Conta nvarchar(255) NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbCCCliDocumentosLock (
+    teCodigo nvarchar(50) NOT NULL,
+    lock bit NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbCCCliHistorico (
+    byFilial int NULL,
+    dhDatEmissao datetime NULL,
+    dhDatVencimento datetime NULL,
+    inCliente int NULL,
+    inDocNumero int NULL,
+    inEntidade int NULL,
+    teDocTipo nvarchar(255) NULL,
+    byConPagamento int NULL,
+    byFuncionario int NULL,
+    byLetSeccao int NULL,
+    byOperador_Numero int NULL,
+    byRubrica int NULL,
+    byTipo int NULL,
+    dhData_Execucao datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    dhData_Transferencia datetime NULL,
+    inComplementar_Numero int NULL,
+    inContrapartida_Numero int NULL,
+    inExportacao int NULL,
+    inLetNumero int NULL,
+    inMoeda int NULL,
+    inOrdem int NULL,
+    inTesouraria_Numero int NULL,
+    inViatura int NULL,
+    loDesLiquido bit NULL,
+    loInapto bit NULL,
+    loLetras bit NULL,
+    loLiquidacao bit NULL,
+    loLiquidado bit NULL,
+    loMensagem_Imprime bit NULL,
+    loPredatados bit NULL,
+    meImprimir nvarchar(max) NULL,
+    moBruto decimal(18,4) NULL,
+    moCredito decimal(18,4) NULL,
+    moDebito decimal(18,4) NULL,
+    moDesValor decimal(18,4) NULL,
+    moLiquido decimal(18,4) NULL,
+    moRetencao decimal(18,4) NULL,
+    moTotal decimal(18,4) NULL,
+    moValPago decimal(18,4) NULL,
+    moValor_Letras decimal(18,4) NULL,
+    nuCambio float NULL,
+    nuDesPercentagem float NULL,
+    nuPontos_Usados float NULL,
+    teCodigo_Unico nvarchar(255) NULL,
+    teComplementar_Tipo nvarchar(255) NULL,
+    teContrapartida_Tipo nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teDocNumExterno nvarchar(255) NULL,
+    teDocumento_Fornecedor nvarchar(255) NULL,
+    teLetConta nvarchar(255) NULL,
+    teLetTipo nvarchar(255) NULL,
+    teOperador_Chave nvarchar(255) NULL,
+    teOperador_Nome nvarchar(255) NULL,
+    teValor_Extenso nvarchar(255) NULL
+);
+
+CREATE TABLE tbCCCliLinhas (
+    teCabTipo nvarchar(50) NOT NULL,
+    inCabNumero int NOT NULL,
+    inLinha int NOT NULL,
+    teDocTipo nvarchar(255) NULL,
+    inDocNumero int NULL,
+    moValor decimal(18,4) NULL,
+    PRIMARY KEY (teCabTipo, inCabNumero, inLinha)
+);
+
+CREATE TABLE tbCCCliPendentes (
+    byFilial int NULL,
+    byTipo int NULL,
+    dhDatEmissao datetime NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Execucao datetime NULL,
+    inDocNumero int NULL,
+    inEntidade int NULL,
+    teDocTipo nvarchar(255) NULL,
+    bySeccao int NULL,
+    inCliente int NULL,
+    inMoeda int NULL,
+    inOrdem int NULL,
+    loLetras bit NULL,
+    loPredatados bit NULL,
+    loSeleccionado bit NULL,
+    moLiquido decimal(18,4) NULL,
+    moPago decimal(18,4) NULL,
+    moPendente decimal(18,4) NULL,
+    moValor decimal(18,4) NULL,
+    nuCambio float NULL,
+    teConta nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teDocNumExterno nvarchar(255) NULL,
+    teDocumentos_Liquidacao nvarchar(255) NULL
+);
+
+CREATE TABLE tbCCForDocumentos (
+    teCodigo nvarchar(50) NOT NULL,
+    teIntegracao_Interna_Documentos nvarchar(255) NULL,
+    inNumerador int NULL,
+    teFiliais_Numeradores nvarchar(255) NULL,
+    teNumExterno nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    byTipo int NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbCCForDocumentosLock (
+    teCodigo nvarchar(50) NOT NULL,
+    lock bit NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbCCForHistorico (
+    byFilial int NULL,
+    dhDatEmissao datetime NULL,
+    inFornecedor int NULL,
+    teDescricao nvarchar(255) NULL,
+    teDocTipo nvarchar(255) NULL,
+    byConPagamento int NULL,
+    byFuncionario int NULL,
+    byLetSeccao int NULL,
+    byOperador_Numero int NULL,
+    byRubrica int NULL,
+    byTipo int NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Execucao datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    dhData_Transferencia datetime NULL,
+    inComplementar_Numero int NULL,
+    inContrapartida_Numero int NULL,
+    inDocNumero int NULL,
+    inExportacao int NULL,
+    inLetNumero int NULL,
+    inMoeda int NULL,
+    inOrdem int NULL,
+    inTesouraria_Numero int NULL,
+    inViatura int NULL,
+    loDesLiquido bit NULL,
+    loInapto bit NULL,
+    loLetras bit NULL,
+    loLiquidacao bit NULL,
+    loLiquidado bit NULL,
+    loMensagem_Imprime bit NULL,
+    loPredatados bit NULL,
+    meImprimir nvarchar(max) NULL,
+    moBruto decimal(18,4) NULL,
+    moCredito decimal(18,4) NULL,
+    moDebito decimal(18,4) NULL,
+    moDesValor decimal(18,4) NULL,
+    moLiquido decimal(18,4) NULL,
+    moTotal decimal(18,4) NULL,
+    moValPago decimal(18,4) NULL,
+    moValor_Letras decimal(18,4) NULL,
+    nuCambio float NULL,
+    nuDesPercentagem float NULL,
+    teComplementar_Tipo nvarchar(255) NULL,
+    teContrapartida_Tipo nvarchar(255) NULL,
+    teDocNumExterno nvarchar(255) NULL,
+    teDocumento_Fornecedor nvarchar(255) NULL,
+    teLetConta nvarchar(255) NULL,
+    teLetTipo nvarchar(255) NULL,
+    teOperador_Chave nvarchar(255) NULL,
+    teOperador_Nome nvarchar(255) NULL,
+    teValor_Extenso nvarchar(255) NULL
+);
+
+CREATE TABLE tbCCForPendentes (
+    byFilial int NULL,
+    byTipo int NULL,
+    dhDatEmissao datetime NULL,
+    dhData_Execucao datetime NULL,
+    teDocTipo nvarchar(255) NULL,
+    bySeccao int NULL,
+    dhDatVencimento datetime NULL,
+    inDocNumero int NULL,
+    inFornecedor int NULL,
+    inMoeda int NULL,
+    inOrdem int NULL,
+    loLetras bit NULL,
+    loPredatados bit NULL,
+    loSeleccionado bit NULL,
+    moLiquido decimal(18,4) NULL,
+    moPago decimal(18,4) NULL,
+    moPendente decimal(18,4) NULL,
+    moValor decimal(18,4) NULL,
+    nuCambio float NULL,
+    teConta nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teDocNumExterno nvarchar(255) NULL,
+    teDocumentos_Liquidacao nvarchar(255) NULL
+);
+
+CREATE TABLE tbCCOutDocumentos (
+    teCodigo nvarchar(50) NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    inNumerador int NULL,
+    teFiliais_Numeradores nvarchar(255) NULL,
+    teNumExterno nvarchar(255) NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbCCOutHistorico (
+    byFilial int NULL,
+    byOperador_Numero int NULL,
+    dhDatEmissao datetime NULL,
+    inDocNumero int NULL,
+    teDocTipo nvarchar(255) NULL,
+    byConPagamento int NULL,
+    byFuncionario int NULL,
+    byLetSeccao int NULL,
+    byRubrica int NULL,
+    byTipo int NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Execucao datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    dhData_Transferencia datetime NULL,
+    inComplementar_Numero int NULL,
+    inContrapartida_Numero int NULL,
+    inExportacao int NULL,
+    inLetNumero int NULL,
+    inMoeda int NULL,
+    inOrdem int NULL,
+    inOutro int NULL,
+    inTesouraria_Numero int NULL,
+    inViatura int NULL,
+    loDesLiquido bit NULL,
+    loInapto bit NULL,
+    loLetras bit NULL,
+    loLiquidacao bit NULL,
+    loLiquidado bit NULL,
+    loMensagem_Imprime bit NULL,
+    loPredatados bit NULL,
+    meImprimir nvarchar(max) NULL,
+    moBruto decimal(18,4) NULL,
+    moCredito decimal(18,4) NULL,
+    moDebito decimal(18,4) NULL,
+    moDesValor decimal(18,4) NULL,
+    moLiquido decimal(18,4) NULL,
+    moTotal decimal(18,4) NULL,
+    moValPago decimal(18,4) NULL,
+    moValor_Letras decimal(18,4) NULL,
+    nuCambio float NULL,
+    nuDesPercentagem float NULL,
+    teComplementar_Tipo nvarchar(255) NULL,
+    teContrapartida_Tipo nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teDocNumExterno nvarchar(255) NULL,
+    teDocumento_Fornecedor nvarchar(255) NULL,
+    teLetConta nvarchar(255) NULL,
+    teLetTipo nvarchar(255) NULL,
+    teOperador_Chave nvarchar(255) NULL,
+    teOperador_Nome nvarchar(255) NULL,
+    teValor_Extenso nvarchar(255) NULL
+);
+
+CREATE TABLE tbCentros_Custo (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbClientes (
+    inCodigo int NOT NULL,
+    byVendedor int NULL,
+    dhAlteracao_Data datetime NULL,
+    dhData_Criacao datetime NULL,
+    inCodigo_Postal int NULL,
+    inLocalidade int NULL,
+    loInactivo bit NULL,
+    teContacto nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    teNIB nvarchar(255) NULL,
+    teNome nvarchar(255) NULL,
+    teSMS nvarchar(255) NULL,
+    teSegundo_Nome nvarchar(255) NULL,
+    teTelefone nvarchar(255) NULL,
+    byAlteracao_Operador int NULL,
+    byAmbito int NULL,
+    byContacto_Preferencial int NULL,
+    byControla_Precos int NULL,
+    byDesconto_Artigo int NULL,
+    byExpedicao int NULL,
+    byGestor int NULL,
+    byMoeda int NULL,
+    byPreco int NULL,
+    bySubZona int NULL,
+    byZona int NULL,
+    dhData_Nascimento datetime NULL,
+    dhData_Ultima_Saida datetime NULL,
+    dhNumero_Identificacao_Data_Validade datetime NULL,
+    inActividade int NULL,
+    inCliente_Conta_Corrente int NULL,
+    inGarantia int NULL,
+    inGrupo int NULL,
+    inMotivo_Isencao int NULL,
+    inSeguro int NULL,
+    inWeb_Codigo int NULL,
+    loAlterado bit NULL,
+    loAutorizo_Transmissao_Dados bit NULL,
+    loExtractos bit NULL,
+    loGuia bit NULL,
+    loIva_Isento bit NULL,
+    loLivre bit NULL,
+    loMercado_ExtraComunitario bit NULL,
+    loMercado_IntraComunitario bit NULL,
+    loMercado_Nacional bit NULL,
+    loOutras_Isencoes bit NULL,
+    loProtocolo_SSL_Mail_Franchisado bit NULL,
+    loRetencao bit NULL,
+    loTecDoc bit NULL,
+    loWeb bit NULL,
+    meObservacoes nvarchar(max) NULL,
+    moContrato_Previsto_Continuidade decimal(18,4) NULL,
+    moContrato_Previsto_HelpDesk decimal(18,4) NULL,
+    moContrato_Previsto_Interventivas decimal(18,4) NULL,
+    moContrato_Previsto_Programadas decimal(18,4) NULL,
+    moContrato_Proposto_Continuidade decimal(18,4) NULL,
+    moContrato_Proposto_HelpDesk decimal(18,4) NULL,
+    moContrato_Proposto_Interventivas decimal(18,4) NULL,
+    moContrato_Proposto_Programadas decimal(18,4) NULL,
+    moPortes_Valor decimal(18,4) NULL,
+    moValor_Contrato decimal(18,4) NULL,
+    moValor_Contrato_Proposta decimal(18,4) NULL,
+    nuDesconto float NULL,
+    nuDesconto_Liquidacao float NULL,
+    nuMargem_Recebimentos float NULL,
+    nuPortes_Percentagem float NULL,
+    teCaminho_Imagem nvarchar(255) NULL,
+    teCarta_Conducao nvarchar(255) NULL,
+    teCategoria nvarchar(255) NULL,
+    teChave_Mail_Franchisado nvarchar(255) NULL,
+    teCodigo_QIV nvarchar(255) NULL,
+    teConcelho nvarchar(255) NULL,
+    teDistrito nvarchar(255) NULL,
+    teFax nvarchar(255) NULL,
+    teImportacao nvarchar(255) NULL,
+    teMail nvarchar(255) NULL,
+    teMorada nvarchar(255) NULL,
+    teNumero_Conta_Fornecedor nvarchar(255) NULL,
+    teNumero_Identificacao nvarchar(255) NULL,
+    tePais nvarchar(255) NULL,
+    teServidor_Mail_Franchisado nvarchar(255) NULL,
+    teSexo nvarchar(255) NULL,
+    teSite nvarchar(255) NULL,
+    teWeb_Email nvarchar(255) NULL,
+    teWeb_Senha nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbClientes_Contactos (
+    inCodigo int NOT NULL,
+    inCliente int NULL,
+    teNome nvarchar(255) NULL,
+    teTelefone nvarchar(255) NULL,
+    teEmail nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbClientes_Grupos (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCodigo_Nomenclatura (
+    inArtigo int NOT NULL,
+    teCodigo nvarchar(50) NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    loAlterado bit NULL,
+    PRIMARY KEY (inArtigo, teCodigo)
+);
+
+CREATE TABLE tbCodigos_Barras (
+    inArtigo int NOT NULL,
+    teCodigo_Barras nvarchar(50) NOT NULL,
+    PRIMARY KEY (inArtigo, teCodigo_Barras)
+);
+
+CREATE TABLE tbCodigos_Postais (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    teImportacao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCompras_Cabecalhos (
+    teDocumento_Tipo nvarchar(50) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    byFilial int NULL,
+    byOperador int NULL,
+    dhData_Emissao datetime NULL,
+    dhdata_Execucao nvarchar(255) NULL,
+    inEstado int NULL,
+    inFornecedor int NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    teCodigo_Postal nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    teDocumento_Fornecedor nvarchar(255) NULL,
+    teFecho_Tipo nvarchar(255) NULL,
+    teNome nvarchar(255) NULL,
+    byArmazem int NULL,
+    byCondicao_Pagamento int NULL,
+    byExpedicao int NULL,
+    byMoeda int NULL,
+    byRubrica int NULL,
+    byTipo int NULL,
+    dhData_Carga datetime NULL,
+    dhData_Descarga datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    dhData_Prevista_Entrega datetime NULL,
+    dhData_Vencimento datetime NULL,
+    dhHora_Carga datetime NULL,
+    dhHora_Descarga datetime NULL,
+    inAutorizador int NULL,
+    inExportacao int NULL,
+    inFecho_Numero int NULL,
+    inMotivo int NULL,
+    inMotivo_Isencao int NULL,
+    inPrecos_Imprimiu int NULL,
+    inRota int NULL,
+    inTesouraria_Numero int NULL,
+    inVersao int NULL,
+    loImprime bit NULL,
+    loLiquidado bit NULL,
+    loTransporte_Imprime bit NULL,
+    meGarantia nvarchar(max) NULL,
+    meMensagem nvarchar(max) NULL,
+    meObservacoes nvarchar(max) NULL,
+    meRosto nvarchar(max) NULL,
+    moAcerto decimal(18,4) NULL,
+    moAdiantamento decimal(18,4) NULL,
+    moTotal_Descontado decimal(18,4) NULL,
+    moTotal_Desconto decimal(18,4) NULL,
+    moTotal_Iva decimal(18,4) NULL,
+    moTotal_Iva_Portes decimal(18,4) NULL,
+    moTotal_Mercadoria decimal(18,4) NULL,
+    moTotal_Portes decimal(18,4) NULL,
+    moTotal_Servicos_Externos decimal(18,4) NULL,
+    moTotal_Servicos_Internos decimal(18,4) NULL,
+    nuCambio float NULL,
+    nuDesconto_Comercial float NULL,
+    teAlteracoes nvarchar(255) NULL,
+    teAssinatura nvarchar(255) NULL,
+    teAssinatura_Dados nvarchar(255) NULL,
+    teCodigo_Identificacao_AT nvarchar(255) NULL,
+    teCodigo_Unico nvarchar(255) NULL,
+    teExpedicao_Descricao nvarchar(255) NULL,
+    teLocal_Carga nvarchar(255) NULL,
+    teLocal_Descarga nvarchar(255) NULL,
+    teLocalidade nvarchar(255) NULL,
+    teMorada nvarchar(255) NULL,
+    teSerie nvarchar(255) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE tbCompras_Encomendas_Linhas (
+    teEncomenda_Tipo nvarchar(50) NOT NULL,
+    inEncomenda_Numero int NOT NULL,
+    inNumero_Linha int NOT NULL,
+    byArmazem int NULL,
+    dhData_Execucao datetime NULL,
+    inArtigo int NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moPreco_Medio decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem float NULL,
+    nuQuantidade float NULL,
+    PRIMARY KEY (teEncomenda_Tipo, inEncomenda_Numero, inNumero_Linha)
+);
+
+CREATE TABLE tbCompras_Guias_Linhas (
+    teGuia_Tipo nvarchar(50) NOT NULL,
+    inGuia_Numero int NOT NULL,
+    inNumero_Linha int NOT NULL,
+    byArmazem int NULL,
+    dhData_Execucao datetime NULL,
+    inArtigo int NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moPreco_Medio decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem float NULL,
+    nuQuantidade float NULL,
+    PRIMARY KEY (teGuia_Tipo, inGuia_Numero, inNumero_Linha)
+);
+
+CREATE TABLE tbCompras_Linhas (
+    teDocumento_Tipo nvarchar(50) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inNumero_Linha int NOT NULL,
+    byArmazem int NULL,
+    dhData_Execucao datetime NULL,
+    inArtigo int NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moPreco_Medio decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem float NULL,
+    nuQuantidade float NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
+);
+
+CREATE TABLE tbContactos (
+    inCodigo int NOT NULL,
+    inCliente int NULL,
+    byContacto_Preferencial int NULL,
+    bySubZona int NULL,
+    byVendedor int NULL,
+    byZona int NULL,
+    dhData_Nascimento datetime NULL,
+    inActividade int NULL,
+    inCodigo_Postal int NULL,
+    inGestor int NULL,
+    inLocalidade int NULL,
+    loAlterado bit NULL,
+    loInactivo bit NULL,
+    loPrincipal bit NULL,
+    meObservacoes nvarchar(max) NULL,
+    teCategoria nvarchar(255) NULL,
+    teContacto nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    teFax nvarchar(255) NULL,
+    teFuncao nvarchar(255) NULL,
+    teMail nvarchar(255) NULL,
+    teMorada nvarchar(255) NULL,
+    teNIB nvarchar(255) NULL,
+    teNome nvarchar(255) NULL,
+    teSMS nvarchar(255) NULL,
+    teSegundo_Nome nvarchar(255) NULL,
+    teSite nvarchar(255) NULL,
+    teTelefone nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbEmpresas (
+    byCodigo int NOT NULL,
+    byArmazem int NULL,
+    PRIMARY KEY (byCodigo)
+);
+
+CREATE TABLE tbFornecedores (
+    inCodigo int NOT NULL,
+    teNome nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbIva (
+    byCodigo int NOT NULL,
+    nuTaxa float NULL,
+    PRIMARY KEY (byCodigo)
+);
+
+CREATE TABLE tbLocalidades (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbMarcas (
+    inCodigo int NOT NULL,
+    inTecDoc int NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbStocks (
+    inArtigo int NOT NULL,
+    byArmazem int NOT NULL,
+    nuStock float NULL,
+    PRIMARY KEY (inArtigo, byArmazem)
+);
+
+CREATE TABLE tbVendas_Cabecalhos (
+    teDocumento_Tipo nvarchar(50) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inEntidade int NULL,
+    teCodigo_Postal nvarchar(255) NULL,
+    teEncomenda nvarchar(255) NULL,
+    teLocalidade nvarchar(255) NULL,
+    teMorada nvarchar(255) NULL,
+    teNome nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    dhData_Emissao datetime NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
 
 -- ==== zensazo-2 ====
 
