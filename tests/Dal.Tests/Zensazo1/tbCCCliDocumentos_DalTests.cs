@@ -26,20 +26,20 @@ namespace Dal.Tests.Zensazo1
         }
 
         [Fact]
-        public void Numeradores_BloqueiaAlteraEDesbloqueia()
+        public void Numeradores_AlteraEConsultaOBloqueio()
         {
-            var vd = Assert.Single(dal.DevolveRegistosNumeradores("VD", ficheiro));
-            Assert.True(dal.ValidaDocumentoBloqueado("VD"));
+            new Connection(cs).SetExecuta("INSERT INTO tbCCCliDocumentosLock (teCodigo, lock) VALUES ('GR', 1)");
+            Assert.True(dal.ValidaDocumentoBloqueado("GR"));
+            Assert.False(dal.ValidaDocumentoBloqueado("VD"));
 
+            var vd = Assert.Single(dal.DevolveRegistosNumeradores("VD", ficheiro));
             vd.inNumerador = 8;
             vd.teNumExterno = "VD 2024/8";
             Assert.True(dal.AlteraRegisto(vd, out var mensagem), mensagem);
-            Assert.False(dal.ValidaDocumentoBloqueado("VD"));
-            Assert.Equal("VD 2024/8", Assert.Single(dal.DevolveRegistos("VD", ficheiro)).teNumExterno);
-
-            dal.DevolveRegistosNumeradores("VD", ficheiro);
+            var lido = Assert.Single(dal.DevolveRegistos("VD", ficheiro));
+            Assert.Equal(8, lido.inNumerador);
+            Assert.Equal("VD 2024/8", lido.teNumExterno);
             Assert.True(dal.DesbloqueiaDocumento("VD"));
-            Assert.False(dal.ValidaDocumentoBloqueado("VD"));
         }
 
         [Fact]

@@ -448,8 +448,6 @@ namespace Dal.Zensazo
                 queryPrincipal = queryPrincipal.Replace("@loCozinha", "");
             }
 
-            queryPrincipal = queryPrincipal.Replace("@teRefSegunda", "");
-            queryPrincipal = queryPrincipal.Replace("@teMarca", "");
             queryPrincipal += " ORDER BY tbArtigos." + (string.IsNullOrEmpty(campoOrdenacao) || !Regex.IsMatch(campoOrdenacao, "^[A-Za-z0-9_]+$") ? "inNumero" : campoOrdenacao) + " " + (ordenacaoAscedente ? "ASC" : "DESC");
 
 
@@ -807,8 +805,6 @@ namespace Dal.Zensazo
                 queryPrincipal = queryPrincipal.Replace("@loCozinha", "");
             }
 
-            queryPrincipal = queryPrincipal.Replace("@teRefSegunda", "");
-            queryPrincipal = queryPrincipal.Replace("@teMarca", "");
 
             if (ordenacaoIgualReferencia.HasValue && ordenacaoIgualReferencia.Value)
             {
