@@ -11,7 +11,7 @@ namespace Dal.Tests.Zensazo1
         private static readonly string cs = StandIn.ConnectionString(nameof(tbArtigos_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbArtigos_DevolveRegistos.sql");
         private static readonly tbArtigos_Dal dal = new tbArtigos_Dal(cs);
-        private static readonly int pastilhas, discos, oleo;
+        private static readonly int pastilhas, discos, oleo, ventilado;
 
         static tbArtigos_DalTests()
         {
@@ -19,6 +19,9 @@ namespace Dal.Tests.Zensazo1
             pastilhas = Novo("PAS 100", "Pastilhas de travão", "Bosch", 1, 35.5m, true);
             discos = Novo("DIS-200", "Discos de travão", "Brembo", 1, 80m, false);
             oleo = Novo("OLE-5W30", "Óleo 5W30", "Castrol", 2, 12m, false);
+            ventilado = dal.NovoRegisto(new tbArtigos_Model { teReferencia = "DIS-2", teDesignacao = "Disco ventilado", inMarca = 9, teReferencia_Terceira = "0986",
+                byIva = 2, inFamilia = 3, dhAlteracao_Data = System.DateTime.Now }, out _);
+            new Connection(cs).SetExecuta("INSERT INTO tbMarcas (inCodigo, teDescricao, inTecDoc) VALUES (9, 'Textar', 55); INSERT INTO tbCodigos_Barras (inArtigo, teCodigo_Barras) VALUES (" + ventilado + ", '789123')");
         }
 
         private static int Novo(string referencia, string designacao, string marca, int familia, decimal preco, bool stock)
@@ -30,9 +33,9 @@ namespace Dal.Tests.Zensazo1
         }
 
         private static List<tbArtigos_Model> Lista(out int paginas, int id = 0, string referencia = null, bool? contida = null, string designacao = null, int? familia = null,
-            bool? inativo = null, bool? generico = null, string marca = null, int? pagina = null, int? registos = null) =>
+            bool? inativo = null, bool? generico = null, string marca = null, int? pagina = null, int? registos = null, string catalogo1 = null, string catalogo2 = null) =>
             dal.DevolveRegistos(id, referencia, inativo, null, null, familia, null, null, null, null, null, pagina, registos, generico, null, "teReferencia", null, contida, null,
-                designacao, true, null, null, marca, null, null, null, null, null, ficheiro, null, null, out paginas);
+                designacao, true, null, null, marca, catalogo1, catalogo2, null, null, null, ficheiro, null, null, out paginas);
 
         [Fact]
         public void NovoEDevolveRegistos_PelosFiltrosDoCaller()
@@ -49,6 +52,10 @@ namespace Dal.Tests.Zensazo1
             Assert.Equal(oleo, Assert.Single(Lista(out _, familia: 2)).inNumero);
             Assert.Equal(pastilhas, Assert.Single(Lista(out _, generico: true)).inNumero);
             Assert.Equal(discos, Assert.Single(Lista(out _, marca: "Brem")).inNumero);
+            new Connection(cs).SetExecuta("INSERT INTO tbCatalogos (inCodigo, teReferencia1, teReferencia2) VALUES (1, 'VW', 'Golf'), (2, 'VW', 'Polo'); " +
+                "INSERT INTO tbCatalogacao (inCatalogo, inArtigo) VALUES (1, " + pastilhas + "), (2, " + discos + ")");
+            Assert.Equal(new[] { discos, pastilhas }, Lista(out _, catalogo1: "VW").Select(a => a.inNumero));
+            Assert.Equal(pastilhas, Assert.Single(Lista(out _, designacao: "travão", catalogo1: "VW", catalogo2: "Golf")).inNumero);
             Assert.Equal(new[] { oleo, discos }, dal.DevolveRegistos(new List<int> { oleo, discos }, ficheiro).Select(a => a.inNumero).OrderByDescending(i => i));
         }
 
@@ -56,9 +63,9 @@ namespace Dal.Tests.Zensazo1
         public void DevolveRegistos_PaginaEContaAsPaginas()
         {
             var pagina = Lista(out var paginas, pagina: 2, registos: 2);
-            Assert.Equal(pastilhas, Assert.Single(pagina).inNumero);
+            Assert.Equal(new[] { oleo, pastilhas }, pagina.Select(a => a.inNumero));
             Assert.Equal(2, paginas);
-            Assert.Equal(3, pagina[0].Total);
+            Assert.Equal(4, pagina[0].Total);
         }
 
         [Fact]
@@ -75,10 +82,27 @@ namespace Dal.Tests.Zensazo1
         [Fact]
         public void PesquisasSimplificadas()
         {
-            Assert.Equal(23m, Assert.Single(dal.DevolveArtigosReferencia("DIS", true)).TaxaIva);
-            Assert.Empty(dal.DevolveArtigosReferencia("DIS", false));
+            Assert.Equal(23m, Assert.Single(dal.DevolveArtigosReferencia("DIS-20", true)).TaxaIva);
+            Assert.Empty(dal.DevolveArtigosReferencia("DIS-20", false));
             Assert.Equal("Castrol", dal.DevolveRegistoInNumero(oleo).teMarca_Descricao);
             Assert.Equal(discos, dal.DevolveArtigoGenerico(discos, ficheiro).inNumero);
+        }
+
+        [Fact]
+        public void TecdocAutoCompleteEOrdenacaoPelaReferencia()
+        {
+            var tecdoc = dal.DevolveRegisto_Tecdoc(55, "0986");
+            Assert.Equal(ventilado, tecdoc.inNumero);
+            Assert.Equal(23m, tecdoc.nmTaxaIva);
+            Assert.Equal("Textar", Assert.Single(dal.DevolveArtigosTecdoc()).teMarca_Descricao);
+            Assert.Equal(55, Assert.Single(dal.DevolveArtigoTecdoc("09 86", 0)).inTecDoc);
+            Assert.Equal(ventilado, Assert.Single(dal.DevolveArtigosAlterados()).inNumero);
+
+            Assert.Equal(oleo, Assert.Single(dal.DevolveRegistos_AutoComplete("OLE-5W", false, 1)).inNumero);
+            Assert.Equal(ventilado, Assert.Single(dal.DevolveRegistos_AutoComplete("789123", false, 1)).inNumero);
+            var v2 = dal.DevolveRegistosV2(0, "DIS-2", null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+                null, true, null, null, null, null, null, null, null, null, ficheiro, null, null, out _, true);
+            Assert.Equal(new[] { ventilado, discos }, v2.Select(a => a.inNumero));
         }
 
         [Fact]
