@@ -31,11 +31,11 @@ namespace Dal.Tests.Zensazo1
         [Fact]
         public void AlteraRegisto_GravaONumerador()
         {
-            var vfa = Assert.Single(dal.DevolveRegistosNumeradores("VFA", ficheiro));
-            vfa.inNumerador = 5;
-            vfa.teFiliais_Numeradores = "1;5";
-            Assert.True(dal.AlteraRegisto(vfa, out var mensagem), mensagem);
-            var lido = Assert.Single(dal.DevolveRegistos("VFA", ficheiro));
+            var vgr = Assert.Single(dal.DevolveRegistosNumeradores("VGR", ficheiro));
+            vgr.inNumerador = 5;
+            vgr.teFiliais_Numeradores = "1;5";
+            Assert.True(dal.AlteraRegisto(vgr, out var mensagem), mensagem);
+            var lido = Assert.Single(dal.DevolveRegistos("VGR", ficheiro));
             Assert.Equal(5, lido.inNumerador);
             Assert.Equal("1;5", lido.teFiliais_Numeradores);
         }
