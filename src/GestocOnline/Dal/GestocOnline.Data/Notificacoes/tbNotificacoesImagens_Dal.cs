@@ -1,5 +1,6 @@
 using Dal.GestocOnline.Model.Notificacoes;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 
 

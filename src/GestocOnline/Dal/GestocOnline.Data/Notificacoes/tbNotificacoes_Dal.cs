@@ -1,6 +1,7 @@
 using Dal.GestocOnline.Model.Notificacoes;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 
 

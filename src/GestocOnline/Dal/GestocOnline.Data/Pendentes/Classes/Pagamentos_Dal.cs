@@ -3,6 +3,7 @@ using Dal.GestocOnline.Data.Pendentes.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
 using System.Linq;
 using System.Text;
 

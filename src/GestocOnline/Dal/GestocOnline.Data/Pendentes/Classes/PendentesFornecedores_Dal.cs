@@ -2,6 +2,7 @@ using Dal.GestocOnline.Data.Pendentes.Interfaces;
 using Dal.GestocOnline.Model.Pendentes;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
 using System.Linq;
 using System.Text;
 

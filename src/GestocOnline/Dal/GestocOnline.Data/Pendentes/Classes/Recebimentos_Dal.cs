@@ -3,6 +3,7 @@ using Dal.GestocOnline.Model.Pendentes;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
 using System.Linq;
 using System.Text;
 
