@@ -56,7 +56,7 @@ namespace Dal.ZensazoOnline.Data.Documentacao.Classes
             }
             if (!string.IsNullOrEmpty(nome))
             {
-                where = " AND tbDocumentacao.Designacao LIKE '%' + @Designacao + '%'";
+                where += " AND tbDocumentacao.Designacao LIKE '%' + @Designacao + '%'";
                 parametrosSqls.Add(new Connection.ParametrosSql("@Designacao", nome.Trim()));
             }
             query = query.Replace("##WHERE##", where);

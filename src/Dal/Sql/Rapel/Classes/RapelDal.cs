@@ -92,16 +92,16 @@ namespace Dal.GestocOnline.Data.Rapel.Classes {
             var exc = "";
             foreach (global::Model.Gestoc.tbRapel_Excecao_Model excecao in listaExcecoes) {
                 if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inArtigo_Grupo != " + inArtigoGrupo;
+                    exc += " AND tbArtigos.inArtigo_Grupo != " + excecao.inArtigo_Grupo;
                 }
-                if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inFamilia != " + inFamilia;
+                if (excecao.inFamilia > 0) {
+                    exc += " AND tbArtigos.inFamilia != " + excecao.inFamilia;
                 }
-                if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inSubFamilia != " + inSubFamilia;
+                if (excecao.inSubFamilia > 0) {
+                    exc += " AND tbArtigos.inSubFamilia != " + excecao.inSubFamilia;
                 }
-                if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inMarca != " + inMarca;
+                if (excecao.inMarca > 0) {
+                    exc += " AND tbArtigos.inMarca != " + excecao.inMarca;
                 }
             }
             mySql = mySql.Replace("@excecao", exc);
@@ -174,16 +174,16 @@ namespace Dal.GestocOnline.Data.Rapel.Classes {
             var exc = "";
             foreach (global::Model.Gestoc.tbRapel_Excecao_Model excecao in listaExcecoes) {
                 if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inArtigo_Grupo != " + inArtigoGrupo;
+                    exc += " AND tbArtigos.inArtigo_Grupo != " + excecao.inArtigo_Grupo;
                 }
-                if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inFamilia != " + inFamilia;
+                if (excecao.inFamilia > 0) {
+                    exc += " AND tbArtigos.inFamilia != " + excecao.inFamilia;
                 }
-                if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inSubFamilia != " + inSubFamilia;
+                if (excecao.inSubFamilia > 0) {
+                    exc += " AND tbArtigos.inSubFamilia != " + excecao.inSubFamilia;
                 }
-                if (excecao.inArtigo_Grupo > 0) {
-                    exc += "AND tbArtigos.inMarca != " + inMarca;
+                if (excecao.inMarca > 0) {
+                    exc += " AND tbArtigos.inMarca != " + excecao.inMarca;
                 }
             }
             mySql = mySql.Replace("@excecao", exc);

@@ -43,7 +43,7 @@ namespace Dal.GestocOnline.Model.Artigos
         public tbPesquisasClientes_Model(DataRow row)
         {
             this.Id = int.Parse(row["Id"].ToString());
-            this.IdCliente = int.Parse(row["Id"].ToString());
+            this.IdCliente = int.Parse(row["IdCliente"].ToString());
             this.UtilizadorPesquisa = row["UtilizadorPesquisa"].ToString();
             this.NomeCliente = row["NomeCliente"].ToString();
             this.TermoPesquisa = row["TermoPesquisa"].ToString();
