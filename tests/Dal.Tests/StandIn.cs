@@ -27,12 +27,11 @@ namespace Dal.Tests
                 raiz = raiz.Parent;
             var dll = Path.Combine(raiz.FullName, "stubs", "SqlServerStandIn", "bin", configuracao, "net10.0", "SqlServerStandIn.dll");
 
-            var processo = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --port 0 --schema \"" + Ficheiro("Database/Zensazo.sql") + "\"")
+            var processo = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --port 0 --schema \"" + Ficheiro("Database/Zensazo.sql") + "\" --parent " + Process.GetCurrentProcess().Id)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { processo.Kill(); } catch { } };
 
             string linha;
             while ((linha = processo.StandardOutput.ReadLine()) != null)
