@@ -14,7 +14,7 @@ namespace Dal.Tests.Online
         {
             IdEncomendasTemp_Cab = cabecalho, IdLinha = linha, IdProduto = 100 + linha, Referencia = "REF" + linha, Designacao = "Artigo " + linha,
             IdArmazem = 1, Quantidade = 2, PrecoUni = 12.5m, PrecoUniDescontado = 11.25m, DscPrimeiro = 10, TaxaIva = 23,
-            TotalLiquido = 22.5m, Total = 27.675m, Matricula = "AA-00-BB", Diversos = true, PrecoCompra = 7.3m
+            TotalLiquido = 22.5m, Total = 27.675m, Matricula = "AA-00-BB", Diversos = true, PrecoCompra = 7.3m, DescCompra = 5
         };
 
         [Fact]
@@ -31,6 +31,7 @@ namespace Dal.Tests.Online
             Assert.Equal("AA-00-BB", linhas[0].Matricula);
             Assert.True(linhas[0].Diversos);
             Assert.Equal(7.3m, linhas[0].PrecoCompra);
+            Assert.Equal(5m, linhas[0].DescCompra);
 
             var segunda = Assert.Single(dal.DevolveRegistos(1, new int?[] { 2 }, ficheiro));
             segunda.Quantidade = 5;

@@ -96,6 +96,7 @@ namespace Dal.GestocOnline.Model.Encomendas
             this.Peso = decimal.Parse(dataRow["Peso"].ToString());
             this.Diversos = dataRow["Diversos"].ToString() == "True";
             this.PrecoCompra = decimal.Parse(dataRow["PrecoCompra"].ToString());
+            this.DescCompra = decimal.Parse(dataRow["DescCompra"].ToString());
         }
 
         public int IdEncomendasTemp_Cab { get; set; }
