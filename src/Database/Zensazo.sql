@@ -235,20 +235,20 @@ CREATE TABLE tbContactos_Prospecao (
 );
 
 CREATE TABLE tbFuncionarios (
-    byCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(100) NULL,
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL,
     loVendedor bit NULL,
     loInactivo bit NULL
 );
 
 CREATE TABLE tbClientes (
     inCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(100) NULL
+    teNome nvarchar(255) NULL
 );
 
 CREATE TABLE tbFornecedores (
     inCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(100) NULL
+    teNome nvarchar(255) NULL
 );
 
 CREATE TABLE tbArtigos (

@@ -9,7 +9,7 @@ SELECT tbCCCliPendentes.teDocTipo
       ,tbCCCliPendentes.moPendente
       ,tbCCCliPendentes.inCliente
       ,tbCCCliPendentes.inEntidade
-      ,SUM(tbCCCliPendentes.moPendente) OVER (ORDER BY tbCCCliPendentes.dhDatEmissao, tbCCCliPendentes.inDocNumero) AS acumulado
+      ,SUM(tbCCCliPendentes.moPendente) OVER (ORDER BY tbCCCliPendentes.dhDatEmissao, tbCCCliPendentes.teDocTipo, tbCCCliPendentes.inDocNumero) AS acumulado
       ,DATEDIFF(day, tbCCCliPendentes.dhDatVencimento, GETDATE()) AS ndias
       ,COUNT(*) OVER () AS total
 FROM tbCCCliPendentes
@@ -23,4 +23,4 @@ WHERE tbCCCliPendentes.moPendente <> 0
  @estados
  @inCliente
  @documentos
-ORDER BY tbCCCliPendentes.dhDatEmissao, tbCCCliPendentes.inDocNumero
+ORDER BY tbCCCliPendentes.dhDatEmissao, tbCCCliPendentes.teDocTipo, tbCCCliPendentes.inDocNumero
