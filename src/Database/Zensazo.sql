@@ -15,6 +15,327 @@ CREATE TABLE tbSlides (
 
 -- ==== online ====
 
+CREATE TABLE tbNotificacoes (
+    Id int NOT NULL PRIMARY KEY,
+    Data datetime NULL,
+    Observacoes nvarchar(max) NULL,
+    UtilizadorCriacao nvarchar(50) NULL
+);
+
+CREATE TABLE tbNotificacoesImagens (
+    Id int NOT NULL PRIMARY KEY,
+    IdNotificacao int NULL,
+    Imagem nvarchar(255) NULL
+);
+
+CREATE TABLE tbNotificacoesUtilizadores (
+    Id int NOT NULL PRIMARY KEY,
+    IdNotificacao int NULL,
+    IdUtilizador nvarchar(50) NULL,
+    Data datetime NULL
+);
+
+CREATE TABLE tbTipoAnexo (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Designacao nvarchar(100) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbDocumentacao (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdTipoAnexo int NULL,
+    Designacao nvarchar(100) NULL,
+    Ordem int NULL,
+    Caminho nvarchar(255) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbGruposUtilizadores (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CodigoSoftware nvarchar(50) NULL,
+    Designacao nvarchar(100) NULL,
+    TipoEntidade int NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbGruposUtilizadoresPaginas (
+    IdGrupoUtilizador int NOT NULL,
+    PaginaController nvarchar(50) NOT NULL,
+    PaginaPagina nvarchar(250) NOT NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    PRIMARY KEY (IdGrupoUtilizador, PaginaController, PaginaPagina)
+);
+
+CREATE TABLE tbPaginas (
+    Controller nvarchar(50) NOT NULL,
+    Pagina nvarchar(250) NOT NULL,
+    DesignacaoPagina nvarchar(100) NULL,
+    Menu nvarchar(50) NULL,
+    TextoMenu nvarchar(100) NULL,
+    OrdemMenu int NULL,
+    PRIMARY KEY (Controller, Pagina)
+);
+
+CREATE TABLE tbUtilizadores (
+    IdGrupoUtilizador int NULL,
+    Utilizador nvarchar(50) NOT NULL PRIMARY KEY,
+    SenhaAcesso nvarchar(255) NULL,
+    ChaveDesbloqueio nvarchar(50) NULL,
+    ChaveAplicacao nvarchar(50) NULL,
+    TipoEntidade int NULL,
+    IdOperador int NULL,
+    IdVendedor int NULL,
+    IdCliente int NULL,
+    IdUltimoArmazem int NULL,
+    UltimoAcesso datetime NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    Email nvarchar(255) NULL,
+    MostraPendentes bit NULL,
+    IdArmazem int NULL,
+    Termos bit NULL,
+    DataTermos datetime NULL
+);
+
+CREATE TABLE tbUtilizadoresHistricoAcessos (
+    Id nvarchar(50) NOT NULL PRIMARY KEY,
+    GrupoUtilizador nvarchar(50) NULL,
+    Utilizador nvarchar(50) NULL,
+    IpExterno nvarchar(50) NULL,
+    IpInterno nvarchar(50) NULL,
+    DataAcesso datetime NULL,
+    NomeComputador nvarchar(50) NULL,
+    Resultado nvarchar(50) NULL
+);
+
+CREATE TABLE tbPesquisasClientes (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdCliente int NULL,
+    UtilizadorPesquisa nvarchar(50) NULL,
+    NomeCliente nvarchar(255) NULL,
+    TermoPesquisa nvarchar(255) NULL,
+    Data datetime NULL,
+    Comprado bit NULL,
+    Existe bit NULL,
+    NumeroRegistos int NULL
+);
+
+CREATE TABLE tbEncomendasTemp_Cab (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Utilizador nvarchar(50) NULL,
+    IdCliente int NULL,
+    TipoDocumento nvarchar(10) NULL,
+    Nome nvarchar(255) NULL,
+    Morada nvarchar(255) NULL,
+    LocalidadePostal nvarchar(100) NULL,
+    CodigoPostal nvarchar(20) NULL,
+    Nif nvarchar(20) NULL,
+    IdTipo int NULL,
+    IdVendedor int NULL,
+    IdArmazem int NULL
+);
+
+CREATE TABLE tbEncomendasTemp_Lin (
+    IdEncomendasTemp_Cab int NOT NULL,
+    IdLinha int NOT NULL,
+    IdProduto int NULL,
+    IdProdutoAssociado int NULL,
+    Referencia nvarchar(50) NULL,
+    Designacao nvarchar(255) NULL,
+    IdArmazem int NULL,
+    Quantidade decimal(18,4) NULL,
+    PrecoUni decimal(18,4) NULL,
+    PrecoUniDescontado decimal(18,4) NULL,
+    PrecoUniComIva decimal(18,4) NULL,
+    DscCliente decimal(18,4) NULL,
+    TotalDscClienteUni decimal(18,4) NULL,
+    TotalDscCliente decimal(18,4) NULL,
+    DscPrimeiro decimal(18,4) NULL,
+    TotalPrimeiroDscUni decimal(18,4) NULL,
+    TotalPrimeiroDsc decimal(18,4) NULL,
+    DscSegundo decimal(18,4) NULL,
+    TotalDscSegundoUni decimal(18,4) NULL,
+    TotalDscSegundo decimal(18,4) NULL,
+    DscTerceiro decimal(18,4) NULL,
+    TotalDscTerceiroUni decimal(18,4) NULL,
+    TotalDscTerceiro decimal(18,4) NULL,
+    DscQuarto decimal(18,4) NULL,
+    TotalDscQuartoUni decimal(18,4) NULL,
+    TotalDscQuarto decimal(18,4) NULL,
+    DscQuinto decimal(18,4) NULL,
+    TotalDscQuintoUni decimal(18,4) NULL,
+    TotalDscQuinto decimal(18,4) NULL,
+    TotalIliquido decimal(18,4) NULL,
+    PercentagemDescontosLin decimal(18,4) NULL,
+    PercentagemDescontosTot decimal(18,4) NULL,
+    TotalDescontos decimal(18,4) NULL,
+    TotalLiquido decimal(18,4) NULL,
+    TaxaIva decimal(18,4) NULL,
+    TotalIvaUn decimal(18,4) NULL,
+    TotalIva decimal(18,4) NULL,
+    Total decimal(18,4) NULL,
+    Matricula nvarchar(20) NULL,
+    Peso decimal(18,4) NULL,
+    Referencia2 nvarchar(50) NULL,
+    Diversos bit NULL,
+    PrecoCompra decimal(18,4) NULL,
+    DescCompra decimal(18,4) NULL,
+    PRIMARY KEY (IdEncomendasTemp_Cab, IdLinha)
+);
+
+CREATE TABLE tbContactos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL,
+    teSegundo_Nome nvarchar(100) NULL,
+    teMorada nvarchar(255) NULL,
+    teLocalidade nvarchar(100) NULL,
+    teCodigo_Postal nvarchar(20) NULL,
+    teTelefone nvarchar(20) NULL,
+    teFax nvarchar(20) NULL,
+    teEmail nvarchar(100) NULL,
+    teSite nvarchar(100) NULL,
+    teSms nvarchar(20) NULL,
+    teContacto_Preferencial nvarchar(50) NULL,
+    teZona nvarchar(50) NULL,
+    teSubZona nvarchar(50) NULL,
+    teCategoria nvarchar(50) NULL,
+    teGestor nvarchar(50) NULL,
+    teContacto nvarchar(100) NULL,
+    teNib nvarchar(50) NULL,
+    teActividade nvarchar(100) NULL,
+    teContribuinte nvarchar(20) NULL,
+    teVendedor nvarchar(50) NULL,
+    teObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbContactos_Prospecao (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inContacto int NULL,
+    teCondicao nvarchar(100) NULL,
+    loEstado bit NULL,
+    teObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbFuncionarios (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL,
+    loVendedor bit NULL,
+    loInactivo bit NULL
+);
+
+CREATE TABLE tbClientes (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL
+);
+
+CREATE TABLE tbFornecedores (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL
+);
+
+CREATE TABLE tbArtigos (
+    inNumero int NOT NULL PRIMARY KEY,
+    teReferencia nvarchar(50) NULL,
+    teDesignacao nvarchar(255) NULL,
+    inArtigo_Grupo int NULL,
+    inFamilia int NULL,
+    inSubFamilia int NULL,
+    inMarca int NULL,
+    nuStock_Real decimal(18,4) NULL,
+    moPreco_Custo decimal(18,4) NULL,
+    moPreco_Custo_Medio decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendas_Cabecalhos (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inEntidade int NULL,
+    dhData_Emissao datetime NULL,
+    dhData_Vencimento datetime NULL,
+    inEstado int NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE tbVendas_Linhas (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inNumero_Linha int NOT NULL,
+    inArtigo int NULL,
+    dhData datetime NULL,
+    nuQuantidade decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
+);
+
+CREATE TABLE tbCCCliDocumentos (
+    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbCCCliPendentes (
+    teDocTipo nvarchar(10) NOT NULL,
+    inDocNumero int NOT NULL,
+    inEntidade int NULL,
+    inCliente int NULL,
+    dhDatEmissao datetime NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Execucao datetime NULL,
+    moValor decimal(18,4) NULL,
+    moLiquido decimal(18,4) NULL,
+    moPendente decimal(18,4) NULL,
+    PRIMARY KEY (teDocTipo, inDocNumero)
+);
+
+CREATE TABLE tbCCCliHistorico (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocTipo nvarchar(10) NULL,
+    inDocNumero int NULL,
+    inEntidade int NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    moCredito decimal(18,4) NULL
+);
+
+CREATE TABLE tbCCForPendentes (
+    teDocTipo nvarchar(10) NOT NULL,
+    inDocNumero int NOT NULL,
+    inEntidade int NULL,
+    dhDatVencimento datetime NULL,
+    moValor decimal(18,4) NULL,
+    moPendente decimal(18,4) NULL,
+    PRIMARY KEY (teDocTipo, inDocNumero)
+);
+
+CREATE TABLE tbCCForHistorico (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocTipo nvarchar(10) NULL,
+    inDocNumero int NULL,
+    inEntidade int NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    moDebito decimal(18,4) NULL
+);
+
 
 -- ==== portal ====
 
@@ -47,15 +368,11 @@ CREATE TABLE tbArmazens_Fornecedores_Internos (
     PRIMARY KEY (byArmazem, inFornecedor)
 );
 
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL,
+-- tbArtigos: declared above; the columns this area also names
+ALTER TABLE tbArtigos ADD
     byArmazem int NULL,
     byArtigo_Stock_Tipo int NULL,
     byIva int NULL,
-    inArtigo_Grupo int NULL,
-    inFamilia int NULL,
-    inMarca int NULL,
-    inSubFamilia int NULL,
     loCozinha bit NULL,
     loEcoValor bit NULL,
     loInactivo bit NULL,
@@ -64,8 +381,6 @@ CREATE TABLE tbArtigos (
     loStock bit NULL,
     loSuspenso bit NULL,
     loWeb_Destaque bit NULL,
-    moPreco_Custo decimal(18,4) NULL,
-    moPreco_Custo_Medio decimal(18,4) NULL,
     moPreco_Custo_Ultimo decimal(18,4) NULL,
     moPreco_Primeiro decimal(18,4) NULL,
     moPreco_Revenda decimal(18,4) NULL,
@@ -75,11 +390,8 @@ CREATE TABLE tbArtigos (
     nuStock_Encomenda float NULL,
     nuStock_Maximo float NULL,
     nuStock_Minimo float NULL,
-    nuStock_Real float NULL,
     teCodigo_Barras nvarchar(255) NULL,
-    teDesignacao nvarchar(255) NULL,
     teMarca_Descricao nvarchar(255) NULL,
-    teReferencia nvarchar(255) NULL,
     teReferencia_Primeira nvarchar(255) NULL,
     teReferencia_Quarta nvarchar(255) NULL,
     teReferencia_Quinta nvarchar(255) NULL,
@@ -184,9 +496,7 @@ CREATE TABLE tbArtigos (
     teWeb_Tag_Descricao nvarchar(255) NULL,
     teWeb_Tag_Palavra_Chave nvarchar(255) NULL,
     teWeb_Tag_Produto nvarchar(255) NULL,
-    teWeb_Tag_Titulo nvarchar(255) NULL,
-    PRIMARY KEY (inNumero)
-);
+    teWeb_Tag_Titulo nvarchar(255) NULL;
 
 CREATE TABLE tbArtigos_Arrumo (
     byArmazem int NOT NULL,
@@ -281,13 +591,12 @@ CREATE TABLE tbCategorias (
     PRIMARY KEY (teCodigo)
 );
 
-CREATE TABLE tbCCCliDocumentos (
-    teCodigo nvarchar(50) NOT NULL,
+-- tbCCCliDocumentos: declared above; the columns this area also names
+ALTER TABLE tbCCCliDocumentos ADD
     teIntegracao_Interna_Documentos nvarchar(255) NULL,
     inNumerador int NULL,
     teFiliais_Numeradores nvarchar(255) NULL,
     teNumExterno nvarchar(255) NULL,
-    teDescricao nvarchar(255) NULL,
     loComercial bit NULL,
     tePerfis nvarchar(255) NULL,
     byAmbito int NULL,
@@ -302,9 +611,7 @@ CREATE TABLE tbCCCliDocumentos (
     inOrdem int NULL,
     byTipo int NULL,
     loCredito_Limite bit NULL,
-    teTipo_Conta nvarchar(255) NULL,
-    PRIMARY KEY (teCodigo)
-);
+    teTipo_Conta nvarchar(255) NULL;
 
 CREATE TABLE tbCCCliDocumentosLock (
     teCodigo nvarchar(50) NOT NULL,
@@ -312,14 +619,11 @@ CREATE TABLE tbCCCliDocumentosLock (
     PRIMARY KEY (teCodigo)
 );
 
-CREATE TABLE tbCCCliHistorico (
+-- tbCCCliHistorico: declared above; the columns this area also names
+ALTER TABLE tbCCCliHistorico ADD
     byFilial int NULL,
     dhDatEmissao datetime NULL,
-    dhDatVencimento datetime NULL,
     inCliente int NULL,
-    inDocNumero int NULL,
-    inEntidade int NULL,
-    teDocTipo nvarchar(255) NULL,
     byConPagamento int NULL,
     byFuncionario int NULL,
     byLetSeccao int NULL,
@@ -327,7 +631,6 @@ CREATE TABLE tbCCCliHistorico (
     byRubrica int NULL,
     byTipo int NULL,
     dhData_Execucao datetime NULL,
-    dhData_Liquidacao datetime NULL,
     dhData_Transferencia datetime NULL,
     inComplementar_Numero int NULL,
     inContrapartida_Numero int NULL,
@@ -346,7 +649,6 @@ CREATE TABLE tbCCCliHistorico (
     loPredatados bit NULL,
     meImprimir nvarchar(max) NULL,
     moBruto decimal(18,4) NULL,
-    moCredito decimal(18,4) NULL,
     moDebito decimal(18,4) NULL,
     moDesValor decimal(18,4) NULL,
     moLiquido decimal(18,4) NULL,
@@ -367,8 +669,7 @@ CREATE TABLE tbCCCliHistorico (
     teLetTipo nvarchar(255) NULL,
     teOperador_Chave nvarchar(255) NULL,
     teOperador_Nome nvarchar(255) NULL,
-    teValor_Extenso nvarchar(255) NULL
-);
+    teValor_Extenso nvarchar(255) NULL;
 
 CREATE TABLE tbCCCliLinhas (
     teCabTipo nvarchar(50) NOT NULL,
@@ -380,32 +681,22 @@ CREATE TABLE tbCCCliLinhas (
     PRIMARY KEY (teCabTipo, inCabNumero, inLinha)
 );
 
-CREATE TABLE tbCCCliPendentes (
+-- tbCCCliPendentes: declared above; the columns this area also names
+ALTER TABLE tbCCCliPendentes ADD
     byFilial int NULL,
     byTipo int NULL,
-    dhDatEmissao datetime NULL,
-    dhDatVencimento datetime NULL,
-    dhData_Execucao datetime NULL,
-    inDocNumero int NULL,
-    inEntidade int NULL,
-    teDocTipo nvarchar(255) NULL,
     bySeccao int NULL,
-    inCliente int NULL,
     inMoeda int NULL,
     inOrdem int NULL,
     loLetras bit NULL,
     loPredatados bit NULL,
     loSeleccionado bit NULL,
-    moLiquido decimal(18,4) NULL,
     moPago decimal(18,4) NULL,
-    moPendente decimal(18,4) NULL,
-    moValor decimal(18,4) NULL,
     nuCambio float NULL,
     teConta nvarchar(255) NULL,
     teDescricao nvarchar(255) NULL,
     teDocNumExterno nvarchar(255) NULL,
-    teDocumentos_Liquidacao nvarchar(255) NULL
-);
+    teDocumentos_Liquidacao nvarchar(255) NULL;
 
 CREATE TABLE tbCCForDocumentos (
     teCodigo nvarchar(50) NOT NULL,
@@ -424,25 +715,22 @@ CREATE TABLE tbCCForDocumentosLock (
     PRIMARY KEY (teCodigo)
 );
 
-CREATE TABLE tbCCForHistorico (
+-- tbCCForHistorico: declared above; the columns this area also names
+ALTER TABLE tbCCForHistorico ADD
     byFilial int NULL,
     dhDatEmissao datetime NULL,
     inFornecedor int NULL,
     teDescricao nvarchar(255) NULL,
-    teDocTipo nvarchar(255) NULL,
     byConPagamento int NULL,
     byFuncionario int NULL,
     byLetSeccao int NULL,
     byOperador_Numero int NULL,
     byRubrica int NULL,
     byTipo int NULL,
-    dhDatVencimento datetime NULL,
     dhData_Execucao datetime NULL,
-    dhData_Liquidacao datetime NULL,
     dhData_Transferencia datetime NULL,
     inComplementar_Numero int NULL,
     inContrapartida_Numero int NULL,
-    inDocNumero int NULL,
     inExportacao int NULL,
     inLetNumero int NULL,
     inMoeda int NULL,
@@ -459,7 +747,6 @@ CREATE TABLE tbCCForHistorico (
     meImprimir nvarchar(max) NULL,
     moBruto decimal(18,4) NULL,
     moCredito decimal(18,4) NULL,
-    moDebito decimal(18,4) NULL,
     moDesValor decimal(18,4) NULL,
     moLiquido decimal(18,4) NULL,
     moTotal decimal(18,4) NULL,
@@ -475,18 +762,15 @@ CREATE TABLE tbCCForHistorico (
     teLetTipo nvarchar(255) NULL,
     teOperador_Chave nvarchar(255) NULL,
     teOperador_Nome nvarchar(255) NULL,
-    teValor_Extenso nvarchar(255) NULL
-);
+    teValor_Extenso nvarchar(255) NULL;
 
-CREATE TABLE tbCCForPendentes (
+-- tbCCForPendentes: declared above; the columns this area also names
+ALTER TABLE tbCCForPendentes ADD
     byFilial int NULL,
     byTipo int NULL,
     dhDatEmissao datetime NULL,
     dhData_Execucao datetime NULL,
-    teDocTipo nvarchar(255) NULL,
     bySeccao int NULL,
-    dhDatVencimento datetime NULL,
-    inDocNumero int NULL,
     inFornecedor int NULL,
     inMoeda int NULL,
     inOrdem int NULL,
@@ -495,14 +779,11 @@ CREATE TABLE tbCCForPendentes (
     loSeleccionado bit NULL,
     moLiquido decimal(18,4) NULL,
     moPago decimal(18,4) NULL,
-    moPendente decimal(18,4) NULL,
-    moValor decimal(18,4) NULL,
     nuCambio float NULL,
     teConta nvarchar(255) NULL,
     teDescricao nvarchar(255) NULL,
     teDocNumExterno nvarchar(255) NULL,
-    teDocumentos_Liquidacao nvarchar(255) NULL
-);
+    teDocumentos_Liquidacao nvarchar(255) NULL;
 
 CREATE TABLE tbCCOutDocumentos (
     teCodigo nvarchar(50) NOT NULL,
@@ -573,8 +854,8 @@ CREATE TABLE tbCentros_Custo (
     PRIMARY KEY (inCodigo)
 );
 
-CREATE TABLE tbClientes (
-    inCodigo int NOT NULL,
+-- tbClientes: declared above; the columns this area also names
+ALTER TABLE tbClientes ADD
     byVendedor int NULL,
     dhAlteracao_Data datetime NULL,
     dhData_Criacao datetime NULL,
@@ -584,7 +865,6 @@ CREATE TABLE tbClientes (
     teContacto nvarchar(255) NULL,
     teContribuinte nvarchar(255) NULL,
     teNIB nvarchar(255) NULL,
-    teNome nvarchar(255) NULL,
     teSMS nvarchar(255) NULL,
     teSegundo_Nome nvarchar(255) NULL,
     teTelefone nvarchar(255) NULL,
@@ -657,9 +937,7 @@ CREATE TABLE tbClientes (
     teSexo nvarchar(255) NULL,
     teSite nvarchar(255) NULL,
     teWeb_Email nvarchar(255) NULL,
-    teWeb_Senha nvarchar(255) NULL,
-    PRIMARY KEY (inCodigo)
-);
+    teWeb_Senha nvarchar(255) NULL;
 
 CREATE TABLE tbClientes_Contactos (
     inCodigo int NOT NULL,
@@ -818,8 +1096,8 @@ CREATE TABLE tbCompras_Linhas (
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
 );
 
-CREATE TABLE tbContactos (
-    inCodigo int NOT NULL,
+-- tbContactos: declared above; the columns this area also names
+ALTER TABLE tbContactos ADD
     inCliente int NULL,
     byContacto_Preferencial int NULL,
     bySubZona int NULL,
@@ -834,21 +1112,8 @@ CREATE TABLE tbContactos (
     loInactivo bit NULL,
     loPrincipal bit NULL,
     meObservacoes nvarchar(max) NULL,
-    teCategoria nvarchar(255) NULL,
-    teContacto nvarchar(255) NULL,
-    teContribuinte nvarchar(255) NULL,
-    teFax nvarchar(255) NULL,
     teFuncao nvarchar(255) NULL,
-    teMail nvarchar(255) NULL,
-    teMorada nvarchar(255) NULL,
-    teNIB nvarchar(255) NULL,
-    teNome nvarchar(255) NULL,
-    teSMS nvarchar(255) NULL,
-    teSegundo_Nome nvarchar(255) NULL,
-    teSite nvarchar(255) NULL,
-    teTelefone nvarchar(255) NULL,
-    PRIMARY KEY (inCodigo)
-);
+    teMail nvarchar(255) NULL;
 
 CREATE TABLE tbEmpresas (
     byCodigo int NOT NULL,
@@ -856,11 +1121,8 @@ CREATE TABLE tbEmpresas (
     PRIMARY KEY (byCodigo)
 );
 
-CREATE TABLE tbFornecedores (
-    inCodigo int NOT NULL,
-    teNome nvarchar(255) NULL,
-    PRIMARY KEY (inCodigo)
-);
+-- tbFornecedores: as declared above
+
 
 CREATE TABLE tbIva (
     byCodigo int NOT NULL,
@@ -888,20 +1150,15 @@ CREATE TABLE tbStocks (
     PRIMARY KEY (inArtigo, byArmazem)
 );
 
-CREATE TABLE tbVendas_Cabecalhos (
-    teDocumento_Tipo nvarchar(50) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    inEntidade int NULL,
+-- tbVendas_Cabecalhos: declared above; the columns this area also names
+ALTER TABLE tbVendas_Cabecalhos ADD
     teCodigo_Postal nvarchar(255) NULL,
     teEncomenda nvarchar(255) NULL,
     teLocalidade nvarchar(255) NULL,
     teMorada nvarchar(255) NULL,
     teNome nvarchar(255) NULL,
     teContribuinte nvarchar(255) NULL,
-    dhData_Emissao datetime NULL,
-    moTotal_Liquido decimal(18,4) NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
+    moTotal_Liquido decimal(18,4) NULL;
 
 
 -- ==== zensazo-2 ====

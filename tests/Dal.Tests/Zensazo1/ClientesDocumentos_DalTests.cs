@@ -7,7 +7,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class ClientesDocumentos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(ClientesDocumentos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(ClientesDocumentos_DalTests));
 
         private static void Venda(string tipo, int numero, decimal total, DateTime data) =>
             new Connection(cs).SetExecuta("INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, moTotal_Liquido, dhData_Emissao) VALUES (@tipo, @n, @t, @d)",

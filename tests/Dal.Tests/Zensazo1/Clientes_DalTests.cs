@@ -8,7 +8,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class Clientes_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(Clientes_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(Clientes_DalTests));
         private static string Q(string nome) => StandIn.Ficheiro("Querys/" + nome);
 
         static Clientes_DalTests()

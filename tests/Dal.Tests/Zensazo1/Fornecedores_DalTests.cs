@@ -8,7 +8,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class Fornecedores_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(Fornecedores_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(Fornecedores_DalTests));
         private static string Q(string nome) => StandIn.Ficheiro("Querys/" + nome);
 
         static Fornecedores_DalTests()

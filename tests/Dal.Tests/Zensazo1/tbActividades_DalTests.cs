@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbActividades_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbActividades_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbActividades_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbActividades_DevolveRegistos.sql");
 
         static tbActividades_DalTests() =>

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArmazens_Fornecedores_Internos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbArmazens_Fornecedores_Internos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbArmazens_Fornecedores_Internos_DalTests));
 
         [Fact]
         public void DevolveRegistos_FiltraPorArmazemEFornecedor()

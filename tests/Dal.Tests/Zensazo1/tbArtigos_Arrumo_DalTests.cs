@@ -7,7 +7,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_Arrumo_DalTests
     {
-        private readonly tbArtigos_Arrumo_Dal dal = new tbArtigos_Arrumo_Dal(StandIn.ConnectionString(nameof(tbArtigos_Arrumo_DalTests)));
+        private readonly tbArtigos_Arrumo_Dal dal = new tbArtigos_Arrumo_Dal(StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_Arrumo_DalTests)));
 
         [Fact]
         public void Arrumo_AdicionaLeAtualizaApaga()

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_Associados_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbArtigos_Associados_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_Associados_DalTests));
 
         [Fact]
         public void DevolveRegistos_AssociadosDoArtigoComReferencia()

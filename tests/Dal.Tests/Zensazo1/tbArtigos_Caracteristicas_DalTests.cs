@@ -7,7 +7,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_Caracteristicas_DalTests
     {
-        private readonly tbArtigos_Caracteristicas_Dal dal = new tbArtigos_Caracteristicas_Dal(StandIn.ConnectionString(nameof(tbArtigos_Caracteristicas_DalTests)));
+        private readonly tbArtigos_Caracteristicas_Dal dal = new tbArtigos_Caracteristicas_Dal(StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_Caracteristicas_DalTests)));
         private readonly string ficheiro = StandIn.Ficheiro("Querys/tbArtigos_Caracteristicas_DevolveRegistos.sql");
 
         [Fact]

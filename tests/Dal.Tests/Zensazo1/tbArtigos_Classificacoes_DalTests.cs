@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_Classificacoes_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbArtigos_Classificacoes_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_Classificacoes_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbArtigos_Classificacoes_DevolveRegistos.sql");
 
         static tbArtigos_Classificacoes_DalTests() =>

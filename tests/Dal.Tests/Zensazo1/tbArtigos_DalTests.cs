@@ -8,8 +8,8 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbArtigos_DalTests));
-        private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbArtigos_DevolveRegistos.sql");
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_DalTests));
+        private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbArtigos_Comercial_DevolveRegistos.sql");
         private static readonly tbArtigos_Dal dal = new tbArtigos_Dal(cs);
         private static readonly int pastilhas, discos, oleo, ventilado;
 

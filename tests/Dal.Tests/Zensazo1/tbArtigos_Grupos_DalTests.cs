@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_Grupos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbArtigos_Grupos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_Grupos_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbArtigos_Grupos_DevolveRegistos.sql");
 
         static tbArtigos_Grupos_DalTests() =>

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbArtigos_Relacionados_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbArtigos_Relacionados_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbArtigos_Relacionados_DalTests));
 
         [Fact]
         public void DevolveRegistos_RelacionadosDoArtigo()

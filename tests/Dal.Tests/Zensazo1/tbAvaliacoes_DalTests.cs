@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbAvaliacoes_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbAvaliacoes_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbAvaliacoes_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbAvaliacoes_DevolveRegistos.sql");
 
         static tbAvaliacoes_DalTests() =>

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCCliDocumentos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCCliDocumentos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCCliDocumentos_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCCliDocumentos_DevolveRegistos.sql");
         private static readonly tbCCCliDocumentos_Dal dal = new tbCCCliDocumentos_Dal(cs);
 

@@ -9,7 +9,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCCliHistorico_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCCliHistorico_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCCliHistorico_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCCliHistorico_DevolveRegistos.sql");
         private static readonly tbCCCliHistorico_Dal dal = new tbCCCliHistorico_Dal(cs);
         // os acumulados só contam o ano corrente: as datas ficam todas neste ano

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCCliLinhas_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCCliLinhas_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCCliLinhas_DalTests));
 
         [Fact]
         public void DevolveRegistos_LinhasDoDocumento()

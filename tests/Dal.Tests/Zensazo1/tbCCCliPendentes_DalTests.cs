@@ -9,7 +9,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCCliPendentes_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCCliPendentes_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCCliPendentes_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCCliPendentes_DevolveRegistos.sql");
         private static readonly tbCCCliPendentes_Dal dal = new tbCCCliPendentes_Dal(cs);
 

@@ -5,7 +5,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCForDocumentos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCForDocumentos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCForDocumentos_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCForDocumentos_DevolveRegistos.sql");
         private static readonly tbCCForDocumentos_Dal dal = new tbCCForDocumentos_Dal(cs);
 

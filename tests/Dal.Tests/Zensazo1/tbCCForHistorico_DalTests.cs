@@ -9,7 +9,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCForHistorico_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCForHistorico_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCForHistorico_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCForHistorico_DevolveRegistos.sql");
         private static readonly tbCCForHistorico_Dal dal = new tbCCForHistorico_Dal(cs);
 

@@ -9,7 +9,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCForPendentes_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCForPendentes_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCForPendentes_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCForPendentes_DevolveRegistos.sql");
         private static readonly tbCCForPendentes_Dal dal = new tbCCForPendentes_Dal(cs);
 

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCOutDocumentos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCOutDocumentos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCOutDocumentos_DalTests));
 
         [Fact]
         public void Documentos_FiltraEAlteraNumerador()

@@ -8,7 +8,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCCOutHistorico_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCCOutHistorico_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCCOutHistorico_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCCOutHistorico_DevolveRegistos.sql");
         private static readonly tbCCOutHistorico_Dal dal = new tbCCOutHistorico_Dal(cs);
         private static readonly DateTime dia = new DateTime(2024, 5, 10);

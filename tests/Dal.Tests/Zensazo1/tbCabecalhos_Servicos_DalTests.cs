@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCabecalhos_Servicos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCabecalhos_Servicos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCabecalhos_Servicos_DalTests));
 
         [Fact]
         public void DevolveRegistos_FiltraPorDocumentoEServico()

@@ -7,7 +7,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCabecalhos_checklist_DalTests
     {
-        private readonly tbCabecalhos_checklist_Dal dal = new tbCabecalhos_checklist_Dal(StandIn.ConnectionString(nameof(tbCabecalhos_checklist_DalTests)));
+        private readonly tbCabecalhos_checklist_Dal dal = new tbCabecalhos_checklist_Dal(StandIn.ConnectionString("Zensazo1_" + nameof(tbCabecalhos_checklist_DalTests)));
         private readonly string ficheiro = StandIn.Ficheiro("Querys/tbCabecalhos_checklist_DevolveRegistos.sql");
 
         private tbCabecalhos_checklist_Model Parte(int numero, int parte, string obs) =>

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCanal_Venda_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCanal_Venda_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCanal_Venda_DalTests));
 
         [Fact]
         public void DevolveRegistos_FiltraPorCodigoEDescricao()

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCatalogacao_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCatalogacao_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCatalogacao_DalTests));
 
         [Fact]
         public void DevolveRegistos_FiltraPorCatalogoEArtigo()

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCatalogos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCatalogos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCatalogos_DalTests));
 
         [Fact]
         public void DevolveRegistos_FiltraPelasReferencias()

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCategorias_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCategorias_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCategorias_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCategorias_DevolveRegistos.sql");
 
         static tbCategorias_DalTests() =>

@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCentros_Custo_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCentros_Custo_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCentros_Custo_DalTests));
 
         [Fact]
         public void DevolveRegistos_TodosPorCodigo()

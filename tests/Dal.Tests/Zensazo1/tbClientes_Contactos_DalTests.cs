@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbClientes_Contactos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbClientes_Contactos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbClientes_Contactos_DalTests));
 
         [Fact]
         public void DevolveRegistos_ContactosDoClienteOuTodos()

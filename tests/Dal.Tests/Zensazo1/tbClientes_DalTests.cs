@@ -9,7 +9,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbClientes_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbClientes_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbClientes_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbClientes_DevolveRegistos.sql");
         private static readonly tbClientes_Dal dal = new tbClientes_Dal(cs);
         private static readonly int silva, sousa, antigo;

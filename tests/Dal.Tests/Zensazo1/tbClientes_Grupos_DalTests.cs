@@ -6,7 +6,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbClientes_Grupos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbClientes_Grupos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbClientes_Grupos_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbClientes_grupos_DevolveRegistos.sql");
 
         static tbClientes_Grupos_DalTests() =>

@@ -7,7 +7,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCodigo_Nomenclatura_DalTests
     {
-        private readonly tbCodigo_Nomenclatura_Dal dal = new tbCodigo_Nomenclatura_Dal(StandIn.ConnectionString(nameof(tbCodigo_Nomenclatura_DalTests)));
+        private readonly tbCodigo_Nomenclatura_Dal dal = new tbCodigo_Nomenclatura_Dal(StandIn.ConnectionString("Zensazo1_" + nameof(tbCodigo_Nomenclatura_DalTests)));
         private readonly string ficheiro = StandIn.Ficheiro("Querys/tbCodigo_Nomenclatura_DevolveRegistos.sql");
 
         [Fact]

@@ -7,7 +7,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCodigos_Postais_DalTests
     {
-        private readonly tbCodigos_Postais_Dal dal = new tbCodigos_Postais_Dal(StandIn.ConnectionString(nameof(tbCodigos_Postais_DalTests)));
+        private readonly tbCodigos_Postais_Dal dal = new tbCodigos_Postais_Dal(StandIn.ConnectionString("Zensazo1_" + nameof(tbCodigos_Postais_DalTests)));
         private readonly string ficheiro = StandIn.Ficheiro("Querys/tbCodigos_Postais_DevolveRegistos.sql");
 
         [Fact]

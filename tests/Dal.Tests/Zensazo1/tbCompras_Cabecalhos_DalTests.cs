@@ -9,7 +9,7 @@ namespace Dal.Tests.Zensazo1
 {
     public class tbCompras_Cabecalhos_DalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(tbCompras_Cabecalhos_DalTests));
+        private static readonly string cs = StandIn.ConnectionString("Zensazo1_" + nameof(tbCompras_Cabecalhos_DalTests));
         private static readonly string ficheiro = StandIn.Ficheiro("Querys/tbCompras_Cabecalhos_DevolveRegistos.sql");
         private static readonly tbCompras_Cabecalhos_Dal dal = new tbCompras_Cabecalhos_Dal(cs);
         private static readonly DateTime nada = DateTime.MinValue;

@@ -11,7 +11,7 @@ namespace Dal.Tests.Zensazo1
         [Fact]
         public void Contactos_NovoEFiltraPorNomeECliente()
         {
-            var dal = new tbContactos_Dal(StandIn.ConnectionString(nameof(tbContactos_DalTests)));
+            var dal = new tbContactos_Dal(StandIn.ConnectionString("Zensazo1_" + nameof(tbContactos_DalTests)));
             var ficheiro = StandIn.Ficheiro("Querys/tbContactos_DevolveRegistos.sql");
 
             var ana = dal.NovoContacto(new tbContactos_Model { teNome = "Ana Costa", inCliente = 4, teMail = "ana@oficina.pt", loPrincipal = true, dhData_Nascimento = new DateTime(1990, 2, 3) }, out var mensagem);
