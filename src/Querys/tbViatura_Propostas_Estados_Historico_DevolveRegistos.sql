@@ -1,0 +1,4 @@
+SELECT tbViatura_Propostas_Estados_Historico.*
+FROM tbViatura_Propostas_Estados_Historico
+WHERE 1 = 1 @inDoc_Numero @teDoc_Tipo @intEstado
+ORDER BY tbViatura_Propostas_Estados_Historico.dhData, tbViatura_Propostas_Estados_Historico.inCodigo
