@@ -617,7 +617,7 @@ CREATE TABLE tbVendas_Linhas (
     byCompras_Tipo tinyint NULL,
     byIntegracao_Tipo tinyint NULL,
     inEstado int NULL,
-    inCodigo int NULL,
+    inCodigo int IDENTITY(1,1) NOT NULL,
     inViatura int NULL,
     teComplementar_Serie nvarchar(255) NULL,
     byPosto_Integrador tinyint NULL,
@@ -996,7 +996,6 @@ CREATE TABLE tbVendas_Cabecalhos (
     teTelefone nvarchar(255) NULL,
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
-
 
 
 -- ==== zensazo-5 ====
