@@ -346,6 +346,7 @@ static class Translator
     {
         var list = stmt.Select(n => n.Clone()).ToList();
         Cleanup(list, ctx);
+        UpdateDerived(list);
         ctx.Aliases.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
@@ -677,6 +678,38 @@ static class Translator
         int e = j;
         while (e < l.Count && !l[e].IsAny("FROM", "INTO", "WHERE", "GROUP", "HAVING", "ORDER", "UNION", "EXCEPT", "INTERSECT", "OPTION", "FOR") && l[e].K != K.Semi) e++;
         return (j, e);
+    }
+
+    // UPDATE x SET x.c = e, ... FROM (SELECT ... FROM t ...) [AS] x [WHERE w]: SQL Server updates the rows of the one
+    // table under the derived table -> UPDATE t SET c = e, ... FROM (SELECT t.rowid AS __rowid, ... FROM t ...) AS x
+    // WHERE x.__rowid = t.rowid [AND (w)]
+    static void UpdateDerived(List<Node> l)
+    {
+        if (l.Count < 6 || !l[0].Is("UPDATE") || !l[1].IsName || !l[2].Is("SET")) return;
+        string x = l[1].Text;
+        int f = l.FindIndex(3, n => n.Is("FROM"));
+        if (f < 0 || f + 2 >= l.Count || l[f + 1].K != K.Group) return;
+        var sub = l[f + 1].Kids;
+        int a = l[f + 2].Is("AS") ? f + 3 : f + 2;
+        if (sub.Count < 4 || !sub[0].Is("SELECT") || sub[1].IsAny("DISTINCT", "TOP")
+            || a >= l.Count || !l[a].IsName || !l[a].Text.Equals(x, StringComparison.OrdinalIgnoreCase)) return;
+        int sf = sub.FindIndex(n => n.Is("FROM"));
+        if (sf < 0 || sf + 1 >= sub.Count || !sub[sf + 1].IsName || sub.Any(n => n.IsAny("JOIN", "UNION", "APPLY", "GROUP"))) return;
+        int e = sf + 2;
+        string q = sub[sf + 1].Text;
+        if (e < sub.Count && sub[e].Is("AS")) e++;
+        if (e < sub.Count && sub[e].IsName && !(sub[e].K == K.Word && Keywords.Contains(sub[e].Text))) q = sub[e++].Text;
+        if (e < sub.Count && !sub[e].IsAny("WHERE", "ORDER")) return;   // one table only
+        string t = sub[sf + 1].Text;
+        l[1] = new Node(K.Quoted, t);
+        for (int i = 3; i + 1 < f; i++)   // x.c = ... -> c = ...
+            if ((i == 3 || l[i - 1].K == K.Comma) && l[i].IsName && l[i].Text.Equals(x, StringComparison.OrdinalIgnoreCase) && l[i + 1].K == K.Dot) { l.RemoveRange(i, 2); f -= 2; a -= 2; }
+        sub.InsertRange(1, new[] { new Node(K.Quoted, q), new Node(K.Dot, "."), Node.Word("rowid"), Node.Word("AS"), Node.Word("__rowid"), new Node(K.Comma, ",") });
+        var rest = l.GetRange(a + 1, l.Count - a - 1);
+        l.RemoveRange(a + 1, l.Count - a - 1);
+        l.AddRange(new[] { Node.Word("WHERE"), new Node(K.Quoted, x), new Node(K.Dot, "."), Node.Word("__rowid"), new Node(K.Op, "="),
+            new Node(K.Quoted, t), new Node(K.Dot, "."), Node.Word("rowid") });
+        if (rest.Count > 1 && rest[0].Is("WHERE")) { l.Add(Node.Word("AND")); l.Add(Node.Grp(rest.GetRange(1, rest.Count - 1))); }
     }
 
     // SELECT ... INTO t FROM ... -> CREATE TABLE t AS SELECT ... FROM ...
