@@ -1146,7 +1146,7 @@ namespace Dal.Zensazo
                                "    ISNULL(tbVendas_Guias_Linhas.teDescricao, '') teDescricao, " +
                                "    ISNULL(tbVendas_Guias_Linhas.nuQuantidade, 0) nuQuantidade " +
                                "FROM tbVendas_Guias_Linhas (nolock) " +
-                               string.Format("WHERE tbVendas_Guias_Linhas.teEncomenda_Tipo=@teEncomenda_Tipo AND tbVendas_Guias_Linhas.inEncomenda_Numero={0} AND REPLACE(tbVendas_Guias_Linhas.teProcesso, '-', '')=@matricula", inGuia_Numero);
+                               string.Format("WHERE tbVendas_Guias_Linhas.teGuia_Tipo=@teEncomenda_Tipo AND tbVendas_Guias_Linhas.inGuia_Numero={0} AND REPLACE(tbVendas_Guias_Linhas.teProcesso, '-', '')=@matricula", inGuia_Numero);
 
             ps.Add(new Connection.ParametrosSql("@teEncomenda_Tipo", teGuia_Tipo ?? ""));
             ps.Add(new Connection.ParametrosSql("@matricula", matricula.Replace("-", "")));
