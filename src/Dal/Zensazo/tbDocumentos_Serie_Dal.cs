@@ -1,4 +1,3 @@
-using Model;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Text;
 

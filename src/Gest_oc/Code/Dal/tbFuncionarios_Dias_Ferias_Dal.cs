@@ -1,6 +1,4 @@
-using Model;
 using Model.Gestoc;
-using Model.Gestoc.Utilites;
 using System;
 using System.Collections.Generic;
 using System.Data;
