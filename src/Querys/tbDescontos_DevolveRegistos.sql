@@ -1,0 +1,3 @@
+SELECT tbDescontos.inCodigo, tbDescontos.teDescricao
+FROM tbDescontos
+ORDER BY tbDescontos.inCodigo

@@ -1,0 +1,4 @@
+SELECT tbDescontos_Quantidade.inCodigo, tbDescontos_Quantidade.inDesconto, tbDescontos_Quantidade.nuQuantidade, tbDescontos_Quantidade.nuDesconto
+FROM tbDescontos_Quantidade
+WHERE tbDescontos_Quantidade.inCodigo > 0 @inDesconto
+ORDER BY tbDescontos_Quantidade.inDesconto, tbDescontos_Quantidade.nuQuantidade

@@ -1,0 +1,4 @@
+SELECT inCodigo, teChave, teDescricao, teCaminho
+FROM tbDocumentacao
+WHERE inCodigo > 0 @inCodigo @teChave
+ORDER BY inCodigo

@@ -1,0 +1,4 @@
+SELECT tbEquivalencias_Internas.inArtigo, tbEquivalencias_Internas.inComponente
+FROM tbEquivalencias_Internas
+WHERE tbEquivalencias_Internas.inArtigo > 0 @inArtigo
+ORDER BY tbEquivalencias_Internas.inArtigo, tbEquivalencias_Internas.inComponente

@@ -1,0 +1,4 @@
+SELECT tbFuncionarios_Ausencias_Motivos.inCodigo, tbFuncionarios_Ausencias_Motivos.teDescricao, tbFuncionarios_Ausencias_Motivos.teCor
+FROM tbFuncionarios_Ausencias_Motivos
+WHERE tbFuncionarios_Ausencias_Motivos.inCodigo > 0 @inCodigo
+ORDER BY tbFuncionarios_Ausencias_Motivos.teDescricao

@@ -1,0 +1,4 @@
+SELECT tbFuncionarios_Dias_Ferias.inFuncionario, tbFuncionarios_Dias_Ferias.inAno, tbFuncionarios_Dias_Ferias.inDias
+FROM tbFuncionarios_Dias_Ferias
+WHERE tbFuncionarios_Dias_Ferias.inFuncionario > 0 @inFuncionario @inAno
+ORDER BY tbFuncionarios_Dias_Ferias.inFuncionario, tbFuncionarios_Dias_Ferias.inAno @offset
