@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dal.Zensazo;
+using Model.Gestoc;
+using Xunit;
+
+namespace Dal.Tests.Zensazo2
+{
+    public class tbCompras_Guias_Linhas_DalTests
+    {
+        private static readonly string cs = StandIn.ConnectionString(nameof(tbCompras_Guias_Linhas_DalTests));
+        private readonly tbCompras_Guias_Linhas_Dal dal = new tbCompras_Guias_Linhas_Dal(cs);
+        private static readonly string lista = StandIn.Ficheiro("Querys/tbCompras_Guias_Linhas_DevolveRegistos.sql");
+
+        [Fact]
+        public void GuiasLinhas_AdicionaCalculaPrecosListaAlteraApaga()
+        {
+            new Connection(cs).SetExecuta("DELETE FROM tbArtigos; DELETE FROM tbIva; INSERT INTO tbIva (byCodigo, nuTaxa) VALUES (1, 23); " +
+                "INSERT INTO tbArtigos (inNumero, teReferencia, teDesignacao, teUnidade, moPreco_Venda, byIva) VALUES (7, 'FT-07', 'Filtro de óleo', 'UN', 10, 1)");
+            var codigos = dal.AdicionaLinha(new List<tbCompras_Guias_Linhas_Model>
+            {
+                new tbCompras_Guias_Linhas_Model { inGuia_Numero = 40, teGuia_Tipo = "GRF", inEntidade = 3, inArtigo = 7, nuQuantidade = 2, nmCalculaPrecos = true },
+                new tbCompras_Guias_Linhas_Model { inGuia_Numero = 40, teGuia_Tipo = "GRF", inEntidade = 3, inArtigo = -1, teReferencia = "MO", teDescricao = "Mão de obra", nuQuantidade = 1, moPreco_Unitario_Bruto = 30 },
+            }, false, out var mensagem);
+            Assert.Equal("OK", mensagem);
+            Assert.Equal(2, codigos.Count(c => c > 0));
+
+            var linhas = dal.DevolveRegistos(0, 40, "GRF", "", "", 0, lista);
+            Assert.Equal(new[] { 1, 2 }, linhas.Select(l => l.inNumero_Linha));
+            var filtro = linhas[0];
+            Assert.Equal("Filtro de óleo", filtro.teDescricao);
+            Assert.Equal("FT-07", filtro.teReferencia);
+            Assert.Equal("UN", filtro.teUnidade);
+            Assert.Equal(20m, filtro.moPreco_Total_Bruto);
+            Assert.Equal(24.6m, filtro.moPreco_Total_Liquido);
+            Assert.Equal(23m, filtro.nuIva_Taxa);
+            Assert.Equal(codigos[1], Assert.Single(dal.DevolveRegistos(0, 0, "", "", "obra", 3, lista)).inCodigo);
+
+            Assert.True(dal.AlteraCamposVenda("GRF", 40, "FA", 9, 1, out mensagem), mensagem);
+            Assert.All(dal.DevolveRegistos(0, 40, "", "", "", 0, lista), l => Assert.Equal(9, l.inVenda_Numero));
+            filtro.loGuia_Entrada = true;
+            Assert.True(dal.AlteraCamposStock(filtro, out mensagem), mensagem);
+            Assert.True(dal.DevolveRegistos_Simplificado(40, "GRF").Single(s => s.loGuia_Entrada).loGuia_Entrada);
+
+            filtro.nuQuantidade = 5;
+            Assert.True(dal.AlteraLinha(filtro, true, out mensagem), mensagem);
+            Assert.Equal(5m, dal.DevolveRegistos(filtro.inCodigo, 0, "", "", "", 0, lista)[0].nuQuantidade);
+            filtro.nuQuantidade = 0;
+            Assert.True(dal.AlteraLinha(filtro, true, out mensagem), mensagem);
+            Assert.Empty(dal.DevolveRegistos(filtro.inCodigo, 0, "", "", "", 0, lista));
+        }
+    }
+}
