@@ -54,6 +54,7 @@ namespace Model.Gestoc
         public int inRota { get; set; }
         public int inCodigo { get; set; }
         public DateTime dhData_Criacao { get; set; }
+        public bool loAlterado { get; set; }
         public int Total { get; set; }
         #endregion
 
@@ -108,6 +109,7 @@ namespace Model.Gestoc
             inRota = 0;
             inCodigo = 0;
             dhData_Criacao = new DateTime(1900, 1, 1);
+            loAlterado = false;
             Total = 0;
         }
 
@@ -161,6 +163,7 @@ namespace Model.Gestoc
             inRota = linha["inRota"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inRota"]);
             inCodigo = linha["inCodigo"] == DBNull.Value ? 0 : Convert.ToInt32(linha["inCodigo"]);
             dhData_Criacao = linha["dhData_Criacao"] == DBNull.Value ? new DateTime(1900, 1, 1) : Convert.ToDateTime(linha["dhData_Criacao"]);
+            loAlterado = linha["loAlterado"] == DBNull.Value ? false : Convert.ToBoolean(linha["loAlterado"]);
             Total = linha["Total"] == DBNull.Value ? 0 : Convert.ToInt32(linha["Total"]);
         }
         #endregion
