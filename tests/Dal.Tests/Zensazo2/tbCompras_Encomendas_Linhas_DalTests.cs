@@ -42,6 +42,9 @@ namespace Dal.Tests.Zensazo2
             Assert.True(dal.AlteraCamposStock(filtro, out mensagem), mensagem);
             Assert.True(dal.DevolveRegistos_Simplificado(40, "ECF").Single(s => s.loEncomenda_Entrada).loEncomenda_Entrada);
 
+            filtro.teDescricao = "Filtro de óleo longo";
+            Assert.True(dal.AlteraLinhaZensazo(filtro, false, out mensagem), mensagem);
+            Assert.Equal(filtro.inCodigo, Assert.Single(dal.DevolveRegistos(0, 0, "", "", "longo", 0, lista)).inCodigo);
             filtro.nuQuantidade = 5;
             Assert.True(dal.AlteraLinha(filtro, true, out mensagem), mensagem);
             Assert.Equal(5m, dal.DevolveRegistos(filtro.inCodigo, 0, "", "", "", 0, lista)[0].nuQuantidade);
