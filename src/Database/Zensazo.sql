@@ -351,18 +351,11 @@ CREATE TABLE tbCCForHistorico (
 
 -- ==== zensazo-2 ====
 
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL,
-    teReferencia nvarchar(255) NULL,
-    teDesignacao nvarchar(255) NULL,
+ALTER TABLE tbArtigos ADD
     teUnidade nvarchar(255) NULL,
     moPreco_Venda decimal(18,4) NULL,
     byIva int NULL,
-    loInactivo bit NULL,
-    inFamilia int NULL,
-    inArtigo_Grupo int NULL,
-    PRIMARY KEY (inNumero)
-);
+    loInactivo bit NULL;
 
 CREATE TABLE tbCompras_Encomendas_Linhas (
     inCodigo int NOT NULL,
@@ -772,13 +765,11 @@ CREATE TABLE tbDescontos_Quantidade (
     PRIMARY KEY (inCodigo)
 );
 
-CREATE TABLE tbDocumentacao (
-    inCodigo int NOT NULL,
+ALTER TABLE tbDocumentacao ADD
+    inCodigo int NULL,
     teChave nvarchar(255) NULL,
     teDescricao nvarchar(255) NULL,
-    teCaminho nvarchar(255) NULL,
-    PRIMARY KEY (inCodigo)
-);
+    teCaminho nvarchar(255) NULL;
 
 CREATE TABLE tbDocumentos_Serie (
     inNumerador int NULL,
@@ -905,9 +896,7 @@ CREATE TABLE tbFinanceiros_Linhas (
     PRIMARY KEY (inCodigo)
 );
 
-CREATE TABLE tbFornecedores (
-    inCodigo int NOT NULL,
-    teNome nvarchar(255) NULL,
+ALTER TABLE tbFornecedores ADD
     teMorada nvarchar(255) NULL,
     teContribuinte nvarchar(255) NULL,
     teTelefone nvarchar(255) NULL,
@@ -954,16 +943,11 @@ CREATE TABLE tbFornecedores (
     inMotivo_Isencao int NULL,
     inRota int NULL,
     dhData_Criacao datetime NULL,
-    loAlterado bit NULL,
-    PRIMARY KEY (inCodigo)
-);
+    loAlterado bit NULL;
 
-CREATE TABLE tbFuncionarios (
-    byCodigo int NOT NULL,
-    teNome nvarchar(255) NULL,
+ALTER TABLE tbFuncionarios ADD
     teMorada nvarchar(255) NULL,
     teTelefone nvarchar(255) NULL,
-    loVendedor bit NULL,
     moSalEncontro decimal(18,4) NULL,
     inLocalidade int NULL,
     inCodigo_Postal int NULL,
@@ -973,14 +957,11 @@ CREATE TABLE tbFuncionarios (
     teCodigo_Barras nvarchar(255) NULL,
     teConta nvarchar(255) NULL,
     inTipo int NULL,
-    loInactivo bit NULL,
     inMoeda int NULL,
     moPreco_Custo decimal(18,4) NULL,
     teMail nvarchar(255) NULL,
     inGrupo int NULL,
-    inNumeroDiasFerias int NULL,
-    PRIMARY KEY (byCodigo)
-);
+    inNumeroDiasFerias int NULL;
 
 CREATE TABLE tbFuncionarios_Ausencias (
     inCodigo int NOT NULL,
