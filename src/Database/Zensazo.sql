@@ -1210,16 +1210,7 @@ CREATE TABLE tbVendas_Linhas_Temp (
     PRIMARY KEY (inCodigo)
 );
 
-CREATE TABLE tbVendas_Linhas (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    inNumero_Linha int NOT NULL,
-    inArtigo int NULL,
-    dhData datetime NULL,
-    nuQuantidade decimal(18,4) NULL,
-    moPreco_Unitario_Descontado decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    moIva_Unitario_Valor decimal(18,4) NULL,
+ALTER TABLE tbVendas_Linhas ADD
     teDescricao nvarchar(255) NULL,
     teReferencia nvarchar(255) NULL,
     moPreco_Unitario_Bruto decimal(18,4) NULL,
@@ -1311,9 +1302,7 @@ CREATE TABLE tbVendas_Linhas (
     nuTempo decimal(18,4) NULL,
     moPreco_Unitario_Bruto_Real decimal(18,4) NULL,
     moPreco_Unitario_Bruto_Unico decimal(18,4) NULL,
-    loEnviado bit NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
-);
+    loEnviado bit NULL;
 
 CREATE TABLE tbVendas_Guias_Linhas (
     inGuia_Numero int NULL,
@@ -1627,36 +1616,7 @@ CREATE TABLE tbViaturas_Cilindradas (
     PRIMARY KEY (inCodigo)
 );
 
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL,
-    teReferencia nvarchar(50) NULL,
-    teDesignacao nvarchar(255) NULL,
-    inArtigo_Grupo int NULL,
-    inFamilia int NULL,
-    inSubFamilia int NULL,
-    inMarca int NULL,
-    nuStock_Real decimal(18,4) NULL,
-    moPreco_Custo decimal(18,4) NULL,
-    moPreco_Custo_Medio decimal(18,4) NULL,
-    teUnidade nvarchar(255) NULL,
-    moPreco_Venda decimal(18,4) NULL,
-    byIva int NULL,
-    PRIMARY KEY (inNumero)
-);
-
-CREATE TABLE tbIva (
-    byCodigo int NOT NULL,
-    nuTaxa float NULL,
-    PRIMARY KEY (byCodigo)
-);
-
-CREATE TABLE tbVendas_Cabecalhos (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    inEntidade int NULL,
-    dhData_Emissao datetime NULL,
-    dhData_Vencimento datetime NULL,
-    inEstado int NULL,
+ALTER TABLE tbVendas_Cabecalhos ADD
     teNome nvarchar(255) NULL,
     teContribuinte nvarchar(255) NULL,
     dhData_Inicio datetime NULL,
@@ -1665,9 +1625,7 @@ CREATE TABLE tbVendas_Cabecalhos (
     inFecho_Numero int NULL,
     teContacto nvarchar(255) NULL,
     teTelemovel nvarchar(255) NULL,
-    teTelefone nvarchar(255) NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
+    teTelefone nvarchar(255) NULL;
 
 
 -- ==== zensazo-5 ====
