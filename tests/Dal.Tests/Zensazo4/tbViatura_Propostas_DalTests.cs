@@ -50,6 +50,10 @@ namespace Dal.Tests.Zensazo4
             Assert.Equal(250m, p.moDescontoProposta);
             Assert.True(p.loVendida);
             Assert.Equal(new DateTime(2015, 1, 1), p.dhData_MatriculaRetoma);
+
+            Assert.False(dal.NovaViatura_Propostas(p, out mensagem));
+            Assert.StartsWith("Erro - ", mensagem);
+            Assert.Contains("PRIMARY KEY", mensagem);
         }
 
         [Fact]
