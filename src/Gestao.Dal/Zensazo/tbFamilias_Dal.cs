@@ -1,6 +1,7 @@
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Text;
 
@@ -44,7 +45,7 @@ namespace Dal.Zensazo
             sql += "SELECT DISTINCT ";
             sql += "      isnull(inCodigo, 0) inCodigo, ";
             sql += "      isnull(teDescricao, '') teDescricao, ";
-            sql += "      isnull(teCaminho_Imagem, '') teCaminho_Imagem, ";
+            sql += "      isnull(tbFamilias.teCaminho_Imagem, '') teCaminho_Imagem, ";
             sql += "      isnull(inOrdem, '') inOrdem ";
             sql += "FROM tbFamilias ";
             sql += "INNER JOIN tbArtigos on tbFamilias.inCodigo = tbArtigos.inFamilia ";

@@ -19,8 +19,8 @@ namespace Dal.Tests.Zensazo1
             Adiciona("VFA", 1, "501000001", 1, 100m, new DateTime(2024, 3, 1));
             Adiciona("VFA", 2, "502000002", 2, 250m, new DateTime(2024, 3, 5));
             Adiciona("VGR", 1, "501000001", 1, 40m, new DateTime(2024, 4, 1));
-            new Connection(cs).SetExecuta("INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha, inArtigo, byArmazem, nuQuantidade, moPreco_Medio, dhData_Execucao) VALUES " +
-                "('VFA', 1, 1, 77, 1, 2, 9.5, '2024-03-01'), ('VFA', 2, 1, 77, 1, 3, 10.5, '2024-03-05')");
+            new Connection(cs).SetExecuta("INSERT INTO tbCompras_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, inNumero_Linha, inArtigo, byArmazem, nuQuantidade, moPreco_Medio, dhData_Execucao) VALUES " +
+                "(1, 'VFA', 1, 1, 77, 1, 2, 9.5, '2024-03-01'), (2, 'VFA', 2, 1, 77, 1, 3, 10.5, '2024-03-05')");
         }
 
         private static void Adiciona(string tipo, int numero, string nif, int estado, decimal total, DateTime data)
