@@ -1,0 +1,30 @@
+using System;
+using System.Data;
+
+namespace Model.Zensazo
+{
+    public class tbViaturas_Situacao_Model
+    {
+        #region Propriedades
+        public int inCodigo { get; set; }
+        public string teDesignacao { get; set; }
+        public int Total { get; set; }
+        #endregion
+
+        #region Construtores
+        public tbViaturas_Situacao_Model()
+        {
+            inCodigo = 0;
+            teDesignacao = "";
+            Total = 0;
+        }
+
+        public tbViaturas_Situacao_Model(DataRow linha)
+        {
+            inCodigo = int.Parse(linha["inCodigo"].ToString());
+            teDesignacao = linha["teDesignacao"].ToString();
+            Total = int.Parse(linha["Total"].ToString());
+        }
+        #endregion
+    }
+}
