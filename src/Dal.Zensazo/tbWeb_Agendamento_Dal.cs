@@ -1,5 +1,6 @@
 using Model;
 using System;
+using System.Data;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
