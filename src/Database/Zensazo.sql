@@ -39,3 +39,609 @@ CREATE TABLE tbSlides (
 
 -- ==== zensazo-5 ====
 
+CREATE TABLE tbViaturas (
+    teMatricula nvarchar(20) NOT NULL,
+    inMarca int NULL,
+    teMarca nvarchar(50) NULL,
+    inModelo int NULL,
+    teModelo nvarchar(100) NULL,
+    teTipo nvarchar(50) NULL,
+    inProprietario int NULL,
+    teNome nvarchar(150) NULL,
+    teMorada nvarchar(255) NULL,
+    teContribuinte nvarchar(20) NULL,
+    teContacto nvarchar(50) NULL,
+    meObservacoes nvarchar(max) NULL,
+    teMail nvarchar(100) NULL,
+    teChassi nvarchar(50) NULL,
+    teCilindrada nvarchar(20) NULL,
+    dhData_Livrete datetime NULL,
+    dhData_Matricula datetime NULL,
+    teCor nvarchar(50) NULL,
+    teCombustivel nvarchar(50) NULL,
+    byAmbito tinyint NULL,
+    loInactivo bit NULL,
+    inSituacao int NULL,
+    teVersao nvarchar(100) NULL,
+    inPortas_Numero int NULL,
+    teNumero_Motor nvarchar(50) NULL,
+    teSMS nvarchar(20) NULL,
+    teTelefone nvarchar(20) NULL,
+    inLocalidade int NULL,
+    inCodigo_Postal int NULL,
+    teLivrete nvarchar(50) NULL,
+    loAutorizo_Transmissao_Dados bit NULL,
+    dhData_Criacao datetime NULL,
+    dhUltimo_Documento_Data datetime NULL,
+    teUltimo_Documento_Tipo nvarchar(10) NULL,
+    inUltimo_Documento_Numero int NULL,
+    teTitulo nvarchar(50) NULL,
+    dhData_Titulo datetime NULL,
+    teRequisicao nvarchar(50) NULL,
+    dhData_Requisicao datetime NULL,
+    teFecho_Tipo nvarchar(10) NULL,
+    inFecho_Numero int NULL,
+    teComplementar_1 nvarchar(100) NULL,
+    teComplementar_2 nvarchar(100) NULL,
+    teComplementar_3 nvarchar(100) NULL,
+    teComplementar_4 nvarchar(100) NULL,
+    teComplementar_5 nvarchar(100) NULL,
+    teComplementar_6 nvarchar(100) NULL,
+    teComplementar_7 nvarchar(100) NULL,
+    teComplementar_8 nvarchar(100) NULL,
+    teComplementar_9 nvarchar(100) NULL,
+    teComplementar_10 nvarchar(100) NULL,
+    teComplementar_11 nvarchar(100) NULL,
+    teComplementar_12 nvarchar(100) NULL,
+    teComplementar_13 nvarchar(100) NULL,
+    teComplementar_14 nvarchar(100) NULL,
+    teComplementar_15 nvarchar(100) NULL,
+    teComplementar_16 nvarchar(100) NULL,
+    teComplementar_17 nvarchar(100) NULL,
+    teComplementar_18 nvarchar(100) NULL,
+    teComplementar_19 nvarchar(100) NULL,
+    teVariante nvarchar(100) NULL,
+    teApolice_Numero nvarchar(50) NULL,
+    teCompanhia nvarchar(100) NULL,
+    teMediador_Seguro nvarchar(100) NULL,
+    teContacto_Mediador_Seguro nvarchar(50) NULL,
+    teBilhete_Identidade nvarchar(20) NULL,
+    dhBilhete_Identidade_Data datetime NULL,
+    teBilhete_Identidade_Arquivo nvarchar(100) NULL,
+    teConta nvarchar(20) NULL,
+    loInterna bit NULL,
+    dhData_Nascimento datetime NULL,
+    inArtigo int NULL,
+    teAutoData nvarchar(50) NULL,
+    byContacto_Preferencial tinyint NULL,
+    byFilial tinyint NULL,
+    moPreco_Custo decimal(18,4) NULL,
+    moPreco_Venda decimal(18,4) NULL,
+    dhData_Venda datetime NULL,
+    dhData_Modelo_Unico datetime NULL,
+    inEstado int NULL,
+    dhData_Alteracao datetime NULL,
+    tePeriodicidade nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    teQuilometros_Media nvarchar(20) NULL,
+    inPneu_Dianteiro_Marca int NULL,
+    tePneu_Dianteiro_Largura nvarchar(10) NULL,
+    tePneu_Dianteiro_Altura nvarchar(10) NULL,
+    tePneu_Dianteiro_Jante nvarchar(10) NULL,
+    tePneu_Dianteiro_Indice_Carga nvarchar(10) NULL,
+    tePneu_Dianteiro_Indice_Velocidade nvarchar(10) NULL,
+    inPneu_Traseiro_Marca int NULL,
+    tePneu_Traseiro_Largura nvarchar(10) NULL,
+    tePneu_Traseiro_Altura nvarchar(10) NULL,
+    tePneu_Traseiro_Jante nvarchar(10) NULL,
+    tePneu_Traseiro_Indice_Carga nvarchar(10) NULL,
+    tePneu_Traseiro_Indice_Velocidade nvarchar(10) NULL,
+    teQuilometros_Media_Previstos nvarchar(20) NULL,
+    inSeguradora int NULL,
+    PRIMARY KEY (teMatricula)
+);
+
+CREATE TABLE tbLocalidades (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCodigos_Postais (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Estados (
+    inCodigo int NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Garantias (
+    inEntidade int NOT NULL,
+    inPeriodo int NOT NULL,
+    teMatricula nvarchar(20) NOT NULL,
+    PRIMARY KEY (inEntidade, inPeriodo, teMatricula)
+);
+
+CREATE TABLE tbViaturas_Imagens (
+    inCodigo int NOT NULL,
+    inViatura_Marca int NULL,
+    inViatura_Modelo int NULL,
+    inViatura_Modelo_Serie int NULL,
+    teCaminho_Imagem nvarchar(255) NULL,
+    dhData_Criacao datetime NULL,
+    byOperador tinyint NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Marcas (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    teCodigo_TORNEVAN nvarchar(20) NULL,
+    teCatalogo nvarchar(50) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Modelos (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    inMarca int NULL,
+    teCodigo_TORNEVAN nvarchar(20) NULL,
+    teCatalogo nvarchar(50) NULL,
+    teCilindrada nvarchar(20) NULL,
+    moValor_Estimado decimal(18,4) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Modelos_Series (
+    inCodigo int NOT NULL,
+    inMarca int NULL,
+    inModelo int NULL,
+    teDescricao nvarchar(100) NULL,
+    moValor_Estimado decimal(18,4) NULL,
+    teCilindrada nvarchar(20) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Pecas (
+    inCodigo int NOT NULL,
+    teMatricula nvarchar(20) NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    teObservacao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbArtigos (
+    inNumero int NOT NULL,
+    teReferencia nvarchar(50) NULL,
+    teReferencia_Segunda nvarchar(50) NULL,
+    inFamilia int NULL,
+    inSubFamilia int NULL,
+    nuStock_Real decimal(18,4) NULL,
+    moPreco_Venda decimal(18,4) NULL,
+    loInactivo bit NULL,
+    PRIMARY KEY (inNumero)
+);
+
+CREATE TABLE tbViaturas_Propostas_SMS (
+    inCodigo int NOT NULL,
+    inMotivo int NULL,
+    teMensagem nvarchar(500) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Propostas_SMS_Motivos (
+    inCodigo int NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbViaturas_Situacao (
+    inCodigo int NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbVidros_Tipos (
+    teCodigo nvarchar(20) NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (teCodigo)
+);
+
+CREATE TABLE tbWeb_Acessos (
+    inAplicacao int NOT NULL,
+    byOperador tinyint NOT NULL,
+    PRIMARY KEY (inAplicacao, byOperador)
+);
+
+CREATE TABLE tbWebAgendamento (
+    Id int NOT NULL,
+    IdEstado int NULL,
+    IdCliente int NULL,
+    Matricula nvarchar(20) NULL,
+    Titulo nvarchar(100) NULL,
+    Descricao nvarchar(max) NULL,
+    Kms int NULL,
+    Data datetime NULL,
+    DataCriacao datetime NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    PRIMARY KEY (Id)
+);
+
+CREATE TABLE tbWeb_Campanhas (
+    inRegisto int NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    inMarca int NULL,
+    loAtivo bit NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    dhData_Criacao datetime NULL,
+    byOperador tinyint NULL,
+    PRIMARY KEY (inRegisto)
+);
+
+CREATE TABLE tbWeb_Campanhas_Linhas (
+    inRegisto int NOT NULL,
+    inCampanha int NULL,
+    inArtigo int NULL,
+    moValor decimal(18,4) NULL,
+    moDesconto decimal(18,4) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    dhData_Criacao datetime NULL,
+    byOperador tinyint NULL,
+    dhData_Alteracao datetime NULL,
+    byOperador_Alteracao tinyint NULL,
+    PRIMARY KEY (inRegisto)
+);
+
+CREATE TABLE tbWeb_Documento (
+    inId int IDENTITY(1,1) NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    teObservacao nvarchar(255) NULL,
+    inFormatoDocumneto int NULL,
+    inTipoDocumento int NULL,
+    teCaminho nvarchar(255) NULL,
+    inFuncionario int NULL,
+    loAtivo bit NULL,
+    teUtilizadorCriacao nvarchar(50) NULL,
+    dhDataCriacao datetime NULL,
+    teUtilizadorAlteracao nvarchar(50) NULL,
+    dhDataAlteracao datetime NULL,
+    PRIMARY KEY (inId)
+);
+
+CREATE TABLE tbWeb_DocumentosFiliais (
+    inFilial int NOT NULL,
+    inArmazem int NOT NULL,
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    PRIMARY KEY (inFilial, inArmazem, teDocumento_Tipo)
+);
+
+CREATE TABLE tbWeb_FormatoDocumento (
+    inId int IDENTITY(1,1) NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    teFormato nvarchar(20) NULL,
+    teObservacao nvarchar(255) NULL,
+    teUtilizadorCriacao nvarchar(50) NULL,
+    dhDataCriacao datetime NULL,
+    teUtilizadorAlteracao nvarchar(50) NULL,
+    dhDataAlteracao datetime NULL,
+    PRIMARY KEY (inId)
+);
+
+CREATE TABLE tbWeb_Mensagens (
+    inCodigo int NOT NULL,
+    byOperador_Envio tinyint NULL,
+    byOperador_Destino tinyint NULL,
+    teAssunto nvarchar(100) NULL,
+    teMensagem nvarchar(max) NULL,
+    loLida bit NULL,
+    dhData datetime NULL,
+    dhDataAlarme datetime NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWeb_Mensagens_Oficina (
+    inCodigo int NOT NULL,
+    inCliente int NULL,
+    inDocumento_Numero int NULL,
+    teDocumento_Tipo nvarchar(10) NULL,
+    dhData datetime NULL,
+    byOperador tinyint NULL,
+    teMensagem_Assunto nvarchar(100) NULL,
+    teMensagem nvarchar(max) NULL,
+    inTipo int NULL,
+    loLida bit NULL,
+    loAceite bit NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWeb_Promocoes_Conteudo (
+    inCodigo int NOT NULL,
+    inPromocao int NOT NULL,
+    teCaminho nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo, inPromocao)
+);
+
+CREATE TABLE tbWeb_Promocoes (
+    inCodigo int NOT NULL,
+    tePromocao_Assunto nvarchar(100) NULL,
+    tePromocao nvarchar(max) NULL,
+    dhDataInicio datetime NULL,
+    dhDataFim datetime NULL,
+    byOperador tinyint NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWeb_TipoDocumento (
+    inId int IDENTITY(1,1) NOT NULL,
+    teDesignacao nvarchar(100) NULL,
+    teObservacao nvarchar(255) NULL,
+    teUtilizadorCriacao nvarchar(50) NULL,
+    dhDataCriacao datetime NULL,
+    teUtilizadorAlteracao nvarchar(50) NULL,
+    dhDataAlteracao datetime NULL,
+    PRIMARY KEY (inId)
+);
+
+CREATE TABLE tbWeb_Utilizadores (
+    Utilizador nvarchar(100) NOT NULL,
+    SenhaAcesso nvarchar(255) NULL,
+    ChaveDesbloqueio nvarchar(100) NULL,
+    Chave nvarchar(100) NULL,
+    UltimoAcesso datetime NULL,
+    IdCliente int NULL,
+    NifRegisto nvarchar(20) NULL,
+    Email nvarchar(100) NULL,
+    Nome nvarchar(150) NULL,
+    Telemovel nvarchar(20) NULL,
+    Genero nvarchar(10) NULL,
+    AgregadoNumeroAdultos int NULL,
+    AgregadoNumeroCriancas int NULL,
+    ContaConfirmada bit NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    Morada nvarchar(255) NULL,
+    CodigoPostal nvarchar(20) NULL,
+    Localidade nvarchar(100) NULL,
+    Validado bit NULL,
+    PRIMARY KEY (Utilizador)
+);
+
+CREATE TABLE tbWebS_ArtigosHistorico (
+    inCodigo int NOT NULL,
+    inArtigo int NULL,
+    teResultado nvarchar(max) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebS_ArtigosImagens (
+    inArtigo int NOT NULL,
+    inOrdem int NOT NULL,
+    teCaminho nvarchar(255) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inArtigo, inOrdem)
+);
+
+CREATE TABLE tbWebS_CatalogosArtigos (
+    inCodigo int NOT NULL,
+    inArtigo int NULL,
+    teMatricula nvarchar(20) NULL,
+    nuStock decimal(18,4) NULL,
+    teCampo1 nvarchar(255) NULL,
+    teCampo2 nvarchar(255) NULL,
+    teCampo3 nvarchar(255) NULL,
+    teCampo4 nvarchar(255) NULL,
+    teCampo5 nvarchar(255) NULL,
+    teCampo6 nvarchar(255) NULL,
+    teCampo7 nvarchar(255) NULL,
+    teCampo8 nvarchar(255) NULL,
+    teCampo9 nvarchar(255) NULL,
+    teCampo10 nvarchar(255) NULL,
+    teCampo11 nvarchar(255) NULL,
+    teCampo12 nvarchar(255) NULL,
+    teCampo13 nvarchar(255) NULL,
+    teCampo14 nvarchar(255) NULL,
+    teCampo15 nvarchar(255) NULL,
+    teCampo16 nvarchar(255) NULL,
+    teCampo17 nvarchar(255) NULL,
+    teCampo18 nvarchar(255) NULL,
+    teCampo19 nvarchar(255) NULL,
+    teCampo20 nvarchar(255) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebS_CatalogosDefinicoes (
+    inFamilia int NOT NULL,
+    inSubFamilia int NOT NULL,
+    teCodigo nvarchar(20) NULL,
+    inContador int NULL,
+    inPeso int NULL,
+    teTitulo1 nvarchar(100) NULL,
+    teTitulo2 nvarchar(100) NULL,
+    teTitulo3 nvarchar(100) NULL,
+    teTitulo4 nvarchar(100) NULL,
+    teTitulo5 nvarchar(100) NULL,
+    teTitulo6 nvarchar(100) NULL,
+    teTitulo7 nvarchar(100) NULL,
+    teTitulo8 nvarchar(100) NULL,
+    teTitulo9 nvarchar(100) NULL,
+    teTitulo10 nvarchar(100) NULL,
+    teTitulo11 nvarchar(100) NULL,
+    teTitulo12 nvarchar(100) NULL,
+    teTitulo13 nvarchar(100) NULL,
+    teTitulo14 nvarchar(100) NULL,
+    teTitulo15 nvarchar(100) NULL,
+    teTitulo16 nvarchar(100) NULL,
+    teTitulo17 nvarchar(100) NULL,
+    teTitulo18 nvarchar(100) NULL,
+    teTitulo19 nvarchar(100) NULL,
+    teTitulo20 nvarchar(100) NULL,
+    loAtiva1 bit NULL,
+    loAtiva2 bit NULL,
+    loAtiva3 bit NULL,
+    loAtiva4 bit NULL,
+    loAtiva5 bit NULL,
+    loAtiva6 bit NULL,
+    loAtiva7 bit NULL,
+    loAtiva8 bit NULL,
+    loAtiva9 bit NULL,
+    loAtiva10 bit NULL,
+    loAtiva11 bit NULL,
+    loAtiva12 bit NULL,
+    loAtiva13 bit NULL,
+    loAtiva14 bit NULL,
+    loAtiva15 bit NULL,
+    loAtiva16 bit NULL,
+    loAtiva17 bit NULL,
+    loAtiva18 bit NULL,
+    loAtiva19 bit NULL,
+    loAtiva20 bit NULL,
+    loStd bit NULL,
+    teDescricaoStd nvarchar(255) NULL,
+    loCustoJusto bit NULL,
+    teDescricaoCustoJusto nvarchar(255) NULL,
+    loEbay bit NULL,
+    teDescricaoEbay nvarchar(255) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    teDescricaoFrances nvarchar(255) NULL,
+    loMilAnuncios bit NULL,
+    teDescricaoMilAnuncios nvarchar(255) NULL,
+    teDescricaoEspanhol nvarchar(255) NULL,
+    PRIMARY KEY (inFamilia, inSubFamilia)
+);
+
+CREATE TABLE tbFamilias (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbSubFamilias (
+    inFamilia int NOT NULL,
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (inFamilia, inCodigo)
+);
+
+CREATE TABLE tbWebS_FamiliasStd (
+    inCodigo int NOT NULL,
+    teCodigo nvarchar(20) NULL,
+    teDescricao nvarchar(255) NULL,
+    teUtilizador nvarchar(50) NULL,
+    dhData datetime NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebS_SubFamiliasStd (
+    inCodigo int NOT NULL,
+    inFamiliaStd int NULL,
+    teCodigo nvarchar(20) NULL,
+    teDescricao nvarchar(255) NULL,
+    teUtilizador nvarchar(50) NULL,
+    dhData datetime NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebS_StdAssociacaoSubFamilias (
+    inSubFamiliaStd int NOT NULL,
+    inFamilia int NOT NULL,
+    inSubFamilia int NOT NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inSubFamiliaStd, inFamilia, inSubFamilia)
+);
+
+CREATE TABLE tbWebS_Publicacoes (
+    inCodigo int NOT NULL,
+    inProtocolo int NULL,
+    teDescricao nvarchar(100) NULL,
+    moPercentagem decimal(18,4) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebS_PublicacoesArtigos (
+    inArtigo int NOT NULL,
+    inPublicacao int NOT NULL,
+    teCodigo nvarchar(50) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inArtigo, inPublicacao)
+);
+
+CREATE TABLE tbWebS_PublicacoesChaves (
+    inPublicacao int NOT NULL,
+    teChave nvarchar(50) NOT NULL,
+    teValor nvarchar(max) NULL,
+    dhData datetime NULL,
+    teUtilizador nvarchar(50) NULL,
+    PRIMARY KEY (inPublicacao, teChave)
+);
+
+CREATE TABLE tbWebS_Std (
+    teArtigo nvarchar(50) NULL
+);
+
+CREATE TABLE tbWebViaturas_Combustivel (
+    inCodigo int NOT NULL,
+    teMatricula nvarchar(20) NULL,
+    byOperador tinyint NULL,
+    teLocal nvarchar(100) NULL,
+    moLitros decimal(18,4) NULL,
+    moPreco_Litro decimal(18,4) NULL,
+    dhData datetime NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebViaturas_Marcas (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    teCodigo_TORNEVAN nvarchar(20) NULL,
+    teCatalogo nvarchar(50) NULL,
+    loAlterado bit NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebViaturas_Modelos (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    inMarca int NULL,
+    teCodigo_TORNEVAN nvarchar(20) NULL,
+    teCatalogo nvarchar(50) NULL,
+    teCilindrada nvarchar(20) NULL,
+    moValor_Estimado decimal(18,4) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbWebViaturas_Modelos_Series (
+    inCodigo int NOT NULL,
+    inMarca int NULL,
+    inModelo int NULL,
+    teDescricao nvarchar(100) NULL,
+    moValor_Estimado decimal(18,4) NULL,
+    teCilindrada nvarchar(20) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbZonas (
+    byCodigo tinyint NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (byCodigo)
+);
+
