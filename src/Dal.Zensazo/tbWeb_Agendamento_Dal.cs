@@ -88,7 +88,7 @@ namespace Dal.Zensazo
 
                 sb = sb.Replace("@paginado", "Total = COUNT(*) OVER()");
 
-                total = int.Parse(coneccao.GetRegistos(countQuery, parametros).Tables[0].Rows[0].ItemArray[0].ToString());
+                total = int.Parse(coneccao.GetRegistos(countQuery + campos, parametros).Tables[0].Rows[0].ItemArray[0].ToString());
 
                 totalPaginas = (int)Math.Ceiling(((decimal)total / (decimal)numeroRegistos));
             }

@@ -39,6 +39,7 @@ namespace Dal.Zensazo
                 campos += "   AND tbWeb_Campanhas.inRegisto= @inRegisto ";
                 sb = sb.Replace("@inRegisto", campos);
                 parametros.Add(new Connection.ParametrosSql("@inRegisto", inRegisto));
+                countQuery += "   AND tbWeb_Campanhas.inRegisto= @inRegisto ";
             }
             else
             {
@@ -50,6 +51,7 @@ namespace Dal.Zensazo
                 campos += "   AND tbWeb_Campanhas.inMarca= @inMarca ";
                 sb = sb.Replace("@inMarca", campos);
                 parametros.Add(new Connection.ParametrosSql("@inMarca", inMarca));
+                countQuery += "   AND tbWeb_Campanhas.inMarca= @inMarca ";
             }
             else
             {

@@ -72,7 +72,7 @@ namespace Dal.Zensazo
                 script = script.Replace("@paginado", "Total = COUNT(*) OVER()");
 
                 //querie para paginação
-                nTotalRegistos = int.Parse(coneccao.GetRegistos(queryCount, ps).Tables[0].Rows[0].ItemArray[0].ToString());
+                nTotalRegistos = int.Parse(coneccao.GetRegistos(queryCount + condicoes, ps).Tables[0].Rows[0].ItemArray[0].ToString());
                 totalPaginas = (int)Math.Ceiling((decimal)nTotalRegistos / (decimal)numeroRegistos);
             }
             else

@@ -47,6 +47,7 @@ namespace Dal.Zensazo
                 sWhere = "   AND tbWeb_Promocoes.inCodigo= @inCodigo ";
                 querySelect = querySelect.Replace("@inCodigo", sWhere);
                 ListaSqlParametros.Add(new Connection.ParametrosSql("@inCodigo", inCodigo));
+                queryCount += sWhere;
             }
             else
                 querySelect = querySelect.Replace("@inCodigo", "");

@@ -100,7 +100,7 @@ namespace Dal.Zensazo
 
                 querySelect = querySelect.Replace("@paginado", "Total = COUNT(*) OVER()");
 
-                    totalRegistos = int.Parse(coneccao.GetRegistos(queryCount, ListaSqlParametros).Tables[0].Rows[0].ItemArray[0].ToString());
+                    totalRegistos = int.Parse(coneccao.GetRegistos(queryCount + sWhere, ListaSqlParametros).Tables[0].Rows[0].ItemArray[0].ToString());
                     totalPaginas = (int)Math.Ceiling((decimal)totalRegistos / (decimal)numeroRegistos.Value);
 
                 #endregion

@@ -87,6 +87,7 @@ namespace Dal.Zensazo
                 comando = comando.Replace("@byOperador", "");
             }
 
+            comandoCount += condicao;
             if (dataIni != DateTime.MinValue && dataFim != DateTime.MinValue)
             {
                 condicao = "  AND tbWebViaturas_Combustivel.dhData>='" + dataIni.ToString("yyyy-MM-dd") + "' AND tbWebViaturas_Combustivel.dhData<'" + dataFim.ToString("yyyy-MM-dd") + "' ";
