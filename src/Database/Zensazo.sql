@@ -537,17 +537,7 @@ CREATE TABLE tbViaturas_Pecas (
     PRIMARY KEY (inCodigo)
 );
 
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL,
-    teReferencia nvarchar(50) NULL,
-    teReferencia_Segunda nvarchar(50) NULL,
-    inFamilia int NULL,
-    inSubFamilia int NULL,
-    nuStock_Real decimal(18,4) NULL,
-    moPreco_Venda decimal(18,4) NULL,
-    loInactivo bit NULL,
-    PRIMARY KEY (inNumero)
-);
+ALTER TABLE tbArtigos ADD teReferencia_Segunda nvarchar(50) NULL, moPreco_Venda decimal(18,4) NULL, loInactivo bit NULL;
 
 CREATE TABLE tbViaturas_Propostas_SMS (
     inCodigo int NOT NULL,
