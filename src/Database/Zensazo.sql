@@ -368,7 +368,7 @@ CREATE TABLE tbViaturas (
     teModelo nvarchar(100) NULL,
     teTipo nvarchar(50) NULL,
     inProprietario int NULL,
-    teNome nvarchar(150) NULL,
+    teNome nvarchar(255) NULL,
     teMorada nvarchar(255) NULL,
     teContribuinte nvarchar(20) NULL,
     teContacto nvarchar(50) NULL,
