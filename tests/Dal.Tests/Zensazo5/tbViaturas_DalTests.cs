@@ -46,7 +46,7 @@ namespace Dal.Tests.Zensazo5
             Assert.Equal("Clio IV", dal.DevolveViaturaMatricula("AA11BC").teModelo);
             Assert.False(dal.VerificaExisteRegisto("AA-11-BB"));
             Assert.Equal(new List<string> { "AA-11-BC" }, dal.Viaturas_AutoCompleteMatricula("AA"));
-            Assert.Equal(new List<string> { "AA-11-BC" }, dal.DevolveViaturasAutocomplete("11BC"));
+            Assert.Equal(new List<string> { "AA-11-BC" }, dal.DevolveViaturasAutocomplete("11-BC"));
 
             Assert.True(dal.Inativa_Viatura("AA-11-BC", out mensagem), mensagem);
             Assert.Empty(dal.DevolveRegistos("", "", "", "", 0, 0, false, ficheiro, out total));

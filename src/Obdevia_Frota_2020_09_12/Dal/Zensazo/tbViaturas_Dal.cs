@@ -197,7 +197,7 @@ namespace Dal.Zensazo
             string sql = "SELECT teMatricula FROM tbViaturas WHERE Replace(tbViaturas.teMatricula, '-', '') LIKE '%' + @matricula + '%'";
 
             var sqlProp = new List<Connection.ParametrosSql> {
-                                                              new Connection.ParametrosSql("@matricula", matricula ?? "")
+                                                              new Connection.ParametrosSql("@matricula", (matricula ?? "").Replace("-", ""))
                                                              };
 
             List<string> sai = new List<string>();
