@@ -1807,7 +1807,7 @@ CREATE TABLE tbViaturas_Pecas (
     PRIMARY KEY (inCodigo)
 );
 
-ALTER TABLE tbArtigos ADD teReferencia_Segunda nvarchar(50) NULL, moPreco_Venda decimal(18,4) NULL, loInactivo bit NULL;
+ALTER TABLE tbArtigos ADD teReferencia_Segunda nvarchar(50) NULL;
 
 CREATE TABLE tbViaturas_Propostas_SMS (
     inCodigo int NOT NULL,
@@ -2104,12 +2104,6 @@ CREATE TABLE tbWebS_CatalogosDefinicoes (
     teDescricaoMilAnuncios nvarchar(255) NULL,
     teDescricaoEspanhol nvarchar(255) NULL,
     PRIMARY KEY (inFamilia, inSubFamilia)
-);
-
-CREATE TABLE tbFamilias (
-    inCodigo int NOT NULL,
-    teDescricao nvarchar(100) NULL,
-    PRIMARY KEY (inCodigo)
 );
 
 CREATE TABLE tbSubFamilias (
