@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -38,6 +39,7 @@ namespace Dal.Zensazo
                 campos += "   AND tbWeb_Campanhas.inRegisto= @inRegisto ";
                 sb = sb.Replace("@inRegisto", campos);
                 parametros.Add(new Connection.ParametrosSql("@inRegisto", inRegisto));
+                countQuery += "   AND tbWeb_Campanhas.inRegisto= @inRegisto ";
             }
             else
             {
@@ -49,6 +51,7 @@ namespace Dal.Zensazo
                 campos += "   AND tbWeb_Campanhas.inMarca= @inMarca ";
                 sb = sb.Replace("@inMarca", campos);
                 parametros.Add(new Connection.ParametrosSql("@inMarca", inMarca));
+                countQuery += "   AND tbWeb_Campanhas.inMarca= @inMarca ";
             }
             else
             {
