@@ -1,0 +1,13 @@
+SELECT
+    inCodigo,
+    teDesignacao,
+    teDescricao,
+    loInterna,
+    teCor,
+    byProdutividade,
+    byPresente,
+    webAtivo,
+    webOrdem,
+    loAlterado,
+    loMotivo
+FROM tbTempos_Ocupacoes
