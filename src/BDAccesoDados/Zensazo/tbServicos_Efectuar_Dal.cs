@@ -104,6 +104,7 @@ namespace Dal.Zensazo
             queryString.Append("\t\t       ,@inGrupo");
             queryString.Append("\t\t       ,1");
             queryString.Append("         )");
+            queryString.Append(" SELECT SCOPE_IDENTITY()");
             List<ParametrosSql> parametros = new List<ParametrosSql>();
             parametros.Add(new ParametrosSql("@teDesignacao", model.teDesignacao));
             parametros.Add(new ParametrosSql("@inOrdem", model.inOrdem));
