@@ -27,12 +27,12 @@ namespace Model.Gestoc
 
         public tbRapel_Excecao_Model(DataRow linha)
         {
-            inCodigo = Convert.ToInt32(linha["inCodigo"]);
-            inRapel = Convert.ToInt32(linha["inRapel"]);
-            inMarca = Convert.ToInt32(linha["inMarca"]);
-            inFamilia = Convert.ToInt32(linha["inFamilia"]);
-            inSubFamilia = Convert.ToInt32(linha["inSubFamilia"]);
-            inArtigo_Grupo = Convert.ToInt32(linha["inArtigo_Grupo"]);
+            inCodigo = int.Parse(linha["inCodigo"].ToString());
+            inRapel = int.Parse(linha["inRapel"].ToString());
+            inMarca = int.Parse(linha["inMarca"].ToString());
+            inFamilia = int.Parse(linha["inFamilia"].ToString());
+            inSubFamilia = int.Parse(linha["inSubFamilia"].ToString());
+            inArtigo_Grupo = int.Parse(linha["inArtigo_Grupo"].ToString());
         }
         #endregion
     }
