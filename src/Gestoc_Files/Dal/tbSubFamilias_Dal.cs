@@ -48,6 +48,7 @@ namespace Dal.Zensazo
             if (inCodigo > 0)
             {
                 Query.Replace("@inCodigo", " AND tbSubFamilias.inCodigo = @inCodigo");
+                QueryCount += " AND tbSubFamilias.inCodigo = @inCodigo";
                 ParametrosCon.Add(new Connection.ParametrosSql("@inCodigo", inCodigo));
             }
             else
@@ -58,6 +59,7 @@ namespace Dal.Zensazo
             if (!string.IsNullOrEmpty(teDescricao))
             {
                 Query.Replace("@teDescricao", " AND tbSubFamilias.teDescricao like '%'+@teDescricao+'%'");
+                QueryCount += " AND tbSubFamilias.teDescricao like '%'+@teDescricao+'%'";
                 ParametrosCon.Add(new Connection.ParametrosSql("@teDescricao", teDescricao));
             }
             else
@@ -67,6 +69,7 @@ namespace Dal.Zensazo
             if (inFamilia > 0)
             {
                 Query.Replace("@inFamilia", " AND tbSubFamilias.inFamilia = @inFamilia");
+                QueryCount += " AND tbSubFamilias.inFamilia = @inFamilia";
                 ParametrosCon.Add(new Connection.ParametrosSql("@inFamilia", inFamilia));
             }
             else

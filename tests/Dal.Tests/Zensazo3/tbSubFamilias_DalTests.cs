@@ -19,6 +19,10 @@ namespace Dal.Tests.Zensazo3
             Assert.Equal(new[] { "Discos", "Filtros de óleo" }, pagina.Select(x => x.teDescricao));
             Assert.Equal(2, paginas);
             Assert.All(pagina, x => Assert.Equal(3, x.Total));
+            var daFamilia = Assert.Single(dal.DevolveRegistos(0, "", 1, 2, 1, f, out paginas));
+            Assert.Equal(1, daFamilia.inCodigo);
+            Assert.Equal(2, daFamilia.Total);
+            Assert.Equal(2, paginas);
             Assert.Equal(new[] { 2, 1 }, dal.DevolveRegistos(0, "", 1, null, null, f, out paginas).Select(x => x.inCodigo));
             Assert.Equal(1, paginas);
 
