@@ -481,7 +481,7 @@ namespace Dal.Zensazo
 
             query = QueryPrincipal(ficheiro);
 
-            string queryNumeroTotalRegistos = "SELECT * FROM tbVendas_Cabecalhos WHERE inDocumento_Numero > 0 ";
+            string queryNumeroTotalRegistos = "SELECT COUNT(*) FROM tbVendas_Cabecalhos WHERE inDocumento_Numero > 0 ";
 
             #region TIPODOCUMENTO
             if (documentos.Any())

@@ -79,6 +79,8 @@ namespace Dal.Tests.Zensazo3
             Assert.Equal("FT2", Docs(dal.DevolveRegistosV2("FT", nada, nada, null, f, 1, 10, out total, null, "Rui", null)));
             Assert.Equal(1, total);
             Assert.Equal("FT2", Docs(dal.DevolveRegistosOrs(new List<string> { "FT" }, nada, nada, 0, "CC-22-DD", null, f, 0, 0, null, out total, null)));
+            Assert.Equal("FT1", Docs(dal.DevolveRegistosEncomendasSites(0, null, 1, new List<string> { "FT" }, null, null, null, 1, 1, out paginas, "ASC", f)));
+            Assert.Equal(2, paginas);
             Assert.Equal(2, dal.DevolveNumeroRegistos(new List<string> { "FT", "NC" }, new List<int> { 1 }, null));
             Assert.Equal(1, dal.DevolveNumeroRegistosByContribuinte("500000002", "FT"));
             Assert.Equal(2, Assert.Single(dal.DevolveRegistos_Simplificado(2, "FT")).byArmazem);
