@@ -15,6 +15,327 @@ CREATE TABLE tbSlides (
 
 -- ==== online ====
 
+CREATE TABLE tbNotificacoes (
+    Id int NOT NULL PRIMARY KEY,
+    Data datetime NULL,
+    Observacoes nvarchar(max) NULL,
+    UtilizadorCriacao nvarchar(50) NULL
+);
+
+CREATE TABLE tbNotificacoesImagens (
+    Id int NOT NULL PRIMARY KEY,
+    IdNotificacao int NULL,
+    Imagem nvarchar(255) NULL
+);
+
+CREATE TABLE tbNotificacoesUtilizadores (
+    Id int NOT NULL PRIMARY KEY,
+    IdNotificacao int NULL,
+    IdUtilizador nvarchar(50) NULL,
+    Data datetime NULL
+);
+
+CREATE TABLE tbTipoAnexo (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Designacao nvarchar(100) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbDocumentacao (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdTipoAnexo int NULL,
+    Designacao nvarchar(100) NULL,
+    Ordem int NULL,
+    Caminho nvarchar(255) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbGruposUtilizadores (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CodigoSoftware nvarchar(50) NULL,
+    Designacao nvarchar(100) NULL,
+    TipoEntidade int NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbGruposUtilizadoresPaginas (
+    IdGrupoUtilizador int NOT NULL,
+    PaginaController nvarchar(50) NOT NULL,
+    PaginaPagina nvarchar(250) NOT NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    PRIMARY KEY (IdGrupoUtilizador, PaginaController, PaginaPagina)
+);
+
+CREATE TABLE tbPaginas (
+    Controller nvarchar(50) NOT NULL,
+    Pagina nvarchar(250) NOT NULL,
+    DesignacaoPagina nvarchar(100) NULL,
+    Menu nvarchar(50) NULL,
+    TextoMenu nvarchar(100) NULL,
+    OrdemMenu int NULL,
+    PRIMARY KEY (Controller, Pagina)
+);
+
+CREATE TABLE tbUtilizadores (
+    IdGrupoUtilizador int NULL,
+    Utilizador nvarchar(50) NOT NULL PRIMARY KEY,
+    SenhaAcesso nvarchar(255) NULL,
+    ChaveDesbloqueio nvarchar(50) NULL,
+    ChaveAplicacao nvarchar(50) NULL,
+    TipoEntidade int NULL,
+    IdOperador int NULL,
+    IdVendedor int NULL,
+    IdCliente int NULL,
+    IdUltimoArmazem int NULL,
+    UltimoAcesso datetime NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    Email nvarchar(255) NULL,
+    MostraPendentes bit NULL,
+    IdArmazem int NULL,
+    Termos bit NULL,
+    DataTermos datetime NULL
+);
+
+CREATE TABLE tbUtilizadoresHistricoAcessos (
+    Id nvarchar(50) NOT NULL PRIMARY KEY,
+    GrupoUtilizador nvarchar(50) NULL,
+    Utilizador nvarchar(50) NULL,
+    IpExterno nvarchar(50) NULL,
+    IpInterno nvarchar(50) NULL,
+    DataAcesso datetime NULL,
+    NomeComputador nvarchar(50) NULL,
+    Resultado nvarchar(50) NULL
+);
+
+CREATE TABLE tbPesquisasClientes (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdCliente int NULL,
+    UtilizadorPesquisa nvarchar(50) NULL,
+    NomeCliente nvarchar(255) NULL,
+    TermoPesquisa nvarchar(255) NULL,
+    Data datetime NULL,
+    Comprado bit NULL,
+    Existe bit NULL,
+    NumeroRegistos int NULL
+);
+
+CREATE TABLE tbEncomendasTemp_Cab (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Utilizador nvarchar(50) NULL,
+    IdCliente int NULL,
+    TipoDocumento nvarchar(10) NULL,
+    Nome nvarchar(255) NULL,
+    Morada nvarchar(255) NULL,
+    LocalidadePostal nvarchar(100) NULL,
+    CodigoPostal nvarchar(20) NULL,
+    Nif nvarchar(20) NULL,
+    IdTipo int NULL,
+    IdVendedor int NULL,
+    IdArmazem int NULL
+);
+
+CREATE TABLE tbEncomendasTemp_Lin (
+    IdEncomendasTemp_Cab int NOT NULL,
+    IdLinha int NOT NULL,
+    IdProduto int NULL,
+    IdProdutoAssociado int NULL,
+    Referencia nvarchar(50) NULL,
+    Designacao nvarchar(255) NULL,
+    IdArmazem int NULL,
+    Quantidade decimal(18,4) NULL,
+    PrecoUni decimal(18,4) NULL,
+    PrecoUniDescontado decimal(18,4) NULL,
+    PrecoUniComIva decimal(18,4) NULL,
+    DscCliente decimal(18,4) NULL,
+    TotalDscClienteUni decimal(18,4) NULL,
+    TotalDscCliente decimal(18,4) NULL,
+    DscPrimeiro decimal(18,4) NULL,
+    TotalPrimeiroDscUni decimal(18,4) NULL,
+    TotalPrimeiroDsc decimal(18,4) NULL,
+    DscSegundo decimal(18,4) NULL,
+    TotalDscSegundoUni decimal(18,4) NULL,
+    TotalDscSegundo decimal(18,4) NULL,
+    DscTerceiro decimal(18,4) NULL,
+    TotalDscTerceiroUni decimal(18,4) NULL,
+    TotalDscTerceiro decimal(18,4) NULL,
+    DscQuarto decimal(18,4) NULL,
+    TotalDscQuartoUni decimal(18,4) NULL,
+    TotalDscQuarto decimal(18,4) NULL,
+    DscQuinto decimal(18,4) NULL,
+    TotalDscQuintoUni decimal(18,4) NULL,
+    TotalDscQuinto decimal(18,4) NULL,
+    TotalIliquido decimal(18,4) NULL,
+    PercentagemDescontosLin decimal(18,4) NULL,
+    PercentagemDescontosTot decimal(18,4) NULL,
+    TotalDescontos decimal(18,4) NULL,
+    TotalLiquido decimal(18,4) NULL,
+    TaxaIva decimal(18,4) NULL,
+    TotalIvaUn decimal(18,4) NULL,
+    TotalIva decimal(18,4) NULL,
+    Total decimal(18,4) NULL,
+    Matricula nvarchar(20) NULL,
+    Peso decimal(18,4) NULL,
+    Referencia2 nvarchar(50) NULL,
+    Diversos bit NULL,
+    PrecoCompra decimal(18,4) NULL,
+    DescCompra decimal(18,4) NULL,
+    PRIMARY KEY (IdEncomendasTemp_Cab, IdLinha)
+);
+
+CREATE TABLE tbContactos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL,
+    teSegundo_Nome nvarchar(100) NULL,
+    teMorada nvarchar(255) NULL,
+    teLocalidade nvarchar(100) NULL,
+    teCodigo_Postal nvarchar(20) NULL,
+    teTelefone nvarchar(20) NULL,
+    teFax nvarchar(20) NULL,
+    teEmail nvarchar(100) NULL,
+    teSite nvarchar(100) NULL,
+    teSms nvarchar(20) NULL,
+    teContacto_Preferencial nvarchar(50) NULL,
+    teZona nvarchar(50) NULL,
+    teSubZona nvarchar(50) NULL,
+    teCategoria nvarchar(50) NULL,
+    teGestor nvarchar(50) NULL,
+    teContacto nvarchar(100) NULL,
+    teNib nvarchar(50) NULL,
+    teActividade nvarchar(100) NULL,
+    teContribuinte nvarchar(20) NULL,
+    teVendedor nvarchar(50) NULL,
+    teObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbContactos_Prospecao (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inContacto int NULL,
+    teCondicao nvarchar(100) NULL,
+    loEstado bit NULL,
+    teObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbFuncionarios (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL,
+    loVendedor bit NULL,
+    loInactivo bit NULL
+);
+
+CREATE TABLE tbClientes (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL
+);
+
+CREATE TABLE tbFornecedores (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL
+);
+
+CREATE TABLE tbArtigos (
+    inNumero int NOT NULL PRIMARY KEY,
+    teReferencia nvarchar(50) NULL,
+    teDesignacao nvarchar(255) NULL,
+    inArtigo_Grupo int NULL,
+    inFamilia int NULL,
+    inSubFamilia int NULL,
+    inMarca int NULL,
+    nuStock_Real decimal(18,4) NULL,
+    moPreco_Custo decimal(18,4) NULL,
+    moPreco_Custo_Medio decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendas_Cabecalhos (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inEntidade int NULL,
+    dhData_Emissao datetime NULL,
+    dhData_Vencimento datetime NULL,
+    inEstado int NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE tbVendas_Linhas (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inNumero_Linha int NOT NULL,
+    inArtigo int NULL,
+    dhData datetime NULL,
+    nuQuantidade decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
+);
+
+CREATE TABLE tbCCCliDocumentos (
+    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbCCCliPendentes (
+    teDocTipo nvarchar(10) NOT NULL,
+    inDocNumero int NOT NULL,
+    inEntidade int NULL,
+    inCliente int NULL,
+    dhDatEmissao datetime NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Execucao datetime NULL,
+    moValor decimal(18,4) NULL,
+    moLiquido decimal(18,4) NULL,
+    moPendente decimal(18,4) NULL,
+    PRIMARY KEY (teDocTipo, inDocNumero)
+);
+
+CREATE TABLE tbCCCliHistorico (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocTipo nvarchar(10) NULL,
+    inDocNumero int NULL,
+    inEntidade int NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    moCredito decimal(18,4) NULL
+);
+
+CREATE TABLE tbCCForPendentes (
+    teDocTipo nvarchar(10) NOT NULL,
+    inDocNumero int NOT NULL,
+    inEntidade int NULL,
+    dhDatVencimento datetime NULL,
+    moValor decimal(18,4) NULL,
+    moPendente decimal(18,4) NULL,
+    PRIMARY KEY (teDocTipo, inDocNumero)
+);
+
+CREATE TABLE tbCCForHistorico (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocTipo nvarchar(10) NULL,
+    inDocNumero int NULL,
+    inEntidade int NULL,
+    dhDatVencimento datetime NULL,
+    dhData_Liquidacao datetime NULL,
+    moDebito decimal(18,4) NULL
+);
+
 
 -- ==== portal ====
 
@@ -29,6 +350,678 @@ CREATE TABLE tbSlides (
 
 
 -- ==== zensazo-2 ====
+
+ALTER TABLE tbArtigos ADD
+    teUnidade nvarchar(255) NULL,
+    moPreco_Venda decimal(18,4) NULL,
+    byIva int NULL,
+    loInactivo bit NULL;
+
+CREATE TABLE tbCompras_Encomendas_Linhas (
+    inCodigo int NOT NULL,
+    inEntidade int NULL,
+    inEncomenda_Numero int NULL,
+    inArtigo int NULL,
+    teEncomenda_Tipo nvarchar(255) NULL,
+    teArtigo_Codigo nvarchar(255) NULL,
+    teComplementar_Referencia nvarchar(255) NULL,
+    teComplementar_Marca nvarchar(255) NULL,
+    teReferencia_Fornecedor nvarchar(255) NULL,
+    teProcesso nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    nuAltura decimal(18,4) NULL,
+    nuLargura decimal(18,4) NULL,
+    byArmazem int NULL,
+    byOperador int NULL,
+    byFilial int NULL,
+    dhData_Hora datetime NULL,
+    dhData datetime NULL,
+    dhData_Execucao datetime NULL,
+    loEncomenda_Entrada bit NULL,
+    loStock bit NULL,
+    loEncomenda_Saida bit NULL,
+    loDocumento_Entrada bit NULL,
+    loDocumento_Saida bit NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    loSeparados bit NULL,
+    loNumero_Serie bit NULL,
+    loMovimentou_Stock bit NULL,
+    loIntegrado bit NULL,
+    loGenerico bit NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Terceiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quarto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quinto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Percentagem decimal(18,4) NULL,
+    moDesconto_Linha_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Linha_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Comercial_Percentagem decimal(18,4) NULL,
+    moDesconto_Comercial_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Comercial_Total_Valor decimal(18,4) NULL,
+    moDesconto_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    moPreco_Medio decimal(18,4) NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inDocumento_Codigo int NULL,
+    teGuia_Tipo nvarchar(255) NULL,
+    inGuia_Numero int NULL,
+    inGuia_Codigo int NULL,
+    inMotivo_Isencao int NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    tePosicao nvarchar(255) NULL,
+    byVendas_Tipo int NULL,
+    inVenda_Numero int NULL,
+    teVenda_Tipo nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teUnidade nvarchar(255) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    inNumero_Linha int NULL,
+    loGuia_Entrada bit NULL,
+    loGuia_Saida bit NULL,
+    inViatura int NULL,
+    teComplementar_Serie nvarchar(255) NULL,
+    byIntegracao_Tipo int NULL,
+    byPosto_Integrador int NULL,
+    inVendas_Codigo int NULL,
+    loVendido bit NULL,
+    moVenda_Preco decimal(18,4) NULL,
+    inVenda_Cliente int NULL,
+    byVendedor int NULL,
+    inEquivalencia_Externa int NULL,
+    loAcumulacao bit NULL,
+    moPreco_Total_Descontado_Portes decimal(18,4) NULL,
+    moPreco_Unitario_Bruto_Com_Iva decimal(18,4) NULL,
+    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
+    inVestuario int NULL,
+    loPreco_Atualizado bit NULL,
+    nuSeparados_Quantidade decimal(18,4) NULL,
+    inArtigo_Debitar int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCompras_Guias_Linhas (
+    inCodigo int NOT NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teUnidade nvarchar(255) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    moPreco_Unitario_Bruto_Com_Iva decimal(18,4) NULL,
+    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    teGuia_Tipo nvarchar(255) NULL,
+    inGuia_Numero int NULL,
+    inArtigo int NULL,
+    teArtigo_Codigo nvarchar(255) NULL,
+    byArmazem int NULL,
+    nuQuantidade decimal(18,4) NULL,
+    teComplementar_Referencia nvarchar(255) NULL,
+    teComplementar_Marca nvarchar(255) NULL,
+    loStock bit NULL,
+    byOperador int NULL,
+    teProcesso nvarchar(255) NULL,
+    byFilial int NULL,
+    loGuia_Entrada bit NULL,
+    loGuia_Saida bit NULL,
+    loDocumento_Entrada bit NULL,
+    loDocumento_Saida bit NULL,
+    loEncomenda_Entrada bit NULL,
+    loEncomenda_Saida bit NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    loSeparados bit NULL,
+    loNumero_Serie bit NULL,
+    loMovimentou_Stock bit NULL,
+    loIntegrado bit NULL,
+    loGenerico bit NULL,
+    nuLargura decimal(18,4) NULL,
+    nuAltura decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Terceiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quarto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quinto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Percentagem decimal(18,4) NULL,
+    moDesconto_Linha_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Linha_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Comercial_Percentagem decimal(18,4) NULL,
+    moDesconto_Comercial_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Comercial_Total_Valor decimal(18,4) NULL,
+    moDesconto_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    inMotivo_Isencao int NULL,
+    teEncomenda_Tipo nvarchar(255) NULL,
+    inEncomenda_Codigo int NULL,
+    inEncomenda_Numero int NULL,
+    tePosicao nvarchar(255) NULL,
+    moPreco_Medio decimal(18,4) NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inDocumento_Codigo int NULL,
+    dhData_Execucao datetime NULL,
+    byVendas_Tipo int NULL,
+    inVenda_Numero int NULL,
+    teVenda_Tipo nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    inNumero_Linha int NULL,
+    inViatura int NULL,
+    teComplementar_Serie nvarchar(255) NULL,
+    byIntegracao_Tipo int NULL,
+    byPosto_Integrador int NULL,
+    inVendas_Codigo int NULL,
+    loVendido bit NULL,
+    moVenda_Preco decimal(18,4) NULL,
+    inVenda_Cliente int NULL,
+    dhData_Hora datetime NULL,
+    byVendedor int NULL,
+    teReferencia_Fornecedor nvarchar(255) NULL,
+    inEquivalencia_Externa int NULL,
+    loAcumulacao bit NULL,
+    moPreco_Total_Descontado_Portes decimal(18,4) NULL,
+    inVestuario int NULL,
+    loPreco_Atualizado bit NULL,
+    nuSeparados_Quantidade decimal(18,4) NULL,
+    inArtigo_Debitar int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCompras_Linhas (
+    inCodigo int NOT NULL,
+    nuQuantidade decimal(18,4) NULL,
+    loDocumento_Entrada bit NULL,
+    loDocumento_Saida bit NULL,
+    loEncomenda_Entrada bit NULL,
+    loEncomenda_Saida bit NULL,
+    loGuia_Entrada bit NULL,
+    loGuia_Saida bit NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teUnidade nvarchar(255) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inArtigo int NULL,
+    teArtigo_Codigo nvarchar(255) NULL,
+    byArmazem int NULL,
+    teComplementar_Referencia nvarchar(255) NULL,
+    teComplementar_Marca nvarchar(255) NULL,
+    loStock bit NULL,
+    byOperador int NULL,
+    dhData_Hora datetime NULL,
+    teProcesso nvarchar(255) NULL,
+    byFilial int NULL,
+    teReferencia_Fornecedor nvarchar(255) NULL,
+    dhData_Execucao datetime NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    loSeparados bit NULL,
+    loNumero_Serie bit NULL,
+    loMovimentou_Stock bit NULL,
+    loIntegrado bit NULL,
+    loGenerico bit NULL,
+    nuLargura decimal(18,4) NULL,
+    nuAltura decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Terceiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quarto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quinto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Percentagem decimal(18,4) NULL,
+    moDesconto_Linha_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Linha_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Comercial_Percentagem decimal(18,4) NULL,
+    moDesconto_Comercial_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Comercial_Total_Valor decimal(18,4) NULL,
+    moDesconto_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    inMotivo_Isencao int NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    teGuia_Tipo nvarchar(255) NULL,
+    inGuia_Codigo int NULL,
+    inGuia_Numero int NULL,
+    teEncomenda_Tipo nvarchar(255) NULL,
+    inEncomenda_Codigo int NULL,
+    inEncomenda_Numero int NULL,
+    tePosicao nvarchar(255) NULL,
+    moPreco_Medio decimal(18,4) NULL,
+    moPreco_Unitario_Bruto_Com_Iva decimal(18,4) NULL,
+    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
+    teDescricao nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    byVendas_Tipo int NULL,
+    inVenda_Numero int NULL,
+    teVenda_Tipo nvarchar(255) NULL,
+    inNumero_Linha int NULL,
+    inViatura int NULL,
+    teComplementar_Serie nvarchar(255) NULL,
+    byIntegracao_Tipo int NULL,
+    byPosto_Integrador int NULL,
+    inVendas_Codigo int NULL,
+    loVendido bit NULL,
+    moVenda_Preco decimal(18,4) NULL,
+    inVenda_Cliente int NULL,
+    byVendedor int NULL,
+    inEquivalencia_Externa int NULL,
+    loAcumulacao bit NULL,
+    moPreco_Total_Descontado_Portes decimal(18,4) NULL,
+    inVestuario int NULL,
+    loPreco_Atualizado bit NULL,
+    nuSeparados_Quantidade decimal(18,4) NULL,
+    inArtigo_Debitar int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbConDocumentos (
+    teCodigo nvarchar(255) NOT NULL,
+    byNumero int NOT NULL,
+    inNumerador int NULL,
+    PRIMARY KEY (teCodigo, byNumero)
+);
+
+CREATE TABLE tbConMovimentos (
+    teMovTipo nvarchar(255) NOT NULL,
+    inMovNumero int NOT NULL,
+    teMovNumExterno nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teConta nvarchar(255) NULL,
+    teConDescricao nvarchar(255) NULL,
+    bySeccao int NULL,
+    teSecDescricao nvarchar(255) NULL,
+    byRubrica int NULL,
+    teRubDescricao nvarchar(255) NULL,
+    byGrupo int NULL,
+    teGruDescricao nvarchar(255) NULL,
+    teEntTipo nvarchar(255) NULL,
+    inEntNumero int NULL,
+    teEntNome nvarchar(255) NULL,
+    teComplementares nvarchar(255) NULL,
+    moDebito decimal(18,4) NULL,
+    moCredito decimal(18,4) NULL,
+    moSaldo decimal(18,4) NULL,
+    moNumerario decimal(18,4) NULL,
+    loEfectivo bit NULL,
+    dhDatEfectivacao datetime NULL,
+    inAleDias int NULL,
+    loReconciliado bit NULL,
+    inDocReconciliacao int NULL,
+    loDebitar bit NULL,
+    loCaixa bit NULL,
+    loBancos bit NULL,
+    loTransferencia bit NULL,
+    loTransferido bit NULL,
+    loPagamento bit NULL,
+    loDocumentado bit NULL,
+    loDevolvido bit NULL,
+    dhData datetime NULL,
+    dhHora datetime NULL,
+    dhDatDocumento datetime NULL,
+    dhDatMovimento datetime NULL,
+    dhDatValor datetime NULL,
+    teCabTipo nvarchar(255) NULL,
+    inCabNumero int NULL,
+    teDocTipo nvarchar(255) NULL,
+    inDocNumero int NULL,
+    teDevTipo nvarchar(255) NULL,
+    inDevNumero int NULL,
+    byOperador int NULL,
+    byPerfil int NULL,
+    loLetra bit NULL,
+    teLetTipo nvarchar(255) NULL,
+    inLetNumero int NULL,
+    inViatura int NULL,
+    byFuncionario int NULL,
+    inCatDias int NULL,
+    teCCTipo nvarchar(255) NULL,
+    inCCNumero int NULL,
+    byFilial int NULL,
+    inDocDocumentacao int NULL,
+    dhData_Execucao datetime NULL,
+    teTransferencia_Tipo nvarchar(255) NULL,
+    inTransferencia_Numero int NULL,
+    inExportacao int NULL,
+    loInapto bit NULL,
+    inMoeda int NULL,
+    nuCambio decimal(18,4) NULL,
+    nuCambio_Actual decimal(18,4) NULL,
+    PRIMARY KEY (teMovTipo, inMovNumero)
+);
+
+CREATE TABLE tbConRubricas (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    byFamilia int NULL,
+    teFamDescricao nvarchar(255) NULL,
+    loCredito bit NULL,
+    loDebito bit NULL,
+    teEntidade_Tipo nvarchar(255) NULL,
+    inEntidade_Numero int NULL,
+    byEntidade_Pendente int NULL,
+    byFuncionario_Pendente int NULL,
+    byLiquidacao int NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teConta nvarchar(255) NULL,
+    loResumo_Nao_Aparece bit NULL,
+    inGrupo int NULL,
+    loInterna bit NULL,
+    tePrefixo nvarchar(255) NULL,
+    teSufixo nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbCondicoes_Pagamento (
+    byCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    inDias int NULL,
+    PRIMARY KEY (byCodigo)
+);
+
+CREATE TABLE tbContactos_Visitas (
+    inCodigo int NOT NULL,
+    inContacto int NULL,
+    dhData datetime NULL,
+    teObservacoes nvarchar(max) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbDescontos (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbDescontos_Quantidade (
+    inCodigo int NOT NULL,
+    inDesconto int NULL,
+    nuQuantidade decimal(18,4) NULL,
+    nuDesconto decimal(18,4) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+ALTER TABLE tbDocumentacao ADD
+    inCodigo int NULL,
+    teChave nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    teCaminho nvarchar(255) NULL;
+
+CREATE TABLE tbDocumentos_Serie (
+    inNumerador int NULL,
+    teDocumento nvarchar(255) NULL,
+    teEntidade_Tipo nvarchar(255) NULL,
+    byFilial int NULL,
+    teSerie nvarchar(255) NULL,
+    teSerie_Estado nvarchar(255) NULL
+);
+
+CREATE TABLE tbDossier (
+    inCodigo int NOT NULL,
+    teMatricula nvarchar(255) NULL,
+    dhData datetime NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbDossier_Conteudo (
+    inCodigo int NOT NULL,
+    inDossier int NULL,
+    teTipo nvarchar(255) NULL,
+    teChave nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL,
+    teGrupo nvarchar(255) NULL,
+    teOrigem nvarchar(255) NULL,
+    inParte int NULL,
+    inProgenitor int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbEntidades_Garantias (
+    inCodigo int NOT NULL,
+    teDesignacao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbEquivalencias_Internas (
+    inArtigo int NULL,
+    inComponente int NULL
+);
+
+CREATE TABLE tbEtiquetas_Tipo (
+    inCodigo int NOT NULL,
+    teDesignacao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbExpedicao_Tabela (
+    byMeio_Expedicao int NULL,
+    nuPeso decimal(18,4) NULL,
+    moPreco decimal(18,4) NULL
+);
+
+CREATE TABLE tbExpedicoes (
+    byCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (byCodigo)
+);
+
+CREATE TABLE tbFamilias (
+    inCodigo int NOT NULL,
+    teCaminho_Imagem nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    inOrdem int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbFeriados (
+    inCodigo int NOT NULL,
+    dhData_Feriado datetime NULL,
+    teDescricao nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbFiliais_Objetivos (
+    inCodigo int NOT NULL,
+    byFilial int NULL,
+    loTempo bit NULL,
+    moValor decimal(18,4) NULL,
+    inAno int NULL,
+    inMes int NULL,
+    inArtigo_Grupo int NULL,
+    inFamilia int NULL,
+    inSubfamilia int NULL,
+    inMarca int NULL,
+    nuQuantidade decimal(18,4) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbFinanceiros_Linhas (
+    inCodigo int NOT NULL,
+    inLinha int NULL,
+    teCabecalho_Tipo nvarchar(255) NULL,
+    inCabecalho_Numero int NULL,
+    dhCabecalho_Data datetime NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    dhDocumento_Emissao datetime NULL,
+    dhDocumento_Vencimento datetime NULL,
+    byDocumento_Condicao_Pagamento int NULL,
+    teEntidade_Tipo nvarchar(255) NULL,
+    inEntidade_Numero int NULL,
+    teEntidade_Nome nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    inRubrica int NULL,
+    inFuncionario_Numero int NULL,
+    teTelefone nvarchar(255) NULL,
+    teViatura nvarchar(255) NULL,
+    moPagar decimal(18,4) NULL,
+    moReceber decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    moReceber_Iva_Valor decimal(18,4) NULL,
+    moReceber_Liquido decimal(18,4) NULL,
+    moPagar_Iva_Valor decimal(18,4) NULL,
+    moPagar_Liquido decimal(18,4) NULL,
+    byOperador int NULL,
+    loContrapartida bit NULL,
+    loImpressao bit NULL,
+    byFilial int NULL,
+    inExportacao int NULL,
+    inCentro_Custo int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+ALTER TABLE tbFornecedores ADD
+    teMorada nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    teTelefone nvarchar(255) NULL,
+    teFax nvarchar(255) NULL,
+    teMail nvarchar(255) NULL,
+    teSite nvarchar(255) NULL,
+    meObservacoes nvarchar(max) NULL,
+    teContacto nvarchar(255) NULL,
+    byPreco int NULL,
+    loFim_Mes bit NULL,
+    loCondicoes_Pagamento bit NULL,
+    byCondicao_Primeira int NULL,
+    byCondicao_Segunda int NULL,
+    byCondicao_Terceira int NULL,
+    byCondicao_Quarta int NULL,
+    byCondicao_Quinta int NULL,
+    inPrioridade int NULL,
+    nuDesconto decimal(18,4) NULL,
+    byMoeda int NULL,
+    loIva_Isento bit NULL,
+    dhData_Ultima_Entrada datetime NULL,
+    byZona int NULL,
+    bySubZona int NULL,
+    byExpedicao int NULL,
+    teCategoria nvarchar(255) NULL,
+    inLocalidade int NULL,
+    inCodigo_Postal int NULL,
+    inActividade int NULL,
+    dhData_Nascimento datetime NULL,
+    teSegundo_Nome nvarchar(255) NULL,
+    byAmbito int NULL,
+    nuMargem_Recebimentos decimal(18,4) NULL,
+    nuDesconto_Liquidacao decimal(18,4) NULL,
+    teImportacao nvarchar(255) NULL,
+    teNib nvarchar(255) NULL,
+    tePais nvarchar(255) NULL,
+    teMail_Pagamentos nvarchar(255) NULL,
+    teBanco nvarchar(255) NULL,
+    loInactivo bit NULL,
+    byMercado_Tipo int NULL,
+    inAvaliacao int NULL,
+    inContabilidade int NULL,
+    teSwift nvarchar(255) NULL,
+    inMotivo_Isencao int NULL,
+    inRota int NULL,
+    dhData_Criacao datetime NULL,
+    loAlterado bit NULL;
+
+ALTER TABLE tbFuncionarios ADD
+    teMorada nvarchar(255) NULL,
+    teTelefone nvarchar(255) NULL,
+    moSalEncontro decimal(18,4) NULL,
+    inLocalidade int NULL,
+    inCodigo_Postal int NULL,
+    dhData_Nascimento datetime NULL,
+    inServico int NULL,
+    byFilial int NULL,
+    teCodigo_Barras nvarchar(255) NULL,
+    teConta nvarchar(255) NULL,
+    inTipo int NULL,
+    inMoeda int NULL,
+    moPreco_Custo decimal(18,4) NULL,
+    teMail nvarchar(255) NULL,
+    inGrupo int NULL,
+    inNumeroDiasFerias int NULL;
+
+CREATE TABLE tbFuncionarios_Ausencias (
+    inCodigo int NOT NULL,
+    inFuncionario int NULL,
+    inMotivo int NULL,
+    inOperador int NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    dhData_Insercao datetime NULL,
+    teObservacao nvarchar(max) NULL,
+    loAprovado bit NULL,
+    dhData_Inicio_Proposta datetime NULL,
+    dhData_Fim_Proposta datetime NULL,
+    teObservacoesGestor nvarchar(max) NULL,
+    loRejeitado bit NULL,
+    dhData_Rejeitado datetime NULL,
+    inUtilizador int NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbFuncionarios_Ausencias_Motivos (
+    inCodigo int NOT NULL,
+    teDescricao nvarchar(255) NULL,
+    teCor nvarchar(255) NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbFuncionarios_Dias_Ferias (
+    inFuncionario int NOT NULL,
+    inAno int NOT NULL,
+    inDias int NULL,
+    PRIMARY KEY (inFuncionario, inAno)
+);
+
+CREATE TABLE tbFuncionarios_Ferias (
+    inCodigo int NOT NULL,
+    inFuncionario int NULL,
+    inPeriodo int NULL,
+    loAlterado bit NULL,
+    dhInicio datetime NULL,
+    dhFim datetime NULL,
+    inAno int NULL,
+    byOperador int NULL,
+    teObservacoes nvarchar(max) NULL,
+    loAprovado bit NULL,
+    dhData_Inicio_Proposta datetime NULL,
+    dhData_Fim_Proposta datetime NULL,
+    teObservacoesGestor nvarchar(max) NULL,
+    loRejeitado bit NULL,
+    dhData_Rejeitado datetime NULL,
+    inUtilizador int NULL,
+    dhData_Criacao datetime NULL,
+    PRIMARY KEY (inCodigo)
+);
+
+CREATE TABLE tbIva (
+    byCodigo int NOT NULL,
+    nuTaxa float NULL,
+    PRIMARY KEY (byCodigo)
+);
 
 
 -- ==== zensazo-3 ====
