@@ -1026,21 +1026,6 @@ CREATE TABLE tbIva (
 
 -- ==== zensazo-3 ====
 
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL,
-    teDesignacao nvarchar(255) NULL,
-    PRIMARY KEY (inNumero)
-);
-
-CREATE TABLE tbFuncionarios (
-    inCodigo int NOT NULL,
-    teNome nvarchar(255) NULL,
-    byFilial int NULL,
-    loInactivo bit NULL,
-    inGrupo int NULL,
-    PRIMARY KEY (inCodigo)
-);
-
 CREATE TABLE tbFuncionarios_Funcionario_Grupo (
     inFuncionario int NOT NULL,
     inGrupo int NOT NULL,
@@ -1127,12 +1112,8 @@ CREATE TABLE tbGlobais (
     PRIMARY KEY (teDesignacao)
 );
 
-CREATE TABLE tbIva (
-    inCodigo int NOT NULL,
-    nuTaxa decimal(18,4) NULL,
-    teDescricao nvarchar(255) NULL,
-    PRIMARY KEY (inCodigo)
-);
+ALTER TABLE tbIva ADD
+    teDescricao nvarchar(255) NULL;
 
 CREATE TABLE tbLocalidades (
     inCodigo int NOT NULL,
@@ -1433,13 +1414,8 @@ CREATE TABLE tbTipos_Contas (
     PRIMARY KEY (byCodigo)
 );
 
-CREATE TABLE tbVendas_Cabecalhos (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
+ALTER TABLE tbVendas_Cabecalhos ADD
     byTipo int NULL,
-    dhData_Emissao datetime NULL,
-    dhData_Vencimento datetime NULL,
-    inEntidade int NULL,
     teNome nvarchar(255) NULL,
     teMorada nvarchar(255) NULL,
     teLocalidade nvarchar(255) NULL,
@@ -1497,7 +1473,6 @@ CREATE TABLE tbVendas_Cabecalhos (
     loTransporte_Imprime bit NULL,
     moRetencao decimal(18,4) NULL,
     moAcerto decimal(18,4) NULL,
-    inEstado int NULL,
     inExportacao int NULL,
     teParametros_Sinistro nvarchar(255) NULL,
     dhData_Sinistro datetime NULL,
@@ -1546,27 +1521,16 @@ CREATE TABLE tbVendas_Cabecalhos (
     teSerie nvarchar(255) NULL,
     teQuilometros_Finais nvarchar(255) NULL,
     teQrCode nvarchar(max) NULL,
-    imQrCode varbinary(max) NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
+    imQrCode varbinary(max) NULL;
 
-CREATE TABLE tbVendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teDocumento_Tipo nvarchar(255) NULL,
-    inDocumento_Numero int NULL,
-    inArtigo int NULL,
+ALTER TABLE tbVendas_Linhas ADD
     byArmazem int NULL,
-    nuQuantidade decimal(18,4) NULL,
     moPreco_Medio decimal(18,4) NULL,
-    moPreco_Unitario_Descontado decimal(18,4) NULL,
-    moIva_Unitario_Valor decimal(18,4) NULL,
     moPreco_Unitario_Bruto decimal(18,4) NULL,
     nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
     dhData_Execucao datetime NULL,
     teCompra_Tipo nvarchar(255) NULL,
-    inCompra_Numero int NULL
-);
+    inCompra_Numero int NULL;
 
 CREATE TABLE tbVendas_Guias_Linhas (
     inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,

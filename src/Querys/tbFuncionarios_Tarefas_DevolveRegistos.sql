@@ -9,7 +9,7 @@ SELECT
     Tarefas.loConcluido,
     ISNULL(Funcionarios.teNome, '') teNome_Funcionario
 FROM tbFuncionarios_Tarefas Tarefas
-    LEFT JOIN tbFuncionarios Funcionarios ON Funcionarios.inCodigo = Tarefas.inFuncionario
+    LEFT JOIN tbFuncionarios Funcionarios ON Funcionarios.byCodigo = Tarefas.inFuncionario
 WHERE Tarefas.inCodigo > 0
     @inCodigo
     @inFuncionario

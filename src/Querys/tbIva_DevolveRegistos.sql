@@ -1,9 +1,9 @@
 SELECT
-    tbIva.inCodigo,
+    tbIva.byCodigo,
     tbIva.nuTaxa,
     tbIva.teDescricao,
     @paginado
 FROM tbIva
-WHERE tbIva.inCodigo > 0
+WHERE tbIva.byCodigo > 0
     @nuTaxa
     @teDescricao

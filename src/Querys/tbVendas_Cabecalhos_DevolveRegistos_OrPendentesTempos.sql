@@ -19,4 +19,4 @@ WHERE tbVendas_Cabecalhos.inDocumento_Numero > 0
     @filial
     @dhData
     @funcionario
-ORDER BY dhData_Inicio, inDocumento_Numero
+ORDER BY dhData_Inicio, tbVendas_Cabecalhos.inDocumento_Numero

@@ -6,7 +6,7 @@ namespace Model.Zensazo
     public class tbIva_Model
     {
         #region Propriedades
-        public int inCodigo { get; set; }
+        public int byCodigo { get; set; }
         public decimal nuTaxa { get; set; }
         public string teDescricao { get; set; }
         public int Total { get; set; }
@@ -15,7 +15,7 @@ namespace Model.Zensazo
         #region Construtores
         public tbIva_Model()
         {
-            inCodigo = 0;
+            byCodigo = 0;
             nuTaxa = 0;
             teDescricao = "";
             Total = 0;
@@ -23,7 +23,7 @@ namespace Model.Zensazo
 
         public tbIva_Model(DataRow linha)
         {
-            inCodigo = Convert.ToInt32(linha["inCodigo"]);
+            byCodigo = Convert.ToInt32(linha["byCodigo"]);
             nuTaxa = Convert.ToDecimal(linha["nuTaxa"]);
             teDescricao = linha["teDescricao"].ToString();
             Total = Convert.ToInt32(linha["Total"]);

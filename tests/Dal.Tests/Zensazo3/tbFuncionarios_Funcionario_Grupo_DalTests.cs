@@ -11,7 +11,7 @@ namespace Dal.Tests.Zensazo3
         [Fact]
         public void FuncionarioGrupo_FiltraPorFuncionarioGrupoFilialEInactivo()
         {
-            Bd.Sql(cs, "INSERT INTO tbFuncionarios (inCodigo, teNome, byFilial, loInactivo) VALUES (1, 'Ana', 1, 0), (2, 'Rui', 2, 1); " +
+            Bd.Sql(cs, "INSERT INTO tbFuncionarios (byCodigo, teNome, byFilial, loInactivo) VALUES (1, 'Ana', 1, 0), (2, 'Rui', 2, 1); " +
                 "INSERT INTO tbFuncionarios_Grupos (inCodigo, teDescricao) VALUES (10, 'Mecânica'), (20, 'Pintura'); " +
                 "INSERT INTO tbFuncionarios_Funcionario_Grupo (inFuncionario, inGrupo) VALUES (1, 10), (1, 20), (2, 10)");
             var dal = new tbFuncionarios_Funcionario_Grupo_Dal(cs);

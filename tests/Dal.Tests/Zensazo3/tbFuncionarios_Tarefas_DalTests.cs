@@ -12,7 +12,7 @@ namespace Dal.Tests.Zensazo3
         [Fact]
         public void Tarefas_InsereFiltraAlteraApaga()
         {
-            Bd.Sql(cs, "INSERT INTO tbFuncionarios (inCodigo, teNome, inGrupo) VALUES (1, 'Ana', 3), (2, 'Rui', 4)");
+            Bd.Sql(cs, "INSERT INTO tbFuncionarios (byCodigo, teNome, inGrupo) VALUES (1, 'Ana', 3), (2, 'Rui', 4)");
             var dal = new tbFuncionarios_Tarefas_Dal(cs);
             var f = Bd.Q("tbFuncionarios_Tarefas_DevolveRegistos");
             var nada = DateTime.MinValue;

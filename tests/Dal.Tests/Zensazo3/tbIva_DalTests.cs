@@ -11,7 +11,7 @@ namespace Dal.Tests.Zensazo3
         [Fact]
         public void Iva_PaginaPorTaxaEFiltra()
         {
-            Bd.Sql(cs, "INSERT INTO tbIva (inCodigo, nuTaxa, teDescricao) VALUES (1, 23, 'Normal'), (2, 6, 'Reduzida'), (3, 13, 'Intermédia')");
+            Bd.Sql(cs, "INSERT INTO tbIva (byCodigo, nuTaxa, teDescricao) VALUES (1, 23, 'Normal'), (2, 6, 'Reduzida'), (3, 13, 'Intermédia')");
             var dal = new tbIva_Dal(cs);
             var f = Bd.Q("tbIva_DevolveRegistos");
 
@@ -23,7 +23,7 @@ namespace Dal.Tests.Zensazo3
             var normal = Assert.Single(dal.DevolveRegistos(23m, null, null, null, f));
             Assert.Equal("Normal", normal.teDescricao);
             Assert.Equal(0, normal.Total);
-            Assert.Equal(2, Assert.Single(dal.DevolveRegistos(null, "duzi", null, null, f)).inCodigo);
+            Assert.Equal(2, Assert.Single(dal.DevolveRegistos(null, "duzi", null, null, f)).byCodigo);
         }
     }
 }

@@ -111,8 +111,8 @@ namespace Dal.Tests.Zensazo3
         {
             Novo("EN", 1, "Ana Silva", "EE-33-FF", 1, new DateTime(2024, 5, 1), 10m);
             Novo("EN", 2, "Rui Costa", "GG-44-HH", 4, new DateTime(2024, 5, 2), 20m);
-            Bd.Sql(cs, "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, byArmazem, nuQuantidade, moPreco_Unitario_Bruto, dhData_Execucao, teCompra_Tipo, inCompra_Numero) " +
-                "VALUES ('EN', 1, 55, 1, 2, 9.5, '2024-05-01', 'ECF', 3), ('EN', 2, 55, 1, 4, 8.75, '2024-05-02', 'ECF', 4); " +
+            Bd.Sql(cs, "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha, inArtigo, byArmazem, nuQuantidade, moPreco_Unitario_Bruto, dhData_Execucao, teCompra_Tipo, inCompra_Numero) " +
+                "VALUES ('EN', 1, 1, 55, 1, 2, 9.5, '2024-05-01', 'ECF', 3), ('EN', 2, 1, 55, 1, 4, 8.75, '2024-05-02', 'ECF', 4); " +
                 "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEstado) VALUES ('ECF', 3, 9), ('ECF', 4, 1); " +
                 "INSERT INTO tbViaturas (teMatricula, teMarca, teModelo) VALUES ('EE-33-FF', 'Renault', 'Clio'); " +
                 "INSERT INTO tbFuncionarios_Tarefas (teDocumento_Tipo, inDocumento_Numero, inFuncionario) VALUES ('EN', 2, 6)");
