@@ -50,6 +50,13 @@ namespace Dal.Tests.Zensazo3
             Assert.Equal("https://faturas/1.pdf", lido.teAssinatura_Dados);
             Assert.Equal(DateTime.Now.ToString("ddMMyy") + "ABC", lido.teAlteracoes);
 
+            var qr = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(qr, new byte[] { 7, 7, 1 });
+            Assert.True(dal.AlteraRegistoQrCode(lido, "QR-PR1", qr, out msg), msg);
+            lido = dal.DevolveRegistoTipoNrDoc("PR", 1, f);
+            Assert.Equal("QR-PR1", lido.teQrCode);
+            Assert.Equal(new byte[] { 7, 7, 1 }, lido.imQrCode);
+
             lido.teResumo = "Revisão anual";
             Assert.True(dal.AlteraRegistoZensazo(lido, out msg), msg);
             Assert.Equal("Revisão anual", dal.DevolveRegistoTipoNrDoc("PR", 1, f).teResumo);
