@@ -80,6 +80,11 @@ namespace Dal.Tests.Zensazo3
             Assert.Equal("FT2", Docs(Lista(new List<int>(), true, null, 200, null, 0, 0, out paginas)));
             Assert.Equal("FT1,FT2,NC1", Docs(Lista(new List<int>(), true, null, null, true, 0, 0, out paginas)));
 
+            List<tbVendas_Cabecalhos_Model> Alterados(DateTime dia) => dal.DevolveRegistos(new List<int>(), true, new List<string> { "FT", "NC" }, new DateTime(2030, 1, 1), new DateTime(2030, 12, 31), dia, nada, nada, 0, null, f, 0, 0, out paginas,
+                null, null, 0, 0, null, null, null, null, null, null, null, null, null, null, null);
+            Assert.Equal(3, Alterados(new DateTime(2024, 1, 1)).Count);
+            Assert.Empty(Alterados(new DateTime(2024, 1, 2)));
+
             dal.DevolveRegistosTotalRegistos(new List<int>(), true, new List<string> { "FT" }, nada, nada, nada, nada, nada, 0, null, f, 1, 1, out var total,
                 null, null, 0, 0, null, null, null, null, null, null, null, null, null, null, null);
             Assert.Equal(2, total);
