@@ -1416,13 +1416,10 @@ CREATE TABLE tbTipos_Contas (
 
 ALTER TABLE tbVendas_Cabecalhos ADD
     byTipo int NULL,
-    teNome nvarchar(255) NULL,
     teMorada nvarchar(255) NULL,
     teLocalidade nvarchar(255) NULL,
     teCodigo_Postal nvarchar(255) NULL,
-    teContribuinte nvarchar(255) NULL,
     inCliente int NULL,
-    byVendedor int NULL,
     byCondicao_Pagamento int NULL,
     byOperador int NULL,
     byMoeda int NULL,
@@ -1455,15 +1452,11 @@ ALTER TABLE tbVendas_Cabecalhos ADD
     dhData_Liquidacao datetime NULL,
     inTesouraria_Numero int NULL,
     teAlteracoes nvarchar(max) NULL,
-    byFilial int NULL,
     meTrabalhos_Efectuar nvarchar(max) NULL,
     teProcesso nvarchar(255) NULL,
     teQuilometros nvarchar(255) NULL,
-    dhData_Inicio datetime NULL,
     dhData_Fim datetime NULL,
-    teContacto nvarchar(255) NULL,
     teFecho_Tipo nvarchar(255) NULL,
-    inFecho_Numero int NULL,
     byArmazem int NULL,
     teExpedicao_Descricao nvarchar(255) NULL,
     loStock_Confirmado bit NULL,
@@ -1491,8 +1484,6 @@ ALTER TABLE tbVendas_Cabecalhos ADD
     inCentro int NULL,
     teResumo nvarchar(255) NULL,
     dhComissoes datetime NULL,
-    teTelefone nvarchar(255) NULL,
-    teTelemovel nvarchar(255) NULL,
     teMail nvarchar(255) NULL,
     teAssinatura nvarchar(max) NULL,
     inVersao int NULL,
@@ -1522,52 +1513,6 @@ ALTER TABLE tbVendas_Cabecalhos ADD
     teQuilometros_Finais nvarchar(255) NULL,
     teQrCode nvarchar(max) NULL,
     imQrCode varbinary(max) NULL;
-
-ALTER TABLE tbVendas_Linhas ADD
-    byArmazem int NULL,
-    moPreco_Medio decimal(18,4) NULL,
-    moPreco_Unitario_Bruto decimal(18,4) NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
-    dhData_Execucao datetime NULL,
-    teCompra_Tipo nvarchar(255) NULL,
-    inCompra_Numero int NULL;
-
-CREATE TABLE tbVendas_Guias_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teGuia_Tipo nvarchar(255) NULL,
-    inGuia_Numero int NULL,
-    teDescricao nvarchar(255) NULL,
-    inArtigo int NULL,
-    byArmazem int NULL,
-    nuQuantidade decimal(18,4) NULL,
-    moPreco_Medio decimal(18,4) NULL,
-    moPreco_Unitario_Descontado decimal(18,4) NULL,
-    moIva_Unitario_Valor decimal(18,4) NULL,
-    moPreco_Unitario_Bruto decimal(18,4) NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    dhData_Execucao datetime NULL,
-    teCompra_Tipo nvarchar(255) NULL,
-    inCompra_Numero int NULL
-);
-
-CREATE TABLE tbVendas_Encomendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teEncomenda_Tipo nvarchar(255) NULL,
-    inEncomenda_Numero int NULL,
-    inArtigo int NULL,
-    byArmazem int NULL,
-    nuQuantidade decimal(18,4) NULL,
-    moPreco_Medio decimal(18,4) NULL,
-    moPreco_Unitario_Descontado decimal(18,4) NULL,
-    moIva_Unitario_Valor decimal(18,4) NULL,
-    moPreco_Unitario_Bruto decimal(18,4) NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    dhData_Execucao datetime NULL,
-    teCompra_Tipo nvarchar(255) NULL,
-    inCompra_Numero int NULL
-);
 
 CREATE TABLE tbCompras_Cabecalhos (
     teDocumento_Tipo nvarchar(10) NOT NULL,
