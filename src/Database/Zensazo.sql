@@ -1521,14 +1521,6 @@ CREATE TABLE tbCompras_Cabecalhos (
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
-CREATE TABLE tbViaturas (
-    teMatricula nvarchar(20) NOT NULL,
-    teMarca nvarchar(255) NULL,
-    teModelo nvarchar(255) NULL,
-    loAutorizo_Transmissao_Dados bit NULL,
-    PRIMARY KEY (teMatricula)
-);
-
 -- ==== zensazo-4 ====
 
 CREATE TABLE tbVendas_Cabecalhos_Temp (
@@ -2234,12 +2226,6 @@ CREATE TABLE tbViaturas (
     PRIMARY KEY (teMatricula)
 );
 
-CREATE TABLE tbLocalidades (
-    inCodigo int NOT NULL,
-    teDescricao nvarchar(100) NULL,
-    PRIMARY KEY (inCodigo)
-);
-
 CREATE TABLE tbCodigos_Postais (
     inCodigo int NOT NULL,
     teDescricao nvarchar(100) NULL,
@@ -2606,13 +2592,6 @@ CREATE TABLE tbWebS_CatalogosDefinicoes (
     teDescricaoMilAnuncios nvarchar(255) NULL,
     teDescricaoEspanhol nvarchar(255) NULL,
     PRIMARY KEY (inFamilia, inSubFamilia)
-);
-
-CREATE TABLE tbSubFamilias (
-    inFamilia int NOT NULL,
-    inCodigo int NOT NULL,
-    teDescricao nvarchar(100) NULL,
-    PRIMARY KEY (inFamilia, inCodigo)
 );
 
 CREATE TABLE tbWebS_FamiliasStd (
