@@ -1,4 +1,3 @@
-using Model.AnaliseGrafica;
 using Model.GestocSistema;
 using System.Collections.Generic;
 using System.Data;

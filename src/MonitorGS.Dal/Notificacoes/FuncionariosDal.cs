@@ -1,4 +1,3 @@
-using Model.PortalGestao;
 using System;
 using System.Collections.Generic;
 using System.Data;

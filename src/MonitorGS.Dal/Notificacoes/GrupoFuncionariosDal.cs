@@ -1,4 +1,3 @@
-using Model.PortalGestao;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

@@ -1,0 +1,38 @@
+using System;
+using System.Data;
+
+namespace Model.Devolucoes
+{
+    public class tbWeb_DGruposUtilizadores_Model
+    {
+        #region Propriedades
+        public int Id { get; set; }
+        public string Descricao { get; set; }
+        public bool Ativo { get; set; }
+        public int UtilizadorCriacao { get; set; }
+        public DateTime DataCriacao { get; set; }
+        public int UtilizadorAlteracao { get; set; }
+        public DateTime DataAlteracao { get; set; }
+        #endregion
+
+        #region Construtores
+        public tbWeb_DGruposUtilizadores_Model()
+        {
+            Descricao = "";
+            DataCriacao = DateTime.Parse("1980-01-01");
+            DataAlteracao = DateTime.Parse("1980-01-01");
+        }
+
+        public tbWeb_DGruposUtilizadores_Model(DataRow linha)
+        {
+            Id = linha["Id"] is DBNull ? 0 : Convert.ToInt32(linha["Id"]);
+            Descricao = linha["Descricao"].ToString();
+            Ativo = linha["Ativo"] is DBNull ? false : Convert.ToBoolean(linha["Ativo"]);
+            UtilizadorCriacao = linha["UtilizadorCriacao"] is DBNull ? 0 : Convert.ToInt32(linha["UtilizadorCriacao"]);
+            DataCriacao = linha["DataCriacao"] is DBNull ? DateTime.MinValue : Convert.ToDateTime(linha["DataCriacao"]);
+            UtilizadorAlteracao = linha["UtilizadorAlteracao"] is DBNull ? 0 : Convert.ToInt32(linha["UtilizadorAlteracao"]);
+            DataAlteracao = linha["DataAlteracao"] is DBNull ? DateTime.MinValue : Convert.ToDateTime(linha["DataAlteracao"]);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Data;
+
+namespace Model.RececaoAtiva
+{
+    public class tbWeb_ServicoGrupo_Model
+    {
+        #region Propriedades
+        public int Id { get; set; }
+        public string Designacao { get; set; }
+        public int Ordem { get; set; }
+        public bool Ativo { get; set; }
+        #endregion
+
+        #region Construtores
+        public tbWeb_ServicoGrupo_Model(DataRow linha)
+        {
+            Id = linha["Id"] is DBNull ? 0 : Convert.ToInt32(linha["Id"]);
+            Designacao = linha["Designacao"].ToString();
+            Ordem = linha["Ordem"] is DBNull ? 0 : Convert.ToInt32(linha["Ordem"]);
+            Ativo = linha["Ativo"] is DBNull ? false : Convert.ToBoolean(linha["Ativo"]);
+        }
+        #endregion
+    }
+}
