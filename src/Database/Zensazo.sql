@@ -21,6 +21,433 @@ CREATE TABLE tbSlides (
 
 -- ==== devolucoes ====
 
+CREATE TABLE tbWeb_DEstados (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NULL,
+    Ativo bit NULL,
+    Operacional bit NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DTiposIncidencia (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NULL,
+    LimiteDias int NULL,
+    Ativo bit NULL,
+    TipoDocumentoGerar nvarchar(10) NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DMotivosIncidencia (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NULL,
+    TipoIncidencia int NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DIncidencias (
+    Id int NOT NULL PRIMARY KEY,
+    NumeroDocumento int NULL,
+    TipoDocumento nvarchar(10) NULL,
+    Linha int NULL,
+    Referencia nvarchar(50) NULL,
+    DescricaoReferencia nvarchar(255) NULL,
+    TipoIncidencia int NULL,
+    MotivoIncidencia int NULL,
+    Cliente int NULL,
+    Estado int NULL,
+    Quantidade decimal(18,4) NULL,
+    Ativo bit NULL,
+    Observacoes nvarchar(max) NULL,
+    TipoDocumentoGerado nvarchar(10) NULL,
+    NumeroDocumentoGerado int NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL,
+    TipoDocumentoPreDevolucaoGerado nvarchar(10) NULL,
+    NumeroDocumentoPreDevolucaoGerado int NULL,
+    TipoDocumentoDevolucaoGerado nvarchar(10) NULL,
+    NumeroDocumentoDevolucaoGerado int NULL,
+    TipoDocumentoCreditoClienteGerado nvarchar(10) NULL,
+    NumeroDocumentoCreditoClienteGerado int NULL,
+    TipoDocumentoCreditoFornecedorGerado nvarchar(10) NULL,
+    NumeroDocumentoCreditoFornecedorGerado int NULL
+);
+
+CREATE TABLE tbWeb_DConteudoIncidencias (
+    Id int NOT NULL PRIMARY KEY,
+    Incidencia int NULL,
+    Caminho nvarchar(500) NULL,
+    Estado int NULL,
+    Observacoes nvarchar(max) NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL,
+    GuidUnico nvarchar(50) NULL
+);
+
+CREATE TABLE tbWeb_DHistoricoIncidencias (
+    Id int NOT NULL PRIMARY KEY,
+    IdIncidencia int NULL,
+    Estado int NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DGruposUtilizadores (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DEstadosGruposUtilizador (
+    Id int NOT NULL PRIMARY KEY,
+    Estado int NULL,
+    GruposUtilizador int NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DEstadosIncidencia (
+    Id int NOT NULL PRIMARY KEY,
+    Estado int NULL,
+    TipoIncidencia int NULL,
+    GeraDocumentoIncidencia bit NULL,
+    TipoDocumentoIncidencia nvarchar(10) NULL,
+    TransfereStockArmazem bit NULL,
+    TipoDocumentoTransfereStockArmazem nvarchar(10) NULL,
+    PerguntaArmazem bit NULL,
+    GeraPreDevolucao bit NULL,
+    TipoDocumentoPreDevolucao nvarchar(10) NULL,
+    GeraDevolucaoFornecedor bit NULL,
+    TipoDocumentoDevolucaoFornecedor nvarchar(10) NULL,
+    GeraCreditoCliente bit NULL,
+    GeraCreditoFornecedor bit NULL,
+    TransfereStock bit NULL,
+    TipoDocumentoTransfereStock nvarchar(10) NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DEstadosIncidenciaFlow (
+    Id int NOT NULL PRIMARY KEY,
+    TipoIncidencia int NULL,
+    Estado int NULL,
+    EstadoFlow int NULL,
+    UtilizadorCriacao int NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao int NULL,
+    DataAlteracao datetime NULL
+);
+
+CREATE TABLE tbWeb_DUtilizadores (
+    Id int NOT NULL PRIMARY KEY,
+    IdCliente int NULL,
+    IdGrupoUtilizador int NULL,
+    Utilizador nvarchar(50) NULL,
+    SenhaAcesso nvarchar(100) NULL,
+    UltimoAcesso datetime NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    Filial int NULL
+);
+
+CREATE TABLE tbClientes (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL
+);
+
+CREATE TABLE tbEmpresas (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teDesignacao_Primeira nvarchar(100) NULL
+);
+
+CREATE TABLE tbVendas_Cabecalhos (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    byTipo tinyint NULL,
+    inEntidade int NULL,
+    dhData_Emissao datetime NULL,
+    teRequisicao nvarchar(50) NULL,
+    byFilial tinyint NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    teProcesso nvarchar(50) NULL,
+    inEstado int NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    teFecho_Tipo nvarchar(10) NULL,
+    teEncomenda nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    teResumo nvarchar(255) NULL,
+    meTrabalhos_Efectuar nvarchar(max) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE tbVendas_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(10) NULL,
+    inDocumento_Numero int NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    dhData datetime NULL,
+    loStock bit NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendas_Guias_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teGuia_Tipo nvarchar(10) NULL,
+    inGuia_Numero int NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    dhData datetime NULL,
+    loStock bit NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendas_Encomendas_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teEncomenda_Tipo nvarchar(10) NULL,
+    inEncomenda_Numero int NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    dhData datetime NULL,
+    loStock bit NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
+);
+
+CREATE TABLE tbArtigos (
+    inNumero int NOT NULL PRIMARY KEY,
+    teReferencia nvarchar(50) NULL,
+    teDesignacao nvarchar(255) NULL,
+    inMarca int NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    teCodigo_Barras nvarchar(50) NULL,
+    teReferencia_Primeira nvarchar(50) NULL,
+    teReferencia_Segunda nvarchar(50) NULL
+);
+
+CREATE TABLE tbMarcas (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbCompras_Cabecalhos (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inFornecedor int NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE tbCCCliDocumentos (
+    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbFuncionarios (
+    inCodigo int NOT NULL PRIMARY KEY,
+    byCodigo tinyint NULL,
+    teNome nvarchar(100) NULL,
+    teMail nvarchar(255) NULL,
+    inGrupo int NULL,
+    byFilial tinyint NULL,
+    loInactivo bit NULL
+);
+
+CREATE TABLE tbFuncionarios_Grupos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbFuncionarios_Funcionario_Grupo (
+    inFuncionario int NOT NULL,
+    inGrupo int NOT NULL,
+    PRIMARY KEY (inFuncionario, inGrupo)
+);
+
+CREATE TABLE tbFuncionarios_Tarefas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(10) NULL,
+    inFuncionario int NULL,
+    inDocumento_Numero int NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    teDescricao nvarchar(255) NULL,
+    loConcluido bit NULL
+);
+
+CREATE TABLE tbTempos (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inFuncionario int NULL,
+    inDocumento_Numero int NULL,
+    inArtigo int NULL,
+    inOperacao int NULL,
+    dhInicio datetime NULL,
+    dhFim datetime NULL,
+    nuTempo decimal(18,4) NULL,
+    inIntegracao int NULL,
+    teDocumento_Tipo nvarchar(10) NULL,
+    loServico_Linha bit NULL,
+    inMotivo_Ocupacao int NULL
+);
+
+CREATE TABLE tbViaturas (
+    teMatricula nvarchar(20) NOT NULL PRIMARY KEY,
+    teMarca nvarchar(50) NULL,
+    teModelo nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    loAutorizo_Transmissao_Dados bit NULL
+);
+
+CREATE TABLE tbViaturas_Estados (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDesignacao nvarchar(100) NULL
+);
+
+CREATE TABLE tbOperadores (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    byNumero tinyint NULL,
+    teNome nvarchar(50) NULL,
+    teChave nvarchar(100) NULL
+);
+
+CREATE TABLE tbWeb_NotificacoesRelatorios (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NULL,
+    CaminhoReport nvarchar(255) NULL,
+    ModeloHtml nvarchar(255) NULL,
+    Html nvarchar(max) NULL
+);
+
+CREATE TABLE tbWeb_NotificacoesAgenda (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdRelatorio int NULL,
+    IdEmpresa int NULL,
+    IdGruposFuncionarios int NULL,
+    IdFuncionarios int NULL,
+    EmailGeral nvarchar(255) NULL,
+    SqlWeekDay int NULL,
+    HoraEnvio datetime NULL
+);
+
+CREATE TABLE tbWeb_CheckUpGrupos (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NULL,
+    Ordem int NULL,
+    Ativo bit NULL
+);
+
+CREATE TABLE tbWeb_CheckUpItem (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Ordem nvarchar(10) NULL,
+    Descricao nvarchar(255) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    IdGrupo int NULL
+);
+
+CREATE TABLE tbWeb_DocumentoCheckUpcab (
+    DocNumero int NOT NULL,
+    DocTipo nvarchar(10) NOT NULL,
+    Matricula nvarchar(20) NULL,
+    TextoLivre nvarchar(max) NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    AvisosReparacao nvarchar(max) NULL,
+    PRIMARY KEY (DocNumero, DocTipo)
+);
+
+CREATE TABLE tbWeb_DocumentoCheckUpLin (
+    DocNumero int NOT NULL,
+    DocTipo nvarchar(10) NOT NULL,
+    IdCheckUpItem int NOT NULL,
+    Valor1 int NULL,
+    Valor2 nvarchar(255) NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    PRIMARY KEY (DocNumero, DocTipo, IdCheckUpItem)
+);
+
+CREATE TABLE tbWeb_ServicoGrupo (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Designacao nvarchar(100) NULL,
+    Ordem int NULL,
+    Ativo bit NULL
+);
+
+CREATE TABLE tbWeb_ServicoItem (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdGrupo int NULL,
+    Referencia nvarchar(50) NULL,
+    Designacao nvarchar(255) NULL,
+    ReferenciaGestoc nvarchar(50) NULL,
+    Ativo bit NULL
+);
+
+CREATE TABLE tbWeb_ServicoItemOR (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    IdServico int NULL,
+    DocTipo nvarchar(10) NULL,
+    DocNum int NULL,
+    Referencia nvarchar(50) NULL,
+    Designacao nvarchar(255) NULL,
+    Estado nvarchar(20) NULL,
+    CodigoTransacao nvarchar(50) NULL,
+    ReferenciaGestoc nvarchar(50) NULL,
+    Ativo bit NULL,
+    DataCriacao datetime NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    Ordem smallint NULL,
+    Observacao nvarchar(max) NULL
+);
+
+CREATE TABLE tbDossier_Conteudo (
+    teOrigem nvarchar(50) NULL,
+    teChave nvarchar(255) NULL
+);
+
+
 
 -- ==== varios ====
 

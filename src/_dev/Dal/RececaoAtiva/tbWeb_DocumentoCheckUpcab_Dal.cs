@@ -86,7 +86,9 @@ namespace Dal.RececaoAtiva
             }
             else
             {
-                query.Replace("@teEncomenda", string.Empty);
+                query.Replace("@teEncomenda", "'' AS teEncomenda");
+                query.Replace("@teQuilometros", "'' AS teQuilometros");
+                query.Replace("@meTrabalhos_Efectuar", "'' AS meTrabalhos_Efectuar");
             }
 
             #endregion

@@ -1,0 +1,25 @@
+SELECT Cab.teDocumento_Tipo TipoDocumento
+      ,Cab.inDocumento_Numero NumeroDocumento
+      ,ISNULL(Cab.teProcesso, '') Matricula
+      ,ISNULL(Cab.inEntidade, 0) Cliente
+      ,ISNULL(Clientes.teNome, '') NomeCliente
+      ,ISNULL(tbViaturas.teMarca, '') Marca
+      ,ISNULL(tbViaturas.teModelo, '') Modelo
+      ,Cab.dhData_Inicio DataInicio
+      ,Cab.dhData_Fim DataFim
+      ,ISNULL(Cab.inEstado, 0) Estado
+      ,ISNULL(Estados.teDesignacao, '') DescricaoEstado
+      ,ISNULL(Cab.teFecho_Tipo, '') FechoTipo
+      ,ISNULL(Cab.byFilial, 0) Filial
+FROM tbVendas_Cabecalhos Cab
+    LEFT JOIN tbViaturas ON Cab.teProcesso = tbViaturas.teMatricula
+    LEFT JOIN tbViaturas_Estados Estados ON Cab.inEstado = Estados.inCodigo
+    LEFT JOIN tbClientes Clientes ON Cab.inEntidade = Clientes.inCodigo
+WHERE Cab.inDocumento_Numero > 0
+    @teDocumentoTipo
+    @teEstados
+    @inDocumento_Numero
+    @teProcesso
+    @teFechoTipo
+    @byFilial
+    @dataInicio @dataFim
