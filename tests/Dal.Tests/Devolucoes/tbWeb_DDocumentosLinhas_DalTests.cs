@@ -35,7 +35,7 @@ namespace Dal.Tests.Devolucoes
             Assert.Equal((2m, "Pastilhas", new DateTime(2024, 3, 5)), (linhas[0].Quantidade, linhas[0].Descricao, linhas[0].DataEmissao));
             Assert.Equal(0, total);
 
-            Assert.Equal("REF-A", Assert.Single(dal.DevolveRegistos(new List<string>(), 0, "", "5601234", 0, DateTime.MinValue, null, null, out total)).Referencia);
+            Assert.Equal("REF-A", Assert.Single(dal.DevolveRegistos(new List<string>(), 0, "", "astilh", 0, DateTime.MinValue, null, null, out total)).Referencia);
             var pagina = dal.DevolveRegistos(new List<string>(), 0, "", "", 0, DateTime.MinValue, 2, 1, out total);
             Assert.Equal(("REF-B", 2), (Assert.Single(pagina).Referencia, total));
             Assert.Empty(dal.DevolveRegistos(new List<string>(), 0, "", "", 8, DateTime.MinValue, null, null, out total));

@@ -38,7 +38,7 @@ namespace Dal.Tests.Devolucoes
             Assert.True(dados.Value);
             var documentos = dal.DevolveRegistos_ByNumeroDocumento(new List<string>(), "15", "", DateTime.MinValue, 0);
             Assert.Equal(new[] { "FT", "GR" }, documentos.Select(x => x.TipoDocumento).OrderBy(x => x));
-            Assert.Equal(115, Assert.Single(dal.DevolveRegistos_ByNumeroDocumento(new List<string> { "GR", "EN" }, "1", "", DateTime.MinValue, 7)).NumeroDocumento);
+            Assert.Equal(115, Assert.Single(dal.DevolveRegistos_ByNumeroDocumento(new List<string> { "GR", "EN" }, "11", "", DateTime.MinValue, 7)).NumeroDocumento);
         }
     }
 }
