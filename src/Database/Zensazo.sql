@@ -238,7 +238,11 @@ CREATE TABLE tbFuncionarios (
     byCodigo tinyint NOT NULL PRIMARY KEY,
     teNome nvarchar(255) NULL,
     loVendedor bit NULL,
-    loInactivo bit NULL
+    loInactivo bit NULL,
+    inCodigo int NULL,
+    teMail nvarchar(255) NULL,
+    inGrupo int NULL,
+    byFilial tinyint NULL
 );
 
 CREATE TABLE tbClientes (
@@ -261,7 +265,12 @@ CREATE TABLE tbArtigos (
     inMarca int NULL,
     nuStock_Real decimal(18,4) NULL,
     moPreco_Custo decimal(18,4) NULL,
-    moPreco_Custo_Medio decimal(18,4) NULL
+    moPreco_Custo_Medio decimal(18,4) NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    teCodigo_Barras nvarchar(50) NULL,
+    teReferencia_Primeira nvarchar(50) NULL,
+    teReferencia_Segunda nvarchar(50) NULL
 );
 
 CREATE TABLE tbVendas_Cabecalhos (
@@ -271,6 +280,18 @@ CREATE TABLE tbVendas_Cabecalhos (
     dhData_Emissao datetime NULL,
     dhData_Vencimento datetime NULL,
     inEstado int NULL,
+    byTipo tinyint NULL,
+    teRequisicao nvarchar(50) NULL,
+    byFilial tinyint NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    teProcesso nvarchar(50) NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    teFecho_Tipo nvarchar(10) NULL,
+    teEncomenda nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    teResumo nvarchar(255) NULL,
+    meTrabalhos_Efectuar nvarchar(max) NULL,
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
@@ -284,6 +305,11 @@ CREATE TABLE tbVendas_Linhas (
     moPreco_Unitario_Descontado decimal(18,4) NULL,
     moPreco_Total_Descontado decimal(18,4) NULL,
     moIva_Unitario_Valor decimal(18,4) NULL,
+    inCodigo int IDENTITY(1,1) NOT NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    loStock bit NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
 );
 
@@ -498,54 +524,16 @@ CREATE TABLE tbWeb_DUtilizadores (
     Filial int NULL
 );
 
-CREATE TABLE tbClientes (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(100) NULL
-);
-
 CREATE TABLE tbEmpresas (
     byCodigo tinyint NOT NULL PRIMARY KEY,
     teDesignacao_Primeira nvarchar(100) NULL
-);
-
-CREATE TABLE tbVendas_Cabecalhos (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    byTipo tinyint NULL,
-    inEntidade int NULL,
-    dhData_Emissao datetime NULL,
-    teRequisicao nvarchar(50) NULL,
-    byFilial tinyint NULL,
-    moTotal_Liquido decimal(18,4) NULL,
-    teProcesso nvarchar(50) NULL,
-    inEstado int NULL,
-    dhData_Inicio datetime NULL,
-    dhData_Fim datetime NULL,
-    teFecho_Tipo nvarchar(10) NULL,
-    teEncomenda nvarchar(50) NULL,
-    teQuilometros nvarchar(20) NULL,
-    teResumo nvarchar(255) NULL,
-    meTrabalhos_Efectuar nvarchar(max) NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
-
-CREATE TABLE tbVendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teDocumento_Tipo nvarchar(10) NULL,
-    inDocumento_Numero int NULL,
-    inArtigo int NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
-    dhData datetime NULL,
-    loStock bit NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
 );
 
 CREATE TABLE tbVendas_Guias_Linhas (
     inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     teGuia_Tipo nvarchar(10) NULL,
     inGuia_Numero int NULL,
+    inNumero_Linha int NULL,
     inArtigo int NULL,
     teReferencia nvarchar(50) NULL,
     teDescricao nvarchar(255) NULL,
@@ -559,6 +547,7 @@ CREATE TABLE tbVendas_Encomendas_Linhas (
     inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     teEncomenda_Tipo nvarchar(10) NULL,
     inEncomenda_Numero int NULL,
+    inNumero_Linha int NULL,
     inArtigo int NULL,
     teReferencia nvarchar(50) NULL,
     teDescricao nvarchar(255) NULL,
@@ -566,18 +555,6 @@ CREATE TABLE tbVendas_Encomendas_Linhas (
     dhData datetime NULL,
     loStock bit NULL,
     nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
-);
-
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL PRIMARY KEY,
-    teReferencia nvarchar(50) NULL,
-    teDesignacao nvarchar(255) NULL,
-    inMarca int NULL,
-    loServico_Interno bit NULL,
-    loServico_Externo bit NULL,
-    teCodigo_Barras nvarchar(50) NULL,
-    teReferencia_Primeira nvarchar(50) NULL,
-    teReferencia_Segunda nvarchar(50) NULL
 );
 
 CREATE TABLE tbMarcas (
@@ -590,21 +567,6 @@ CREATE TABLE tbCompras_Cabecalhos (
     inDocumento_Numero int NOT NULL,
     inFornecedor int NULL,
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
-
-CREATE TABLE tbCCCliDocumentos (
-    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
-    teDescricao nvarchar(100) NULL
-);
-
-CREATE TABLE tbFuncionarios (
-    inCodigo int NOT NULL PRIMARY KEY,
-    byCodigo tinyint NULL,
-    teNome nvarchar(100) NULL,
-    teMail nvarchar(255) NULL,
-    inGrupo int NULL,
-    byFilial tinyint NULL,
-    loInactivo bit NULL
 );
 
 CREATE TABLE tbFuncionarios_Grupos (
