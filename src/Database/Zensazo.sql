@@ -238,11 +238,7 @@ CREATE TABLE tbFuncionarios (
     byCodigo tinyint NOT NULL PRIMARY KEY,
     teNome nvarchar(255) NULL,
     loVendedor bit NULL,
-    loInactivo bit NULL,
-    inCodigo int NULL,
-    teMail nvarchar(255) NULL,
-    inGrupo int NULL,
-    byFilial tinyint NULL
+    loInactivo bit NULL
 );
 
 CREATE TABLE tbClientes (
@@ -265,12 +261,7 @@ CREATE TABLE tbArtigos (
     inMarca int NULL,
     nuStock_Real decimal(18,4) NULL,
     moPreco_Custo decimal(18,4) NULL,
-    moPreco_Custo_Medio decimal(18,4) NULL,
-    loServico_Interno bit NULL,
-    loServico_Externo bit NULL,
-    teCodigo_Barras nvarchar(50) NULL,
-    teReferencia_Primeira nvarchar(50) NULL,
-    teReferencia_Segunda nvarchar(50) NULL
+    moPreco_Custo_Medio decimal(18,4) NULL
 );
 
 CREATE TABLE tbVendas_Cabecalhos (
@@ -280,18 +271,6 @@ CREATE TABLE tbVendas_Cabecalhos (
     dhData_Emissao datetime NULL,
     dhData_Vencimento datetime NULL,
     inEstado int NULL,
-    byTipo tinyint NULL,
-    teRequisicao nvarchar(50) NULL,
-    byFilial tinyint NULL,
-    moTotal_Liquido decimal(18,4) NULL,
-    teProcesso nvarchar(50) NULL,
-    dhData_Inicio datetime NULL,
-    dhData_Fim datetime NULL,
-    teFecho_Tipo nvarchar(10) NULL,
-    teEncomenda nvarchar(50) NULL,
-    teQuilometros nvarchar(20) NULL,
-    teResumo nvarchar(255) NULL,
-    meTrabalhos_Efectuar nvarchar(max) NULL,
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
@@ -305,11 +284,6 @@ CREATE TABLE tbVendas_Linhas (
     moPreco_Unitario_Descontado decimal(18,4) NULL,
     moPreco_Total_Descontado decimal(18,4) NULL,
     moIva_Unitario_Valor decimal(18,4) NULL,
-    inCodigo int IDENTITY(1,1) NOT NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    loStock bit NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
     PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
 );
 
@@ -529,34 +503,6 @@ CREATE TABLE tbEmpresas (
     teDesignacao_Primeira nvarchar(100) NULL
 );
 
-CREATE TABLE tbVendas_Guias_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teGuia_Tipo nvarchar(10) NULL,
-    inGuia_Numero int NULL,
-    inNumero_Linha int NULL,
-    inArtigo int NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
-    dhData datetime NULL,
-    loStock bit NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
-);
-
-CREATE TABLE tbVendas_Encomendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teEncomenda_Tipo nvarchar(10) NULL,
-    inEncomenda_Numero int NULL,
-    inNumero_Linha int NULL,
-    inArtigo int NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
-    dhData datetime NULL,
-    loStock bit NULL,
-    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL
-);
-
 CREATE TABLE tbMarcas (
     inCodigo int NOT NULL PRIMARY KEY,
     teDescricao nvarchar(100) NULL
@@ -725,12 +671,24 @@ CREATE TABLE tbWeb_ServicoItemOR (
     Observacao nvarchar(max) NULL
 );
 
-CREATE TABLE tbDossier_Conteudo (
-    teOrigem nvarchar(50) NULL,
-    teChave nvarchar(255) NULL
-);
+ALTER TABLE tbArtigos ADD
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    teCodigo_Barras nvarchar(50) NULL,
+    teReferencia_Primeira nvarchar(50) NULL,
+    teReferencia_Segunda nvarchar(50) NULL;
 
-
+ALTER TABLE tbVendas_Cabecalhos ADD
+    byTipo tinyint NULL,
+    teRequisicao nvarchar(50) NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    teProcesso nvarchar(50) NULL,
+    dhData_Fim datetime NULL,
+    teFecho_Tipo nvarchar(10) NULL,
+    teEncomenda nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    teResumo nvarchar(255) NULL,
+    meTrabalhos_Efectuar nvarchar(max) NULL;
 
 -- ==== varios ====
 

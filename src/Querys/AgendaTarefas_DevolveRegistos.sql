@@ -9,8 +9,8 @@ SELECT DISTINCT Tarefas.inCodigo Codigo
       ,ISNULL(Tarefas.teDescricao, '') Descricao
       ,ISNULL(Tarefas.loConcluido, 0) Concluido
 FROM tbFuncionarios_Tarefas Tarefas
-    LEFT JOIN tbFuncionarios Funcionarios ON Tarefas.inFuncionario = Funcionarios.inCodigo
-    LEFT JOIN tbFuncionarios_Funcionario_Grupo ON tbFuncionarios_Funcionario_Grupo.inFuncionario = Funcionarios.inCodigo
+    LEFT JOIN tbFuncionarios Funcionarios ON Tarefas.inFuncionario = Funcionarios.byCodigo
+    LEFT JOIN tbFuncionarios_Funcionario_Grupo ON tbFuncionarios_Funcionario_Grupo.inFuncionario = Funcionarios.byCodigo
     LEFT JOIN tbVendas_Cabecalhos Cabecalho ON Tarefas.teDocumento_Tipo = Cabecalho.teDocumento_Tipo AND Tarefas.inDocumento_Numero = Cabecalho.inDocumento_Numero
 WHERE Tarefas.inCodigo > 0
     @inCodigo

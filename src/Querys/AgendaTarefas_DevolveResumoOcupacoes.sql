@@ -2,13 +2,13 @@
 -- minutos das tarefas nesse período sobre os minutos do período de todos os funcionários ativos do grupo.
 SELECT Grupos.inCodigo Grupo
       ,ISNULL(Grupos.teDescricao, '') DescricaoGrupo
-      ,COUNT(Funcionarios.inCodigo) Funcionarios
+      ,COUNT(Funcionarios.byCodigo) Funcionarios
       ,ISNULL(SUM(Ocupacao.Minutos), 0) MinutosOcupados
-      ,COUNT(Funcionarios.inCodigo) * DATEDIFF(MINUTE, @dataInicio, @dataFim) MinutosDisponiveis
-      ,ISNULL(CAST(ISNULL(SUM(Ocupacao.Minutos), 0) * 100.0 / NULLIF(COUNT(Funcionarios.inCodigo) * DATEDIFF(MINUTE, @dataInicio, @dataFim), 0) AS decimal(18,2)), 0) Taxa
+      ,COUNT(Funcionarios.byCodigo) * DATEDIFF(MINUTE, @dataInicio, @dataFim) MinutosDisponiveis
+      ,ISNULL(CAST(ISNULL(SUM(Ocupacao.Minutos), 0) * 100.0 / NULLIF(COUNT(Funcionarios.byCodigo) * DATEDIFF(MINUTE, @dataInicio, @dataFim), 0) AS decimal(18,2)), 0) Taxa
 FROM tbFuncionarios_Grupos Grupos
     INNER JOIN tbFuncionarios_Funcionario_Grupo FuncionarioGrupo ON FuncionarioGrupo.inGrupo = Grupos.inCodigo
-    INNER JOIN tbFuncionarios Funcionarios ON Funcionarios.inCodigo = FuncionarioGrupo.inFuncionario
+    INNER JOIN tbFuncionarios Funcionarios ON Funcionarios.byCodigo = FuncionarioGrupo.inFuncionario
     LEFT JOIN (SELECT Tarefas.inFuncionario
                      ,SUM(DATEDIFF(MINUTE, Tarefas.dhData_Inicio, Tarefas.dhData_Fim)) Minutos
                FROM tbFuncionarios_Tarefas Tarefas
@@ -17,7 +17,7 @@ FROM tbFuncionarios_Grupos Grupos
                    AND Tarefas.dhData_Inicio >= @dataInicio
                    AND Tarefas.dhData_Fim <= @dataFim
                    AND (@documentoFecho = '' OR ISNULL(Cabecalho.teFecho_Tipo, '') <> @documentoFecho)
-               GROUP BY Tarefas.inFuncionario) Ocupacao ON Ocupacao.inFuncionario = Funcionarios.inCodigo
+               GROUP BY Tarefas.inFuncionario) Ocupacao ON Ocupacao.inFuncionario = Funcionarios.byCodigo
 WHERE ISNULL(Funcionarios.loInactivo, 0) = 0
     AND (@byFilial = 0 OR Funcionarios.byFilial = @byFilial)
 GROUP BY Grupos.inCodigo, Grupos.teDescricao

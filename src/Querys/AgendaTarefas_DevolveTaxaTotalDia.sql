@@ -2,7 +2,7 @@
 SELECT ISNULL(CAST(
            (SELECT ISNULL(SUM(DATEDIFF(MINUTE, Tarefas.dhData_Inicio, Tarefas.dhData_Fim)), 0)
             FROM tbFuncionarios_Tarefas Tarefas
-                INNER JOIN tbFuncionarios Funcionarios ON Tarefas.inFuncionario = Funcionarios.inCodigo
+                INNER JOIN tbFuncionarios Funcionarios ON Tarefas.inFuncionario = Funcionarios.byCodigo
             WHERE CAST(Tarefas.dhData_Inicio AS date) = CAST(@dataSqlParameter AS date)
                 AND (@byFilial = 0 OR Funcionarios.byFilial = @byFilial)) * 100.0
        / NULLIF((SELECT COUNT(*) * 480

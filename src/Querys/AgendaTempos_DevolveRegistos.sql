@@ -9,7 +9,7 @@ SELECT @paginado
       ,ISNULL(tbTempos.nuTempo, 0) Tempo
       ,ISNULL(tbTempos.inMotivo_Ocupacao, 0) MotivoOcupacao
 FROM tbTempos
-    LEFT JOIN tbFuncionarios func ON tbTempos.inFuncionario = func.inCodigo
+    LEFT JOIN tbFuncionarios func ON tbTempos.inFuncionario = func.byCodigo
     LEFT JOIN tbVendas_Cabecalhos Cab ON tbTempos.teDocumento_Tipo = Cab.teDocumento_Tipo AND tbTempos.inDocumento_Numero = Cab.inDocumento_Numero
 WHERE tbTempos.inCodigo > 0
     @byFilial

@@ -12,7 +12,7 @@ namespace Dal.Tests.Devolucoes
         private static readonly Lazy<bool> dados = new Lazy<bool>(() =>
         {
             new Connection(bd).SetExecuta(
-                "INSERT INTO tbFuncionarios (byCodigo, inCodigo, teNome, byFilial, loInactivo) VALUES (1, 1, 'Rui', 1, 0), (2, 2, 'Ana', 2, 0), (3, 3, 'Saiu', 1, 1);" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, byFilial, loInactivo) VALUES (1, 'Rui', 1, 0), (2, 'Ana', 2, 0), (3, 'Saiu', 1, 1);" +
                 "INSERT INTO tbFuncionarios_Grupos (inCodigo, teDescricao) VALUES (10, 'Mecânica'), (11, 'Chaparia');" +
                 "INSERT INTO tbFuncionarios_Funcionario_Grupo (inFuncionario, inGrupo) VALUES (1, 10), (1, 11), (2, 11);" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, teProcesso, inEstado, teFecho_Tipo) VALUES ('OR', 1, 'AA-11-BB', 1, ''), ('OR', 2, 'CC-22-DD', 2, 'FT');" +

@@ -12,7 +12,7 @@ namespace Dal.Tests.Devolucoes
         private static readonly Lazy<bool> dados = new Lazy<bool>(() =>
         {
             new Connection(bd).SetExecuta(
-                "INSERT INTO tbFuncionarios (byCodigo, inCodigo, teNome, byFilial) VALUES (1, 1, 'Rui', 1), (2, 2, 'Ana', 2);" +
+                "INSERT INTO tbFuncionarios (byCodigo, teNome, byFilial) VALUES (1, 'Rui', 1), (2, 'Ana', 2);" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, teProcesso) VALUES ('OR', 1, 'AA-11-BB');" +
                 "INSERT INTO tbTempos (inFuncionario, teDocumento_Tipo, inDocumento_Numero, dhInicio, dhFim, nuTempo, inMotivo_Ocupacao) VALUES " +
                 "(1, 'OR', 1, '2024-03-04 09:00:00', '2024-03-04 10:00:00', 1, 0), (2, 'OR', 2, '2024-03-04 10:00:00', '2024-03-04 12:00:00', 2, 0), (1, 'OC', 3, '2024-03-05 13:00:00', '2024-03-05 13:30:00', 0.5, 4)",

@@ -13,7 +13,7 @@ namespace Dal.Tests.Devolucoes
         [Fact]
         public void Funcionarios_CodigoMailGrupo_NulosComoVazioEZero()
         {
-            new Connection(bd).SetExecuta("INSERT INTO tbFuncionarios (inCodigo, byCodigo, teMail, inGrupo) VALUES (40, 4, 'rui@oficina.pt', 3), (50, 5, NULL, NULL)", new List<Connection.ParametrosSql>());
+            new Connection(bd).SetExecuta("INSERT INTO tbFuncionarios (byCodigo, teMail, inGrupo) VALUES (4, 'rui@oficina.pt', 3), (5, NULL, NULL)", new List<Connection.ParametrosSql>());
             var funcionarios = new FuncionariosDal(bd).DevolveFuncionarios().OrderBy(x => x.Item1).ToList();
             Assert.Equal(Tuple.Create(4, "rui@oficina.pt", 3), funcionarios[0]);
             Assert.Equal(Tuple.Create(5, "", 0), funcionarios[1]);

@@ -17,7 +17,7 @@ namespace Dal.Tests.Devolucoes
             var ficheiro = StandIn.Ficheiro("Querys/tbWeb_ServicoItemOR_DevolveRegistos.sql");
             new Connection(bd).SetExecuta("INSERT INTO tbWeb_ServicoGrupo (Designacao) VALUES ('Oleos e filtros');" +
                 "INSERT INTO tbWeb_ServicoItem (IdGrupo, Referencia, Designacao, ReferenciaGestoc) VALUES (1, 'S-OLEO', 'Mudança de óleo', 'MO01'), (1, 'S-FILTRO', 'Filtro de ar', 'MO02');" +
-                "INSERT INTO tbDossier_Conteudo (teOrigem, teChave) VALUES ('TX-9', 'fotos/oleo.jpg')", new List<Connection.ParametrosSql>());
+                "INSERT INTO tbDossier_Conteudo (inCodigo, teOrigem, teChave) VALUES (1, 'TX-9', 'fotos/oleo.jpg')", new List<Connection.ParametrosSql>());
 
             var oleo = dal.AdicionaRegisto(new tbWeb_ServicoItemOR_Model { DocTipo = "OR", DocNum = 5, Referencia = "S-OLEO", CodigoTransacao = "TX-9", UtilizadorCriacao = "rui", Observacao = "5W30" }, out var mensagem);
             Assert.True(oleo > 0, mensagem);
