@@ -552,19 +552,6 @@ CREATE TABLE tbTempos (
     inMotivo_Ocupacao int NULL
 );
 
-CREATE TABLE tbViaturas (
-    teMatricula nvarchar(20) NOT NULL PRIMARY KEY,
-    teMarca nvarchar(50) NULL,
-    teModelo nvarchar(50) NULL,
-    teQuilometros nvarchar(20) NULL,
-    loAutorizo_Transmissao_Dados bit NULL
-);
-
-CREATE TABLE tbViaturas_Estados (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teDesignacao nvarchar(100) NULL
-);
-
 CREATE TABLE tbOperadores (
     byCodigo tinyint NOT NULL PRIMARY KEY,
     byNumero tinyint NULL,
@@ -675,8 +662,7 @@ ALTER TABLE tbArtigos ADD
     loServico_Interno bit NULL,
     loServico_Externo bit NULL,
     teCodigo_Barras nvarchar(50) NULL,
-    teReferencia_Primeira nvarchar(50) NULL,
-    teReferencia_Segunda nvarchar(50) NULL;
+    teReferencia_Primeira nvarchar(50) NULL;
 
 ALTER TABLE tbVendas_Cabecalhos ADD
     byTipo tinyint NULL,
