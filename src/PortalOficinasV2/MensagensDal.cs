@@ -15,7 +15,7 @@ namespace Dal.PortalOficinasV2
     public class MensagensDal
     {       
 
-        private readonly IConnection _con;
+        private readonly PortalDasOficinas.Dal.AdoNet.Sql.IConnection _con;
 
         /// <summary>
         /// Definição de Connection para dados do site

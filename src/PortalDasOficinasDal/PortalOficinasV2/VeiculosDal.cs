@@ -10,16 +10,16 @@ namespace Dal.PortalOficinasV2
 {
     public class VeiculosDal
     {
-        private readonly IConnection _con;
+        private readonly PortalDasOficinas.Dal.AdoNet.Sql.IConnection _con;
 
         public VeiculosDal()
         {
-            _con = new Connection();
+            _con = new PortalDasOficinas.Dal.AdoNet.Sql.Connection();
         }
 
         public VeiculosDal(string connectionString)
         {
-            _con = new Connection(connectionString);
+            _con = new PortalDasOficinas.Dal.AdoNet.Sql.Connection(connectionString);
         }
 
         private static string Escapa(string valor)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PortalDasOficinas.Dal.AdoNet.Sql;
 using PortalDasOficinas.Dal.Model.PortalDasOficinas.Campanhas;
-using PortalDasOficinas.Dal.Model.PortalDasOficinas.Clientes;
 
 namespace PortalDasOficinas.Dal.Repository.PortalDasOficinas.Clientes
 {
