@@ -17,6 +17,422 @@ CREATE TABLE tbSlides (
 
 
 -- ==== portal ====
+-- Portal das Oficinas (PortalDasOficinas.Dal.*): utilizadores, grupos e páginas, acessos, logins externos, membros, campanhas
+CREATE TABLE tbMembros (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CodigoSoftware nvarchar(50) NULL,
+    Nome nvarchar(100) NULL,
+    BackgroundColor nvarchar(20) NULL,
+    BackgroundColorSelected nvarchar(20) NULL,
+    ForegoundColor nvarchar(20) NULL,
+    ForegoundColorSelected nvarchar(20) NULL,
+    Logotipo nvarchar(255) NULL,
+    ConnectionString nvarchar(500) NULL
+);
+
+CREATE TABLE tbGruposUtilizadores (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CodigoSoftware nvarchar(50) NULL,
+    Designacao nvarchar(100) NULL,
+    EntidadeCliente bit NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    Defeito bit NULL
+);
+
+CREATE TABLE tbGruposUtilizadoresPaginas (
+    IdGrupoUtilizador int NOT NULL,
+    ControllerPagina nvarchar(100) NOT NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    PRIMARY KEY (IdGrupoUtilizador, ControllerPagina)
+);
+
+CREATE TABLE tbUtilizadores (
+    Utilizador nvarchar(100) NOT NULL PRIMARY KEY,
+    IdGrupoUtilizador int NULL,
+    SenhaAcesso nvarchar(255) NULL,
+    ChaveDesbloqueio nvarchar(255) NULL,
+    Chave nvarchar(255) NULL,
+    UltimoAcesso datetime NULL,
+    IdCliente int NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    NifRegisto nvarchar(20) NULL,
+    Email nvarchar(255) NULL,
+    Nome nvarchar(255) NULL,
+    Telemovel nvarchar(50) NULL,
+    Genero nvarchar(20) NULL,
+    AgregadoNumeroAdultos int NULL,
+    AgregadoNumeroCriancas int NULL,
+    ContaConfirmada bit NULL,
+    IdMembro int NULL
+);
+
+CREATE TABLE tbUtilizadoresHistoricoAcessos (
+    Id nvarchar(50) NOT NULL PRIMARY KEY,
+    GrupoUtilizador nvarchar(100) NULL,
+    Utilizador nvarchar(100) NULL,
+    IpExterno nvarchar(50) NULL,
+    IpInterno nvarchar(50) NULL,
+    DataAcesso datetime NULL,
+    NomeComputador nvarchar(100) NULL,
+    Resultado nvarchar(255) NULL
+);
+
+CREATE TABLE tbUtilizadoresLoginsExternos (
+    Utilizador nvarchar(100) NOT NULL,
+    FornecedorLogin nvarchar(50) NOT NULL,
+    ChaveLogin nvarchar(255) NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    PRIMARY KEY (Utilizador, FornecedorLogin)
+);
+
+CREATE TABLE tbCampanhas (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Titulo nvarchar(255) NULL,
+    SubTitulo nvarchar(255) NULL,
+    Descricao nvarchar(max) NULL,
+    DataInicio datetime NULL,
+    DataFim datetime NULL,
+    Imagem nvarchar(255) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    IdMembro int NULL
+);
+
+-- Portal das Oficinas V2 (Dal.PortalOficinasV2); the INSERTs without a column list need this column order
+CREATE TABLE tbWebAgendamento (
+    Id int NOT NULL PRIMARY KEY,
+    IdEstado int NULL,
+    IdCliente int NULL,
+    Matricula nvarchar(20) NULL,
+    Titulo nvarchar(255) NULL,
+    Descricao nvarchar(max) NULL,
+    Kms int NULL,
+    Data datetime NULL,
+    DataCriacao datetime NULL,
+    UtilizadorCriacao nvarchar(50) NULL
+);
+
+CREATE TABLE tbWeb_Orcamentos (
+    Id int NOT NULL PRIMARY KEY,
+    IdEstado int NULL,
+    IdCliente int NULL,
+    Matricula nvarchar(20) NULL,
+    Descricao nvarchar(max) NULL,
+    Kms int NULL,
+    TipoDocumentoGerado nvarchar(10) NULL,
+    NumeroDocumentoGerado int NULL,
+    Data datetime NULL,
+    DataCriacao datetime NULL,
+    UtilizadorCriacao nvarchar(50) NULL
+);
+
+CREATE TABLE tbOperadores (
+    byNumero tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL
+);
+
+CREATE TABLE tbWeb_Mensagens_Oficina (
+    inCodigo int NOT NULL PRIMARY KEY,
+    inCliente int NULL,
+    inDocumento_Numero int NULL,
+    teDocumento_Tipo nvarchar(10) NULL,
+    dhData datetime NULL,
+    byOperador tinyint NULL,
+    teMensagem_Assunto nvarchar(255) NULL,
+    teMensagem nvarchar(max) NULL,
+    inTipo int NULL,
+    loLida bit NULL,
+    loAceite bit NULL,
+    loBroadcast bit NULL,
+    teSocketKey nvarchar(255) NULL,
+    teProcesso nvarchar(50) NULL,
+    inDossier int NULL
+);
+
+CREATE TABLE tbWeb_Promocoes (
+    inCodigo int NOT NULL PRIMARY KEY,
+    tePromocao_Assunto nvarchar(255) NULL,
+    tePromocao nvarchar(max) NULL,
+    dhDataInicio datetime NULL,
+    dhDataFim datetime NULL,
+    loAtiva bit NULL
+);
+
+CREATE TABLE tbWeb_Promocoes_Conteudo (
+    inCodigo int NOT NULL,
+    inPromocao int NOT NULL,
+    teCaminho nvarchar(255) NULL,
+    PRIMARY KEY (inPromocao, inCodigo)
+);
+
+CREATE TABLE tbWeb_Utilizadores (
+    Utilizador nvarchar(100) NOT NULL PRIMARY KEY,
+    SenhaAcesso nvarchar(255) NULL,
+    ChaveDesbloqueio nvarchar(255) NULL,
+    Chave nvarchar(255) NULL,
+    UltimoAcesso datetime NULL,
+    IdCliente int NULL,
+    NifRegisto nvarchar(20) NULL,
+    Email nvarchar(255) NULL,
+    Nome nvarchar(255) NULL,
+    Telemovel nvarchar(50) NULL,
+    Genero nvarchar(20) NULL,
+    AgregadoNumeroAdultos int NULL,
+    AgregadoNumeroCriancas int NULL,
+    ContaConfirmada bit NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    Morada nvarchar(255) NULL,
+    Localidade nvarchar(100) NULL,
+    CodigoPostal nvarchar(20) NULL,
+    Validado bit NULL
+);
+
+CREATE TABLE tbClientes (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teNome nvarchar(255) NULL,
+    nuPontos decimal(18,4) NULL,
+    loInactivo bit NULL
+);
+
+CREATE TABLE tbPontos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    inCliente int NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    inPontos_Inicial int NULL
+);
+
+CREATE TABLE tbCCCliDocumentos (
+    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
+    loLiquidacao bit NULL,
+    inResumo_Sinal int NULL
+);
+
+CREATE TABLE tbCCCliHistorico (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inCliente int NULL,
+    teDocTipo nvarchar(10) NULL,
+    teDescricao nvarchar(255) NULL,
+    dhData_Execucao datetime NULL,
+    moTotal decimal(18,4) NULL,
+    nuPontos_Usados decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendas_Cabecalhos (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    byTipo tinyint NULL,
+    dhData_Emissao datetime NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    inCliente int NULL,
+    byFilial tinyint NULL,
+    byVendedor tinyint NULL,
+    byOperador tinyint NULL,
+    inCanal_Venda int NULL,
+    inEstado int NULL,
+    teFecho_Tipo nvarchar(10) NULL,
+    teProcesso nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    meObservacoes nvarchar(max) NULL,
+    moTotal_Mercadoria decimal(18,4) NULL,
+    moTotal_Desconto decimal(18,4) NULL,
+    moTotal_Descontado decimal(18,4) NULL,
+    moTotal_Iva decimal(18,4) NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    nuPontos_Usados decimal(18,4) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+);
+
+CREATE TABLE tbVendas_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(10) NULL,
+    inDocumento_Numero int NULL,
+    byFilial tinyint NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    teUnidade nvarchar(10) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
+    moPreco_Custo_Total decimal(18,4) NULL,
+    inEstado int NULL,
+    loAprovado bit NULL
+);
+
+CREATE TABLE tbVendas_Guias_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teGuia_Tipo nvarchar(10) NULL,
+    inGuia_Numero int NULL,
+    byFilial tinyint NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    teUnidade nvarchar(10) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
+    moPreco_Custo_Total decimal(18,4) NULL,
+    inEstado int NULL,
+    loAprovado bit NULL
+);
+
+CREATE TABLE tbVendas_Encomendas_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teEncomenda_Tipo nvarchar(10) NULL,
+    inEncomenda_Numero int NULL,
+    byFilial tinyint NULL,
+    teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    teUnidade nvarchar(10) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
+    moPreco_Custo_Total decimal(18,4) NULL,
+    inEstado int NULL,
+    loAprovado bit NULL
+);
+
+CREATE TABLE tbDossier (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(10) NULL,
+    inDocumento_Numero int NULL
+);
+
+CREATE TABLE tbDossier_Conteudo (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inDossier int NULL,
+    teChave nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL
+);
+
+CREATE TABLE tbViaturas_Estados (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDesignacao nvarchar(100) NULL
+);
+
+CREATE TABLE tbViaturas_Marcas (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL,
+    teCaminho_Imagem nvarchar(255) NULL
+);
+
+CREATE TABLE tbViaturas_Modelos (
+    inCodigo int NOT NULL,
+    inMarca int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    teCaminho_Imagem nvarchar(255) NULL,
+    PRIMARY KEY (inMarca, inCodigo)
+);
+
+CREATE TABLE tbViaturas (
+    teMatricula nvarchar(20) NOT NULL PRIMARY KEY,
+    inProprietario int NULL,
+    inEstado int NULL,
+    inMarca int NULL,
+    inModelo int NULL,
+    teChassi nvarchar(50) NULL,
+    teMarca nvarchar(100) NULL,
+    teModelo nvarchar(100) NULL,
+    dhData_Matricula datetime NULL,
+    dhData_Livrete datetime NULL,
+    tePeriodicidade nvarchar(20) NULL,
+    teCombustivel nvarchar(50) NULL,
+    teCilindrada nvarchar(20) NULL,
+    teComplementar_2 nvarchar(50) NULL,
+    teQuilometros nvarchar(20) NULL,
+    teNumero_Motor nvarchar(50) NULL,
+    teTipo nvarchar(50) NULL,
+    teCor nvarchar(50) NULL,
+    inPortas_Numero int NULL,
+    inPneu_Dianteiro_Marca int NULL,
+    tePneu_Dianteiro_Largura nvarchar(10) NULL,
+    tePneu_Dianteiro_Altura nvarchar(10) NULL,
+    tePneu_Dianteiro_Jante nvarchar(10) NULL,
+    tePneu_Dianteiro_Indice_Carga nvarchar(10) NULL,
+    tePneu_Dianteiro_Indice_Velocidade nvarchar(10) NULL,
+    inPneu_Traseiro_Marca int NULL,
+    tePneu_Traseiro_Largura nvarchar(10) NULL,
+    tePneu_Traseiro_Altura nvarchar(10) NULL,
+    tePneu_Traseiro_Jante nvarchar(10) NULL,
+    tePneu_Traseiro_Indice_Carga nvarchar(10) NULL,
+    tePneu_Traseiro_Indice_Velocidade nvarchar(10) NULL
+);
+
+-- Portal de Gestão (Dal.PortalGestao): análises por filial, vendedor, família
+CREATE TABLE tbEmpresas (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL,
+    moObjetivo_Mensal decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendedores (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL
+);
+
+CREATE TABLE tbArtigos (
+    teReferencia nvarchar(50) NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(255) NULL,
+    inGrupo int NULL,
+    inFamilia int NULL,
+    inSubFamilia int NULL
+);
+
+CREATE TABLE tbArtigos_Grupos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbArtigos_Familias (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbArtigos_SubFamilias (
+    inCodigo int NOT NULL,
+    inFamilia int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (inFamilia, inCodigo)
+);
 
 
 -- ==== devolucoes ====

@@ -169,7 +169,7 @@ namespace Dal.PortalOficinasV2
             pagina--;
             sqlC = sqlC + "SELECT COUNT(*) " +
                             " FROM tbWeb_Orcamentos " +
-                            " WHERE Id>0 " + ( (!String.IsNullOrEmpty( matricula )) ? "AND UtilizadorCriacao='" + matricula.Replace( "'", "''" ) + "' " : "" );
+                            " WHERE Id>0 " + ( (!String.IsNullOrEmpty( matricula )) ? "AND Matricula='" + matricula.Replace( "'", "''" ) + "' " : "" );
 
             sqlQ = sqlQ +
                             "SELECT " +

@@ -51,12 +51,12 @@ namespace Dal.PortalGestao
             if (dataAte != DateTime.MinValue && dataDe != DateTime.MinValue)
             {
                 consulta = consulta.Replace("@dataInicial", dataDe.ToString("MM-dd-yyyy 00:00:00"));
-                consulta = consulta.Replace("@dataFinal", dataAte.ToString("MM - dd - yyyy 23:59:59"));
+                consulta = consulta.Replace("@dataFinal", dataAte.ToString("MM-dd-yyyy 23:59:59"));
             }
             else
             {
                 consulta = consulta.Replace("@dataInicial", DateTime.Now.ToString("MM-dd-yyyy 00:00:00"));
-                consulta = consulta.Replace("@dataFinal", DateTime.Now.ToString("MM - dd - yyyy 23:59:59"));
+                consulta = consulta.Replace("@dataFinal", DateTime.Now.ToString("MM-dd-yyyy 23:59:59"));
             }
 
             var res = coneccao.GetRegistos(consulta, parametros).Tables[0].AsEnumerable()

@@ -1,0 +1,13 @@
+-- Vendas, custo e margem por família entre #DATADE# e #DATAATE#
+SELECT ISNULL(tbArtigos_Familias.teDescricao, '') Familia,
+       SUM(tbVendas_Linhas.moPreco_Total_Liquido) Vendas,
+       SUM(ISNULL(tbVendas_Linhas.moPreco_Custo_Total, 0)) Custo,
+       SUM(tbVendas_Linhas.moPreco_Total_Liquido - ISNULL(tbVendas_Linhas.moPreco_Custo_Total, 0)) Margem
+  FROM tbVendas_Linhas WITH (NOLOCK)
+ INNER JOIN tbVendas_Cabecalhos WITH (NOLOCK) ON tbVendas_Cabecalhos.teDocumento_Tipo = tbVendas_Linhas.teDocumento_Tipo
+                                             AND tbVendas_Cabecalhos.inDocumento_Numero = tbVendas_Linhas.inDocumento_Numero
+  LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.teReferencia = tbVendas_Linhas.teReferencia
+  LEFT JOIN tbArtigos_Familias WITH (NOLOCK) ON tbArtigos_Familias.inCodigo = tbArtigos.inFamilia
+ WHERE tbVendas_Cabecalhos.dhData_Emissao BETWEEN '#DATADE#' AND '#DATAATE#'
+ GROUP BY ISNULL(tbArtigos_Familias.teDescricao, '')
+ ORDER BY Familia
