@@ -435,6 +435,23 @@ CREATE TABLE tbArtigos_SubFamilias (
 );
 
 
+-- Data da próxima inspeção periódica de uma viatura (VeiculosDal): o primeiro aniversário do livrete, desde a data de
+-- referência (o dia 1 de um mês), em que cabe inspeção; tipo 10 (ligeiro de passageiros): aos 4 e aos 6 anos e todos
+-- os anos desde os 8; os outros tipos: todos os anos desde o primeiro. N = anos do livrete até à data de referência.
+GO
+CREATE FUNCTION dbo.Gestoc_1005501_Data_Inspeccao (@DataLivrete datetime, @Tipo smallint, @DataReferencia datetime)
+RETURNS datetime
+AS
+BEGIN
+    RETURN DATEADD(year,
+        CASE WHEN @Tipo = 10 AND ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) <= 4 THEN 4
+             WHEN @Tipo = 10 AND ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) < 8 THEN ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) + ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) % 2
+             WHEN ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) < 1 THEN 1
+             ELSE ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12)
+        END, @DataLivrete)
+END
+GO
+
 -- ==== devolucoes ====
 
 

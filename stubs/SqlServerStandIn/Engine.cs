@@ -35,6 +35,7 @@ sealed class Database
         Schema = Schema.Load(schemaPath);
         foreach (var t in Schema.Tables.Values)
             foreach (var ddl in Schema.Ddl(t, Schema)) Exec(ddl);
+        Catalog.Add(this);
     }
 
     public void Exec(string sql)

@@ -35,7 +35,7 @@ static class Values
       "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", "yyyy-MM-dd HH:mm:ss.FFFFFFF zzz", "MMM d yyyy h:mmtt", "MMM d yyyy  h:mmtt", "MMM dd yyyy h:mmtt", "MMM d yyyy", "dd MMM yyyy", "dd MMM yyyy HH:mm:ss:fff" };
     static readonly string[] DmyFormats =
     { "d/M/yyyy", "d/M/yyyy H:mm:ss.FFFFFFF", "d/M/yyyy H:mm", "d-M-yyyy", "d-M-yyyy H:mm:ss.FFFFFFF", "d-M-yyyy H:mm", "d.M.yyyy", "d.M.yyyy H:mm:ss.FFFFFFF", "d/M/yy", "d-M-yy", "d.M.yy" };
-    static readonly string[] MdyFormats = { "M/d/yyyy", "M/d/yyyy H:mm:ss.FFFFFFF", "M/d/yyyy h:mm:ss tt", "M-d-yyyy", "M/d/yy", "M-d-yy" };
+    static readonly string[] MdyFormats = { "M/d/yyyy", "M/d/yyyy H:mm:ss.FFFFFFF", "M/d/yyyy h:mm:ss tt", "M-d-yyyy", "M-d-yyyy H:mm:ss.FFFFFFF", "M-d-yyyy H:mm", "M/d/yy", "M-d-yy" };
 
     public static bool TryDate(object v, int style, out DateTime d)
     {

@@ -82,10 +82,26 @@ sealed class Schema
 {
     public readonly Dictionary<string, Table> Tables = new(StringComparer.OrdinalIgnoreCase);
 
+    // Scalar functions of the form CREATE FUNCTION f (@p type, ...) RETURNS type AS BEGIN RETURN expression END (then ; or a GO line);
+    // a call is replaced by the expression, each parameter by CAST((argument) AS its type) (see Translator.Cleanup).
+    public readonly Dictionary<string, (List<(string Name, string Type)> Params, List<Node> Body)> Functions = new(StringComparer.OrdinalIgnoreCase);
+
+    static readonly Regex ScalarFunction = new(
+        @"CREATE\s+FUNCTION\s+(?:\[?dbo\]?\.)?\[?(\w+)\]?\s*\(([^)]*(?:\([^)]*\)[^)]*)*)\)\s*RETURNS\s+\w+(?:\s*\([^)]*\))?\s+AS\s+BEGIN\s+RETURN\b([^;]*)\bEND\s*(?:;|\r?\n\s*GO\b)",
+        RegexOptions.IgnoreCase);
+
+    string TakeFunctions(string script) => ScalarFunction.Replace(script, m =>
+    {
+        var ps = Regex.Matches(m.Groups[2].Value, @"@(\w+)\s+(\w+(?:\s*\(\s*\d+\s*(?:,\s*\d+\s*)?\))?)")
+            .Select(p => (p.Groups[1].Value.ToLowerInvariant(), p.Groups[2].Value)).ToList();
+        Functions[m.Groups[1].Value] = (ps, Translator.Tokenize(m.Groups[3].Value));
+        return ";";
+    });
+
     public static Schema Load(string path)
     {
         var s = new Schema();
-        foreach (var st in Translator.SplitScript(File.ReadAllText(path)))
+        foreach (var st in Translator.SplitScript(s.TakeFunctions(File.ReadAllText(path))))
         {
             var t = ParseCreate(st);
             if (t != null) s.Tables[t.Name] = t;

@@ -53,6 +53,8 @@ sealed class Ctx
     public Func<string, SqlType> ParamType = _ => SqlType.String;
     public int TranCount;
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
+    public Dictionary<string, List<Node>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias -> its ( SELECT ... )
+    public HashSet<string> Typing = new(StringComparer.OrdinalIgnoreCase);                   // derived tables being typed
 }
 
 static class Translator
@@ -347,6 +349,7 @@ static class Translator
         var list = stmt.Select(n => n.Clone()).ToList();
         Cleanup(list, ctx);
         ctx.Aliases.Clear();
+        ctx.Derived.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
         tr.Hints = SelectHints(list, ctx);
@@ -388,6 +391,25 @@ static class Translator
             { l.RemoveRange(i, 4); i--; continue; }
             if (n.IsName && n.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && i + 1 < l.Count && l[i + 1].K == K.Dot)
             { l.RemoveRange(i, 2); i--; continue; }
+            if (n.IsName && (n.Text.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) || n.Text.Equals("sys", StringComparison.OrdinalIgnoreCase))
+                && i + 2 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName)   // catalog views (Catalog.cs)
+            { l[i] = Node.Word(n.Text + "_" + l[i + 2].Text); l.RemoveRange(i + 1, 2); i--; continue; }
+            if (n.K == K.Word && i + 1 < l.Count && l[i + 1].K == K.Group && ctx.Schema != null && ctx.Schema.Functions.TryGetValue(n.Text, out var fn))
+            {   // a scalar function of the schema: its expression, with the arguments in place of the parameters
+                var args = SplitCommas(l[i + 1].Kids);
+                List<Node> Bind(List<Node> body) => body.Select(b =>
+                {
+                    if (b.K == K.Group) return Node.Grp(Bind(b.Kids));
+                    int k = b.K == K.Param ? fn.Params.FindIndex(p => p.Name == b.Text) : -1;
+                    if (k < 0 || k >= args.Count) return b.Clone();
+                    var cast = new List<Node> { Node.Grp(args[k].Select(x => x.Clone()).ToList()), Node.Word("AS") };
+                    cast.AddRange(Tokenize(fn.Params[k].Type));
+                    return Node.Grp(new List<Node> { Node.Word("CAST"), Node.Grp(cast) });
+                }).ToList();
+                l[i] = Node.Grp(Bind(fn.Body));
+                l.RemoveAt(i + 1);
+                i--; continue;
+            }
             if (n.IsName && i + 2 < l.Count && l[i + 1].K == K.Dot && l[i + 2].K == K.Dot)   // db..table
             { l.RemoveRange(i, 3); i--; continue; }
             if (n.K == K.Group && n.Kids.Count > 0 && n.Kids.All(k => k.K == K.Comma || k.K == K.Group || (k.K == K.Word && TableHints.Contains(k.Text)))
@@ -413,6 +435,12 @@ static class Translator
             bool fromList = n.K == K.Comma && FromListComma(l, i);
             if (!(n.IsAny("FROM", "JOIN", "UPDATE", "INTO", "TABLE", "APPLY") || fromList)) continue;
             int j = i + 1;
+            if (j + 1 < l.Count && l[j].K == K.Group && l[j].Kids.Count > 0 && l[j].Kids[0].Is("SELECT"))   // ( SELECT ... ) [AS] alias
+            {
+                int k = j + 1 < l.Count && l[j + 1].Is("AS") ? j + 2 : j + 1;
+                if (k < l.Count && l[k].IsName && !(l[k].K == K.Word && Keywords.Contains(l[k].Text))) ctx.Derived[l[k].Text] = l[j].Kids;
+                continue;
+            }
             if (j >= l.Count || !l[j].IsName || (l[j].K == K.Word && Keywords.Contains(l[j].Text))) continue;
             string table = l[j].Text;
             while (j + 2 < l.Count && l[j + 1].K == K.Dot && l[j + 2].IsName) { j += 2; table = l[j].Text; }
@@ -440,11 +468,52 @@ static class Translator
         if (ctx.Schema == null) return SqlType.Unknown;
         if (qualifier != null)
         {
+            if (ctx.Derived.ContainsKey(qualifier)) return DerivedColumnType(ctx, qualifier, name) ?? SqlType.Unknown;
             string table = ctx.Aliases.TryGetValue(qualifier, out var t) ? t : qualifier;
             var c = ctx.Schema.Find(table)?.Find(name);
             if (c != null) return c.Type;
         }
+        foreach (var tn in ctx.Aliases.Values)
+        {
+            var c = ctx.Schema.Find(tn)?.Find(name);
+            if (c != null) return c.Type;
+        }
+        foreach (var d in ctx.Derived.Keys.ToList())
+        {
+            var ty = DerivedColumnType(ctx, d, name);
+            if (ty != null && ty.Known) return ty;
+        }
         return ctx.Schema.ByName(name, ctx.Aliases.Values);
+    }
+
+    // A column of a derived table (FROM ( SELECT ... ) alias) has the type of its select item; over a UNION, the
+    // type of higher precedence among the branches, as SQL Server gives it. null when the table has no such column.
+    static SqlType DerivedColumnType(Ctx ctx, string alias, string name)
+    {
+        if (!ctx.Typing.Add(alias)) return null;
+        try
+        {
+            SqlType found = null;
+            var kids = ctx.Derived[alias];
+            int at = -1;   // the column's position, from the first branch
+            var branch = new List<Node>();
+            for (int i = 0; i <= kids.Count; i++)
+            {
+                if (i < kids.Count && !kids[i].IsAny("UNION", "EXCEPT", "INTERSECT")) { branch.Add(kids[i]); continue; }
+                var hints = SelectHints(branch, ctx, false);
+                if (hints != null)
+                {
+                    if (at < 0) at = hints.FindIndex(h => h.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+                    if (at < 0) return null;
+                    if (at < hints.Count) found = found == null ? hints[at].Type : Higher(found, hints[at].Type);
+                }
+                else if (at < 0) return null;
+                branch = new List<Node>();
+                if (i + 1 < kids.Count && kids[i + 1].Is("ALL")) i++;
+            }
+            return found;
+        }
+        finally { ctx.Typing.Remove(alias); }
     }
 
     static SqlType Higher(SqlType a, SqlType b)

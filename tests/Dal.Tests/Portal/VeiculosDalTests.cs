@@ -43,6 +43,8 @@ namespace Dal.Tests.Portal
             Assert.Equal(new DateTime(2021, 7, 5), veiculos[1].DataSeguro);
             Assert.Equal("", veiculos[1].Kms);
             Assert.Equal("CC-22-DD", Assert.Single(dal.DevolveTodos(5, "22", 1, 10, out _)).Matricula);
+            var inicioDoMes = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            Assert.All(veiculos, v => Assert.True(v.DataInspecao >= inicioDoMes && v.DataInspecao.Month == v.DataLivrete.Month && v.DataInspecao.Day == v.DataLivrete.Day));
 
             var veiculo = dal.DevolveMatricula("AA-11-BB");
             Assert.Equal("Clio", veiculo.Modelo);
@@ -92,6 +94,15 @@ namespace Dal.Tests.Portal
             Assert.Equal("k/or1.pdf", Assert.Single(dal.DevolveFicheirosOrcamento("OR", 1)).Ficheiro);
             Assert.Equal("Orçamento", Assert.Single(dal.DevolveFicheirosCadastroId(8)).Nome);
             Assert.Single(dal.DevolveFicheirosCadastro("OR", 1));
+        }
+
+        [Fact]
+        public void Veiculos_Top5Inspecoes_DesdeAData()
+        {
+            var inspecoes = dal.DevolveTop5VeiculosInspecao(new DateTime(2000, 1, 1), 5);
+            Assert.Equal(new[] { "AA-11-BB", "CC-22-DD" }, inspecoes.Select(i => i.Matricula).OrderBy(m => m));
+            Assert.Equal(inspecoes.Select(i => i.DataInspecao).OrderBy(d => d), inspecoes.Select(i => i.DataInspecao));
+            Assert.Empty(dal.DevolveTop5VeiculosInspecao(DateTime.Today.AddYears(20), 0));
         }
 
         [Fact]
