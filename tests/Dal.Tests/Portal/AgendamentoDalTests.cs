@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using Dal.PortalOficinasV2;
 using Model.PortalOficinasV2;
@@ -40,6 +41,20 @@ namespace Dal.Tests.Portal
 
             Assert.True(dal.ApagaRegisto(agendamento.Id, out mensagem), mensagem);
             Assert.Null(dal.DevolveRegistoId(agendamento.Id));
+        }
+
+        [Fact]
+        public void Agendamentos_ConstrutorSemParametros_LigaPelaConnectionStringBdZensazo()
+        {
+            var cs = StandIn.ConnectionString(nameof(AgendamentoDalTests) + "_bdZensazo");
+            var config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None);
+            config.ConnectionStrings.ConnectionStrings.Remove("bdZensazo");
+            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings("bdZensazo", cs));
+            config.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("connectionStrings");
+
+            Assert.True(new AgendamentoDal().AdicionaRegisto(new AgendamentosModel { IdEstado = 1, Matricula = "ZZ-99-ZZ", Titulo = "Pela configuração", Data = new DateTime(2024, 8, 1), UtilizadorCriacao = "ZZ-99-ZZ" }, out var mensagem), mensagem);
+            Assert.Equal("Pela configuração", Assert.Single(new AgendamentoDal(cs).DevolveRegistos("ZZ-99-ZZ", 1, 10, 0, out _)).Titulo);
         }
     }
 }
