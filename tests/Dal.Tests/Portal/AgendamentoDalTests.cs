@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Linq;
+using System.Reflection;
 using Dal.PortalOficinasV2;
 using Model.PortalOficinasV2;
 using Xunit;
@@ -47,11 +48,13 @@ namespace Dal.Tests.Portal
         public void Agendamentos_ConstrutorSemParametros_LigaPelaConnectionStringBdZensazo()
         {
             var cs = StandIn.ConnectionString(nameof(AgendamentoDalTests) + "_bdZensazo");
-            var config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile }, ConfigurationUserLevel.None);
-            config.ConnectionStrings.ConnectionStrings.Remove("bdZensazo");
-            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings("bdZensazo", cs));
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("connectionStrings");
+            var ligacoes = ConfigurationManager.ConnectionStrings;   // só de leitura depois de carregada: abre-se como o faria a configuração
+            foreach (var campo in typeof(ConfigurationElementCollection).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                         .Concat(typeof(ConfigurationElement).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                         .Where(c => c.FieldType == typeof(bool) && c.Name.IndexOf("readonly", StringComparison.OrdinalIgnoreCase) >= 0))
+                campo.SetValue(ligacoes, false);
+            ligacoes.Remove("bdZensazo");
+            ligacoes.Add(new ConnectionStringSettings("bdZensazo", cs));
 
             Assert.True(new AgendamentoDal().AdicionaRegisto(new AgendamentosModel { IdEstado = 1, Matricula = "ZZ-99-ZZ", Titulo = "Pela configuração", Data = new DateTime(2024, 8, 1), UtilizadorCriacao = "ZZ-99-ZZ" }, out var mensagem), mensagem);
             Assert.Equal("Pela configuração", Assert.Single(new AgendamentoDal(cs).DevolveRegistos("ZZ-99-ZZ", 1, 10, 0, out _)).Titulo);
