@@ -468,7 +468,8 @@ static class Translator
         if (ctx.Schema == null) return SqlType.Unknown;
         if (qualifier != null)
         {
-            if (ctx.Derived.ContainsKey(qualifier)) return DerivedColumnType(ctx, qualifier, name) ?? SqlType.Unknown;
+            var d = ctx.Derived.ContainsKey(qualifier) ? DerivedColumnType(ctx, qualifier, name) : null;
+            if (d != null && d.Known) return d;
             string table = ctx.Aliases.TryGetValue(qualifier, out var t) ? t : qualifier;
             var c = ctx.Schema.Find(table)?.Find(name);
             if (c != null) return c.Type;
