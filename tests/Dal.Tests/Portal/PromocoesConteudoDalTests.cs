@@ -32,5 +32,13 @@ namespace Dal.Tests.Portal
             Assert.Equal("Registo apagado com sucesso!", mensagem);
             Assert.Equal(2, Assert.Single(dal.DevolveRegistos(0, 4, ficheiro)).inCodigo);
         }
+
+        [Fact]
+        public void Conteudos_ErroDaBaseDeDados_DevolveMensagem()
+        {
+            var semBaseDados = new PromocoesConteudoDal("Data Source=127.0.0.1,1;Connect Timeout=1;Pooling=false");
+            Assert.False(semBaseDados.AtualizaRegisto(new PromocoesConteudoModel { inCodigo = 1, inPromocao = 4 }, out var mensagem));
+            Assert.StartsWith("Erro - ", mensagem);
+        }
     }
 }

@@ -19,6 +19,8 @@ namespace Dal.Tests.Portal
             new Connection(cs).SetExecuta("INSERT INTO tbClientes (inCodigo, teNome, loInactivo) VALUES (5, 'Oficina Central', 0)");
             Novo("AA-11-BB", "123", true);
             Novo("AA-22-CC", "456", false);
+            Assert.False(dal.AdicionaRegisto(new UtilizadoresModel { Utilizador = "AA-22-CC" }, out var repetido));
+            Assert.Contains("PRIMARY KEY", repetido);
 
             var utilizador = dal.DevolveUtilizador("AA-11-BB");
             Assert.Equal("Ana d'Oliveira", utilizador.Nome);
