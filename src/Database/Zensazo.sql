@@ -351,53 +351,6 @@ CREATE TABLE tbMembros (
     ConnectionString nvarchar(500) NULL
 );
 
-CREATE TABLE tbGruposUtilizadores (
-    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    CodigoSoftware nvarchar(50) NULL,
-    Designacao nvarchar(100) NULL,
-    EntidadeCliente bit NULL,
-    Ativo bit NULL,
-    UtilizadorCriacao nvarchar(50) NULL,
-    DataCriacao datetime NULL,
-    UtilizadorAlteracao nvarchar(50) NULL,
-    DataAlteracao datetime NULL,
-    Defeito bit NULL
-);
-
-CREATE TABLE tbGruposUtilizadoresPaginas (
-    IdGrupoUtilizador int NOT NULL,
-    ControllerPagina nvarchar(100) NOT NULL,
-    UtilizadorCriacao nvarchar(50) NULL,
-    DataCriacao datetime NULL,
-    UtilizadorAlteracao nvarchar(50) NULL,
-    DataAlteracao datetime NULL,
-    PRIMARY KEY (IdGrupoUtilizador, ControllerPagina)
-);
-
-CREATE TABLE tbUtilizadores (
-    Utilizador nvarchar(100) NOT NULL PRIMARY KEY,
-    IdGrupoUtilizador int NULL,
-    SenhaAcesso nvarchar(255) NULL,
-    ChaveDesbloqueio nvarchar(255) NULL,
-    Chave nvarchar(255) NULL,
-    UltimoAcesso datetime NULL,
-    IdCliente int NULL,
-    Ativo bit NULL,
-    UtilizadorCriacao nvarchar(50) NULL,
-    DataCriacao datetime NULL,
-    UtilizadorAlteracao nvarchar(50) NULL,
-    DataAlteracao datetime NULL,
-    NifRegisto nvarchar(20) NULL,
-    Email nvarchar(255) NULL,
-    Nome nvarchar(255) NULL,
-    Telemovel nvarchar(50) NULL,
-    Genero nvarchar(20) NULL,
-    AgregadoNumeroAdultos int NULL,
-    AgregadoNumeroCriancas int NULL,
-    ContaConfirmada bit NULL,
-    IdMembro int NULL
-);
-
 CREATE TABLE tbUtilizadoresHistoricoAcessos (
     Id nvarchar(50) NOT NULL PRIMARY KEY,
     GrupoUtilizador nvarchar(100) NULL,
@@ -529,83 +482,12 @@ CREATE TABLE tbWeb_Utilizadores (
     Validado bit NULL
 );
 
-CREATE TABLE tbClientes (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(255) NULL,
-    nuPontos decimal(18,4) NULL,
-    loInactivo bit NULL
-);
-
 CREATE TABLE tbPontos (
     inCodigo int NOT NULL PRIMARY KEY,
     inCliente int NULL,
     dhData_Inicio datetime NULL,
     dhData_Fim datetime NULL,
     inPontos_Inicial int NULL
-);
-
-CREATE TABLE tbCCCliDocumentos (
-    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
-    loLiquidacao bit NULL,
-    inResumo_Sinal int NULL
-);
-
-CREATE TABLE tbCCCliHistorico (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    inCliente int NULL,
-    teDocTipo nvarchar(10) NULL,
-    teDescricao nvarchar(255) NULL,
-    dhData_Execucao datetime NULL,
-    moTotal decimal(18,4) NULL,
-    nuPontos_Usados decimal(18,4) NULL
-);
-
-CREATE TABLE tbVendas_Cabecalhos (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    byTipo tinyint NULL,
-    dhData_Emissao datetime NULL,
-    dhData_Inicio datetime NULL,
-    dhData_Fim datetime NULL,
-    inCliente int NULL,
-    byFilial tinyint NULL,
-    byVendedor tinyint NULL,
-    byOperador tinyint NULL,
-    inCanal_Venda int NULL,
-    inEstado int NULL,
-    teFecho_Tipo nvarchar(10) NULL,
-    teProcesso nvarchar(50) NULL,
-    teQuilometros nvarchar(20) NULL,
-    meObservacoes nvarchar(max) NULL,
-    moTotal_Mercadoria decimal(18,4) NULL,
-    moTotal_Desconto decimal(18,4) NULL,
-    moTotal_Descontado decimal(18,4) NULL,
-    moTotal_Iva decimal(18,4) NULL,
-    moTotal_Liquido decimal(18,4) NULL,
-    nuPontos_Usados decimal(18,4) NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
-
-CREATE TABLE tbVendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teDocumento_Tipo nvarchar(10) NULL,
-    inDocumento_Numero int NULL,
-    byFilial tinyint NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
-    teUnidade nvarchar(10) NULL,
-    moPreco_Unitario_Bruto decimal(18,4) NULL,
-    nuDesconto_Percentagem decimal(18,4) NULL,
-    moPreco_Unitario_Liquido decimal(18,4) NULL,
-    moPreco_Total_Bruto decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    moPreco_Total_Liquido decimal(18,4) NULL,
-    moIva_Total_Valor decimal(18,4) NULL,
-    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
-    moPreco_Custo_Total decimal(18,4) NULL,
-    inEstado int NULL,
-    loAprovado bit NULL
 );
 
 CREATE TABLE tbVendas_Guias_Linhas (
@@ -730,14 +612,6 @@ CREATE TABLE tbVendedores (
     teNome nvarchar(100) NULL
 );
 
-CREATE TABLE tbArtigos (
-    teReferencia nvarchar(50) NOT NULL PRIMARY KEY,
-    teDescricao nvarchar(255) NULL,
-    inGrupo int NULL,
-    inFamilia int NULL,
-    inSubFamilia int NULL
-);
-
 CREATE TABLE tbArtigos_Grupos (
     inCodigo int NOT NULL PRIMARY KEY,
     teDescricao nvarchar(100) NULL
@@ -772,6 +646,24 @@ BEGIN
         END, @DataLivrete)
 END
 GO
+
+-- Colunas do portal nas tabelas que a área online já cria (acima). tbUtilizadores e tbGruposUtilizadoresPaginas do
+-- Portal das Oficinas são outras tabelas, da base de dados do portal: estão em Database/PortalDasOficinas.sql.
+ALTER TABLE tbGruposUtilizadores ADD EntidadeCliente bit NULL, Defeito bit NULL;
+ALTER TABLE tbClientes ADD nuPontos decimal(18,4) NULL, loInactivo bit NULL;
+ALTER TABLE tbCCCliDocumentos ADD loLiquidacao bit NULL, inResumo_Sinal int NULL;
+ALTER TABLE tbCCCliHistorico ADD inCliente int NULL, teDescricao nvarchar(255) NULL, dhData_Execucao datetime NULL, moTotal decimal(18,4) NULL,
+    nuPontos_Usados decimal(18,4) NULL;
+ALTER TABLE tbVendas_Cabecalhos ADD byTipo tinyint NULL, dhData_Inicio datetime NULL, dhData_Fim datetime NULL, inCliente int NULL,
+    byFilial tinyint NULL, byVendedor tinyint NULL, byOperador tinyint NULL, inCanal_Venda int NULL, teFecho_Tipo nvarchar(10) NULL,
+    teProcesso nvarchar(50) NULL, teQuilometros nvarchar(20) NULL, meObservacoes nvarchar(max) NULL, moTotal_Mercadoria decimal(18,4) NULL,
+    moTotal_Desconto decimal(18,4) NULL, moTotal_Descontado decimal(18,4) NULL, moTotal_Iva decimal(18,4) NULL, moTotal_Liquido decimal(18,4) NULL,
+    nuPontos_Usados decimal(18,4) NULL;
+ALTER TABLE tbVendas_Linhas ADD inCodigo int IDENTITY(1,1) NOT NULL, byFilial tinyint NULL, teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL, teUnidade nvarchar(10) NULL, moPreco_Unitario_Bruto decimal(18,4) NULL, nuDesconto_Percentagem decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL, moPreco_Total_Bruto decimal(18,4) NULL, moPreco_Total_Liquido decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL, moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL, moPreco_Custo_Total decimal(18,4) NULL,
+    inEstado int NULL, loAprovado bit NULL;
 
 -- ==== devolucoes ====
 

@@ -6,7 +6,7 @@ SELECT ISNULL(tbArtigos_Familias.teDescricao, '') Familia,
   FROM tbVendas_Linhas WITH (NOLOCK)
  INNER JOIN tbVendas_Cabecalhos WITH (NOLOCK) ON tbVendas_Cabecalhos.teDocumento_Tipo = tbVendas_Linhas.teDocumento_Tipo
                                              AND tbVendas_Cabecalhos.inDocumento_Numero = tbVendas_Linhas.inDocumento_Numero
-  LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.teReferencia = tbVendas_Linhas.teReferencia
+  LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.inNumero = tbVendas_Linhas.inArtigo
   LEFT JOIN tbArtigos_Familias WITH (NOLOCK) ON tbArtigos_Familias.inCodigo = tbArtigos.inFamilia
  WHERE tbVendas_Cabecalhos.dhData_Emissao BETWEEN '#DATADE#' AND '#DATAATE#'
  GROUP BY ISNULL(tbArtigos_Familias.teDescricao, '')

@@ -7,7 +7,7 @@ SELECT t3.Grupo, t3.Data, t3.Quantidade, t3.Total
           FROM tbVendas_Cabecalhos WITH (NOLOCK)
          INNER JOIN tbVendas_Linhas WITH (NOLOCK) ON tbVendas_Linhas.teDocumento_Tipo = tbVendas_Cabecalhos.teDocumento_Tipo
                                                  AND tbVendas_Linhas.inDocumento_Numero = tbVendas_Cabecalhos.inDocumento_Numero
-          LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.teReferencia = tbVendas_Linhas.teReferencia
-          LEFT JOIN tbArtigos_Grupos WITH (NOLOCK) ON tbArtigos_Grupos.inCodigo = tbArtigos.inGrupo
+          LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.inNumero = tbVendas_Linhas.inArtigo
+          LEFT JOIN tbArtigos_Grupos WITH (NOLOCK) ON tbArtigos_Grupos.inCodigo = tbArtigos.inArtigo_Grupo
          WHERE @DataDe @DataAte @Documentos @Filial @Cliente
          GROUP BY ISNULL(tbArtigos_Grupos.teDescricao, ''), tbVendas_Cabecalhos.dhData_Emissao) t3

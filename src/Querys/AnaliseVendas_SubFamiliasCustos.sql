@@ -7,7 +7,7 @@ SELECT ISNULL(tbArtigos_Familias.teDescricao, '') Familia,
   FROM tbVendas_Linhas WITH (NOLOCK)
  INNER JOIN tbVendas_Cabecalhos WITH (NOLOCK) ON tbVendas_Cabecalhos.teDocumento_Tipo = tbVendas_Linhas.teDocumento_Tipo
                                              AND tbVendas_Cabecalhos.inDocumento_Numero = tbVendas_Linhas.inDocumento_Numero
-  LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.teReferencia = tbVendas_Linhas.teReferencia
+  LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.inNumero = tbVendas_Linhas.inArtigo
   LEFT JOIN tbArtigos_Familias WITH (NOLOCK) ON tbArtigos_Familias.inCodigo = tbArtigos.inFamilia
   LEFT JOIN tbArtigos_SubFamilias WITH (NOLOCK) ON tbArtigos_SubFamilias.inFamilia = tbArtigos.inFamilia
                                                AND tbArtigos_SubFamilias.inCodigo = tbArtigos.inSubFamilia

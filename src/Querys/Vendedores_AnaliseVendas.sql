@@ -14,7 +14,7 @@ SELECT Vendedor_Codigo Codigo,
          INNER JOIN tbVendas_Cabecalhos WITH (NOLOCK) ON tbVendas_Cabecalhos.teDocumento_Tipo = tbVendas_Linhas.teDocumento_Tipo
                                                      AND tbVendas_Cabecalhos.inDocumento_Numero = tbVendas_Linhas.inDocumento_Numero
          INNER JOIN tbVendedores WITH (NOLOCK) ON tbVendedores.byCodigo = tbVendas_Cabecalhos.byVendedor
-          LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.teReferencia = tbVendas_Linhas.teReferencia
+          LEFT JOIN tbArtigos WITH (NOLOCK) ON tbArtigos.inNumero = tbVendas_Linhas.inArtigo
          WHERE tbVendas_Cabecalhos.dhData_Emissao BETWEEN '#DATADE#' AND '#DATAATE#'
            AND (tbVendas_Linhas.teDocumento_Tipo IN (@documentosCp, @NCC) OR tbVendas_Linhas.teDocumento_Tipo = '@CSU')) Vendas
  WHERE 1 = 1 @Vendedores @Familia

@@ -16,12 +16,12 @@ CREATE TABLE INFORMATION_SCHEMA_CONSTRAINT_COLUMN_USAGE (TABLE_CATALOG nvarchar(
 CREATE TABLE sys_columns (object_id int NULL, name nvarchar(128) NULL, column_id int NULL, is_nullable bit NULL, is_identity bit NULL,
     is_computed bit NULL);";
 
-    // Object ids of the schema's tables, in the order of the file.
+    static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Database, Dictionary<string, long>> objectIds = new();
+    static readonly string[] Views = { "INFORMATION_SCHEMA_TABLE_CONSTRAINTS", "INFORMATION_SCHEMA_CONSTRAINT_COLUMN_USAGE", "sys_columns" };
+
     public static void Add(Database db)
     {
-        var tables = db.Schema.Tables.Values.ToList();
-        var ids = new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
-        for (int i = 0; i < tables.Count; i++) ids[tables[i].Name] = 1000 + i;
+        var ids = objectIds.GetValue(db, _ => new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase));
         db.Conn.CreateFunction("object_id", (string name) =>
         {
             if (name == null) return (long?)null;
@@ -34,8 +34,18 @@ CREATE TABLE sys_columns (object_id int NULL, name nvarchar(128) NULL, column_id
             db.Schema.Tables[t.Name] = t;
             foreach (var ddl in Schema.Ddl(t, db.Schema)) db.Exec(ddl);
         }
+        Fill(db);
+    }
+
+    // The rows of the views, from the tables of the schema as they are now (also after a CREATE TABLE or DROP TABLE).
+    public static void Fill(Database db)
+    {
+        if (!objectIds.TryGetValue(db, out var ids)) return;
+        var tables = db.Schema.Tables.Values.Where(t => !t.Name.StartsWith('#') && !Views.Contains(t.Name, StringComparer.OrdinalIgnoreCase)).ToList();
+        foreach (var v in Views) db.Exec("DELETE FROM " + v);
         foreach (var t in tables)
         {
+            if (!ids.ContainsKey(t.Name)) ids[t.Name] = ids.Count == 0 ? 1000 : ids.Values.Max() + 1;
             string pk = "PK_" + t.Name;
             if (t.PkCols.Count > 0)
                 Insert(db, "INFORMATION_SCHEMA_TABLE_CONSTRAINTS (CONSTRAINT_SCHEMA, CONSTRAINT_NAME, TABLE_SCHEMA, TABLE_NAME, CONSTRAINT_TYPE)", "dbo", pk, "dbo", t.Name, "PRIMARY KEY");
@@ -47,6 +57,7 @@ CREATE TABLE sys_columns (object_id int NULL, name nvarchar(128) NULL, column_id
                 Insert(db, "sys_columns (object_id, name, column_id, is_nullable, is_identity, is_computed)", ids[t.Name], c.Name, k + 1, c.NotNull ? 0 : 1, c.Identity ? 1 : 0, c.Computed != null ? 1 : 0);
             }
         }
+        foreach (var gone in ids.Keys.Where(n => !tables.Any(t => t.Name.Equals(n, StringComparison.OrdinalIgnoreCase))).ToList()) ids.Remove(gone);
     }
 
     static void Insert(Database db, string into, params object[] values)

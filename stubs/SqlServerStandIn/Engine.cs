@@ -263,6 +263,7 @@ sealed class Session
                 {
                     var name = t.Last(n => n.IsName);
                     Db.Schema.Tables.Remove(name.Text);
+                    if (!name.Text.StartsWith('#')) Catalog.Fill(Db);
                 }
                 break;
             case "SELECT":
@@ -456,6 +457,7 @@ sealed class Session
         bool temp = table.Name.StartsWith('#');
         foreach (var ddl in Schema.Ddl(table, Db.Schema, temp)) Db.Exec(ddl);
         Db.Schema.Tables[table.Name] = table;
+        if (!temp) Catalog.Fill(Db);
     }
 
     object ArgValue(List<Node> a)

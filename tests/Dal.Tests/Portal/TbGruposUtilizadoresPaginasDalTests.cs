@@ -7,7 +7,8 @@ namespace Dal.Tests.Portal
 {
     public class TbGruposUtilizadoresPaginasDalTests
     {
-        private readonly TbGruposUtilizadoresPaginasDal dal = new TbGruposUtilizadoresPaginasDal(StandIn.ConnectionString(nameof(TbGruposUtilizadoresPaginasDalTests)));
+        private static readonly string cs = BaseDadosPortal.ConnectionString(nameof(TbGruposUtilizadoresPaginasDalTests));
+        private readonly TbGruposUtilizadoresPaginasDal dal = new TbGruposUtilizadoresPaginasDal(cs);
 
         [Fact]
         public void Paginas_AdicionaListaApagaPelaChaveComposta()

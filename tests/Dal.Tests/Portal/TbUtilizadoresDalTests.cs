@@ -9,7 +9,7 @@ namespace Dal.Tests.Portal
 {
     public class TbUtilizadoresDalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(TbUtilizadoresDalTests));
+        private static readonly string cs = BaseDadosPortal.ConnectionString(nameof(TbUtilizadoresDalTests));
         private readonly TbUtilizadoresDal dal = new TbUtilizadoresDal(cs);
 
         private int Grupo(string designacao)
