@@ -534,19 +534,6 @@ CREATE TABLE tbVendas_Encomendas_Linhas (
     loAprovado bit NULL
 );
 
-CREATE TABLE tbDossier (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teDocumento_Tipo nvarchar(10) NULL,
-    inDocumento_Numero int NULL
-);
-
-CREATE TABLE tbDossier_Conteudo (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    inDossier int NULL,
-    teChave nvarchar(255) NULL,
-    teDesignacao nvarchar(255) NULL
-);
-
 CREATE TABLE tbViaturas_Estados (
     inCodigo int NOT NULL PRIMARY KEY,
     teDesignacao nvarchar(100) NULL
