@@ -48,7 +48,8 @@ namespace Dal.Tests.Portal
         public void Agendamentos_ConstrutorSemParametros_LigaPelaConnectionStringBdZensazo()
         {
             var cs = StandIn.ConnectionString(nameof(AgendamentoDalTests) + "_bdZensazo");
-            var ligacoes = ConfigurationManager.ConnectionStrings;   // só de leitura depois de carregada: abre-se como o faria a configuração
+            // a coleção já carregada é só de leitura (e o Mono não a relê com RefreshSection): abre-se para lhe pôr a porta do substituto
+            var ligacoes = ConfigurationManager.ConnectionStrings;
             foreach (var campo in typeof(ConfigurationElementCollection).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
                          .Concat(typeof(ConfigurationElement).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
                          .Where(c => c.FieldType == typeof(bool) && c.Name.IndexOf("readonly", StringComparison.OrdinalIgnoreCase) >= 0))
