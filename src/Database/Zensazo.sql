@@ -490,50 +490,6 @@ CREATE TABLE tbPontos (
     inPontos_Inicial int NULL
 );
 
-CREATE TABLE tbVendas_Guias_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teGuia_Tipo nvarchar(10) NULL,
-    inGuia_Numero int NULL,
-    byFilial tinyint NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
-    teUnidade nvarchar(10) NULL,
-    moPreco_Unitario_Bruto decimal(18,4) NULL,
-    nuDesconto_Percentagem decimal(18,4) NULL,
-    moPreco_Unitario_Liquido decimal(18,4) NULL,
-    moPreco_Total_Bruto decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    moPreco_Total_Liquido decimal(18,4) NULL,
-    moIva_Total_Valor decimal(18,4) NULL,
-    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
-    moPreco_Custo_Total decimal(18,4) NULL,
-    inEstado int NULL,
-    loAprovado bit NULL
-);
-
-CREATE TABLE tbVendas_Encomendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    teEncomenda_Tipo nvarchar(10) NULL,
-    inEncomenda_Numero int NULL,
-    byFilial tinyint NULL,
-    teReferencia nvarchar(50) NULL,
-    teDescricao nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
-    teUnidade nvarchar(10) NULL,
-    moPreco_Unitario_Bruto decimal(18,4) NULL,
-    nuDesconto_Percentagem decimal(18,4) NULL,
-    moPreco_Unitario_Liquido decimal(18,4) NULL,
-    moPreco_Total_Bruto decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    moPreco_Total_Liquido decimal(18,4) NULL,
-    moIva_Total_Valor decimal(18,4) NULL,
-    moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL,
-    moPreco_Custo_Total decimal(18,4) NULL,
-    inEstado int NULL,
-    loAprovado bit NULL
-);
-
 CREATE TABLE tbViaturas_Estados (
     inCodigo int NOT NULL PRIMARY KEY,
     teDesignacao nvarchar(100) NULL
@@ -634,8 +590,9 @@ BEGIN
 END
 GO
 
--- Colunas do portal nas tabelas que a área online já cria (acima). tbUtilizadores e tbGruposUtilizadoresPaginas do
--- Portal das Oficinas são outras tabelas, da base de dados do portal: estão em Database/PortalDasOficinas.sql.
+-- Colunas do portal nas tabelas que outras áreas criam (online; zensazo-4: tbVendas_Guias_Linhas e
+-- tbVendas_Encomendas_Linhas). tbUtilizadores e tbGruposUtilizadoresPaginas do Portal das Oficinas são outras tabelas,
+-- da base de dados do portal: estão em Database/PortalDasOficinas.sql.
 ALTER TABLE tbGruposUtilizadores ADD EntidadeCliente bit NULL, Defeito bit NULL;
 ALTER TABLE tbClientes ADD nuPontos decimal(18,4) NULL, loInactivo bit NULL;
 ALTER TABLE tbCCCliDocumentos ADD loLiquidacao bit NULL, inResumo_Sinal int NULL;
@@ -651,6 +608,8 @@ ALTER TABLE tbVendas_Linhas ADD inCodigo int IDENTITY(1,1) NOT NULL, byFilial ti
     moPreco_Unitario_Liquido decimal(18,4) NULL, moPreco_Total_Bruto decimal(18,4) NULL, moPreco_Total_Liquido decimal(18,4) NULL,
     moIva_Total_Valor decimal(18,4) NULL, moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL, moPreco_Custo_Total decimal(18,4) NULL,
     inEstado int NULL, loAprovado bit NULL;
+ALTER TABLE tbVendas_Guias_Linhas ADD loAprovado bit NULL;
+ALTER TABLE tbVendas_Encomendas_Linhas ADD loAprovado bit NULL;
 
 -- ==== devolucoes ====
 

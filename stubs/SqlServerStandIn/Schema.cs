@@ -101,12 +101,14 @@ sealed class Schema
     public static Schema Load(string path)
     {
         var s = new Schema();
+        var alters = new List<List<Node>>();   // ALTER TABLEs apply once all tables are created: areas of the file add columns to others' tables
         foreach (var st in Translator.SplitScript(s.TakeFunctions(File.ReadAllText(path))))
         {
             var t = ParseCreate(st);
             if (t != null) s.Tables[t.Name] = t;
-            else s.ParseAlter(st);
+            else alters.Add(st);
         }
+        alters.ForEach(s.ParseAlter);
         foreach (var t in s.Tables.Values)
             foreach (var c in t.Columns.Where(c => c.Computed != null))
                 c.Type = Translator.InferType(c.Computed.Count == 1 && c.Computed[0].K == K.Group ? c.Computed[0].Kids : c.Computed, s, t.Name);
