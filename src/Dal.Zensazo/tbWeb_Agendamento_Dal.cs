@@ -1,5 +1,6 @@
 using Model;
 using System;
+using System.Data;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -87,7 +88,7 @@ namespace Dal.Zensazo
 
                 sb = sb.Replace("@paginado", "Total = COUNT(*) OVER()");
 
-                total = int.Parse(coneccao.GetRegistos(countQuery, parametros).Tables[0].Rows[0].ItemArray[0].ToString());
+                total = int.Parse(coneccao.GetRegistos(countQuery + campos, parametros).Tables[0].Rows[0].ItemArray[0].ToString());
 
                 totalPaginas = (int)Math.Ceiling(((decimal)total / (decimal)numeroRegistos));
             }
