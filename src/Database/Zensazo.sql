@@ -389,20 +389,7 @@ CREATE TABLE tbCampanhas (
     IdMembro int NULL
 );
 
--- Portal das Oficinas V2 (Dal.PortalOficinasV2); the INSERTs without a column list need this column order
-CREATE TABLE tbWebAgendamento (
-    Id int NOT NULL PRIMARY KEY,
-    IdEstado int NULL,
-    IdCliente int NULL,
-    Matricula nvarchar(20) NULL,
-    Titulo nvarchar(255) NULL,
-    Descricao nvarchar(max) NULL,
-    Kms int NULL,
-    Data datetime NULL,
-    DataCriacao datetime NULL,
-    UtilizadorCriacao nvarchar(50) NULL
-);
-
+-- Portal das Oficinas V2 (Dal.PortalOficinasV2); tbWebAgendamento, tbWeb_*, tbViaturas* as zensazo-5 creates them
 CREATE TABLE tbWeb_Orcamentos (
     Id int NOT NULL PRIMARY KEY,
     IdEstado int NULL,
@@ -422,125 +409,12 @@ CREATE TABLE tbOperadores (
     teNome nvarchar(100) NULL
 );
 
-CREATE TABLE tbWeb_Mensagens_Oficina (
-    inCodigo int NOT NULL PRIMARY KEY,
-    inCliente int NULL,
-    inDocumento_Numero int NULL,
-    teDocumento_Tipo nvarchar(10) NULL,
-    dhData datetime NULL,
-    byOperador tinyint NULL,
-    teMensagem_Assunto nvarchar(255) NULL,
-    teMensagem nvarchar(max) NULL,
-    inTipo int NULL,
-    loLida bit NULL,
-    loAceite bit NULL,
-    loBroadcast bit NULL,
-    teSocketKey nvarchar(255) NULL,
-    teProcesso nvarchar(50) NULL,
-    inDossier int NULL
-);
-
-CREATE TABLE tbWeb_Promocoes (
-    inCodigo int NOT NULL PRIMARY KEY,
-    tePromocao_Assunto nvarchar(255) NULL,
-    tePromocao nvarchar(max) NULL,
-    dhDataInicio datetime NULL,
-    dhDataFim datetime NULL,
-    loAtiva bit NULL
-);
-
-CREATE TABLE tbWeb_Promocoes_Conteudo (
-    inCodigo int NOT NULL,
-    inPromocao int NOT NULL,
-    teCaminho nvarchar(255) NULL,
-    PRIMARY KEY (inPromocao, inCodigo)
-);
-
-CREATE TABLE tbWeb_Utilizadores (
-    Utilizador nvarchar(100) NOT NULL PRIMARY KEY,
-    SenhaAcesso nvarchar(255) NULL,
-    ChaveDesbloqueio nvarchar(255) NULL,
-    Chave nvarchar(255) NULL,
-    UltimoAcesso datetime NULL,
-    IdCliente int NULL,
-    NifRegisto nvarchar(20) NULL,
-    Email nvarchar(255) NULL,
-    Nome nvarchar(255) NULL,
-    Telemovel nvarchar(50) NULL,
-    Genero nvarchar(20) NULL,
-    AgregadoNumeroAdultos int NULL,
-    AgregadoNumeroCriancas int NULL,
-    ContaConfirmada bit NULL,
-    Ativo bit NULL,
-    UtilizadorCriacao nvarchar(50) NULL,
-    DataCriacao datetime NULL,
-    UtilizadorAlteracao nvarchar(50) NULL,
-    DataAlteracao datetime NULL,
-    Morada nvarchar(255) NULL,
-    Localidade nvarchar(100) NULL,
-    CodigoPostal nvarchar(20) NULL,
-    Validado bit NULL
-);
-
 CREATE TABLE tbPontos (
     inCodigo int NOT NULL PRIMARY KEY,
     inCliente int NULL,
     dhData_Inicio datetime NULL,
     dhData_Fim datetime NULL,
     inPontos_Inicial int NULL
-);
-
-CREATE TABLE tbViaturas_Estados (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teDesignacao nvarchar(100) NULL
-);
-
-CREATE TABLE tbViaturas_Marcas (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teDescricao nvarchar(100) NULL,
-    teCaminho_Imagem nvarchar(255) NULL
-);
-
-CREATE TABLE tbViaturas_Modelos (
-    inCodigo int NOT NULL,
-    inMarca int NOT NULL,
-    teDescricao nvarchar(100) NULL,
-    teCaminho_Imagem nvarchar(255) NULL,
-    PRIMARY KEY (inMarca, inCodigo)
-);
-
-CREATE TABLE tbViaturas (
-    teMatricula nvarchar(20) NOT NULL PRIMARY KEY,
-    inProprietario int NULL,
-    inEstado int NULL,
-    inMarca int NULL,
-    inModelo int NULL,
-    teChassi nvarchar(50) NULL,
-    teMarca nvarchar(100) NULL,
-    teModelo nvarchar(100) NULL,
-    dhData_Matricula datetime NULL,
-    dhData_Livrete datetime NULL,
-    tePeriodicidade nvarchar(20) NULL,
-    teCombustivel nvarchar(50) NULL,
-    teCilindrada nvarchar(20) NULL,
-    teComplementar_2 nvarchar(50) NULL,
-    teQuilometros nvarchar(20) NULL,
-    teNumero_Motor nvarchar(50) NULL,
-    teTipo nvarchar(50) NULL,
-    teCor nvarchar(50) NULL,
-    inPortas_Numero int NULL,
-    inPneu_Dianteiro_Marca int NULL,
-    tePneu_Dianteiro_Largura nvarchar(10) NULL,
-    tePneu_Dianteiro_Altura nvarchar(10) NULL,
-    tePneu_Dianteiro_Jante nvarchar(10) NULL,
-    tePneu_Dianteiro_Indice_Carga nvarchar(10) NULL,
-    tePneu_Dianteiro_Indice_Velocidade nvarchar(10) NULL,
-    inPneu_Traseiro_Marca int NULL,
-    tePneu_Traseiro_Largura nvarchar(10) NULL,
-    tePneu_Traseiro_Altura nvarchar(10) NULL,
-    tePneu_Traseiro_Jante nvarchar(10) NULL,
-    tePneu_Traseiro_Indice_Carga nvarchar(10) NULL,
-    tePneu_Traseiro_Indice_Velocidade nvarchar(10) NULL
 );
 
 -- Portal de Gestão (Dal.PortalGestao): análises por filial, vendedor, família
@@ -591,8 +465,8 @@ END
 GO
 
 -- Colunas do portal nas tabelas que outras áreas criam (online; zensazo-4: tbVendas_Guias_Linhas e
--- tbVendas_Encomendas_Linhas). tbUtilizadores e tbGruposUtilizadoresPaginas do Portal das Oficinas são outras tabelas,
--- da base de dados do portal: estão em Database/PortalDasOficinas.sql.
+-- tbVendas_Encomendas_Linhas; zensazo-5: tbWeb_*, tbViaturas*). tbUtilizadores e tbGruposUtilizadoresPaginas do
+-- Portal das Oficinas são outras tabelas, da base de dados do portal: estão em Database/PortalDasOficinas.sql.
 ALTER TABLE tbGruposUtilizadores ADD EntidadeCliente bit NULL, Defeito bit NULL;
 ALTER TABLE tbClientes ADD nuPontos decimal(18,4) NULL, loInactivo bit NULL;
 ALTER TABLE tbCCCliDocumentos ADD loLiquidacao bit NULL, inResumo_Sinal int NULL;
@@ -610,6 +484,9 @@ ALTER TABLE tbVendas_Linhas ADD inCodigo int IDENTITY(1,1) NOT NULL, byFilial ti
     inEstado int NULL, loAprovado bit NULL;
 ALTER TABLE tbVendas_Guias_Linhas ADD loAprovado bit NULL;
 ALTER TABLE tbVendas_Encomendas_Linhas ADD loAprovado bit NULL;
+ALTER TABLE tbWeb_Mensagens_Oficina ADD loBroadcast bit NULL, teSocketKey nvarchar(255) NULL, teProcesso nvarchar(50) NULL, inDossier int NULL;
+ALTER TABLE tbViaturas_Marcas ADD teCaminho_Imagem nvarchar(255) NULL;
+ALTER TABLE tbViaturas_Modelos ADD teCaminho_Imagem nvarchar(255) NULL;
 
 -- ==== devolucoes ====
 

@@ -92,8 +92,8 @@ namespace Dal.PortalOficinasV2
                 + ",'" + TrataTexto(model.UtilizadorAlteracao) + "'"
                 + ",'" + model.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss") + "'"
                 + ",'" + TrataTexto(model.Morada) + "'"
-                + ",'" + TrataTexto(model.Localidade) + "'"
                 + ",'" + TrataTexto(model.CodigoPostal) + "'"
+                + ",'" + TrataTexto(model.Localidade) + "'"
                 + String.Format(",{0}", (model.Validado == true) ? 1 : 0)
                        + ")";
 
