@@ -338,7 +338,155 @@ CREATE TABLE tbCCForHistorico (
 
 
 -- ==== portal ====
+-- Portal das Oficinas (PortalDasOficinas.Dal.*): utilizadores, grupos e páginas, acessos, logins externos, membros, campanhas
+CREATE TABLE tbMembros (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CodigoSoftware nvarchar(50) NULL,
+    Nome nvarchar(100) NULL,
+    BackgroundColor nvarchar(20) NULL,
+    BackgroundColorSelected nvarchar(20) NULL,
+    ForegoundColor nvarchar(20) NULL,
+    ForegoundColorSelected nvarchar(20) NULL,
+    Logotipo nvarchar(255) NULL,
+    ConnectionString nvarchar(500) NULL
+);
 
+CREATE TABLE tbUtilizadoresHistoricoAcessos (
+    Id nvarchar(50) NOT NULL PRIMARY KEY,
+    GrupoUtilizador nvarchar(100) NULL,
+    Utilizador nvarchar(100) NULL,
+    IpExterno nvarchar(50) NULL,
+    IpInterno nvarchar(50) NULL,
+    DataAcesso datetime NULL,
+    NomeComputador nvarchar(100) NULL,
+    Resultado nvarchar(255) NULL
+);
+
+CREATE TABLE tbUtilizadoresLoginsExternos (
+    Utilizador nvarchar(100) NOT NULL,
+    FornecedorLogin nvarchar(50) NOT NULL,
+    ChaveLogin nvarchar(255) NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    PRIMARY KEY (Utilizador, FornecedorLogin)
+);
+
+CREATE TABLE tbCampanhas (
+    Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Titulo nvarchar(255) NULL,
+    SubTitulo nvarchar(255) NULL,
+    Descricao nvarchar(max) NULL,
+    DataInicio datetime NULL,
+    DataFim datetime NULL,
+    Imagem nvarchar(255) NULL,
+    Ativo bit NULL,
+    UtilizadorCriacao nvarchar(50) NULL,
+    DataCriacao datetime NULL,
+    UtilizadorAlteracao nvarchar(50) NULL,
+    DataAlteracao datetime NULL,
+    IdMembro int NULL
+);
+
+-- Portal das Oficinas V2 (Dal.PortalOficinasV2); tbWebAgendamento, tbWeb_*, tbViaturas* as zensazo-5 creates them
+CREATE TABLE tbWeb_Orcamentos (
+    Id int NOT NULL PRIMARY KEY,
+    IdEstado int NULL,
+    IdCliente int NULL,
+    Matricula nvarchar(20) NULL,
+    Descricao nvarchar(max) NULL,
+    Kms int NULL,
+    TipoDocumentoGerado nvarchar(10) NULL,
+    NumeroDocumentoGerado int NULL,
+    Data datetime NULL,
+    DataCriacao datetime NULL,
+    UtilizadorCriacao nvarchar(50) NULL
+);
+
+CREATE TABLE tbOperadores (
+    byNumero tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL
+);
+
+CREATE TABLE tbPontos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    inCliente int NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    inPontos_Inicial int NULL
+);
+
+-- Portal de Gestão (Dal.PortalGestao): análises por filial, vendedor, família
+CREATE TABLE tbEmpresas (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL,
+    moObjetivo_Mensal decimal(18,4) NULL
+);
+
+CREATE TABLE tbVendedores (
+    byCodigo tinyint NOT NULL PRIMARY KEY,
+    teNome nvarchar(100) NULL
+);
+
+CREATE TABLE tbArtigos_Grupos (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbArtigos_Familias (
+    inCodigo int NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL
+);
+
+CREATE TABLE tbArtigos_SubFamilias (
+    inCodigo int NOT NULL,
+    inFamilia int NOT NULL,
+    teDescricao nvarchar(100) NULL,
+    PRIMARY KEY (inFamilia, inCodigo)
+);
+
+
+-- Data da próxima inspeção periódica de uma viatura (VeiculosDal): o primeiro aniversário do livrete, desde a data de
+-- referência (o dia 1 de um mês), em que cabe inspeção; tipo 10 (ligeiro de passageiros): aos 4 e aos 6 anos e todos
+-- os anos desde os 8; os outros tipos: todos os anos desde o primeiro. N = anos do livrete até à data de referência.
+GO
+CREATE FUNCTION dbo.Gestoc_1005501_Data_Inspeccao (@DataLivrete datetime, @Tipo smallint, @DataReferencia datetime)
+RETURNS datetime
+AS
+BEGIN
+    RETURN DATEADD(year,
+        CASE WHEN @Tipo = 10 AND ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) <= 4 THEN 4
+             WHEN @Tipo = 10 AND ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) < 8 THEN ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) + ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) % 2
+             WHEN ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12) < 1 THEN 1
+             ELSE ((DATEDIFF(month, @DataLivrete, @DataReferencia) + 11) / 12)
+        END, @DataLivrete)
+END
+GO
+
+-- Colunas do portal nas tabelas que outras áreas criam (online; zensazo-4: tbVendas_Guias_Linhas e
+-- tbVendas_Encomendas_Linhas; zensazo-5: tbWeb_*, tbViaturas*). tbUtilizadores e tbGruposUtilizadoresPaginas do
+-- Portal das Oficinas são outras tabelas, da base de dados do portal: estão em Database/PortalDasOficinas.sql.
+ALTER TABLE tbGruposUtilizadores ADD EntidadeCliente bit NULL, Defeito bit NULL;
+ALTER TABLE tbClientes ADD nuPontos decimal(18,4) NULL, loInactivo bit NULL;
+ALTER TABLE tbCCCliDocumentos ADD loLiquidacao bit NULL, inResumo_Sinal int NULL;
+ALTER TABLE tbCCCliHistorico ADD inCliente int NULL, teDescricao nvarchar(255) NULL, dhData_Execucao datetime NULL, moTotal decimal(18,4) NULL,
+    nuPontos_Usados decimal(18,4) NULL;
+ALTER TABLE tbVendas_Cabecalhos ADD byTipo tinyint NULL, dhData_Inicio datetime NULL, dhData_Fim datetime NULL, inCliente int NULL,
+    byFilial tinyint NULL, byVendedor tinyint NULL, byOperador tinyint NULL, inCanal_Venda int NULL, teFecho_Tipo nvarchar(10) NULL,
+    teProcesso nvarchar(50) NULL, teQuilometros nvarchar(20) NULL, meObservacoes nvarchar(max) NULL, moTotal_Mercadoria decimal(18,4) NULL,
+    moTotal_Desconto decimal(18,4) NULL, moTotal_Descontado decimal(18,4) NULL, moTotal_Iva decimal(18,4) NULL, moTotal_Liquido decimal(18,4) NULL,
+    nuPontos_Usados decimal(18,4) NULL;
+ALTER TABLE tbVendas_Linhas ADD inCodigo int IDENTITY(1,1) NOT NULL, byFilial tinyint NULL, teReferencia nvarchar(50) NULL,
+    teDescricao nvarchar(255) NULL, teUnidade nvarchar(10) NULL, moPreco_Unitario_Bruto decimal(18,4) NULL, nuDesconto_Percentagem decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL, moPreco_Total_Bruto decimal(18,4) NULL, moPreco_Total_Liquido decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL, moPreco_Total_Descontado_Com_Iva decimal(18,4) NULL, moPreco_Custo_Total decimal(18,4) NULL,
+    inEstado int NULL, loAprovado bit NULL;
+ALTER TABLE tbVendas_Guias_Linhas ADD loAprovado bit NULL;
+ALTER TABLE tbVendas_Encomendas_Linhas ADD loAprovado bit NULL;
+ALTER TABLE tbWeb_Mensagens_Oficina ADD loBroadcast bit NULL, teSocketKey nvarchar(255) NULL, teProcesso nvarchar(50) NULL, inDossier int NULL;
+ALTER TABLE tbViaturas_Marcas ADD teCaminho_Imagem nvarchar(255) NULL;
+ALTER TABLE tbViaturas_Modelos ADD teCaminho_Imagem nvarchar(255) NULL;
 
 -- ==== devolucoes ====
 

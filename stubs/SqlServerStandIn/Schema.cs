@@ -82,15 +82,33 @@ sealed class Schema
 {
     public readonly Dictionary<string, Table> Tables = new(StringComparer.OrdinalIgnoreCase);
 
+    // Scalar functions of the form CREATE FUNCTION f (@p type, ...) RETURNS type AS BEGIN RETURN expression END (then ; or a GO line);
+    // a call is replaced by the expression, each parameter by CAST((argument) AS its type) (see Translator.Cleanup).
+    public readonly Dictionary<string, (List<(string Name, string Type)> Params, List<Node> Body)> Functions = new(StringComparer.OrdinalIgnoreCase);
+
+    static readonly Regex ScalarFunction = new(
+        @"CREATE\s+FUNCTION\s+(?:\[?dbo\]?\.)?\[?(\w+)\]?\s*\(([^)]*(?:\([^)]*\)[^)]*)*)\)\s*RETURNS\s+\w+(?:\s*\([^)]*\))?\s+AS\s+BEGIN\s+RETURN\b([^;]*)\bEND\s*(?:;|\r?\n\s*GO\b)",
+        RegexOptions.IgnoreCase);
+
+    string TakeFunctions(string script) => ScalarFunction.Replace(script, m =>
+    {
+        var ps = Regex.Matches(m.Groups[2].Value, @"@(\w+)\s+(\w+(?:\s*\(\s*\d+\s*(?:,\s*\d+\s*)?\))?)")
+            .Select(p => (p.Groups[1].Value.ToLowerInvariant(), p.Groups[2].Value)).ToList();
+        Functions[m.Groups[1].Value] = (ps, Translator.Tokenize(m.Groups[3].Value));
+        return ";";
+    });
+
     public static Schema Load(string path)
     {
         var s = new Schema();
-        foreach (var st in Translator.SplitScript(File.ReadAllText(path)))
+        var alters = new List<List<Node>>();   // ALTER TABLEs apply once all tables are created: areas of the file add columns to others' tables
+        foreach (var st in Translator.SplitScript(s.TakeFunctions(File.ReadAllText(path))))
         {
             var t = ParseCreate(st);
             if (t != null) s.Tables[t.Name] = t;
-            else s.ParseAlter(st);
+            else alters.Add(st);
         }
+        alters.ForEach(s.ParseAlter);
         foreach (var t in s.Tables.Values)
             foreach (var c in t.Columns.Where(c => c.Computed != null))
                 c.Type = Translator.InferType(c.Computed.Count == 1 && c.Computed[0].K == K.Group ? c.Computed[0].Kids : c.Computed, s, t.Name);
