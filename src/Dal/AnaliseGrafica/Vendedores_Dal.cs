@@ -1,7 +1,6 @@
 using static Dal.Connection;
 using Model.AnaliseGrafica;
 using Model.GestocSistema;
-using Model.Utilitarios;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using Model = Model.GestocHistorico;
 using System.Text;
 using System.IO;
 
 namespace Dal.GestocHistorico
 {
+    using Model = global::Model.GestocHistorico;
     /// <summary> 
     /// DAL for dbo.tbVendas_LinhasHistorico
     /// </summary>

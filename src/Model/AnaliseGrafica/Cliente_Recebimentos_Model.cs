@@ -1,0 +1,30 @@
+using System;
+using System.Data;
+
+namespace Model.AnaliseGrafica
+{
+    public class Cliente_Recebimentos_Model
+    {
+        #region Propriedades
+        public int Ano { get; set; }
+        public int Mes { get; set; }
+        public decimal Total { get; set; }
+        #endregion
+
+        #region Construtores
+        public Cliente_Recebimentos_Model()
+        {
+            Ano = 0;
+            Mes = 0;
+            Total = 0;
+        }
+
+        public Cliente_Recebimentos_Model(DataRow linha)
+        {
+            Ano = int.Parse(linha["Ano"].ToString());
+            Mes = int.Parse(linha["Mes"].ToString());
+            Total = decimal.Parse(linha["Total"].ToString());
+        }
+        #endregion
+    }
+}

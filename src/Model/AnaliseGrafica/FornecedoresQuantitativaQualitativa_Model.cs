@@ -1,0 +1,30 @@
+using System;
+using System.Data;
+
+namespace Model.AnaliseGrafica
+{
+    public class FornecedoresQuantitativaQualitativa_Model
+    {
+        #region Propriedades
+        public string Referencia { get; set; }
+        public string Descricao { get; set; }
+        public decimal Valor { get; set; }
+        #endregion
+
+        #region Construtores
+        public FornecedoresQuantitativaQualitativa_Model()
+        {
+            Referencia = "";
+            Descricao = "";
+            Valor = 0;
+        }
+
+        public FornecedoresQuantitativaQualitativa_Model(DataRow linha)
+        {
+            Referencia = linha["Referencia"].ToString();
+            Descricao = linha["Descricao"].ToString();
+            Valor = decimal.Parse(linha["Valor"].ToString());
+        }
+        #endregion
+    }
+}
