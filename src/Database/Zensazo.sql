@@ -24,6 +24,791 @@ CREATE TABLE tbSlides (
 
 -- ==== varios ====
 
+CREATE TABLE tbVendas_Cabecalhos (
+    inCodigo_Alteracao int NULL,
+    dhData_Alteracao datetime NULL,
+    byOperador_Alteracao int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    teTipo nvarchar(255) NULL,
+    teMotivo_Anulacao nvarchar(255) NULL,
+    byTipo int NULL,
+    dhData_Emissao datetime NULL,
+    dhData_Vencimento datetime NULL,
+    inEntidade int NULL,
+    teNome nvarchar(255) NULL,
+    teMorada nvarchar(255) NULL,
+    teLocalidade nvarchar(255) NULL,
+    teCodigo_Postal nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    inCliente int NULL,
+    byVendedor int NULL,
+    byCondicao_Pagamento int NULL,
+    byOperador int NULL,
+    byMoeda int NULL,
+    teEncomenda nvarchar(255) NULL,
+    teRequisicao nvarchar(255) NULL,
+    nuDesconto_Comercial decimal(18,4) NULL,
+    moTotal_Mercadoria decimal(18,4) NULL,
+    moTotal_Desconto decimal(18,4) NULL,
+    moTotal_Descontado decimal(18,4) NULL,
+    moTotal_Iva decimal(18,4) NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    moTotal_Portes decimal(18,4) NULL,
+    moTotal_Iva_Portes decimal(18,4) NULL,
+    moTotal_Servicos_Internos decimal(18,4) NULL,
+    moTotal_Servicos_Externos decimal(18,4) NULL,
+    meObservacoes nvarchar(max) NULL,
+    byExpedicao int NULL,
+    teLocal_Carga nvarchar(255) NULL,
+    dhData_Carga datetime NULL,
+    dhHora_Carga datetime NULL,
+    teLocal_Descarga nvarchar(255) NULL,
+    dhData_Descarga datetime NULL,
+    dhHora_Descarga datetime NULL,
+    meMensagem nvarchar(max) NULL,
+    loImprime bit NULL,
+    meRosto nvarchar(max) NULL,
+    meGarantia nvarchar(max) NULL,
+    byRubrica int NULL,
+    loLiquidado bit NULL,
+    dhData_Liquidacao datetime NULL,
+    inTesouraria_Numero int NULL,
+    teAlteracoes nvarchar(255) NULL,
+    byFilial int NULL,
+    meTrabalhos_Efectuar nvarchar(max) NULL,
+    teProcesso nvarchar(255) NULL,
+    teQuilometros nvarchar(255) NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    teContacto nvarchar(255) NULL,
+    teFecho_Tipo nvarchar(255) NULL,
+    inFecho_Numero int NULL,
+    byArmazem int NULL,
+    teExpedicao_Descricao nvarchar(255) NULL,
+    loStock_Confirmado bit NULL,
+    dhData_Execucao datetime NULL,
+    inProduzido int NULL,
+    loProducao_Terminada bit NULL,
+    loTransporte_Imprime bit NULL,
+    moRetencao decimal(18,4) NULL,
+    moAcerto decimal(18,4) NULL,
+    inEstado int NULL,
+    inExportacao int NULL,
+    teParametros_Sinistro nvarchar(255) NULL,
+    dhData_Sinistro datetime NULL,
+    dhHora_Sinistro datetime NULL,
+    teCausa_Sinistro nvarchar(255) NULL,
+    meLocal_Sinistro nvarchar(max) NULL,
+    meDescricao_Sinistro nvarchar(max) NULL,
+    teLocal_Reparacao nvarchar(255) NULL,
+    dhData_Prevista_Reparacao datetime NULL,
+    dhHora_Prevista_Reparacao datetime NULL,
+    teReferencia_Vidro nvarchar(255) NULL,
+    moReferencia_Vidro_Valor decimal(18,4) NULL,
+    moMontagem_Friso_Valor decimal(18,4) NULL,
+    moVidro_Origem_Valor decimal(18,4) NULL,
+    moAdiantamento decimal(18,4) NULL,
+    inCentro int NULL,
+    teResumo nvarchar(255) NULL,
+    dhComissoes datetime NULL,
+    teTelefone nvarchar(255) NULL,
+    teTelemovel nvarchar(255) NULL,
+    teMail nvarchar(255) NULL,
+    teAssinatura nvarchar(255) NULL,
+    inVersao int NULL,
+    teEntidade_Facturacao nvarchar(255) NULL,
+    nuCambio decimal(18,4) NULL,
+    loMostrar_Mensagem_Outras_Isencoes bit NULL,
+    teAssinatura_Dados nvarchar(255) NULL,
+    teCodigo_Identificacao_AT nvarchar(255) NULL,
+    inPrecos_Imprimiu int NULL,
+    inAutorizador int NULL,
+    teFuncionarios nvarchar(255) NULL,
+    teExportacao_Pagamentos nvarchar(255) NULL,
+    loRecepcao bit NULL,
+    loEnviado bit NULL,
+    inTipo_Servico int NULL,
+    inCanal_Venda int NULL,
+    teReboque_Matricula nvarchar(255) NULL,
+    teReboque_Quilometros_Inicial nvarchar(255) NULL,
+    teReboque_Quilometros_Final nvarchar(255) NULL,
+    inMotivo_Isencao int NULL,
+    teCodigo_Unico nvarchar(255) NULL,
+    inEquipamento int NULL,
+    dhData_Prevista_Entrega datetime NULL,
+    inRota int NULL
+);
+
+CREATE TABLE tbVendas_Linhas (
+    inCodigo int NULL,
+    inCodigo_Alteracao int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inNumero_Linha int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inArtigo int NULL,
+    teArtigo_Codigo nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    byArmazem int NULL,
+    teUnidade nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teComplementar_Referencia nvarchar(255) NULL,
+    teComplementar_Marca nvarchar(255) NULL,
+    loStock bit NULL,
+    byOperador int NULL,
+    byVendedor int NULL,
+    dhData_Hora datetime NULL,
+    teProcesso nvarchar(255) NULL,
+    byFilial int NULL,
+    teReferencia_Fornecedor nvarchar(255) NULL,
+    dhData_Execucao datetime NULL,
+    loGuia_Entrada bit NULL,
+    loGuia_Saida bit NULL,
+    loDocumento_Entrada bit NULL,
+    loDocumento_Saida bit NULL,
+    loEncomenda_Entrada bit NULL,
+    loEncomenda_Saida bit NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    loSeparados bit NULL,
+    loNumero_Serie bit NULL,
+    loMovimentou_Stock bit NULL,
+    loIntegrado bit NULL,
+    loComprado bit NULL,
+    loGenerico bit NULL,
+    nuLargura decimal(18,4) NULL,
+    nuAltura decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Terceiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quarto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quinto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Percentagem decimal(18,4) NULL,
+    moDesconto_Linha_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Linha_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Comercial_Percentagem decimal(18,4) NULL,
+    moDesconto_Comercial_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Comercial_Total_Valor decimal(18,4) NULL,
+    moDesconto_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    inCentro int NULL,
+    inMotivo_Isencao int NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    inDocumento_Codigo int NULL,
+    teGuia_Tipo nvarchar(255) NULL,
+    inGuia_Codigo int NULL,
+    inGuia_Numero int NULL,
+    tePosicao nvarchar(255) NULL,
+    teEncomenda_Tipo nvarchar(255) NULL,
+    inEncomenda_Codigo int NULL,
+    inEncomenda_Numero int NULL,
+    loRequisitar bit NULL,
+    inProduzido int NULL,
+    inFuncionario int NULL,
+    nuSeparados_Quantidade decimal(18,4) NULL,
+    meObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbVendas_Guias_Linhas (
+    inCodigo int NULL,
+    inCodigo_Alteracao int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inNumero_Linha int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inArtigo int NULL,
+    teArtigo_Codigo nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    byArmazem int NULL,
+    teUnidade nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teComplementar_Referencia nvarchar(255) NULL,
+    teComplementar_Marca nvarchar(255) NULL,
+    loStock bit NULL,
+    byOperador int NULL,
+    byVendedor int NULL,
+    dhData_Hora datetime NULL,
+    teProcesso nvarchar(255) NULL,
+    byFilial int NULL,
+    teReferencia_Fornecedor nvarchar(255) NULL,
+    dhData_Execucao datetime NULL,
+    loGuia_Entrada bit NULL,
+    loGuia_Saida bit NULL,
+    loDocumento_Entrada bit NULL,
+    loDocumento_Saida bit NULL,
+    loEncomenda_Entrada bit NULL,
+    loEncomenda_Saida bit NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    loSeparados bit NULL,
+    loNumero_Serie bit NULL,
+    loMovimentou_Stock bit NULL,
+    loIntegrado bit NULL,
+    loComprado bit NULL,
+    loGenerico bit NULL,
+    nuLargura decimal(18,4) NULL,
+    nuAltura decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Terceiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quarto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quinto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Percentagem decimal(18,4) NULL,
+    moDesconto_Linha_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Linha_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Comercial_Percentagem decimal(18,4) NULL,
+    moDesconto_Comercial_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Comercial_Total_Valor decimal(18,4) NULL,
+    moDesconto_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    inCentro int NULL,
+    inMotivo_Isencao int NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    inDocumento_Codigo int NULL,
+    teGuia_Tipo nvarchar(255) NULL,
+    inGuia_Codigo int NULL,
+    inGuia_Numero int NULL,
+    tePosicao nvarchar(255) NULL,
+    teEncomenda_Tipo nvarchar(255) NULL,
+    inEncomenda_Codigo int NULL,
+    inEncomenda_Numero int NULL,
+    loRequisitar bit NULL,
+    inProduzido int NULL,
+    inFuncionario int NULL,
+    nuSeparados_Quantidade decimal(18,4) NULL,
+    meObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbVendas_Encomendas_Linhas (
+    inCodigo int NULL,
+    inCodigo_Alteracao int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inNumero_Linha int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inArtigo int NULL,
+    teArtigo_Codigo nvarchar(255) NULL,
+    teReferencia nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    byArmazem int NULL,
+    teUnidade nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    nuIva_Taxa decimal(18,4) NULL,
+    teComplementar_Referencia nvarchar(255) NULL,
+    teComplementar_Marca nvarchar(255) NULL,
+    loStock bit NULL,
+    byOperador int NULL,
+    byVendedor int NULL,
+    dhData_Hora datetime NULL,
+    teProcesso nvarchar(255) NULL,
+    byFilial int NULL,
+    teReferencia_Fornecedor nvarchar(255) NULL,
+    dhData_Execucao datetime NULL,
+    loGuia_Entrada bit NULL,
+    loGuia_Saida bit NULL,
+    loDocumento_Entrada bit NULL,
+    loDocumento_Saida bit NULL,
+    loEncomenda_Entrada bit NULL,
+    loEncomenda_Saida bit NULL,
+    loServico_Interno bit NULL,
+    loServico_Externo bit NULL,
+    loSeparados bit NULL,
+    loNumero_Serie bit NULL,
+    loMovimentou_Stock bit NULL,
+    loIntegrado bit NULL,
+    loComprado bit NULL,
+    loGenerico bit NULL,
+    nuLargura decimal(18,4) NULL,
+    nuAltura decimal(18,4) NULL,
+    moPreco_Unitario_Bruto decimal(18,4) NULL,
+    moPreco_Unitario_Liquido decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
+    moIva_Total_Valor decimal(18,4) NULL,
+    moPreco_Total_Bruto decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moPreco_Total_Liquido decimal(18,4) NULL,
+    nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Terceiro_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quarto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Quinto_Percentagem decimal(18,4) NULL,
+    nuDesconto_Linha_Percentagem decimal(18,4) NULL,
+    moDesconto_Linha_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Linha_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Comercial_Percentagem decimal(18,4) NULL,
+    moDesconto_Comercial_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Comercial_Total_Valor decimal(18,4) NULL,
+    moDesconto_Unitario_Valor decimal(18,4) NULL,
+    moDesconto_Total_Valor decimal(18,4) NULL,
+    nuDesconto_Percentagem decimal(18,4) NULL,
+    inCentro int NULL,
+    inMotivo_Isencao int NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    inDocumento_Codigo int NULL,
+    teGuia_Tipo nvarchar(255) NULL,
+    inGuia_Codigo int NULL,
+    inGuia_Numero int NULL,
+    tePosicao nvarchar(255) NULL,
+    teEncomenda_Tipo nvarchar(255) NULL,
+    inEncomenda_Codigo int NULL,
+    inEncomenda_Numero int NULL,
+    loRequisitar bit NULL,
+    inProduzido int NULL,
+    inFuncionario int NULL,
+    nuSeparados_Quantidade decimal(18,4) NULL,
+    meObservacoes nvarchar(max) NULL
+);
+
+CREATE TABLE tbCompras_Cabecalhos (
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inEntidade int NULL,
+    teNome nvarchar(255) NULL,
+    dhData_Emissao datetime NULL,
+    dhData_Execucao datetime NULL,
+    moTotal_Descontado decimal(18,4) NULL,
+    moTotal_Liquido decimal(18,4) NULL,
+    byFilial int NULL
+);
+
+CREATE TABLE tbCompras_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    teVenda_Tipo nvarchar(255) NULL,
+    inVenda_Numero int NULL
+);
+
+CREATE TABLE tbCompras_Guias_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    teVenda_Tipo nvarchar(255) NULL,
+    inVenda_Numero int NULL
+);
+
+CREATE TABLE tbCompras_Encomendas_Linhas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    inEntidade int NULL,
+    dhData datetime NULL,
+    inArtigo int NULL,
+    teReferencia nvarchar(255) NULL,
+    teDescricao nvarchar(255) NULL,
+    nuQuantidade decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    teVenda_Tipo nvarchar(255) NULL,
+    inVenda_Numero int NULL
+);
+
+CREATE TABLE tbCCCliDocumentos (
+    teCodigo nvarchar(255) NULL,
+    inResumo_Sinal int NULL
+);
+
+CREATE TABLE tbCCForDocumentos (
+    teCodigo nvarchar(255) NULL,
+    inResumo_Sinal int NULL
+);
+
+CREATE TABLE tbRemocoes (
+    dhData datetime NULL,
+    teDocumento_tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    byOperador int NULL,
+    dhData_Documento datetime NULL,
+    inEntidade int NULL,
+    moTotal decimal(18,4) NULL,
+    loLiquidado bit NULL
+);
+
+CREATE TABLE tbOperadores (
+    byNumero int NULL,
+    byCodigo int NULL,
+    teNome nvarchar(255) NULL,
+    teChave nvarchar(255) NULL,
+    teMail nvarchar(255) NULL,
+    teMail_Nome nvarchar(255) NULL,
+    teMail_SMTP nvarchar(255) NULL,
+    teMail_Chave nvarchar(255) NULL,
+    loMail_Protocolo_SSL bit NULL,
+    inMail_Porta int NULL,
+    teMail_Assinatura nvarchar(255) NULL
+);
+
+CREATE TABLE tbOperadores_Perfil (
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL
+);
+
+CREATE TABLE tbFuncionarios (
+    byCodigo int NULL,
+    teNome nvarchar(255) NULL,
+    byFilial int NULL
+);
+
+CREATE TABLE tbFuncionarios_Tarefas (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inFuncionario int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    teDescricao nvarchar(255) NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL,
+    loConcluido bit NULL
+);
+
+CREATE TABLE tbOcupacoes (
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL,
+    teCor nvarchar(255) NULL,
+    webOrdem int NULL
+);
+
+CREATE TABLE tbFuncionarios_Ocupacoes (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inFuncionario int NULL,
+    inOcupacao int NULL,
+    dhData datetime NULL
+);
+
+CREATE TABLE tbTempos (
+    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inFuncionario int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inDocumento_Numero int NULL,
+    dhData_Inicio datetime NULL,
+    dhData_Fim datetime NULL
+);
+
+CREATE TABLE tbRotas (
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL,
+    teFilial nvarchar(255) NULL
+);
+
+CREATE TABLE tbViaturas (
+    inCodigo int NULL,
+    teMatricula nvarchar(255) NULL,
+    byFilial int NULL,
+    loInterna bit NULL,
+    inEstado int NULL,
+    inArtigo int NULL,
+    inMarca int NULL,
+    teMarca nvarchar(255) NULL,
+    inModelo int NULL,
+    teModelo nvarchar(255) NULL,
+    teChassi nvarchar(255) NULL,
+    teCilindrada nvarchar(255) NULL,
+    teTipo nvarchar(255) NULL,
+    teCombustivel nvarchar(255) NULL,
+    teCor nvarchar(255) NULL,
+    teQuilometros nvarchar(255) NULL,
+    teNome nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    dhData_Matricula datetime NULL,
+    dhData_Livrete datetime NULL,
+    teNumero_Motor nvarchar(255) NULL,
+    teComplementar_1 nvarchar(255) NULL,
+    teComplementar_2 nvarchar(255) NULL,
+    teComplementar_3 nvarchar(255) NULL,
+    teComplementar_4 nvarchar(255) NULL,
+    teComplementar_5 nvarchar(255) NULL,
+    teComplementar_6 nvarchar(255) NULL,
+    teComplementar_7 nvarchar(255) NULL,
+    teComplementar_8 nvarchar(255) NULL,
+    teComplementar_9 nvarchar(255) NULL,
+    teComplementar_10 nvarchar(255) NULL,
+    teComplementar_11 nvarchar(255) NULL,
+    teComplementar_12 nvarchar(255) NULL,
+    teComplementar_13 nvarchar(255) NULL,
+    teComplementar_14 nvarchar(255) NULL,
+    teComplementar_15 nvarchar(255) NULL,
+    teComplementar_16 nvarchar(255) NULL,
+    teComplementar_17 nvarchar(255) NULL,
+    loInactivo bit NULL,
+    dhData_Criacao datetime NULL
+);
+
+CREATE TABLE tbViaturas_Cilindradas (
+    inArtigo int NULL,
+    inArtigo_IUC int NULL,
+    teDescricao nvarchar(255) NULL
+);
+
+CREATE TABLE tbViatura_Propostas (
+    inDocumento_Numero int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    inEstado int NULL
+);
+
+CREATE TABLE tbWeb_Motivos_Incidecias (
+    inRegisto int NULL,
+    teDescricao nvarchar(255) NULL
+);
+
+CREATE TABLE tbWeb_Viaturas (
+    inRegisto int NULL,
+    teMatricula nvarchar(255) NULL,
+    dhDataSaida datetime NULL,
+    dhDataEntrada datetime NULL,
+    byOperador int NULL,
+    teOperador nvarchar(255) NULL,
+    inTempo int NULL,
+    inKmInicio int NULL,
+    inKmFim int NULL,
+    byFilial int NULL,
+    teObservacoes_Iniciais nvarchar(255) NULL,
+    teObservacoes_Finais nvarchar(255) NULL,
+    teObservacoes_Resumo nvarchar(255) NULL
+);
+
+CREATE TABLE tbWeb_Viaturas_Documentos (
+    inCodigo int NULL,
+    byRegisto_Viatura int NULL,
+    inDocumento_Numero int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    teMatricula_Transbordo nvarchar(255) NULL
+);
+
+CREATE TABLE tbWeb_Viaturas_Documentos_Temp (
+    inCodigo int NULL,
+    teMatricula nvarchar(255) NULL,
+    byOperador int NULL,
+    inDocumento_Numero int NULL,
+    teDocumento_Tipo nvarchar(255) NULL,
+    dhData_Criacao datetime NULL
+);
+
+CREATE TABLE tbWebViaturas_Combustivel_Conteudo (
+    inRegisto int NULL,
+    inRegistoCombustivel int NULL,
+    teCaminho nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL
+);
+
+CREATE TABLE tbWebViaturas_Incidencias (
+    inRegisto int NULL,
+    teMatricula nvarchar(255) NULL,
+    inMotivo int NULL,
+    teObservacoes nvarchar(255) NULL,
+    byOperador int NULL,
+    dhData datetime NULL
+);
+
+CREATE TABLE tbWebViaturas_Incidencias_Conteudo (
+    inRegisto int NULL,
+    inIncidencia int NULL,
+    teCaminho nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL
+);
+
+CREATE TABLE tbWebViaturas_Manutencoes (
+    inRegisto int NULL,
+    teMatricula nvarchar(255) NULL,
+    dhDataSaida datetime NULL,
+    dhDataEntrada datetime NULL,
+    byOperador int NULL,
+    teOperador nvarchar(255) NULL,
+    inKmInicio int NULL,
+    inKmFim int NULL,
+    byFilial int NULL,
+    teObservacoes_Manutencao nvarchar(255) NULL,
+    loAtivo bit NULL
+);
+
+CREATE TABLE tbWebViaturas_Manutencoes_Conteudo (
+    inRegisto int NULL,
+    inManutencao int NULL,
+    teCaminho nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL
+);
+
+CREATE TABLE tbArtigos (
+    inNumero int NULL,
+    teReferencia nvarchar(255) NULL,
+    teReferencia_Segunda nvarchar(255) NULL,
+    teReferencia_Terceira nvarchar(255) NULL,
+    teDesignacao nvarchar(255) NULL,
+    teUnidade nvarchar(255) NULL,
+    nuStock_Real decimal(18,4) NULL,
+    moPreco_Venda decimal(18,4) NULL,
+    inFamilia int NULL,
+    inSubFamilia int NULL,
+    byIva int NULL,
+    meObservacoes nvarchar(max) NULL,
+    loInactivo bit NULL,
+    inLocalizacao int NULL,
+    teLocalizacao nvarchar(255) NULL,
+    loMilAnuncios bit NULL,
+    inMarca int NULL,
+    teMarca_Descricao nvarchar(255) NULL,
+    inFornecedor int NULL
+);
+
+CREATE TABLE tbIva (
+    byCodigo int NULL,
+    nuTaxa decimal(18,4) NULL
+);
+
+CREATE TABLE tbFamilias (
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL
+);
+
+CREATE TABLE tbSubFamilias (
+    inFamilia int NULL,
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL
+);
+
+CREATE TABLE tbMarcas (
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL,
+    inTecDoc int NULL,
+    loWeb bit NULL,
+    inOrdem int NULL
+);
+
+CREATE TABLE tbFornecedores (
+    inCodigo int NULL,
+    teNome nvarchar(255) NULL,
+    loExterno bit NULL
+);
+
+CREATE TABLE tbStocks (
+    inArtigo int NULL,
+    byArmazem int NULL,
+    nuStock decimal(18,4) NULL
+);
+
+CREATE TABLE tbEquivalencias_Internas (
+    inArtigo int NULL,
+    inComponente int NULL
+);
+
+CREATE TABLE tbWebS_CatalogosArtigos (
+    inArtigo int NULL,
+    teCampo1 nvarchar(255) NULL,
+    teCampo2 nvarchar(255) NULL,
+    teCampo3 nvarchar(255) NULL,
+    teCampo4 nvarchar(255) NULL,
+    teCampo5 nvarchar(255) NULL,
+    teCampo6 nvarchar(255) NULL,
+    teCampo7 nvarchar(255) NULL,
+    teCampo8 nvarchar(255) NULL,
+    teCampo9 nvarchar(255) NULL,
+    teCampo10 nvarchar(255) NULL,
+    teCampo11 nvarchar(255) NULL,
+    teCampo12 nvarchar(255) NULL,
+    teCampo13 nvarchar(255) NULL,
+    teCampo14 nvarchar(255) NULL,
+    teCampo15 nvarchar(255) NULL,
+    teCampo16 nvarchar(255) NULL,
+    teCampo17 nvarchar(255) NULL,
+    teCampo18 nvarchar(255) NULL,
+    teCampo19 nvarchar(255) NULL,
+    teCampo20 nvarchar(255) NULL
+);
+
+CREATE TABLE tbWebS_CatalogosDefinicoes (
+    inFamilia int NULL,
+    inSubFamilia int NULL,
+    teDescricaoEspanhol nvarchar(255) NULL,
+    teDescricaoMilAnuncios nvarchar(255) NULL,
+    inPeso int NULL
+);
+
+CREATE TABLE tbWebS_ArtigosImagens (
+    inArtigo int NULL,
+    teCaminho nvarchar(255) NULL,
+    inOrdem int NULL
+);
+
+CREATE TABLE tbWebS_PublicacoesArtigos (
+    inArtigo int NULL,
+    inPublicacao int NULL
+);
+
+CREATE TABLE tbClientes (
+    inCodigo int NULL,
+    teNome nvarchar(255) NULL,
+    teSegundo_Nome nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL,
+    teContacto nvarchar(255) NULL,
+    teTelefone nvarchar(255) NULL,
+    teSMS nvarchar(255) NULL,
+    teMail nvarchar(255) NULL,
+    teCategoria nvarchar(255) NULL,
+    loInactivo bit NULL,
+    loAutorizo_Transmissao_Dados bit NULL,
+    dhData_Criacao datetime NULL,
+    dhAlteracao_Data datetime NULL,
+    teCaminho_Imagem nvarchar(255) NULL
+);
+
+CREATE TABLE tbTemp_Clientes (
+    inCodigo int NULL,
+    imImagem varbinary(max) NULL
+);
+
+CREATE TABLE tbAmbitos (
+    inCodigo int NULL,
+    teDescricao nvarchar(255) NULL
+);
+
+CREATE TABLE tbArmazens (
+    byCodigo int NULL,
+    teDescricao nvarchar(255) NULL,
+    byFilial int NULL
+);
+
+CREATE TABLE tbEmpresas (
+    byCodigo int NULL,
+    teDesignacao_Primeira nvarchar(255) NULL,
+    teDesignacao_Segunda nvarchar(255) NULL,
+    teContribuinte nvarchar(255) NULL
+);
+
 
 -- ==== zensazo-1 ====
 

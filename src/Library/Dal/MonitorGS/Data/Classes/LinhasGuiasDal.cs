@@ -128,12 +128,12 @@ namespace Dal.MonitorGS.Data.Classes
             {
                 if (separada == true)
                 {
-                    query = query.Replace("@LinhaSeparada", " AND t1.SeparadosQuantidade >= t1.SeparadosQuantidade");
+                    query = query.Replace("@LinhaSeparada", " AND t1.SeparadosQuantidade >= t1.Quantidade");
 
                 }
                 else
                 {
-                    query = query.Replace("@LinhaSeparada", " AND t1.SeparadosQuantidade < t1.SeparadosQuantidade");
+                    query = query.Replace("@LinhaSeparada", " AND t1.SeparadosQuantidade < t1.Quantidade");
 
                 }
             }

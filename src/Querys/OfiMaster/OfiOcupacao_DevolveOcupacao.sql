@@ -1,0 +1,6 @@
+SELECT
+    inCodigo,
+    ISNULL(teDescricao, '') teDescricao,
+    ISNULL(teCor, '') teCor,
+    ISNULL(webOrdem, 0) webOrdem
+FROM tbOcupacoes

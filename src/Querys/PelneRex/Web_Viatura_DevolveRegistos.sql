@@ -1,0 +1,16 @@
+SELECT @paginado,
+    tbWeb_Viaturas.inRegisto,
+    ISNULL(tbWeb_Viaturas.teMatricula, '') teMatricula,
+    ISNULL(tbWeb_Viaturas.dhDataSaida, CAST('1980-01-01' AS datetime)) dhDataSaida,
+    ISNULL(tbWeb_Viaturas.dhDataEntrada, CAST('1980-01-01' AS datetime)) dhDataEntrada,
+    ISNULL(tbWeb_Viaturas.byOperador, 0) byOperador,
+    ISNULL(tbWeb_Viaturas.teOperador, '') teOperador,
+    ISNULL(tbWeb_Viaturas.inTempo, 0) inTempo,
+    ISNULL(tbWeb_Viaturas.inKmInicio, 0) inKmInicio,
+    ISNULL(tbWeb_Viaturas.inKmFim, 0) inKmFim,
+    ISNULL(tbWeb_Viaturas.byFilial, 0) byFilial,
+    ISNULL(tbWeb_Viaturas.teObservacoes_Iniciais, '') teObservacoes_Iniciais,
+    ISNULL(tbWeb_Viaturas.teObservacoes_Finais, '') teObservacoes_Finais,
+    ISNULL(tbWeb_Viaturas.teObservacoes_Resumo, '') teObservacoes_Resumo
+FROM tbWeb_Viaturas
+WHERE 1 = 1 @inRegisto @byFilial @byOperador @teMatricula @transito @datas
