@@ -670,7 +670,7 @@ CREATE TABLE tbArtigos (
     teReferencia_Terceira nvarchar(255) NULL,
     teDesignacao nvarchar(255) NULL,
     teUnidade nvarchar(255) NULL,
-    nuStock_Real decimal(18,4) NULL,
+    nuStock_Real float NULL,
     moPreco_Venda decimal(18,4) NULL,
     inFamilia int NULL,
     inSubFamilia int NULL,
