@@ -20,7 +20,7 @@ namespace Dal.Tests.Varios
                 "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, dhData_Execucao) VALUES ('VFA', 5, '2024-05-03'); " +
                 "INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES ('VFA', 5, 1, 'P1', 'Pastilha', 10)");
 
-            var movimentos = new StocksDal(cs).DevolveRegistos(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), new List<string> { "FT" }, new List<string> { "VFA" });
+            var movimentos = new StocksDal(cs).DevolveRegistos(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), new List<string> { "FT", "" }, new List<string> { "VFA", "" });
             var venda = movimentos.First(x => x.DocVenda);
             Assert.Equal("REQ", venda.teRequisicao);
             Assert.Equal(-1, venda.inResumo_Sinal);
