@@ -346,17 +346,18 @@ CREATE TABLE tbCCForHistorico (
 -- ==== varios ====
 
 CREATE TABLE tbVendas_Cabecalhos (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inEntidade int NULL,
+    dhData_Emissao datetime NULL,
+    dhData_Vencimento datetime NULL,
+    inEstado int NULL,
     inCodigo_Alteracao int NULL,
     dhData_Alteracao datetime NULL,
     byOperador_Alteracao int NULL,
-    teDocumento_Tipo nvarchar(255) NULL,
-    inDocumento_Numero int NULL,
     teTipo nvarchar(255) NULL,
     teMotivo_Anulacao nvarchar(255) NULL,
     byTipo int NULL,
-    dhData_Emissao datetime NULL,
-    dhData_Vencimento datetime NULL,
-    inEntidade int NULL,
     teNome nvarchar(255) NULL,
     teMorada nvarchar(255) NULL,
     teLocalidade nvarchar(255) NULL,
@@ -414,7 +415,6 @@ CREATE TABLE tbVendas_Cabecalhos (
     loTransporte_Imprime bit NULL,
     moRetencao decimal(18,4) NULL,
     moAcerto decimal(18,4) NULL,
-    inEstado int NULL,
     inExportacao int NULL,
     teParametros_Sinistro nvarchar(255) NULL,
     dhData_Sinistro datetime NULL,
@@ -458,24 +458,28 @@ CREATE TABLE tbVendas_Cabecalhos (
     teCodigo_Unico nvarchar(255) NULL,
     inEquipamento int NULL,
     dhData_Prevista_Entrega datetime NULL,
-    inRota int NULL
+    inRota int NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
 );
 
 CREATE TABLE tbVendas_Linhas (
+    teDocumento_Tipo nvarchar(10) NOT NULL,
+    inDocumento_Numero int NOT NULL,
+    inNumero_Linha int NOT NULL,
+    inArtigo int NULL,
+    dhData datetime NULL,
+    nuQuantidade decimal(18,4) NULL,
+    moPreco_Unitario_Descontado decimal(18,4) NULL,
+    moPreco_Total_Descontado decimal(18,4) NULL,
+    moIva_Unitario_Valor decimal(18,4) NULL,
     inCodigo int NULL,
     inCodigo_Alteracao int NULL,
     inEntidade int NULL,
-    dhData datetime NULL,
-    inNumero_Linha int NULL,
-    teDocumento_Tipo nvarchar(255) NULL,
-    inDocumento_Numero int NULL,
-    inArtigo int NULL,
     teArtigo_Codigo nvarchar(255) NULL,
     teReferencia nvarchar(255) NULL,
     teDescricao nvarchar(255) NULL,
     byArmazem int NULL,
     teUnidade nvarchar(255) NULL,
-    nuQuantidade decimal(18,4) NULL,
     nuIva_Taxa decimal(18,4) NULL,
     teComplementar_Referencia nvarchar(255) NULL,
     teComplementar_Marca nvarchar(255) NULL,
@@ -505,10 +509,8 @@ CREATE TABLE tbVendas_Linhas (
     nuAltura decimal(18,4) NULL,
     moPreco_Unitario_Bruto decimal(18,4) NULL,
     moPreco_Unitario_Liquido decimal(18,4) NULL,
-    moIva_Unitario_Valor decimal(18,4) NULL,
     moIva_Total_Valor decimal(18,4) NULL,
     moPreco_Total_Bruto decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
     moPreco_Total_Liquido decimal(18,4) NULL,
     nuDesconto_Linha_Primeiro_Percentagem decimal(18,4) NULL,
     nuDesconto_Linha_Segundo_Percentagem decimal(18,4) NULL,
@@ -526,7 +528,6 @@ CREATE TABLE tbVendas_Linhas (
     nuDesconto_Percentagem decimal(18,4) NULL,
     inCentro int NULL,
     inMotivo_Isencao int NULL,
-    moPreco_Unitario_Descontado decimal(18,4) NULL,
     inDocumento_Codigo int NULL,
     teGuia_Tipo nvarchar(255) NULL,
     inGuia_Codigo int NULL,
@@ -539,7 +540,8 @@ CREATE TABLE tbVendas_Linhas (
     inProduzido int NULL,
     inFuncionario int NULL,
     nuSeparados_Quantidade decimal(18,4) NULL,
-    meObservacoes nvarchar(max) NULL
+    meObservacoes nvarchar(max) NULL,
+    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
 );
 
 CREATE TABLE tbVendas_Guias_Linhas (
@@ -762,7 +764,8 @@ CREATE TABLE tbCompras_Encomendas_Linhas (
 );
 
 CREATE TABLE tbCCCliDocumentos (
-    teCodigo nvarchar(255) NULL,
+    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
+    teDescricao nvarchar(100) NULL,
     inResumo_Sinal int NULL
 );
 
@@ -802,8 +805,10 @@ CREATE TABLE tbOperadores_Perfil (
 );
 
 CREATE TABLE tbFuncionarios (
-    byCodigo int NULL,
+    byCodigo tinyint NOT NULL PRIMARY KEY,
     teNome nvarchar(255) NULL,
+    loVendedor bit NULL,
+    loInactivo bit NULL,
     byFilial int NULL
 );
 
@@ -985,23 +990,26 @@ CREATE TABLE tbWebViaturas_Manutencoes_Conteudo (
 );
 
 CREATE TABLE tbArtigos (
-    inNumero int NULL,
-    teReferencia nvarchar(255) NULL,
-    teReferencia_Segunda nvarchar(255) NULL,
-    teReferencia_Terceira nvarchar(255) NULL,
+    inNumero int NOT NULL PRIMARY KEY,
+    teReferencia nvarchar(50) NULL,
     teDesignacao nvarchar(255) NULL,
-    teUnidade nvarchar(255) NULL,
-    nuStock_Real float NULL,
-    moPreco_Venda decimal(18,4) NULL,
+    inArtigo_Grupo int NULL,
     inFamilia int NULL,
     inSubFamilia int NULL,
+    inMarca int NULL,
+    nuStock_Real decimal(18,4) NULL,
+    moPreco_Custo decimal(18,4) NULL,
+    moPreco_Custo_Medio decimal(18,4) NULL,
+    teReferencia_Segunda nvarchar(255) NULL,
+    teReferencia_Terceira nvarchar(255) NULL,
+    teUnidade nvarchar(255) NULL,
+    moPreco_Venda decimal(18,4) NULL,
     byIva int NULL,
     meObservacoes nvarchar(max) NULL,
     loInactivo bit NULL,
     inLocalizacao int NULL,
     teLocalizacao nvarchar(255) NULL,
     loMilAnuncios bit NULL,
-    inMarca int NULL,
     teMarca_Descricao nvarchar(255) NULL,
     inFornecedor int NULL
 );
@@ -1031,7 +1039,7 @@ CREATE TABLE tbMarcas (
 );
 
 CREATE TABLE tbFornecedores (
-    inCodigo int NULL,
+    inCodigo int NOT NULL PRIMARY KEY,
     teNome nvarchar(255) NULL,
     loExterno bit NULL
 );
@@ -1091,7 +1099,7 @@ CREATE TABLE tbWebS_PublicacoesArtigos (
 );
 
 CREATE TABLE tbClientes (
-    inCodigo int NULL,
+    inCodigo int NOT NULL PRIMARY KEY,
     teNome nvarchar(255) NULL,
     teSegundo_Nome nvarchar(255) NULL,
     teContribuinte nvarchar(255) NULL,

@@ -388,7 +388,7 @@ namespace Dal.Sucata
         {
             string sql = string.Format("SELECT nuStock_Real FROM tbArtigos WHERE inNumero={0}",id);
 
-            return int.Parse(coneccao.GetValor(sql)) > 0;
+            return decimal.Parse(coneccao.GetValor(sql)) > 0;
         }
 
         public bool ExistePreco(int id)

@@ -13,8 +13,8 @@ namespace Dal.Tests.Varios
 
         public ClientesQuantitativaQualitativa_DalTests()
         {
-            new Connection(cs).SetExecuta("DELETE FROM tbVendas_Linhas; INSERT INTO tbVendas_Linhas (inCodigo, inEntidade, inArtigo, teReferencia, teDescricao, nuQuantidade, moPreco_Total_Descontado) VALUES " +
-                "(1, 10, 1, 'PAST-01', 'Pastilhas', 4, 80), (2, 10, 1, 'PAST-01', 'Pastilhas', 2, 40), (3, 10, 2, 'DISC-02', 'Discos', 1, 150), (4, 20, 2, 'DISC-02', 'Discos', 5, 700)");
+            new Connection(cs).SetExecuta("DELETE FROM tbVendas_Linhas; INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha, inEntidade, inArtigo, teReferencia, teDescricao, nuQuantidade, moPreco_Total_Descontado) VALUES " +
+                "('FT', 1, 1, 10, 1, 'PAST-01', 'Pastilhas', 4, 80), ('FT', 1, 2, 10, 1, 'PAST-01', 'Pastilhas', 2, 40), ('FT', 1, 3, 10, 2, 'DISC-02', 'Discos', 1, 150), ('FT', 2, 1, 20, 2, 'DISC-02', 'Discos', 5, 700)");
         }
 
         [Fact]

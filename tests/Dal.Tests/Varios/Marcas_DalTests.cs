@@ -16,8 +16,8 @@ namespace Dal.Tests.Varios
             new Connection(cs).SetExecuta("DELETE FROM tbMarcas; DELETE FROM tbArtigos; DELETE FROM tbVendas_Linhas; " +
                 "INSERT INTO tbMarcas (inCodigo, teDescricao) VALUES (1, 'Travagem'), (2, 'Filtros'); " +
                 "INSERT INTO tbArtigos (inNumero, inMarca) VALUES (100, 1), (200, 2); " +
-                "INSERT INTO tbVendas_Linhas (inCodigo, inArtigo, inEntidade, byVendedor, byOperador, dhData, moPreco_Total_Descontado) VALUES " +
-                $"(1, 100, 5, 3, 4, '{hoje}', 300), (2, 200, 5, 3, 9, '{hoje}', 50), (3, 200, 6, 8, 9, '{hoje}', 400)");
+                "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha, inArtigo, inEntidade, byVendedor, byOperador, dhData, moPreco_Total_Descontado) VALUES " +
+                $"('FT', 1, 1, 100, 5, 3, 4, '{hoje}', 300), ('FT', 1, 2, 200, 5, 3, 9, '{hoje}', 50), ('FT', 2, 1, 200, 6, 8, 9, '{hoje}', 400)");
         }
 
         private static string Ficheiro(string nome) => StandIn.Ficheiro("Querys/AnaliseGrafica/Marcas_" + nome + ".sql");

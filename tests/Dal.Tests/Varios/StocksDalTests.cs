@@ -16,7 +16,7 @@ namespace Dal.Tests.Varios
             new Connection(cs).SetExecuta("INSERT INTO tbCCCliDocumentos (teCodigo, inResumo_Sinal) VALUES ('FT', -1); INSERT INTO tbCCForDocumentos (teCodigo, inResumo_Sinal) VALUES ('VFA', 1); " +
                 "INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real) VALUES (1, 'P1', 7); " +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, teRequisicao, dhData_Execucao) VALUES ('FT', 1, 'REQ', '2024-05-02 10:00:00'), ('FT', 2, '', '2024-07-01'); " +
-                "INSERT INTO tbVendas_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES (1, 'FT', 1, 1, 'P1', 'Pastilha', 2), (2, 'FT', 1, -1, '', 'Texto', 0), (3, 'FT', 2, 1, 'P1', 'Pastilha', 9); " +
+                "INSERT INTO tbVendas_Linhas (inNumero_Linha, teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES (1, 'FT', 1, 1, 'P1', 'Pastilha', 2), (2, 'FT', 1, -1, '', 'Texto', 0), (3, 'FT', 2, 1, 'P1', 'Pastilha', 9); " +
                 "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, dhData_Execucao) VALUES ('VFA', 5, '2024-05-03'); " +
                 "INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES ('VFA', 5, 1, 'P1', 'Pastilha', 10)");
 

@@ -13,7 +13,7 @@ namespace Dal.Tests.Varios
         {
             new Connection(cs).SetExecuta(
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, dhData_Emissao, byTipo, teNome) VALUES ('FT', 1, '2024-01-01', 0, 'Ana'), ('GT', 2, '2024-02-01', 1, 'Ana'), ('EC', 3, '2024-03-01', 2, 'Ana'), ('FT', 4, '2024-04-01', 0, 'Rui'); " +
-                "INSERT INTO tbVendas_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, teProcesso) VALUES (1, 'FT', 1, '11-AA-11'), (2, 'FT', 1, '11AA11'), (3, 'FT', 4, '22-BB-22'); " +
+                "INSERT INTO tbVendas_Linhas (inNumero_Linha, teDocumento_Tipo, inDocumento_Numero, teProcesso) VALUES (1, 'FT', 1, '11-AA-11'), (2, 'FT', 1, '11AA11'), (3, 'FT', 4, '22-BB-22'); " +
                 "INSERT INTO tbVendas_Guias_Linhas (inCodigo, teGuia_Tipo, inGuia_Numero, teProcesso) VALUES (4, 'GT', 2, '11-AA-11'); " +
                 "INSERT INTO tbVendas_Encomendas_Linhas (inCodigo, teEncomenda_Tipo, inEncomenda_Numero, teProcesso) VALUES (5, 'EC', 3, '11-AA-11')");
             var dal = new VendasDal(cs);
