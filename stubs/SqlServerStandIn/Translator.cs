@@ -53,6 +53,7 @@ sealed class Ctx
     public Func<string, SqlType> ParamType = _ => SqlType.String;
     public int TranCount;
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
+    public Dictionary<string, List<Hint>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias of a ( SELECT ... ) -> its columns
 }
 
 static class Translator
@@ -337,6 +338,11 @@ static class Translator
         var n = l[i];
         if (n.K == K.Comma || n.K == K.Semi) return true;
         if (n.K == K.Op) return CompareOps.Contains(n.Text);
+        if (n.IsName && !(n.K == K.Word && Keywords.Contains(n.Text)) && i > 0 && !(i + 1 < l.Count && (l[i + 1].K == K.Dot || l[i + 1].K == K.Group)))
+        {   // an alias without AS right after an operand: "a + b total" ends the expression before "total"
+            var p = l[i - 1];
+            if (p.K is K.Group or K.Str or K.Num or K.Param || (p.IsName && !(p.K == K.Word && Keywords.Contains(p.Text)))) return true;
+        }
         if (n.K == K.Word && Keywords.Contains(n.Text))
             return !(n.IsAny("LEFT", "RIGHT") && i + 1 < l.Count && l[i + 1].K == K.Group);
         return false;
@@ -347,6 +353,7 @@ static class Translator
         var list = stmt.Select(n => n.Clone()).ToList();
         Cleanup(list, ctx);
         ctx.Aliases.Clear();
+        ctx.Derived.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
         tr.Hints = SelectHints(list, ctx);
@@ -383,6 +390,10 @@ static class Translator
         {
             var n = l[i];
             if (n.K == K.Group) Cleanup(n.Kids, ctx);
+            if (n.K == K.Group && n.Kids.Count > 0 && n.Kids[0].Is("SELECT")
+                && ((i > 0 && (l[i - 1].IsAny("UNION", "EXCEPT", "INTERSECT") || (l[i - 1].Is("ALL") && i > 1 && l[i - 2].Is("UNION"))))
+                    || (i + 1 < l.Count && l[i + 1].IsAny("UNION", "EXCEPT", "INTERSECT"))))
+            { l.RemoveAt(i); l.InsertRange(i, n.Kids); i += n.Kids.Count - 1; continue; }   // UNION (SELECT ...): a compound member
             if (n.IsName && i + 4 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName && l[i + 2].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)
                 && l[i + 3].K == K.Dot && l[i + 4].IsName)   // database.dbo.table
             { l.RemoveRange(i, 4); i--; continue; }
@@ -413,6 +424,17 @@ static class Translator
             bool fromList = n.K == K.Comma && FromListComma(l, i);
             if (!(n.IsAny("FROM", "JOIN", "UPDATE", "INTO", "TABLE", "APPLY") || fromList)) continue;
             int j = i + 1;
+            if (j + 1 < l.Count && l[j].K == K.Group && l[j].Kids.Count > 0 && l[j].Kids[0].Is("SELECT"))   // derived table: its columns' types
+            {
+                int k = j + 1;
+                if (l[k].Is("AS") && k + 1 < l.Count) k++;
+                if (!l[k].IsName || (l[k].K == K.Word && Keywords.Contains(l[k].Text))) continue;
+                CollectTables(l[j].Kids, ctx);
+                var cols = SelectHints(l[j].Kids, ctx, false);
+                if (cols != null) ctx.Derived[l[k].Text] = cols;
+                i = j;
+                continue;
+            }
             if (j >= l.Count || !l[j].IsName || (l[j].K == K.Word && Keywords.Contains(l[j].Text))) continue;
             string table = l[j].Text;
             while (j + 2 < l.Count && l[j + 1].K == K.Dot && l[j + 2].IsName) { j += 2; table = l[j].Text; }
@@ -438,6 +460,11 @@ static class Translator
     static SqlType ColumnType(Ctx ctx, string qualifier, string name)
     {
         if (ctx.Schema == null) return SqlType.Unknown;
+        if (qualifier != null && ctx.Derived.TryGetValue(qualifier, out var derived))
+        {
+            var h = derived.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (h != null && h.Type.Known) return h.Type;
+        }
         if (qualifier != null)
         {
             string table = ctx.Aliases.TryGetValue(qualifier, out var t) ? t : qualifier;
