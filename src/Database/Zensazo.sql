@@ -345,13 +345,7 @@ CREATE TABLE tbCCForHistorico (
 
 -- ==== varios ====
 
-CREATE TABLE tbVendas_Cabecalhos (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    inEntidade int NULL,
-    dhData_Emissao datetime NULL,
-    dhData_Vencimento datetime NULL,
-    inEstado int NULL,
+ALTER TABLE tbVendas_Cabecalhos ADD
     inCodigo_Alteracao int NULL,
     dhData_Alteracao datetime NULL,
     byOperador_Alteracao int NULL,
@@ -458,20 +452,9 @@ CREATE TABLE tbVendas_Cabecalhos (
     teCodigo_Unico nvarchar(255) NULL,
     inEquipamento int NULL,
     dhData_Prevista_Entrega datetime NULL,
-    inRota int NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
-);
+    inRota int NULL;
 
-CREATE TABLE tbVendas_Linhas (
-    teDocumento_Tipo nvarchar(10) NOT NULL,
-    inDocumento_Numero int NOT NULL,
-    inNumero_Linha int NOT NULL,
-    inArtigo int NULL,
-    dhData datetime NULL,
-    nuQuantidade decimal(18,4) NULL,
-    moPreco_Unitario_Descontado decimal(18,4) NULL,
-    moPreco_Total_Descontado decimal(18,4) NULL,
-    moIva_Unitario_Valor decimal(18,4) NULL,
+ALTER TABLE tbVendas_Linhas ADD
     inCodigo int NULL,
     inCodigo_Alteracao int NULL,
     inEntidade int NULL,
@@ -540,9 +523,7 @@ CREATE TABLE tbVendas_Linhas (
     inProduzido int NULL,
     inFuncionario int NULL,
     nuSeparados_Quantidade decimal(18,4) NULL,
-    meObservacoes nvarchar(max) NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha)
-);
+    meObservacoes nvarchar(max) NULL;
 
 CREATE TABLE tbVendas_Guias_Linhas (
     inCodigo int NULL,
@@ -719,7 +700,7 @@ CREATE TABLE tbCompras_Cabecalhos (
 );
 
 CREATE TABLE tbCompras_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inCodigo int NOT NULL PRIMARY KEY,
     teDocumento_Tipo nvarchar(255) NULL,
     inDocumento_Numero int NULL,
     inEntidade int NULL,
@@ -734,7 +715,7 @@ CREATE TABLE tbCompras_Linhas (
 );
 
 CREATE TABLE tbCompras_Guias_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inCodigo int NOT NULL PRIMARY KEY,
     teDocumento_Tipo nvarchar(255) NULL,
     inDocumento_Numero int NULL,
     inEntidade int NULL,
@@ -749,7 +730,7 @@ CREATE TABLE tbCompras_Guias_Linhas (
 );
 
 CREATE TABLE tbCompras_Encomendas_Linhas (
-    inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    inCodigo int NOT NULL PRIMARY KEY,
     teDocumento_Tipo nvarchar(255) NULL,
     inDocumento_Numero int NULL,
     inEntidade int NULL,
@@ -763,11 +744,8 @@ CREATE TABLE tbCompras_Encomendas_Linhas (
     inVenda_Numero int NULL
 );
 
-CREATE TABLE tbCCCliDocumentos (
-    teCodigo nvarchar(10) NOT NULL PRIMARY KEY,
-    teDescricao nvarchar(100) NULL,
-    inResumo_Sinal int NULL
-);
+ALTER TABLE tbCCCliDocumentos ADD
+    inResumo_Sinal int NULL;
 
 CREATE TABLE tbCCForDocumentos (
     teCodigo nvarchar(255) NULL,
@@ -804,13 +782,8 @@ CREATE TABLE tbOperadores_Perfil (
     teDescricao nvarchar(255) NULL
 );
 
-CREATE TABLE tbFuncionarios (
-    byCodigo tinyint NOT NULL PRIMARY KEY,
-    teNome nvarchar(255) NULL,
-    loVendedor bit NULL,
-    loInactivo bit NULL,
-    byFilial int NULL
-);
+ALTER TABLE tbFuncionarios ADD
+    byFilial int NULL;
 
 CREATE TABLE tbFuncionarios_Tarefas (
     inCodigo int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -989,17 +962,7 @@ CREATE TABLE tbWebViaturas_Manutencoes_Conteudo (
     teDesignacao nvarchar(255) NULL
 );
 
-CREATE TABLE tbArtigos (
-    inNumero int NOT NULL PRIMARY KEY,
-    teReferencia nvarchar(50) NULL,
-    teDesignacao nvarchar(255) NULL,
-    inArtigo_Grupo int NULL,
-    inFamilia int NULL,
-    inSubFamilia int NULL,
-    inMarca int NULL,
-    nuStock_Real decimal(18,4) NULL,
-    moPreco_Custo decimal(18,4) NULL,
-    moPreco_Custo_Medio decimal(18,4) NULL,
+ALTER TABLE tbArtigos ADD
     teReferencia_Segunda nvarchar(255) NULL,
     teReferencia_Terceira nvarchar(255) NULL,
     teUnidade nvarchar(255) NULL,
@@ -1011,8 +974,7 @@ CREATE TABLE tbArtigos (
     teLocalizacao nvarchar(255) NULL,
     loMilAnuncios bit NULL,
     teMarca_Descricao nvarchar(255) NULL,
-    inFornecedor int NULL
-);
+    inFornecedor int NULL;
 
 CREATE TABLE tbIva (
     byCodigo int NULL,
@@ -1038,11 +1000,8 @@ CREATE TABLE tbMarcas (
     inOrdem int NULL
 );
 
-CREATE TABLE tbFornecedores (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(255) NULL,
-    loExterno bit NULL
-);
+ALTER TABLE tbFornecedores ADD
+    loExterno bit NULL;
 
 CREATE TABLE tbStocks (
     inArtigo int NULL,
@@ -1098,9 +1057,7 @@ CREATE TABLE tbWebS_PublicacoesArtigos (
     inPublicacao int NULL
 );
 
-CREATE TABLE tbClientes (
-    inCodigo int NOT NULL PRIMARY KEY,
-    teNome nvarchar(255) NULL,
+ALTER TABLE tbClientes ADD
     teSegundo_Nome nvarchar(255) NULL,
     teContribuinte nvarchar(255) NULL,
     teContacto nvarchar(255) NULL,
@@ -1112,8 +1069,7 @@ CREATE TABLE tbClientes (
     loAutorizo_Transmissao_Dados bit NULL,
     dhData_Criacao datetime NULL,
     dhAlteracao_Data datetime NULL,
-    teCaminho_Imagem nvarchar(255) NULL
-);
+    teCaminho_Imagem nvarchar(255) NULL;
 
 CREATE TABLE tbTemp_Clientes (
     inCodigo int NULL,

@@ -13,8 +13,8 @@ namespace Dal.Tests.Varios
         [Fact]
         public void AnaliseFornecedor_QuantidadeOuValorPorReferencia()
         {
-            new Connection(cs).SetExecuta("INSERT INTO tbCompras_Linhas (inEntidade, inArtigo, teReferencia, teDescricao, nuQuantidade, moPreco_Total_Descontado) VALUES " +
-                "(3, 1, 'FILT-1', 'Filtro', 10, 25), (3, 2, 'OLEO-5', 'Oleo', 2, 60), (4, 2, 'OLEO-5', 'Oleo', 7, 210)");
+            new Connection(cs).SetExecuta("INSERT INTO tbCompras_Linhas (inCodigo, inEntidade, inArtigo, teReferencia, teDescricao, nuQuantidade, moPreco_Total_Descontado) VALUES " +
+                "(1, 3, 1, 'FILT-1', 'Filtro', 10, 25), (2, 3, 2, 'OLEO-5', 'Oleo', 2, 60), (3, 4, 2, 'OLEO-5', 'Oleo', 7, 210)");
 
             var quantidades = dal.DevolveAnaliseFornecedor(3, true, "Valor", "DESC", ficheiro);
             Assert.Equal(new[] { "FILT-1", "OLEO-5" }, quantidades.Select(x => x.Referencia));

@@ -18,7 +18,7 @@ namespace Dal.Tests.Varios
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, teRequisicao, dhData_Execucao) VALUES ('FT', 1, 'REQ', '2024-05-02 10:00:00'), ('FT', 2, '', '2024-07-01'); " +
                 "INSERT INTO tbVendas_Linhas (inNumero_Linha, teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES (1, 'FT', 1, 1, 'P1', 'Pastilha', 2), (2, 'FT', 1, -1, '', 'Texto', 0), (3, 'FT', 2, 1, 'P1', 'Pastilha', 9); " +
                 "INSERT INTO tbCompras_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, dhData_Execucao) VALUES ('VFA', 5, '2024-05-03'); " +
-                "INSERT INTO tbCompras_Linhas (teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES ('VFA', 5, 1, 'P1', 'Pastilha', 10)");
+                "INSERT INTO tbCompras_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES (1, 'VFA', 5, 1, 'P1', 'Pastilha', 10)");
 
             var movimentos = new StocksDal(cs).DevolveRegistos(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), new List<string> { "FT", "" }, new List<string> { "VFA", "" });
             var venda = movimentos.First(x => x.DocVenda);
