@@ -674,7 +674,13 @@ static class Translator
         foreach (var item in SplitCommas(l.GetRange(from, to - from)))
         {
             if (item.Count == 0) return null;
-            if (item[^1].IsOp("*")) return null;
+            if (item[^1].IsOp("*"))
+            {   // t.* (or * over one table): the columns of the table or derived table, in order
+                var star = StarHints(item, ctx);
+                if (star == null) return null;
+                hints.AddRange(star);
+                continue;
+            }
             var h = new Hint { Name = "" };
             List<Node> expr = item;
             if (item.Count >= 3 && (item[0].IsName || item[0].K == K.Str) && item[1].IsOp("=")) { h.Name = item[0].Text; expr = item.Skip(2).ToList(); }
@@ -688,6 +694,20 @@ static class Translator
             hints.Add(h);
         }
         return hints;
+    }
+
+    static List<Hint> StarHints(List<Node> item, Ctx ctx)
+    {
+        string q = item.Count == 3 && item[0].IsName && item[1].K == K.Dot ? item[0].Text : null;
+        if (q == null)
+        {
+            var tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            if (item.Count != 1 || tables.Count != 1 || ctx.Derived.Count > 0) return null;
+            q = tables[0];
+        }
+        if (ctx.Derived.TryGetValue(q, out var derived)) return derived;
+        var t = ctx.Schema?.Find(ctx.Aliases.TryGetValue(q, out var name) ? name : q);
+        return t?.Columns.Select(c => new Hint { Name = c.Name, Type = c.Type ?? SqlType.Unknown }).ToList();
     }
 
     // The select list of the SELECT at s: from after SELECT [ALL|DISTINCT] [TOP n [PERCENT] [WITH TIES]] to its end.

@@ -6,8 +6,8 @@ namespace Model.GestocSistema
     public class tbOperadores_Model
     {
         #region Propriedades
-        public int byNumero { get; set; }
         public int byCodigo { get; set; }
+        public int byNumero { get; set; }
         public string teNome { get; set; }
         public string teChave { get; set; }
         #endregion
@@ -15,18 +15,16 @@ namespace Model.GestocSistema
         #region Construtores
         public tbOperadores_Model()
         {
-            byNumero = 0;
-            byCodigo = 0;
             teNome = "";
             teChave = "";
         }
 
         public tbOperadores_Model(DataRow linha)
         {
-            byNumero = int.Parse(linha["byNumero"].ToString());
-            byCodigo = int.Parse(linha["byCodigo"].ToString());
-            teNome = linha["teNome"].ToString();
-            teChave = linha["teChave"].ToString();
+            byCodigo = !linha.Table.Columns.Contains("byCodigo") || linha["byCodigo"] is DBNull ? 0 : Convert.ToInt32(linha["byCodigo"]);
+            byNumero = !linha.Table.Columns.Contains("byNumero") || linha["byNumero"] is DBNull ? 0 : Convert.ToInt32(linha["byNumero"]);
+            teNome = linha.Table.Columns.Contains("teNome") ? linha["teNome"].ToString() : "";
+            teChave = linha.Table.Columns.Contains("teChave") ? linha["teChave"].ToString() : "";
         }
         #endregion
     }

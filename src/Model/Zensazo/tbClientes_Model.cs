@@ -40,7 +40,7 @@ namespace Model.Zensazo
         public tbClientes_Model(DataRow linha)
         {
             DataColumnCollection colunas = linha.Table.Columns;
-            inCodigo = colunas.Contains("inCodigo") ? int.Parse(linha["inCodigo"].ToString()) : 0;
+            inCodigo = colunas.Contains("inCodigo") ? linha["inCodigo"] == DBNull.Value ? 0 : int.Parse(linha["inCodigo"].ToString()) : 0;
             teNome = colunas.Contains("teNome") ? linha["teNome"].ToString() : "";
             teSegundo_Nome = colunas.Contains("teSegundo_Nome") ? linha["teSegundo_Nome"].ToString() : "";
             teContribuinte = colunas.Contains("teContribuinte") ? linha["teContribuinte"].ToString() : "";
@@ -48,10 +48,10 @@ namespace Model.Zensazo
             teTelefone = colunas.Contains("teTelefone") ? linha["teTelefone"].ToString() : "";
             teSMS = colunas.Contains("teSMS") ? linha["teSMS"].ToString() : "";
             teMail = colunas.Contains("teMail") ? linha["teMail"].ToString() : "";
-            loInactivo = colunas.Contains("loInactivo") ? Convert.ToBoolean(linha["loInactivo"]) : false;
-            loAutorizo_Transmissao_Dados = colunas.Contains("loAutorizo_Transmissao_Dados") ? Convert.ToBoolean(linha["loAutorizo_Transmissao_Dados"]) : false;
+            loInactivo = colunas.Contains("loInactivo") ? linha["loInactivo"] == DBNull.Value ? false : Convert.ToBoolean(linha["loInactivo"]) : false;
+            loAutorizo_Transmissao_Dados = colunas.Contains("loAutorizo_Transmissao_Dados") ? linha["loAutorizo_Transmissao_Dados"] == DBNull.Value ? false : Convert.ToBoolean(linha["loAutorizo_Transmissao_Dados"]) : false;
             teCaminho_Imagem = colunas.Contains("teCaminho_Imagem") ? linha["teCaminho_Imagem"].ToString() : "";
-            Total = colunas.Contains("Total") ? int.Parse(linha["Total"].ToString()) : 0;
+            Total = colunas.Contains("Total") ? linha["Total"] == DBNull.Value ? 0 : int.Parse(linha["Total"].ToString()) : 0;
         }
         #endregion
     }
