@@ -88,6 +88,8 @@ sealed class Schema
         foreach (var st in Translator.SplitScript(File.ReadAllText(path)))
         {
             var t = ParseCreate(st);
+            if (t != null && s.Tables.TryGetValue(t.Name, out var earlier))   // a table created again (areas written apart):
+                t.Columns.AddRange(earlier.Columns.Where(c => t.Find(c.Name) == null));   // it keeps the columns it lacks
             if (t != null) s.Tables[t.Name] = t;
             else s.ParseAlter(st);
         }
