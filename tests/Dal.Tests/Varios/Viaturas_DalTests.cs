@@ -16,7 +16,7 @@ namespace Dal.Tests.Varios
                 "(4, 'ISV-1000', 'ISV ate 1000', 100, 0, 0), (5, 'ISV-1600', 'ISV ate 1600', 300, 0, 0), (6, 'EXT-TEJADILHO', 'Tejadilho', 250, 0, 0); " +
                 "INSERT INTO tbViaturas (inCodigo, teMatricula, inEstado, inArtigo, inMarca, teMarca, inModelo, teCilindrada, teCombustivel, byFilial) VALUES " +
                 "(1, '11-AA-11', 1, 1, 10, 'Renault', 100, '1500', 'Diesel', 1), (2, '22-BB-22', 2, 2, 20, 'Fiat', 200, '1200', 'Gasolina', 1); " +
-                "INSERT INTO tbViaturas_Cilindradas (inArtigo, inArtigo_IUC, teDescricao) VALUES (4, 5, '1000'), (5, 4, '1600')");
+                "INSERT INTO tbViaturas_Cilindradas (inCodigo, inArtigo, inArtigo_IUC, teDescricao) VALUES (1, 4, 5, '1000'), (2, 5, 4, '1600')");
         }
 
         private static string Ficheiro(string nome) => StandIn.Ficheiro("Querys/Viaturas/Viaturas_" + nome + ".sql");
