@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public ClientesQuantitativaQualitativa_Model()
-        {
-            Referencia = "";
-            Descricao = "";
-            Valor = 0;
-        }
-
         public ClientesQuantitativaQualitativa_Model(DataRow linha)
         {
             Referencia = linha["Referencia"].ToString();

@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public FornecedoresQuantitativaQualitativa_Model()
-        {
-            Referencia = "";
-            Descricao = "";
-            Valor = 0;
-        }
-
         public FornecedoresQuantitativaQualitativa_Model(DataRow linha)
         {
             Referencia = linha["Referencia"].ToString();

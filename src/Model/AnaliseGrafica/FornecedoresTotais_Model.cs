@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public FornecedoresTotais_Model()
-        {
-            Ano = 0;
-            Mes = 0;
-            Total = 0;
-        }
-
         public FornecedoresTotais_Model(DataRow linha)
         {
             Ano = int.Parse(linha["Ano"].ToString());

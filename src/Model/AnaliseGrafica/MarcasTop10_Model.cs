@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public MarcasTop10_Model()
-        {
-            Codigo = 0;
-            Descricao = "";
-            Total = 0;
-        }
-
         public MarcasTop10_Model(DataRow linha)
         {
             Codigo = int.Parse(linha["Codigo"].ToString());

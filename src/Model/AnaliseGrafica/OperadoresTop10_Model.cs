@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public OperadoresTop10_Model()
-        {
-            Codigo = 0;
-            Nome = "";
-            Total = 0;
-        }
-
         public OperadoresTop10_Model(DataRow linha)
         {
             Codigo = int.Parse(linha["Codigo"].ToString());

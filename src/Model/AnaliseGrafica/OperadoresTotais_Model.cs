@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public OperadoresTotais_Model()
-        {
-            Ano = 0;
-            Mes = 0;
-            Total = 0;
-        }
-
         public OperadoresTotais_Model(DataRow linha)
         {
             Ano = int.Parse(linha["Ano"].ToString());

@@ -12,13 +12,6 @@ namespace Model.AnaliseGrafica
         #endregion
 
         #region Construtores
-        public VendedoresTotais_Model()
-        {
-            Ano = 0;
-            Mes = 0;
-            Total = 0;
-        }
-
         public VendedoresTotais_Model(DataRow linha)
         {
             Ano = int.Parse(linha["Ano"].ToString());

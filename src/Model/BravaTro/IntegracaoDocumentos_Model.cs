@@ -17,18 +17,6 @@ namespace Model.BravaTro
         #endregion
 
         #region Construtores
-        public IntegracaoDocumentos_Model()
-        {
-            inCodigo = 0;
-            teDocumento_Tipo = "";
-            inDocumento_Numero = 0;
-            tePosicao = "";
-            teGuia_Tipo = "";
-            inGuia_Numero = 0;
-            teEncomenda_Tipo = "";
-            inEncomenda_Numero = 0;
-        }
-
         public IntegracaoDocumentos_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

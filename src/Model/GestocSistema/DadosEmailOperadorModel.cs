@@ -16,17 +16,6 @@ namespace Model.GestocSistema
         #endregion
 
         #region Construtores
-        public DadosEmailOperadorModel()
-        {
-            teMail = "";
-            teMail_Nome = "";
-            teMail_SMTP = "";
-            teMail_Chave = "";
-            loMail_Protocolo_SSL = false;
-            inMail_Porta = 0;
-            teMail_Assinatura = "";
-        }
-
         public DadosEmailOperadorModel(DataRow linha)
         {
             teMail = linha["teMail"].ToString();

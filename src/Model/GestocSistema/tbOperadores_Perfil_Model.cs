@@ -11,12 +11,6 @@ namespace Model.GestocSistema
         #endregion
 
         #region Construtores
-        public tbOperadores_Perfil_Model()
-        {
-            inCodigo = 0;
-            teDescricao = "";
-        }
-
         public tbOperadores_Perfil_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

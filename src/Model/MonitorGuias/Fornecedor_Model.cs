@@ -10,11 +10,6 @@ namespace Model.MonitorGuias
         #endregion
 
         #region Construtores
-        public Fornecedor_Model()
-        {
-            ReferenciaFornecedor = "";
-        }
-
         public Fornecedor_Model(DataRow linha)
         {
             ReferenciaFornecedor = linha["ReferenciaFornecedor"].ToString();

@@ -18,19 +18,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiFuncionariosTarefas_Model()
-        {
-            inCodigo = 0;
-            inFuncionario = 0;
-            teFuncionario = "";
-            teDocumento_Tipo = "";
-            inDocumento_Numero = 0;
-            teDescricao = "";
-            dhData_Inicio = DateTime.Parse("1980-01-01");
-            dhData_Fim = DateTime.Parse("1980-01-01");
-            loConcluido = false;
-        }
-
         public OfiFuncionariosTarefas_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

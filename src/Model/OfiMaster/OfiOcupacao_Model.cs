@@ -13,14 +13,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiOcupacao_Model()
-        {
-            inCodigo = 0;
-            teDescricao = "";
-            teCor = "";
-            webOrdem = 0;
-        }
-
         public OfiOcupacao_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

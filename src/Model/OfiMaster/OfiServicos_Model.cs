@@ -16,17 +16,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiServicos_Model()
-        {
-            inDocumento_Numero = 0;
-            teDocumento_Tipo = "";
-            teNome = "";
-            teProcesso = "";
-            inEstado = 0;
-            byFilial = 0;
-            dhData_Emissao = DateTime.Parse("1980-01-01");
-        }
-
         public OfiServicos_Model(DataRow linha)
         {
             inDocumento_Numero = int.Parse(linha["inDocumento_Numero"].ToString());

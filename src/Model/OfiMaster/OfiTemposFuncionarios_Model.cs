@@ -17,18 +17,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiTemposFuncionarios_Model()
-        {
-            byCodigo = 0;
-            teNome = "";
-            teDocumento_Tipo = "";
-            inDocumento_Numero = 0;
-            dhData_Inicio = DateTime.Parse("1980-01-01");
-            dhData_Fim = DateTime.Parse("1980-01-01");
-            MinutosManha = 0;
-            MinutosTarde = 0;
-        }
-
         public OfiTemposFuncionarios_Model(DataRow linha)
         {
             byCodigo = int.Parse(linha["byCodigo"].ToString());

@@ -16,17 +16,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiTemposProgresso_Model()
-        {
-            inDocumento_Numero = 0;
-            teDocumento_Tipo = "";
-            inFuncionario = 0;
-            teFuncionario = "";
-            dhData_Inicio = DateTime.Parse("1980-01-01");
-            dhData_Fim = DateTime.Parse("1980-01-01");
-            Minutos = 0;
-        }
-
         public OfiTemposProgresso_Model(DataRow linha)
         {
             inDocumento_Numero = int.Parse(linha["inDocumento_Numero"].ToString());

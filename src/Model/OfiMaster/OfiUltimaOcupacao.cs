@@ -14,15 +14,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiUltimaOcupacao()
-        {
-            inFuncionario = 0;
-            teFuncionario = "";
-            inOcupacao = 0;
-            teOcupacao = "";
-            dhData = DateTime.Parse("1980-01-01");
-        }
-
         public OfiUltimaOcupacao(DataRow linha)
         {
             inFuncionario = int.Parse(linha["inFuncionario"].ToString());

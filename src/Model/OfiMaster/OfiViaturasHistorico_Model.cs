@@ -17,18 +17,6 @@ namespace Model.OfiMaster
         #endregion
 
         #region Construtores
-        public OfiViaturasHistorico_Model()
-        {
-            inDocumento_Numero = 0;
-            teDocumento_Tipo = "";
-            dhData_Emissao = DateTime.Parse("1980-01-01");
-            teProcesso = "";
-            teNome = "";
-            inEstado = 0;
-            teQuilometros = "";
-            moTotal_Liquido = 0;
-        }
-
         public OfiViaturasHistorico_Model(DataRow linha)
         {
             inDocumento_Numero = int.Parse(linha["inDocumento_Numero"].ToString());

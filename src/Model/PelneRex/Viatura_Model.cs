@@ -14,15 +14,6 @@ namespace Model.PelneRex
         #endregion
 
         #region Construtores
-        public Viatura_Model()
-        {
-            teMatricula = "";
-            teMarca = "";
-            teModelo = "";
-            byFilial = 0;
-            loInterna = false;
-        }
-
         public Viatura_Model(DataRow linha)
         {
             teMatricula = linha["teMatricula"].ToString();

@@ -12,13 +12,6 @@ namespace Model.RotaMais
         #endregion
 
         #region Construtores
-        public Rota_Model()
-        {
-            inCodigo = 0;
-            teDescricao = "";
-            teFilial = "";
-        }
-
         public Rota_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

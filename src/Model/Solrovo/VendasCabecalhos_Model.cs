@@ -15,16 +15,6 @@ namespace Model.Solrovo
         #endregion
 
         #region Construtores
-        public VendasCabecalhos_Model()
-        {
-            inDocumento_Numero = 0;
-            teDocumento_Tipo = "";
-            dhData_Emissao = DateTime.Parse("1980-01-01");
-            teNome = "";
-            byFilial = 0;
-            moTotal_Liquido = 0;
-        }
-
         public VendasCabecalhos_Model(DataRow linha)
         {
             inDocumento_Numero = int.Parse(linha["inDocumento_Numero"].ToString());

@@ -38,39 +38,6 @@ namespace Model.Sucata
         #endregion
 
         #region Construtores
-        public ArtigosListagemExcelModel()
-        {
-            Numero = 0;
-            Codigo = "";
-            Referencia = "";
-            Designacao = "";
-            Familia = "";
-            SubFamilia = "";
-            Stock = 0;
-            Preco = 0;
-            Campo1 = "";
-            Campo2 = "";
-            Campo3 = "";
-            Campo4 = "";
-            Campo5 = "";
-            Campo6 = "";
-            Campo7 = "";
-            Campo8 = "";
-            Campo9 = "";
-            Campo10 = "";
-            Campo11 = "";
-            Campo12 = "";
-            Campo13 = "";
-            Campo14 = "";
-            Campo15 = "";
-            Campo16 = "";
-            Campo17 = "";
-            Campo18 = "";
-            Campo19 = "";
-            Campo20 = "";
-            Localizacao = "";
-        }
-
         public ArtigosListagemExcelModel(DataRow linha)
         {
             Numero = linha["Numero"] == DBNull.Value ? 0 : int.Parse(linha["Numero"].ToString());

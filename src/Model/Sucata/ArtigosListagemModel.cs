@@ -24,25 +24,6 @@ namespace Model.Sucata
         #endregion
 
         #region Construtores
-        public ArtigosListagemModel()
-        {
-            inNumero = 0;
-            teDesignacao = "";
-            teReferencia = "";
-            teReferencia_Segunda = "";
-            moPreco_Venda = 0;
-            nuTaxa = 0;
-            teLocalizacao = "";
-            inLocalizacao = 0;
-            nuStock_Real = 0;
-            inFamilia = 0;
-            inSubFamilia = 0;
-            loInactivo = false;
-            meObservacoes = "";
-            NrViaturas = 0;
-            Imagem = "";
-        }
-
         public ArtigosListagemModel(DataRow linha)
         {
             inNumero = linha["inNumero"] == DBNull.Value ? 0 : int.Parse(linha["inNumero"].ToString());

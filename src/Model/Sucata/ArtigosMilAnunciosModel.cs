@@ -19,20 +19,6 @@ namespace Model.Sucata
         #endregion
 
         #region Construtores
-        public ArtigosMilAnunciosModel()
-        {
-            inNumero = 0;
-            inFamilia = 0;
-            inSubFamilia = 0;
-            Referencia = "";
-            ReferenciaSegunda = "";
-            Designacao = "";
-            Descricao = "";
-            Preco = 0;
-            Stock = 0;
-            Peso = 0;
-        }
-
         public ArtigosMilAnunciosModel(DataRow linha)
         {
             inNumero = linha["inNumero"] == DBNull.Value ? 0 : int.Parse(linha["inNumero"].ToString());

@@ -18,19 +18,6 @@ namespace Model.Sucata
         #endregion
 
         #region Construtores
-        public ArtigosModel()
-        {
-            inNumero = 0;
-            teReferencia = "";
-            teReferencia_Segunda = "";
-            teDesignacao = "";
-            nuStock_Real = 0;
-            moPreco_Venda = 0;
-            inFamilia = 0;
-            inSubFamilia = 0;
-            nuTaxa = 0;
-        }
-
         public ArtigosModel(DataRow linha)
         {
             inNumero = linha["inNumero"] == DBNull.Value ? 0 : int.Parse(linha["inNumero"].ToString());

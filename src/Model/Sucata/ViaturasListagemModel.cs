@@ -45,46 +45,6 @@ namespace Model.Sucata
         #endregion
 
         #region Construtores
-        public ViaturasListagemModel()
-        {
-            Matricula = "";
-            Marca = "";
-            Modelo = "";
-            Cilindrada = "";
-            Kms = "";
-            Cor = "";
-            Tipo = "";
-            Nome = "";
-            Nif = "";
-            Combustivel = "";
-            Vin = "";
-            DataLivrete = DateTime.Parse("1980-01-01");
-            DataMatricula = DateTime.Parse("1980-01-01");
-            CodigoMotor = "";
-            CodigoTecdoc = "";
-            NumeroPortas = "";
-            Potencia = "";
-            DataNeutralizacao = "";
-            Baterias = "";
-            Pneus = "";
-            FluidoTravoes = "";
-            Antigelo = "";
-            Oleo = "";
-            Vidros = "";
-            Gasolina = "";
-            Gasoleo = "";
-            Metais = "";
-            DataDescontaminacao = "";
-            Matric = "";
-            DataEntrada = "";
-            Tara = "";
-            Referencia = "";
-            Stock = 0;
-            Inativa = false;
-            Localizacao = "";
-            dhData_Criacao = DateTime.Parse("1980-01-01");
-        }
-
         public ViaturasListagemModel(DataRow linha)
         {
             Matricula = linha["Matricula"].ToString();

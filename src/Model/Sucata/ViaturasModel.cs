@@ -17,18 +17,6 @@ namespace Model.Sucata
         #endregion
 
         #region Construtores
-        public ViaturasModel()
-        {
-            teMatricula = "";
-            teMarca = "";
-            teModelo = "";
-            inAno = 0;
-            teCilindrada = "";
-            tePotencia = "";
-            teComplementar_2 = "";
-            teCor = "";
-        }
-
         public ViaturasModel(DataRow linha)
         {
             teMatricula = linha["teMatricula"].ToString();

@@ -19,20 +19,6 @@ namespace Model.Tecdoc
         #endregion
 
         #region Construtores
-        public EquivalenciasArtigosResponse()
-        {
-            Referencia = "";
-            IdMarca = 0;
-            IdArtigo = 0;
-            ReferenciaEquivalente = "";
-            Designacao = "";
-            IdMarcaEquivalente = 0;
-            MarcaEquivalente = "";
-            Preco = 0;
-            StockTotal = 0;
-            StockArmazem = 0;
-        }
-
         public EquivalenciasArtigosResponse(DataRow linha)
         {
             Referencia = linha["Referencia"].ToString();

@@ -12,13 +12,6 @@ namespace Model.Tecdoc
         #endregion
 
         #region Construtores
-        public OrdenacaoProdutosResponse()
-        {
-            Referencia = "";
-            IdMarca = 0;
-            Ordem = 0;
-        }
-
         public OrdenacaoProdutosResponse(DataRow linha)
         {
             Referencia = linha["Referencia"].ToString();

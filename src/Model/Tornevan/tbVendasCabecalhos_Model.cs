@@ -15,16 +15,6 @@ namespace Model.Tornevan
         #endregion
 
         #region Construtores
-        public tbVendasCabecalhos_Model()
-        {
-            inDocumento_Numero = 0;
-            teDocumento_Tipo = "";
-            teProcesso = "";
-            teAssinatura_Dados = "";
-            byFilial = 0;
-            byArmazem = 0;
-        }
-
         public tbVendasCabecalhos_Model(DataRow linha)
         {
             inDocumento_Numero = int.Parse(linha["inDocumento_Numero"].ToString());

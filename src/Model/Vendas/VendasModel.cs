@@ -14,15 +14,6 @@ namespace Model.Vendas
         #endregion
 
         #region Construtores
-        public VendasModel()
-        {
-            inDocumento_Numero = 0;
-            teDocumento_Tipo = "";
-            dhData_Emissao = DateTime.Parse("1980-01-01");
-            byTipo = 0;
-            teNome = "";
-        }
-
         public VendasModel(DataRow linha)
         {
             inDocumento_Numero = int.Parse(linha["inDocumento_Numero"].ToString());

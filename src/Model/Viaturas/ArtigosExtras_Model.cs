@@ -14,15 +14,6 @@ namespace Model.Viaturas
         #endregion
 
         #region Construtores
-        public ArtigosExtras_Model()
-        {
-            inNumero = 0;
-            teReferencia = "";
-            teDesignacao = "";
-            moPreco_Venda = 0;
-            Total = 0;
-        }
-
         public ArtigosExtras_Model(DataRow linha)
         {
             inNumero = int.Parse(linha["inNumero"].ToString());

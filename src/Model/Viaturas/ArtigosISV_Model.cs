@@ -14,15 +14,6 @@ namespace Model.Viaturas
         #endregion
 
         #region Construtores
-        public ArtigosISV_Model()
-        {
-            inArtigo = 0;
-            teCilindrada = "";
-            teReferencia = "";
-            teDesignacao = "";
-            moPreco_Venda = 0;
-        }
-
         public ArtigosISV_Model(DataRow linha)
         {
             inArtigo = int.Parse(linha["inArtigo"].ToString());

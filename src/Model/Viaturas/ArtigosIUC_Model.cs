@@ -14,15 +14,6 @@ namespace Model.Viaturas
         #endregion
 
         #region Construtores
-        public ArtigosIUC_Model()
-        {
-            inArtigo_IUC = 0;
-            teCilindrada = "";
-            teReferencia = "";
-            teDesignacao = "";
-            moPreco_Venda = 0;
-        }
-
         public ArtigosIUC_Model(DataRow linha)
         {
             inArtigo_IUC = int.Parse(linha["inArtigo_IUC"].ToString());

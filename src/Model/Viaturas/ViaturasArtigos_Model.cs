@@ -18,19 +18,6 @@ namespace Model.Viaturas
         #endregion
 
         #region Construtores
-        public ViaturasArtigos_Model()
-        {
-            inNumero = 0;
-            teReferencia = "";
-            teDesignacao = "";
-            moPreco_Venda = 0;
-            nuStock_Real = 0;
-            teMatricula = "";
-            inMarca = 0;
-            inModelo = 0;
-            Total = 0;
-        }
-
         public ViaturasArtigos_Model(DataRow linha)
         {
             inNumero = int.Parse(linha["inNumero"].ToString());

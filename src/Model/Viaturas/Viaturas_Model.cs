@@ -25,26 +25,6 @@ namespace Model.Viaturas
         #endregion
 
         #region Construtores
-        public Viaturas_Model()
-        {
-            inCodigo = 0;
-            teMatricula = "";
-            inEstado = 0;
-            inArtigo = 0;
-            inMarca = 0;
-            teMarca = "";
-            inModelo = 0;
-            teModelo = "";
-            teChassi = "";
-            teCilindrada = "";
-            teTipo = "";
-            teCombustivel = "";
-            byFilial = 0;
-            moPreco_Venda = 0;
-            nuStock_Real = 0;
-            Total = 0;
-        }
-
         public Viaturas_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

@@ -20,21 +20,6 @@ namespace Model.WsStocks
         #endregion
 
         #region Construtores
-        public StocksModel()
-        {
-            teDocumento_Tipo = "";
-            inDocumento_Numero = 0;
-            teRequisicao = "";
-            inResumo_Sinal = 0;
-            nuStock_Real = 0;
-            inArtigo = 0;
-            teReferencia = "";
-            teDescricao = "";
-            nuQuantidade = 0;
-            DocVenda = false;
-            Apgado = false;
-        }
-
         public StocksModel(DataRow linha)
         {
             teDocumento_Tipo = linha["teDocumento_Tipo"].ToString();

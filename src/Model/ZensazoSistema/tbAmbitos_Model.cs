@@ -12,13 +12,6 @@ namespace Model.ZensazoSistema
         #endregion
 
         #region Construtores
-        public tbAmbitos_Model()
-        {
-            inCodigo = 0;
-            teDescricao = "";
-            Total = 0;
-        }
-
         public tbAmbitos_Model(DataRow linha)
         {
             inCodigo = int.Parse(linha["inCodigo"].ToString());

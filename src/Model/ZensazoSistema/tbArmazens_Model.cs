@@ -12,13 +12,6 @@ namespace Model.ZensazoSistema
         #endregion
 
         #region Construtores
-        public tbArmazens_Model()
-        {
-            byCodigo = 0;
-            teDescricao = "";
-            byFilial = 0;
-        }
-
         public tbArmazens_Model(DataRow linha)
         {
             byCodigo = int.Parse(linha["byCodigo"].ToString());

@@ -14,15 +14,6 @@ namespace Model.ZensazoSistema
         #endregion
 
         #region Construtores
-        public tbEmpresas_Model()
-        {
-            byCodigo = 0;
-            teDesignacao_Primeira = "";
-            teDesignacao_Segunda = "";
-            teContribuinte = "";
-            Total = 0;
-        }
-
         public tbEmpresas_Model(DataRow linha)
         {
             byCodigo = int.Parse(linha["byCodigo"].ToString());
