@@ -1003,6 +1003,14 @@ static class Translator
             var args = SplitCommas(g.Kids);
             switch (n.Up)
             {
+                case "OPENROWSET":   // OPENROWSET(BULK 'file', SINGLE_BLOB) -> a one-row derived table with its BulkColumn
+                    if (args.Count == 2 && args[0].Count == 2 && args[0][0].Is("BULK") && args[0][1].K == K.Str && args[1].Count == 1)
+                    {
+                        l[i] = Node.Grp(new List<Node> { Node.Word("SELECT"), Node.Word("tsql_bulkfile"), Node.Args(new() { args[0][1] }, new() { Node.Str(args[1][0].Text) }),
+                                                         Node.Word("AS"), Node.Word("BulkColumn") });
+                        l.RemoveAt(i + 1);
+                    }
+                    break;
                 case "CAST": case "TRY_CAST":
                     {
                         int asI = g.Kids.FindLastIndex(x => x.Is("AS"));

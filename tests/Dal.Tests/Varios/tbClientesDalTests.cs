@@ -43,5 +43,21 @@ namespace Dal.Tests.Varios
             Assert.Equal("912000000", cliente.teSMS);
             Assert.Equal("/img/3.png", cliente.teCaminho_Imagem);
         }
+
+        [Fact]
+        public void CriaRegistoTemporario_GuardaAImagemDoFicheiro()
+        {
+            var imagem = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllBytes(imagem, new byte[] { 137, 80, 78, 71 });
+            Assert.True(dal.CriaRegistoTemporario(2, imagem, out var mensagem), mensagem);
+            Assert.True(dal.CriaRegistoTemporario(2, imagem, out mensagem), mensagem);
+
+            var linhas = new Connection(cs).GetRegistos("SELECT imImagem FROM tbTemp_Clientes WHERE inCodigo = 2").Tables[0].Rows;
+            Assert.Equal(new byte[] { 137, 80, 78, 71 }, Assert.Single(linhas.Cast<System.Data.DataRow>())["imImagem"]);
+
+            Assert.False(dal.CriaRegistoTemporario(2, imagem + ".nao", out mensagem));
+            Assert.StartsWith("Erro - ", mensagem);
+            System.IO.File.Delete(imagem);
+        }
     }
 }
