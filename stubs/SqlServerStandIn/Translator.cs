@@ -53,7 +53,7 @@ sealed class Ctx
     public Func<string, SqlType> ParamType = _ => SqlType.String;
     public int TranCount;
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
-    public Dictionary<string, List<Hint>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias of a ( SELECT ... ) -> its columns
+    public Dictionary<string, List<Hint>> DerivedCols = new(StringComparer.OrdinalIgnoreCase);   // alias of a ( SELECT ... ) -> its columns
 }
 
 static class Translator
@@ -354,7 +354,7 @@ static class Translator
         Cleanup(list, ctx);
         UpdateDerived(list);
         ctx.Aliases.Clear();
-        ctx.Derived.Clear();
+        ctx.DerivedCols.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
         tr.Hints = SelectHints(list, ctx);
@@ -432,7 +432,7 @@ static class Translator
                 if (!l[k].IsName || (l[k].K == K.Word && Keywords.Contains(l[k].Text))) continue;
                 CollectTables(l[j].Kids, ctx);
                 var cols = SelectHints(l[j].Kids, ctx, false);
-                if (cols != null) ctx.Derived[l[k].Text] = cols;
+                if (cols != null) ctx.DerivedCols[l[k].Text] = cols;
                 i = j;
                 continue;
             }
@@ -461,7 +461,7 @@ static class Translator
     static SqlType ColumnType(Ctx ctx, string qualifier, string name)
     {
         if (ctx.Schema == null) return SqlType.Unknown;
-        if (qualifier != null && ctx.Derived.TryGetValue(qualifier, out var derived))
+        if (qualifier != null && ctx.DerivedCols.TryGetValue(qualifier, out var derived))
         {
             var h = derived.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
             if (h != null && h.Type.Known) return h.Type;
@@ -676,7 +676,7 @@ static class Translator
         {
             if (item.Count == 0) return null;
             if (item[^1].IsOp("*"))
-            {   // t.* (or * over one table): the columns of the table or derived table, in order
+            {   // t.*: the columns of the table or derived table, in order
                 var star = StarHints(item, ctx);
                 if (star == null) return null;
                 hints.AddRange(star);
@@ -699,16 +699,11 @@ static class Translator
 
     static List<Hint> StarHints(List<Node> item, Ctx ctx)
     {
-        string q = item.Count == 3 && item[0].IsName && item[1].K == K.Dot ? item[0].Text : null;
-        if (q == null)
-        {
-            var tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-            if (item.Count != 1 || tables.Count != 1 || ctx.Derived.Count > 0) return null;
-            q = tables[0];
-        }
-        if (ctx.Derived.TryGetValue(q, out var derived)) return derived;
-        var t = ctx.Schema?.Find(ctx.Aliases.TryGetValue(q, out var name) ? name : q);
-        return t?.Columns.Select(c => new Hint { Name = c.Name, Type = c.Type ?? SqlType.Unknown }).ToList();
+        if (!(item.Count == 3 && item[0].IsName && item[1].K == K.Dot)) return null;
+        string q = item[0].Text;
+        if (ctx.DerivedCols.TryGetValue(q, out var derived)) return derived;
+        if (!ctx.Aliases.TryGetValue(q, out var name)) return null;
+        return ctx.Schema?.Find(name)?.Columns.Select(c => new Hint { Name = c.Name, Type = c.Type ?? SqlType.Unknown }).ToList();
     }
 
     // The select list of the SELECT at s: from after SELECT [ALL|DISTINCT] [TOP n [PERCENT] [WITH TIES]] to its end.
