@@ -885,12 +885,10 @@ CREATE TABLE tbWebViaturas_Manutencoes_Conteudo (
 );
 
 ALTER TABLE tbArtigos ADD
-    teReferencia_Segunda nvarchar(255) NULL,
     teReferencia_Terceira nvarchar(255) NULL,
     meObservacoes nvarchar(max) NULL,
     inLocalizacao int NULL,
     teLocalizacao nvarchar(255) NULL,
-    loMilAnuncios bit NULL,
     teMarca_Descricao nvarchar(255) NULL,
     inFornecedor int NULL;
 
@@ -961,7 +959,8 @@ CREATE TABLE tbWebS_CatalogosDefinicoes (
     inSubFamilia int NULL,
     teDescricaoEspanhol nvarchar(255) NULL,
     teDescricaoMilAnuncios nvarchar(255) NULL,
-    inPeso int NULL
+    inPeso int NULL,
+    loMilAnuncios bit NULL
 );
 
 CREATE TABLE tbWebS_ArtigosImagens (

@@ -15,9 +15,8 @@ namespace Dal.Tests.Varios
                 "INSERT INTO tbIva (byCodigo, nuTaxa) VALUES (1, 23); INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (1, 'Motor'); INSERT INTO tbSubFamilias (inFamilia, inCodigo, teDescricao) VALUES (1, 1, 'Alternadores'); " +
                 "INSERT INTO tbArtigos (inNumero, teReferencia, teReferencia_Segunda, teDesignacao, nuStock_Real, moPreco_Venda, inFamilia, inSubFamilia, byIva, loInactivo, inLocalizacao, teLocalizacao, meObservacoes) VALUES " +
                 "(1, 'SUC-1', 'ALT 123', 'Alternador', 1, 80, 1, 1, 1, 0, 2, 'P2', 'usado bom'), (2, 'SUC-2', 'MOT 9', 'Motor', 0, 0, 1, 1, NULL, 0, 1, 'P1', ''), (3, 'SUC-3', 'ALT 77', 'Alternador velho', 2, 15, 1, 1, 1, 1, 1, 'P1', ''); " +
-                "INSERT INTO tbWebS_CatalogosArtigos (inArtigo, teCampo1, teCampo2, teCampo5) VALUES (1, 'Renault', 'Clio', 'Diesel'); INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, loInactivo) VALUES ('11-AA-11', 'Renault', 'Clio', 0); " +
-                "DELETE FROM tbWebS_CatalogosDefinicoes; INSERT INTO tbWebS_CatalogosDefinicoes (inFamilia, inSubFamilia, teDescricaoEspanhol, teDescricaoMilAnuncios, inPeso) VALUES (1, 1, 'Alternador', 'Alternador usado', 7); " +
-                "UPDATE tbArtigos SET loMilAnuncios = 1 WHERE inNumero IN (1, 2)");
+                "INSERT INTO tbWebS_CatalogosArtigos (inCodigo, inArtigo, teCampo1, teCampo2, teCampo5) VALUES (1, 1, 'Renault', 'Clio', 'Diesel'); INSERT INTO tbViaturas (teMatricula, teMarca, teModelo, loInactivo) VALUES ('11-AA-11', 'Renault', 'Clio', 0); " +
+                "DELETE FROM tbWebS_CatalogosDefinicoes; INSERT INTO tbWebS_CatalogosDefinicoes (inFamilia, inSubFamilia, teDescricaoEspanhol, teDescricaoMilAnuncios, inPeso, loMilAnuncios) VALUES (1, 1, 'Alternador', 'Alternador usado', 7, 1)");
         }
 
         [Fact]
