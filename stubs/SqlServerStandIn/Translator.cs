@@ -55,6 +55,7 @@ sealed class Ctx
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
     public Dictionary<string, List<Node>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias -> its ( SELECT ... )
     public HashSet<string> Typing = new(StringComparer.OrdinalIgnoreCase);                   // derived tables being typed
+    public Dictionary<string, List<Hint>> DerivedCols = new(StringComparer.OrdinalIgnoreCase);   // alias of a ( SELECT ... ) -> its columns
 }
 
 static class Translator
@@ -339,6 +340,11 @@ static class Translator
         var n = l[i];
         if (n.K == K.Comma || n.K == K.Semi) return true;
         if (n.K == K.Op) return CompareOps.Contains(n.Text);
+        if (n.IsName && !(n.K == K.Word && Keywords.Contains(n.Text)) && i > 0 && !(i + 1 < l.Count && (l[i + 1].K == K.Dot || l[i + 1].K == K.Group)))
+        {   // an alias without AS right after an operand: "a + b total" ends the expression before "total"
+            var p = l[i - 1];
+            if (p.K is K.Group or K.Str or K.Num or K.Param || (p.IsName && !(p.K == K.Word && Keywords.Contains(p.Text)))) return true;
+        }
         if (n.K == K.Word && Keywords.Contains(n.Text))
             return !(n.IsAny("LEFT", "RIGHT") && i + 1 < l.Count && l[i + 1].K == K.Group);
         return false;
@@ -351,6 +357,7 @@ static class Translator
         UpdateDerived(list);
         ctx.Aliases.Clear();
         ctx.Derived.Clear();
+        ctx.DerivedCols.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
         tr.Hints = SelectHints(list, ctx);
@@ -387,6 +394,10 @@ static class Translator
         {
             var n = l[i];
             if (n.K == K.Group) Cleanup(n.Kids, ctx);
+            if (n.K == K.Group && n.Kids.Count > 0 && n.Kids[0].Is("SELECT")
+                && ((i > 0 && (l[i - 1].IsAny("UNION", "EXCEPT", "INTERSECT") || (l[i - 1].Is("ALL") && i > 1 && l[i - 2].Is("UNION"))))
+                    || (i + 1 < l.Count && l[i + 1].IsAny("UNION", "EXCEPT", "INTERSECT"))))
+            { l.RemoveAt(i); l.InsertRange(i, n.Kids); i += n.Kids.Count - 1; continue; }   // UNION (SELECT ...): a compound member
             if (n.IsName && i + 4 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName && l[i + 2].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)
                 && l[i + 3].K == K.Dot && l[i + 4].IsName)   // database.dbo.table
             { l.RemoveRange(i, 4); i--; continue; }
@@ -436,10 +447,16 @@ static class Translator
             bool fromList = n.K == K.Comma && FromListComma(l, i);
             if (!(n.IsAny("FROM", "JOIN", "UPDATE", "INTO", "TABLE", "APPLY") || fromList)) continue;
             int j = i + 1;
-            if (j + 1 < l.Count && l[j].K == K.Group && l[j].Kids.Count > 0 && l[j].Kids[0].Is("SELECT"))   // ( SELECT ... ) [AS] alias
+            if (j + 1 < l.Count && l[j].K == K.Group && l[j].Kids.Count > 0 && l[j].Kids[0].Is("SELECT"))   // ( SELECT ... ) [AS] alias: its columns' types
             {
-                int k = j + 1 < l.Count && l[j + 1].Is("AS") ? j + 2 : j + 1;
-                if (k < l.Count && l[k].IsName && !(l[k].K == K.Word && Keywords.Contains(l[k].Text))) ctx.Derived[l[k].Text] = l[j].Kids;
+                int k = j + 1;
+                if (l[k].Is("AS") && k + 1 < l.Count) k++;
+                if (!l[k].IsName || (l[k].K == K.Word && Keywords.Contains(l[k].Text))) continue;
+                ctx.Derived[l[k].Text] = l[j].Kids;
+                CollectTables(l[j].Kids, ctx);
+                var cols = SelectHints(l[j].Kids, ctx, false);
+                if (cols != null) ctx.DerivedCols[l[k].Text] = cols;
+                i = j;
                 continue;
             }
             if (j >= l.Count || !l[j].IsName || (l[j].K == K.Word && Keywords.Contains(l[j].Text))) continue;
@@ -467,6 +484,11 @@ static class Translator
     static SqlType ColumnType(Ctx ctx, string qualifier, string name)
     {
         if (ctx.Schema == null) return SqlType.Unknown;
+        if (qualifier != null && ctx.DerivedCols.TryGetValue(qualifier, out var derived))
+        {
+            var h = derived.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (h != null && h.Type.Known) return h.Type;
+        }
         if (qualifier != null)
         {
             var d = ctx.Derived.ContainsKey(qualifier) ? DerivedColumnType(ctx, qualifier, name) : null;
@@ -718,7 +740,13 @@ static class Translator
         foreach (var item in SplitCommas(l.GetRange(from, to - from)))
         {
             if (item.Count == 0) return null;
-            if (item[^1].IsOp("*")) return null;
+            if (item[^1].IsOp("*"))
+            {   // t.*: the columns of the table or derived table, in order
+                var star = StarHints(item, ctx);
+                if (star == null) return null;
+                hints.AddRange(star);
+                continue;
+            }
             var h = new Hint { Name = "" };
             List<Node> expr = item;
             if (item.Count >= 3 && (item[0].IsName || item[0].K == K.Str) && item[1].IsOp("=")) { h.Name = item[0].Text; expr = item.Skip(2).ToList(); }
@@ -732,6 +760,15 @@ static class Translator
             hints.Add(h);
         }
         return hints;
+    }
+
+    static List<Hint> StarHints(List<Node> item, Ctx ctx)
+    {
+        if (!(item.Count == 3 && item[0].IsName && item[1].K == K.Dot)) return null;
+        string q = item[0].Text;
+        if (ctx.DerivedCols.TryGetValue(q, out var derived)) return derived;
+        if (!ctx.Aliases.TryGetValue(q, out var name)) return null;
+        return ctx.Schema?.Find(name)?.Columns.Select(c => new Hint { Name = c.Name, Type = c.Type ?? SqlType.Unknown }).ToList();
     }
 
     // The select list of the SELECT at s: from after SELECT [ALL|DISTINCT] [TOP n [PERCENT] [WITH TIES]] to its end.
@@ -1026,6 +1063,14 @@ static class Translator
             var args = SplitCommas(g.Kids);
             switch (n.Up)
             {
+                case "OPENROWSET":   // OPENROWSET(BULK 'file', SINGLE_BLOB) -> a one-row derived table with its BulkColumn
+                    if (args.Count == 2 && args[0].Count == 2 && args[0][0].Is("BULK") && args[0][1].K == K.Str && args[1].Count == 1)
+                    {
+                        l[i] = Node.Grp(new List<Node> { Node.Word("SELECT"), Node.Word("tsql_bulkfile"), Node.Args(new() { args[0][1] }, new() { Node.Str(args[1][0].Text) }),
+                                                         Node.Word("AS"), Node.Word("BulkColumn") });
+                        l.RemoveAt(i + 1);
+                    }
+                    break;
                 case "CAST": case "TRY_CAST":
                     {
                         int asI = g.Kids.FindLastIndex(x => x.Is("AS"));
