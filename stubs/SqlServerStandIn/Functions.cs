@@ -396,11 +396,6 @@ static class Functions
             if (double.TryParse(s, NumberStyles.Float, Inv, out var d)) return d;
             throw new SqlError(8114, $"Error converting data type nvarchar to {(t.K == TK.Decimal ? "numeric" : t.ToString())}.");
         }, true);
-        c.CreateFunction("tsql_bulk", (string file, string kind) =>
-        {
-            if (!File.Exists(file)) throw new SqlError(4860, $"Cannot bulk load. The file \"{file}\" does not exist or you don't have file access rights.");
-            return kind == "SINGLE_BLOB" ? File.ReadAllBytes(file) : (object)File.ReadAllText(file);
-        }, false);
         c.CreateFunction("tsql_conv", (string type, object v, string src, object style) => Values.Convert2(type, v, src, style), true);
         c.CreateFunction("tsql_tryconv", (string type, object v, string src, object style) =>
         {

@@ -1091,14 +1091,6 @@ static class Translator
                     if (args.Count > 0 && args[0].Count == 1 && args[0][0].IsName) g.Kids[0] = Node.Str(args[0][0].Text.ToLowerInvariant());
                     if (n.Up == "DATEDIFF_BIG") l[i] = Node.Word("DATEDIFF");
                     break;
-                case "OPENROWSET":   // OPENROWSET(BULK 'file', SINGLE_BLOB | SINGLE_CLOB | SINGLE_NCLOB): one row, column BulkColumn
-                    if (args.Count == 2 && args[0].Count == 2 && args[0][0].Is("BULK") && args[0][1].K == K.Str && args[1].Count == 1)
-                    {
-                        l[i] = Node.Grp(new List<Node> { Node.Word("SELECT"), Node.Word("tsql_bulk"), Node.Args(new() { args[0][1] }, new() { Node.Str(args[1][0].Up) }),
-                                                         Node.Word("AS"), Node.Word("BulkColumn") });
-                        l.RemoveAt(i + 1);
-                    }
-                    break;
                 case "SCOPE_IDENTITY":
                     l[i] = new Node(K.Param, ScopeIdentityParam);
                     l.RemoveAt(i + 1);
