@@ -1,3 +1,4 @@
+using Model.AnaliseGrafica;
 using Model.GestocSistema;
 using System.Collections.Generic;
 using System.Data;

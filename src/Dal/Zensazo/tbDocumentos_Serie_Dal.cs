@@ -1,3 +1,4 @@
+using Model;
 using Model.Zensazo;
 using System;
 using System.Collections.Generic;

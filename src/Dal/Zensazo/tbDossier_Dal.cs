@@ -6,6 +6,7 @@ using System.Text;
 using System.IO;
 using System.Security.Cryptography;
 using Model.Zensazo;
+using Model;
 
 namespace Dal.Zensazo
 {

@@ -1,3 +1,4 @@
+using Model.PortalGestao;
 using System;
 using System.Collections.Generic;
 using System.Data;

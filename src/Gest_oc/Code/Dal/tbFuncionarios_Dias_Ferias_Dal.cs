@@ -1,3 +1,4 @@
+using Model;
 using Model.Gestoc;
 using System;
 using System.Collections.Generic;
