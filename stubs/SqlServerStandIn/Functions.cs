@@ -371,6 +371,12 @@ static class Functions
         c.CreateFunction("sysdatetime", () => Values.StoreDate(DateTime.Now), false);
         c.CreateFunction("getutcdate", () => Values.StoreDate(DateTime.UtcNow), false);
         c.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant(), false);
+        // OPENROWSET(BULK 'file', SINGLE_BLOB | SINGLE_CLOB | SINGLE_NCLOB): the file of the server's disk, whole
+        c.CreateFunction("tsql_bulkfile", (string path, string format) =>
+        {
+            if (!File.Exists(path)) throw new SqlError(4860, $"Cannot bulk load. The file \"{path}\" does not exist.");
+            return format.Equals("SINGLE_BLOB", StringComparison.OrdinalIgnoreCase) ? File.ReadAllBytes(path) : (object)File.ReadAllText(path);
+        }, false);
         c.CreateFunction("tsql_store", (string kind, object v) =>
         {
             if (N(v)) return null;

@@ -55,6 +55,7 @@ sealed class Ctx
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
     public Dictionary<string, List<Node>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias -> its ( SELECT ... )
     public HashSet<string> Typing = new(StringComparer.OrdinalIgnoreCase);                   // derived tables being typed
+    public Dictionary<string, List<Hint>> DerivedCols = new(StringComparer.OrdinalIgnoreCase);   // alias of a ( SELECT ... ) -> its columns
 }
 
 static class Translator
@@ -356,6 +357,7 @@ static class Translator
         UpdateDerived(list);
         ctx.Aliases.Clear();
         ctx.Derived.Clear();
+        ctx.DerivedCols.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
         tr.Hints = SelectHints(list, ctx);
@@ -452,6 +454,8 @@ static class Translator
                 if (!l[k].IsName || (l[k].K == K.Word && Keywords.Contains(l[k].Text))) continue;
                 ctx.Derived[l[k].Text] = l[j].Kids;
                 CollectTables(l[j].Kids, ctx);
+                var cols = SelectHints(l[j].Kids, ctx, false);
+                if (cols != null) ctx.DerivedCols[l[k].Text] = cols;
                 i = j;
                 continue;
             }
@@ -480,6 +484,11 @@ static class Translator
     static SqlType ColumnType(Ctx ctx, string qualifier, string name)
     {
         if (ctx.Schema == null) return SqlType.Unknown;
+        if (qualifier != null && ctx.DerivedCols.TryGetValue(qualifier, out var derived))
+        {
+            var h = derived.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (h != null && h.Type.Known) return h.Type;
+        }
         if (qualifier != null)
         {
             var d = ctx.Derived.ContainsKey(qualifier) ? DerivedColumnType(ctx, qualifier, name) : null;
@@ -757,7 +766,7 @@ static class Translator
     {
         if (!(item.Count == 3 && item[0].IsName && item[1].K == K.Dot)) return null;
         string q = item[0].Text;
-        if (ctx.Derived.TryGetValue(q, out var kids)) return ctx.Typing.Contains(q) ? null : SelectHints(kids, ctx, false);
+        if (ctx.DerivedCols.TryGetValue(q, out var derived)) return derived;
         if (!ctx.Aliases.TryGetValue(q, out var name)) return null;
         return ctx.Schema?.Find(name)?.Columns.Select(c => new Hint { Name = c.Name, Type = c.Type ?? SqlType.Unknown }).ToList();
     }
@@ -1054,6 +1063,14 @@ static class Translator
             var args = SplitCommas(g.Kids);
             switch (n.Up)
             {
+                case "OPENROWSET":   // OPENROWSET(BULK 'file', SINGLE_BLOB) -> a one-row derived table with its BulkColumn
+                    if (args.Count == 2 && args[0].Count == 2 && args[0][0].Is("BULK") && args[0][1].K == K.Str && args[1].Count == 1)
+                    {
+                        l[i] = Node.Grp(new List<Node> { Node.Word("SELECT"), Node.Word("tsql_bulkfile"), Node.Args(new() { args[0][1] }, new() { Node.Str(args[1][0].Text) }),
+                                                         Node.Word("AS"), Node.Word("BulkColumn") });
+                        l.RemoveAt(i + 1);
+                    }
+                    break;
                 case "CAST": case "TRY_CAST":
                     {
                         int asI = g.Kids.FindLastIndex(x => x.Is("AS"));
