@@ -18,27 +18,27 @@ namespace Dal
                 Parametro = "";
                 Valor = "";
             }
-            public ParametrosSql(string parametro, string valor)
+            public ParametrosSql(string parametro, string value)
             {
                 Parametro = parametro;
-                Valor = valor == null ? "" : valor.ToString();
+                Valor = value == null ? "" : value.ToString();
             }
-            public ParametrosSql(string parametro, object obj)
+            public ParametrosSql(string parametro, object value)
             {
                 Parametro = parametro;
                 string v;
-                switch (obj.GetType().Name)
+                switch (value.GetType().Name)
                 {
                     case "String":
-                        v = obj.ToString();
+                        v = value.ToString();
                         break;
                     case "Boolean":
-                        v = obj.ToString().ToLower() == "true" ? "1" : "0";
+                        v = value.ToString().ToLower() == "true" ? "1" : "0";
                         break;
                     case "Decimal":
                     case "Double":
                     case "Single":
-                        v = obj.ToString().Replace(",", ".");
+                        v = value.ToString().Replace(",", ".");
                         break;
                     case "Int16":
                     case "UInt16":
@@ -52,10 +52,10 @@ namespace Dal
                     case "Long":
                     case "ULong":
                     case "SByte":
-                        v = obj.ToString();
+                        v = value.ToString();
                         break;
                     case "DateTime":
-                        v = DateTime.Parse(obj.ToString()).ToString("yyyy-MM-dd HH:mm:ss");
+                        v = DateTime.Parse(value.ToString()).ToString("yyyy-MM-dd HH:mm:ss");
                         break;
                     default:
                         v = "";

@@ -220,26 +220,26 @@ namespace Dal.Devolucoes {
             query.Append("         )");
 
             List<Connection.ParametrosSql> cmd = new List<Connection.ParametrosSql>();
-            cmd.Add(item: new Connection.ParametrosSql("@Id", MaxInRegisto));
-            cmd.Add(item: new Connection.ParametrosSql("@Estado", model.Estado));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoIncidencia", model.TipoIncidencia));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraDocumentoIncidencia", model.GeraDocumentoIncidencia));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoIncidencia", model.TipoDocumentoIncidencia));
-            cmd.Add(item: new Connection.ParametrosSql("@TransfereStockArmazem", model.TransfereStockArmazem));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStockArmazem", model.TipoDocumentoTransfereStockArmazem));
-            cmd.Add(item: new Connection.ParametrosSql("@PerguntaArmazem", model.PerguntaArmazem));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraPreDevolucao", model.GeraPreDevolucao));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoPreDevolucao", model.TipoDocumentoPreDevolucao));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraDevolucaoFornecedor", model.GeraDevolucaoFornecedor));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoDevolucaoFornecedor", model.TipoDocumentoDevolucaoFornecedor));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoCliente", model.GeraCreditoCliente));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoFornecedor", model.GeraCreditoFornecedor));
-            cmd.Add(item: new Connection.ParametrosSql("@TransfereStock", model.TransfereStock));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStock", model.TipoDocumentoTransfereStock));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", model.UtilizadorCriacao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", model.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", model.UtilizadorAlteracao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", model.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@Id", value: MaxInRegisto));
+            cmd.Add(item: new Connection.ParametrosSql("@Estado", value: model.Estado));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoIncidencia", value: model.TipoIncidencia));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraDocumentoIncidencia", value: model.GeraDocumentoIncidencia));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoIncidencia", value: model.TipoDocumentoIncidencia));
+            cmd.Add(item: new Connection.ParametrosSql("@TransfereStockArmazem", value: model.TransfereStockArmazem));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStockArmazem", value: model.TipoDocumentoTransfereStockArmazem));
+            cmd.Add(item: new Connection.ParametrosSql("@PerguntaArmazem", value: model.PerguntaArmazem));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraPreDevolucao", value: model.GeraPreDevolucao));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoPreDevolucao", value: model.TipoDocumentoPreDevolucao));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraDevolucaoFornecedor", value: model.GeraDevolucaoFornecedor));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoDevolucaoFornecedor", value: model.TipoDocumentoDevolucaoFornecedor));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoCliente", value: model.GeraCreditoCliente));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoFornecedor", value: model.GeraCreditoFornecedor));
+            cmd.Add(item: new Connection.ParametrosSql("@TransfereStock", value: model.TransfereStock));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStock", value: model.TipoDocumentoTransfereStock));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", value: model.UtilizadorCriacao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", value: model.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", value: model.UtilizadorAlteracao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", value: model.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
             
             try {
                 coneccao.SetExecuta(query.ToString(), cmd);
@@ -258,7 +258,7 @@ namespace Dal.Devolucoes {
             query.Append("       WHERE Id = @Id");
 
             List<Connection.ParametrosSql> cmd = new List<Connection.ParametrosSql>();
-            cmd.Add(item: new Connection.ParametrosSql("@Id", id.ToString()));
+            cmd.Add(item: new Connection.ParametrosSql("@Id", value: id.ToString()));
 
             try {
                 coneccao.SetExecuta(query.ToString(), cmd);
@@ -297,26 +297,26 @@ namespace Dal.Devolucoes {
             query.Append("       WHERE Id = @Id");
 
             List<Connection.ParametrosSql> cmd = new List<Connection.ParametrosSql>();
-            cmd.Add(item: new Connection.ParametrosSql("@Id", model.Id));
-            cmd.Add(item: new Connection.ParametrosSql("@Estado", model.Estado));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoIncidencia", model.TipoIncidencia));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraDocumentoIncidencia", model.GeraDocumentoIncidencia));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoIncidencia", model.TipoDocumentoIncidencia));
-            cmd.Add(item: new Connection.ParametrosSql("@TransfereStockArmazem", model.TransfereStockArmazem));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStockArmazem", model.TipoDocumentoTransfereStockArmazem));
-            cmd.Add(item: new Connection.ParametrosSql("@PerguntaArmazem", model.PerguntaArmazem));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraPreDevolucao", model.GeraPreDevolucao));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoPreDevolucao", model.TipoDocumentoPreDevolucao));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraDevolucaoFornecedor", model.GeraDevolucaoFornecedor));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoDevolucaoFornecedor", model.TipoDocumentoDevolucaoFornecedor));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoCliente", model.GeraCreditoCliente));
-            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoFornecedor", model.GeraCreditoFornecedor));
-            cmd.Add(item: new Connection.ParametrosSql("@TransfereStock", model.TransfereStock));
-            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStock", model.TipoDocumentoTransfereStock));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", model.UtilizadorCriacao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", model.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", model.UtilizadorAlteracao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", model.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@Id", value: model.Id));
+            cmd.Add(item: new Connection.ParametrosSql("@Estado", value: model.Estado));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoIncidencia", value: model.TipoIncidencia));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraDocumentoIncidencia", value: model.GeraDocumentoIncidencia));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoIncidencia", value: model.TipoDocumentoIncidencia));
+            cmd.Add(item: new Connection.ParametrosSql("@TransfereStockArmazem", value: model.TransfereStockArmazem));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStockArmazem", value: model.TipoDocumentoTransfereStockArmazem));
+            cmd.Add(item: new Connection.ParametrosSql("@PerguntaArmazem", value: model.PerguntaArmazem));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraPreDevolucao", value: model.GeraPreDevolucao));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoPreDevolucao", value: model.TipoDocumentoPreDevolucao));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraDevolucaoFornecedor", value: model.GeraDevolucaoFornecedor));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoDevolucaoFornecedor", value: model.TipoDocumentoDevolucaoFornecedor));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoCliente", value: model.GeraCreditoCliente));
+            cmd.Add(item: new Connection.ParametrosSql("@GeraCreditoFornecedor", value: model.GeraCreditoFornecedor));
+            cmd.Add(item: new Connection.ParametrosSql("@TransfereStock", value: model.TransfereStock));
+            cmd.Add(item: new Connection.ParametrosSql("@TipoDocumentoTransfereStock", value: model.TipoDocumentoTransfereStock));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", value: model.UtilizadorCriacao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", value: model.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", value: model.UtilizadorAlteracao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", value: model.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
 
             try {
                 coneccao.SetExecuta(query.ToString(), cmd);

@@ -98,14 +98,14 @@ namespace Dal.Devolucoes {
             query.Append("         )");
 
             List<Connection.ParametrosSql> cmd = new List<Connection.ParametrosSql>();
-            cmd.Add(item: new Connection.ParametrosSql("@Id", MaxInRegisto));
-            cmd.Add(item: new Connection.ParametrosSql("@Descricao", estado.Descricao));
-            cmd.Add(item: new Connection.ParametrosSql("@Ativo", estado.Ativo == true ? "1" : "0"));
-            cmd.Add(item: new Connection.ParametrosSql("@Operacional", estado.Operacional == true ? "1" : "0"));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", estado.UtilizadorCriacao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", estado.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", estado.UtilizadorAlteracao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", estado.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@Id", value: MaxInRegisto));
+            cmd.Add(item: new Connection.ParametrosSql("@Descricao", value: estado.Descricao));
+            cmd.Add(item: new Connection.ParametrosSql("@Ativo", value: estado.Ativo == true ? "1" : "0"));
+            cmd.Add(item: new Connection.ParametrosSql("@Operacional", value: estado.Operacional == true ? "1" : "0"));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", value: estado.UtilizadorCriacao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", value: estado.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", value: estado.UtilizadorAlteracao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", value: estado.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
 
             try {
                 coneccao.SetExecuta(query.ToString(), cmd);
@@ -132,14 +132,14 @@ namespace Dal.Devolucoes {
             query.Append("       WHERE Id = @Id");
 
             List<Connection.ParametrosSql> cmd = new List<Connection.ParametrosSql>();
-            cmd.Add(item: new Connection.ParametrosSql("@Id", estado.Id.ToString()));
-            cmd.Add(item: new Connection.ParametrosSql("@Descricao", estado.Descricao));
-            cmd.Add(item: new Connection.ParametrosSql("@Ativo", estado.Ativo == true ? "1" : "0"));
-            cmd.Add(item: new Connection.ParametrosSql("@Operacional", estado.Operacional == true ? "1" : "0"));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", estado.UtilizadorCriacao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", estado.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
-            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", estado.UtilizadorAlteracao));
-            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", estado.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@Id", value: estado.Id.ToString()));
+            cmd.Add(item: new Connection.ParametrosSql("@Descricao", value: estado.Descricao));
+            cmd.Add(item: new Connection.ParametrosSql("@Ativo", value: estado.Ativo == true ? "1" : "0"));
+            cmd.Add(item: new Connection.ParametrosSql("@Operacional", value: estado.Operacional == true ? "1" : "0"));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorCriacao", value: estado.UtilizadorCriacao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataCriacao", value: estado.DataCriacao.ToString("yyyy-MM-dd HH:mm:ss")));
+            cmd.Add(item: new Connection.ParametrosSql("@UtilizadorAlteracao", value: estado.UtilizadorAlteracao));
+            cmd.Add(item: new Connection.ParametrosSql("@DataAlteracao", value: estado.DataAlteracao.ToString("yyyy-MM-dd HH:mm:ss")));
 
             try {
                 coneccao.SetExecuta(query.ToString(), cmd);
@@ -158,7 +158,7 @@ namespace Dal.Devolucoes {
             query.Append("       WHERE Id = @Id");
 
             List<Connection.ParametrosSql> cmd = new List<Connection.ParametrosSql>();
-            cmd.Add(item: new Connection.ParametrosSql("@Id", id.ToString()));
+            cmd.Add(item: new Connection.ParametrosSql("@Id", value: id.ToString()));
             
             try {
                 coneccao.SetExecuta(query.ToString(), cmd);
