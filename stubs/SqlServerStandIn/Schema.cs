@@ -101,16 +101,12 @@ sealed class Schema
     public static Schema Load(string path)
     {
         var s = new Schema();
-        var alters = new List<List<Node>>();   // ALTER TABLEs apply once all tables are created: areas of the file add columns to others' tables
         foreach (var st in Translator.SplitScript(s.TakeFunctions(File.ReadAllText(path))))
         {
             var t = ParseCreate(st);
-            if (t != null && s.Tables.TryGetValue(t.Name, out var earlier))   // a table created again (areas written apart):
-                t.Columns.AddRange(earlier.Columns.Where(c => t.Find(c.Name) == null));   // it keeps the columns it lacks
             if (t != null) s.Tables[t.Name] = t;
-            else alters.Add(st);
+            else s.ParseAlter(st);
         }
-        alters.ForEach(s.ParseAlter);
         foreach (var t in s.Tables.Values)
             foreach (var c in t.Columns.Where(c => c.Computed != null))
                 c.Type = Translator.InferType(c.Computed.Count == 1 && c.Computed[0].K == K.Group ? c.Computed[0].Kids : c.Computed, s, t.Name);

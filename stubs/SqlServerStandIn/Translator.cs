@@ -55,7 +55,6 @@ sealed class Ctx
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
     public Dictionary<string, List<Node>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias -> its ( SELECT ... )
     public HashSet<string> Typing = new(StringComparer.OrdinalIgnoreCase);                   // derived tables being typed
-    public Dictionary<string, List<Hint>> DerivedCols = new(StringComparer.OrdinalIgnoreCase);   // alias of a ( SELECT ... ) -> its columns
 }
 
 static class Translator
@@ -357,7 +356,6 @@ static class Translator
         UpdateDerived(list);
         ctx.Aliases.Clear();
         ctx.Derived.Clear();
-        ctx.DerivedCols.Clear();
         CollectTables(list, ctx);
         var tr = new Translation { Tables = ctx.Aliases.Values.Distinct(StringComparer.OrdinalIgnoreCase).ToList() };
         tr.Hints = SelectHints(list, ctx);
@@ -454,8 +452,6 @@ static class Translator
                 if (!l[k].IsName || (l[k].K == K.Word && Keywords.Contains(l[k].Text))) continue;
                 ctx.Derived[l[k].Text] = l[j].Kids;
                 CollectTables(l[j].Kids, ctx);
-                var cols = SelectHints(l[j].Kids, ctx, false);
-                if (cols != null) ctx.DerivedCols[l[k].Text] = cols;
                 i = j;
                 continue;
             }
@@ -484,11 +480,6 @@ static class Translator
     static SqlType ColumnType(Ctx ctx, string qualifier, string name)
     {
         if (ctx.Schema == null) return SqlType.Unknown;
-        if (qualifier != null && ctx.DerivedCols.TryGetValue(qualifier, out var derived))
-        {
-            var h = derived.FirstOrDefault(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
-            if (h != null && h.Type.Known) return h.Type;
-        }
         if (qualifier != null)
         {
             var d = ctx.Derived.ContainsKey(qualifier) ? DerivedColumnType(ctx, qualifier, name) : null;
@@ -766,7 +757,12 @@ static class Translator
     {
         if (!(item.Count == 3 && item[0].IsName && item[1].K == K.Dot)) return null;
         string q = item[0].Text;
-        if (ctx.DerivedCols.TryGetValue(q, out var derived)) return derived;
+        if (ctx.Derived.TryGetValue(q, out var kids))   // a derived table: the columns of its first branch, typed over all branches
+        {
+            var hints = SelectHints(kids.TakeWhile(k => !k.IsAny("UNION", "EXCEPT", "INTERSECT")).ToList(), ctx, false);
+            hints?.ForEach(h => h.Type = DerivedColumnType(ctx, q, h.Name) ?? h.Type);
+            return hints;
+        }
         if (!ctx.Aliases.TryGetValue(q, out var name)) return null;
         return ctx.Schema?.Find(name)?.Columns.Select(c => new Hint { Name = c.Name, Type = c.Type ?? SqlType.Unknown }).ToList();
     }
