@@ -694,7 +694,7 @@ CREATE TABLE tbVendas_Linhas (
     moPreco_Unitario_Descontado decimal(18,4) NULL,
     moPreco_Total_Descontado decimal(18,4) NULL,
     moIva_Unitario_Valor decimal(18,4) NULL,
-    inCodigo int IDENTITY(1,1) NOT NULL,
+    inCodigo int NOT NULL,
     byFilial tinyint NULL,
     teReferencia nvarchar(50) NULL,
     teDescricao nvarchar(255) NULL,
@@ -1213,7 +1213,7 @@ CREATE TABLE tbVendas_Guias_Linhas (
     byCompras_Tipo tinyint NULL,
     byIntegracao_Tipo tinyint NULL,
     inEstado int NULL,
-    inCodigo int IDENTITY(1,1) NOT NULL,
+    inCodigo int NOT NULL,
     inNumero_Linha int NULL,
     inViatura int NULL,
     teComplementar_Serie nvarchar(255) NULL,
@@ -1319,7 +1319,7 @@ CREATE TABLE tbVendas_Encomendas_Linhas (
     byCompras_Tipo tinyint NULL,
     byIntegracao_Tipo tinyint NULL,
     inEstado int NULL,
-    inCodigo int IDENTITY(1,1) NOT NULL,
+    inCodigo int NOT NULL,
     inNumero_Linha int NULL,
     loGuia_Entrada bit NULL,
     loGuia_Saida bit NULL,
@@ -3530,7 +3530,7 @@ CREATE TABLE tbVendas_Cabecalhos_Temp (
     dhData_Prevista_Entrega datetime NULL,
     inMesa int NULL,
     loAlterado bit NULL,
-    PRIMARY KEY (teDocumento_Tipo, inDocumento_Numero)
+    PRIMARY KEY (inDocumento_Numero)
 );
 
 CREATE TABLE tbVendas_Linhas_Temp (
@@ -3997,3 +3997,29 @@ CREATE TABLE tbZonas (
     PRIMARY KEY (byCodigo)
 );
 
+-- inCodigo das linhas dos documentos: AdicionaLinha e AdicionaLinha_Diversos escrevem-no (o maior + 1, como o código o
+-- conta); AdicionaLinhaNumeradoresAtualizados deixa-o de fora e devolve esse mesmo maior + 1, que o valor por omissão dá.
+GO
+CREATE FUNCTION dbo.ProximoCodigo_tbVendas_Linhas () RETURNS int AS BEGIN RETURN (SELECT ISNULL(MAX(inCodigo), 1) + 1 FROM dbo.tbVendas_Linhas) END
+GO
+ALTER TABLE tbVendas_Linhas ADD CONSTRAINT DF_tbVendas_Linhas_inCodigo DEFAULT (dbo.ProximoCodigo_tbVendas_Linhas()) FOR inCodigo;
+GO
+CREATE FUNCTION dbo.ProximoCodigo_tbVendas_Guias_Linhas () RETURNS int AS BEGIN RETURN (SELECT ISNULL(MAX(inCodigo), 1) + 1 FROM dbo.tbVendas_Guias_Linhas) END
+GO
+ALTER TABLE tbVendas_Guias_Linhas ADD CONSTRAINT DF_tbVendas_Guias_Linhas_inCodigo DEFAULT (dbo.ProximoCodigo_tbVendas_Guias_Linhas()) FOR inCodigo;
+GO
+CREATE FUNCTION dbo.ProximoCodigo_tbVendas_Encomendas_Linhas () RETURNS int AS BEGIN RETURN (SELECT ISNULL(MAX(inCodigo), 1) + 1 FROM dbo.tbVendas_Encomendas_Linhas) END
+GO
+ALTER TABLE tbVendas_Encomendas_Linhas ADD CONSTRAINT DF_tbVendas_Encomendas_Linhas_inCodigo DEFAULT (dbo.ProximoCodigo_tbVendas_Encomendas_Linhas()) FOR inCodigo;
+GO
+CREATE FUNCTION dbo.ProximoCodigo_tbCompras_Linhas () RETURNS int AS BEGIN RETURN (SELECT ISNULL(MAX(inCodigo), 1) + 1 FROM dbo.tbCompras_Linhas) END
+GO
+ALTER TABLE tbCompras_Linhas ADD CONSTRAINT DF_tbCompras_Linhas_inCodigo DEFAULT (dbo.ProximoCodigo_tbCompras_Linhas()) FOR inCodigo;
+GO
+CREATE FUNCTION dbo.ProximoCodigo_tbCompras_Guias_Linhas () RETURNS int AS BEGIN RETURN (SELECT ISNULL(MAX(inCodigo), 1) + 1 FROM dbo.tbCompras_Guias_Linhas) END
+GO
+ALTER TABLE tbCompras_Guias_Linhas ADD CONSTRAINT DF_tbCompras_Guias_Linhas_inCodigo DEFAULT (dbo.ProximoCodigo_tbCompras_Guias_Linhas()) FOR inCodigo;
+GO
+CREATE FUNCTION dbo.ProximoCodigo_tbCompras_Encomendas_Linhas () RETURNS int AS BEGIN RETURN (SELECT ISNULL(MAX(inCodigo), 1) + 1 FROM dbo.tbCompras_Encomendas_Linhas) END
+GO
+ALTER TABLE tbCompras_Encomendas_Linhas ADD CONSTRAINT DF_tbCompras_Encomendas_Linhas_inCodigo DEFAULT (dbo.ProximoCodigo_tbCompras_Encomendas_Linhas()) FOR inCodigo;

@@ -15,7 +15,7 @@ sealed class Server
     {
         lock (dbs)
         {
-            if (!dbs.TryGetValue(name, out var d)) dbs[name] = d = new Database(SchemaPath);
+            if (!dbs.TryGetValue(name, out var d)) dbs[name] = d = new Database(SchemaPath, name);
             return d;
         }
     }
@@ -26,16 +26,29 @@ sealed class Database
     public readonly SqliteConnection Conn;
     public readonly Schema Schema;
     public readonly SemaphoreSlim Gate = new(1, 1);
+    public readonly string Name;
+    readonly HashSet<string> attached = new(StringComparer.OrdinalIgnoreCase);
 
-    public Database(string schemaPath)
+    // A shared in-memory database, so that another database's connection can ATTACH it (Db.dbo.Table).
+    static string Uri(string name) => $"file:standin-{Environment.ProcessId}-{System.Net.WebUtility.UrlEncode(name)}?mode=memory&cache=shared";
+
+    public Database(string schemaPath, string name)
     {
-        Conn = new SqliteConnection("Data Source=:memory:");
+        Name = name;
+        Conn = new SqliteConnection($"Data Source={Uri(name)}");
         Conn.Open();
         Functions.Register(Conn);
         Schema = Schema.Load(schemaPath);
         foreach (var t in Schema.Tables.Values)
             foreach (var ddl in Schema.Ddl(t, Schema)) Exec(ddl);
         Catalog.Add(this);
+    }
+
+    // The database of that name, attached to this one's connection under its name (three-part names).
+    public void Attach(Database other)
+    {
+        lock (attached)
+            if (attached.Add(other.Name)) Exec($"ATTACH DATABASE '{Uri(other.Name).Replace("'", "''")}' AS \"{other.Name.Replace("\"", "\"\"")}\"");
     }
 
     public void Exec(string sql)
@@ -77,6 +90,7 @@ sealed class Session
     int tryDepth;
     public int TranCount;
     public bool NoCount, FmtOnly, OwnsGate;
+    public string IdentityInsert;   // the table of SET IDENTITY_INSERT t ON
     Dictionary<string, Param> vars;
     object scopeIdentity, identity;   // SCOPE_IDENTITY() of the running batch, @@IDENTITY of the session
     Dictionary<string, Param> pars;
@@ -271,6 +285,7 @@ sealed class Session
                     int i = 1;
                     if (i < t.Count && t[i].IsAny("ALL", "DISTINCT")) i++;
                     if (i + 1 < t.Count && t[i].K == K.Param && t[i + 1].IsOp("=")) { AssignSelect(t); return; }
+                    if (ForXml(t)) return;
                     break;
                 }
             case "INSERT": case "UPDATE": case "DELETE": case "WITH": case "MERGE": case "ALTER": case "":
@@ -282,6 +297,45 @@ sealed class Session
         Query(t, true);
     }
 
+    // SELECT ... FOR XML RAW[('name')] | AUTO: the rows as one nvarchar(max) value, an element for each row (RAW: row or the
+    // name given; AUTO: the first table's alias or name) with its columns that are not NULL as attributes.
+    bool ForXml(List<Node> t)
+    {
+        int f = t.FindIndex(n => n.Is("FOR"));
+        if (f < 0 || f + 2 >= t.Count || !t[f + 1].Is("XML")) return false;
+        bool named = f + 3 < t.Count && t[f + 3].K == K.Group && t[f + 3].Kids.Count == 1 && t[f + 3].Kids[0].K == K.Str;
+        if (!t[f + 2].IsAny("RAW", "AUTO") || t.Count > f + (named ? 4 : 3))
+            throw new SqlError(50000, "The SQL Server stand-in knows only FOR XML RAW[('name')] and FOR XML AUTO.");
+        string element = t[f + 2].Is("RAW") ? (named ? t[f + 3].Kids[0].Text : "row") : AutoElement(t);
+        var set = Query(t.GetRange(0, f), false);
+        static string Esc(string v) => v.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+        var xml = new System.Text.StringBuilder();
+        foreach (var row in set.Rows)
+        {
+            xml.Append('<').Append(System.Xml.XmlConvert.EncodeName(element));
+            for (int i = 0; i < row.Length; i++)
+                if (row[i] != null && set.Cols[i].Name.Length > 0)
+                    xml.Append(' ').Append(System.Xml.XmlConvert.EncodeName(set.Cols[i].Name)).Append("=\"")
+                       .Append(Esc(row[i] is DateTime d ? Values.FormatDate(d, 126) : Values.ToText(row[i]))).Append('"');
+            xml.Append("/>");
+        }
+        var x = new ResultSet();
+        x.Cols.Add(("XML_F52E2B61-18A1-11d1-B105-00805F49916B", new SqlType(TK.String) { Max = true }));
+        x.Rows.Add(new object[] { xml.ToString() });
+        outs.Add(new Outcome { Set = x, Count = NoCount ? -1 : 1, CurCmd = 0xC1 });
+        return true;
+    }
+
+    static string AutoElement(List<Node> t)
+    {
+        int j = t.FindIndex(n => n.Is("FROM")) + 1;
+        if (j <= 0 || j >= t.Count) return "row";
+        string name = t[j].Text;
+        while (j + 2 < t.Count && t[j + 1].K == K.Dot) { j += 2; name = t[j].Text; }
+        if (++j < t.Count && t[j].Is("AS")) j++;
+        return j < t.Count && t[j].IsName && !Translator.Keywords.Contains(t[j].Text) ? t[j].Text : name;
+    }
+
     static ushort CmdOf(string u) => u switch { "INSERT" => 0xC3, "DELETE" => 0xC4, "UPDATE" => 0xC5, "SELECT" or "WITH" => 0xC1, _ => 0 };
 
     SqlType TypeOf(string name) =>
@@ -291,8 +345,28 @@ sealed class Session
     // Runs one statement through SQLite; a result set is reported when 'report' is set.
     ResultSet Query(List<Node> t, bool report)
     {
-        var ctx = new Ctx { Schema = Db.Schema, ParamType = TypeOf, TranCount = TranCount };
-        var tr = Translator.Translate(t, ctx);
+        var held = new List<Database>();
+        var ctx = new Ctx { Schema = Db.Schema, ParamType = TypeOf, TranCount = TranCount, IdentityInsert = IdentityInsert, OtherDatabase = name => Other(name, held) };
+        try { return Query(t, report, Translator.Translate(t, ctx)); }
+        finally { held.ForEach(d => d.Gate.Release()); }
+    }
+
+    // Db.dbo.Table of another database: that database (made from the schema if new), attached and held for the statement.
+    string Other(string name, List<Database> held)
+    {
+        if (Server == null || name.Equals(Db.Name, StringComparison.OrdinalIgnoreCase)) return null;
+        var other = Server.Get(name);
+        if (!held.Contains(other))
+        {
+            if (!other.Gate.Wait(TimeSpan.FromSeconds(30))) throw new SqlError(1222, "Lock request time out period exceeded.");
+            held.Add(other);
+        }
+        Db.Attach(other);
+        return other.Name;
+    }
+
+    ResultSet Query(List<Node> t, bool report, Translation tr)
+    {
         string u = t[0].K == K.Word ? t[0].Up : "";
         if (FmtOnly && u is "INSERT" or "UPDATE" or "DELETE") return null;
         using var cmd = Db.Conn.CreateCommand();
@@ -398,6 +472,7 @@ sealed class Session
             return;
         }
         if (t.Count >= 3 && t[1].Is("NOCOUNT")) NoCount = t[2].Is("ON");
+        if (t.Count >= 3 && t[1].Is("IDENTITY_INSERT")) IdentityInsert = t[^1].Is("ON") ? t[^2].Text : null;
         if (t.Count >= 3 && t[1].Is("FMTONLY")) FmtOnly = t[2].Is("ON");
     }
 
@@ -516,7 +591,7 @@ sealed class Session
             case "sp_executesql":
                 {
                     string sql = Values.ToText(args.FirstOrDefault().Value) ?? "";
-                    var inner = new Session { Db = Db, TranCount = TranCount, NoCount = NoCount, FmtOnly = FmtOnly, OwnsGate = true };
+                    var inner = new Session { Server = Server, Db = Db, TranCount = TranCount, NoCount = NoCount, FmtOnly = FmtOnly, OwnsGate = true, IdentityInsert = IdentityInsert };
                     var ps = args.Skip(2).Where(a => a.Name != null).Select(a => new Param { Name = a.Name, Value = a.Value, Type = SqlType.String }).ToList();
                     var (o, err) = inner.RunInner(sql, ps);
                     outs.AddRange(o);

@@ -49,12 +49,10 @@ static class Values
         }
         string s = Convert.ToString(v, Inv).Trim();
         if (s.Length == 0) { d = Base; return true; }
-        // SQL Server's default language (us_english) reads dates as month/day/year; the styles 3, 4, 5, 103, 104, 105 as day/month/year
+        // SQL Server's default language (us_english) reads dates as month/day/year only; the styles 3, 4, 5, 103, 104, 105 as day/month/year
         bool dmy = style is 3 or 4 or 5 or 103 or 104 or 105 or 13 or 113 or 6 or 106;
-        var first = dmy ? DmyFormats : MdyFormats;
-        var second = dmy ? MdyFormats : DmyFormats;
         var st = DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.NoCurrentDateDefault;
-        if (DateTime.TryParseExact(s, IsoFormats, Inv, st, out d) || DateTime.TryParseExact(s, first, Inv, st, out d) || DateTime.TryParseExact(s, second, Inv, st, out d))
+        if (DateTime.TryParseExact(s, IsoFormats, Inv, st, out d) || DateTime.TryParseExact(s, dmy ? DmyFormats : MdyFormats, Inv, st, out d))
         {
             if (d.Year == 1 && d.Month == 1 && d.Day == 1 && !s.Contains('-') && !s.Contains('/')) d = Base.Add(d.TimeOfDay);
             return true;
@@ -62,15 +60,18 @@ static class Values
         return false;
     }
 
-    public static DateTime ToDate(object v, int style = 0)
+    // A text in the form of a date whose day or month is out of range ('25/03/1990' read month first) into a datetime: error 242.
+    public static DateTime ToDate(object v, int style = 0, TK kind = TK.Date)
     {
         if (TryDate(v, style, out var d)) return d;
+        if (kind == TK.DateTime && v is string s && Regex.IsMatch(s.Trim(), @"^\d{1,4}[/.-]\d{1,2}[/.-]\d{1,4}(\s|$)"))
+            throw new SqlError(242, "The conversion of a nvarchar data type to a datetime data type resulted in an out-of-range value.");
         throw new SqlError(241, "Conversion failed when converting date and/or time from character string.");
     }
 
     public static string StoreDateChecked(object v, TK kind)
     {
-        var d = ToDate(v);
+        var d = ToDate(v, 0, kind);
         if (kind == TK.DateTime && d.Year < 1753)
             throw new SqlError(242, "The conversion of a nvarchar data type to a datetime data type resulted in an out-of-range value.");
         return kind == TK.Date ? d.ToString("yyyy-MM-dd", Inv) : StoreDate(d);
@@ -200,7 +201,7 @@ static class Values
             case TK.Bit: return ToBit(v);
             case TK.Decimal: return (double)ToDecimal(v, t.S);
             case TK.Float: case TK.Real: return ToDouble(v);
-            case TK.DateTime: case TK.DateTime2: return StoreDate(ToDate(v, st < 0 ? 0 : st));
+            case TK.DateTime: case TK.DateTime2: return StoreDate(ToDate(v, st < 0 ? 0 : st, t.K));
             case TK.Date: return ToDate(v, st < 0 ? 0 : st).ToString("yyyy-MM-dd", Inv);
             case TK.String:
                 {
@@ -395,6 +396,19 @@ static class Functions
                 throw new SqlError(245, $"Conversion failed when converting the nvarchar value '{S(v)}' to data type {t}.");
             if (double.TryParse(s, NumberStyles.Float, Inv, out var d)) return d;
             throw new SqlError(8114, $"Error converting data type nvarchar to {(t.K == TK.Decimal ? "numeric" : t.ToString())}.");
+        }, true);
+        // a value written into a numeric column: one that SQLite kept as text is refused as SQL Server refuses it (Schema.Ddl)
+        c.CreateFunction("tsql_isnum", (object v, string type) =>
+        {
+            if (v is not string s) return 1L;
+            var t = SqlType.Parse(type);
+            s = s.Trim();
+            if (t.K == TK.Decimal ? decimal.TryParse(s, NumberStyles.Number & ~NumberStyles.AllowThousands, Inv, out _)
+                : t.K is TK.Float or TK.Real ? s.Length == 0 || double.TryParse(s, NumberStyles.Float, Inv, out _)
+                : s.Length == 0 || long.TryParse(s, NumberStyles.AllowLeadingSign, Inv, out _)) return 1L;
+            throw t.K is TK.Decimal or TK.Float or TK.Real
+                ? new SqlError(8114, $"Error converting data type nvarchar to {(t.K == TK.Decimal ? "numeric" : "float")}.")
+                : new SqlError(245, $"Conversion failed when converting the nvarchar value '{v}' to data type {t.K.ToString().ToLowerInvariant()}.");
         }, true);
         c.CreateFunction("tsql_conv", (string type, object v, string src, object style) => Values.Convert2(type, v, src, style), true);
         c.CreateFunction("tsql_tryconv", (string type, object v, string src, object style) =>

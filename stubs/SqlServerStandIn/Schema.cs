@@ -66,7 +66,7 @@ sealed class Column
 {
     public string Name, Decl;
     public SqlType Type;
-    public bool Identity, NotNull, Pk;
+    public bool Identity, NotNull, Pk, DefaultPerRow;   // DefaultPerRow: a DEFAULT that reads a table, given by each INSERT
     public List<Node> Default, Computed;
 }
 
@@ -242,12 +242,15 @@ sealed class Schema
             {
                 sb.Append(Regex.Replace(c.Decl ?? "", @"\(\s*max\s*\)", "", RegexOptions.IgnoreCase));
                 if (c.NotNull) sb.Append(" NOT NULL");
-                if (c.Default != null)
-                    sb.Append(" DEFAULT (").Append(Translator.TranslateExpression(c.Default, schema)).Append(')');
+                var def = c.Default == null ? null : Translator.TranslateExpression(c.Default, schema);
+                c.DefaultPerRow = def != null && Regex.IsMatch(def, @"\bSELECT\b", RegexOptions.IgnoreCase);
+                if (def != null && !c.DefaultPerRow) sb.Append(" DEFAULT (").Append(def).Append(')');
                 if (c.Type.IsString) sb.Append(" COLLATE TSQL");
                 var len = Regex.Match(c.Decl ?? "", @"char\s*\(\s*(\d+)\s*\)", RegexOptions.IgnoreCase);
                 if (len.Success)
                     sb.Append($" CONSTRAINT {Q("len:" + t.Name + "." + c.Name)} CHECK (length({Q(c.Name)}) <= {len.Groups[1].Value})");
+                if (c.Type.IsNumeric && c.Type.K != TK.Bit)   // a text that is not a number of the column's type is refused as it is written
+                    sb.Append($" CHECK (tsql_isnum({Q(c.Name)}, '{c.Type}'))");
             }
             cols.Add(sb.ToString());
         }

@@ -55,6 +55,8 @@ sealed class Ctx
     public Dictionary<string, string> Aliases = new(StringComparer.OrdinalIgnoreCase);
     public Dictionary<string, List<Node>> Derived = new(StringComparer.OrdinalIgnoreCase);   // alias -> its ( SELECT ... )
     public HashSet<string> Typing = new(StringComparer.OrdinalIgnoreCase);                   // derived tables being typed
+    public string IdentityInsert;                  // the table of SET IDENTITY_INSERT t ON
+    public Func<string, string> OtherDatabase;     // a database's name -> its attached name, null for the current one
 }
 
 static class Translator
@@ -320,7 +322,7 @@ static class Translator
 
     // ---------- translation of one statement ----------
 
-    static readonly HashSet<string> Keywords = new(StringComparer.OrdinalIgnoreCase)
+    public static readonly HashSet<string> Keywords = new(StringComparer.OrdinalIgnoreCase)
     { "SELECT", "FROM", "WHERE", "AND", "OR", "NOT", "LIKE", "IN", "IS", "BETWEEN", "THEN", "ELSE", "WHEN", "END", "CASE",
       "AS", "ON", "SET", "VALUES", "ORDER", "GROUP", "BY", "HAVING", "JOIN", "INNER", "LEFT", "RIGHT", "OUTER", "FULL",
       "CROSS", "APPLY", "UNION", "ALL", "DISTINCT", "TOP", "ASC", "DESC", "INTO", "INSERT", "UPDATE", "DELETE", "EXISTS",
@@ -352,6 +354,7 @@ static class Translator
     public static Translation Translate(List<Node> stmt, Ctx ctx)
     {
         var list = stmt.Select(n => n.Clone()).ToList();
+        InsertTarget(list, ctx);
         Cleanup(list, ctx);
         UpdateDerived(list);
         ctx.Aliases.Clear();
@@ -397,8 +400,15 @@ static class Translator
                     || (i + 1 < l.Count && l[i + 1].IsAny("UNION", "EXCEPT", "INTERSECT"))))
             { l.RemoveAt(i); l.InsertRange(i, n.Kids); i += n.Kids.Count - 1; continue; }   // UNION (SELECT ...): a compound member
             if (n.IsName && i + 4 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName && l[i + 2].Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)
-                && l[i + 3].K == K.Dot && l[i + 4].IsName)   // database.dbo.table
-            { l.RemoveRange(i, 4); i--; continue; }
+                && l[i + 3].K == K.Dot && l[i + 4].IsName)   // database.dbo.table: the current database, or another one attached
+            {
+                var other = ctx.OtherDatabase?.Invoke(n.Text);
+                if (other == null) { l.RemoveRange(i, 4); i--; }
+                else { l[i] = new Node(K.Quoted, other); l.RemoveRange(i + 1, 2); }
+                continue;
+            }
+            if (n.Is("IN") && i + 1 < l.Count && l[i + 1].K == K.Group && l[i + 1].Kids.Count == 0)
+                throw new SqlError(102, "Incorrect syntax near ')'.");
             if (n.IsName && n.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase) && i + 1 < l.Count && l[i + 1].K == K.Dot)
             { l.RemoveRange(i, 2); i--; continue; }
             if (n.IsName && (n.Text.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) || n.Text.Equals("sys", StringComparison.OrdinalIgnoreCase))
@@ -826,6 +836,33 @@ static class Translator
             l.RemoveRange(e, 2);
             bool temp = name.Text.StartsWith('#');
             l.InsertRange(0, new[] { Node.Word("CREATE"), Node.Word(temp ? "TEMP TABLE" : "TABLE"), new Node(K.Quoted, name.Text), Node.Word("AS") });
+        }
+    }
+
+    // INSERT INTO t (columns) ...: an IDENTITY column among them is error 544 unless SET IDENTITY_INSERT t ON; a column left
+    // out whose DEFAULT SQLite can't hold (it reads a table, through a function of the schema) gets it in each row.
+    static void InsertTarget(List<Node> l, Ctx ctx)
+    {
+        if (l.Count < 3 || !l[0].Is("INSERT") || ctx.Schema == null) return;
+        int i = l[1].Is("INTO") ? 2 : 1;
+        if (i >= l.Count || !l[i].IsName) return;
+        string name = l[i].Text;
+        while (i + 2 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName) { i += 2; name = l[i].Text; }
+        var t = ctx.Schema.Find(name);
+        if (t == null || ++i >= l.Count || l[i].K != K.Group) return;
+        var cols = SplitCommas(l[i].Kids).Where(c => c.Count == 1).Select(c => t.Find(c[0].Text)).ToList();
+        var id = cols.Find(c => c != null && c.Identity);
+        if (id != null && !t.Name.Equals(ctx.IdentityInsert, StringComparison.OrdinalIgnoreCase))
+            throw new SqlError(544, $"Cannot insert explicit value for identity column in table '{t.Name}' when IDENTITY_INSERT is set to OFF.");
+        foreach (var c in t.Columns.Where(c => c.DefaultPerRow && !cols.Contains(c)))
+        {
+            int v = i + 1;
+            if (v < l.Count && l[v].Is("VALUES"))
+                for (int k = v + 1; k < l.Count && l[k].K == K.Group; k += 2) l[k].Kids.AddRange(new[] { new Node(K.Comma, ","), Node.Grp(c.Default.Select(n => n.Clone()).ToList()) });
+            else if (v < l.Count && l[v].Is("SELECT") && !l.Any(n => n.IsAny("UNION", "EXCEPT", "INTERSECT")))
+                l.InsertRange(SelectList(l, v).Item2, new[] { new Node(K.Comma, ","), Node.Grp(c.Default.Select(n => n.Clone()).ToList()) });
+            else continue;
+            l[i].Kids.AddRange(new[] { new Node(K.Comma, ","), new Node(K.Quoted, c.Name) });
         }
     }
 

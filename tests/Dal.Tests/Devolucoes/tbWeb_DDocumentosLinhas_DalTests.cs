@@ -14,7 +14,7 @@ namespace Dal.Tests.Devolucoes
             var valores = "(1, 1, 'REF-A', 'Pastilhas', 2, '2024-03-05', 0, 0), (2, 1, 'REF-B', 'Discos', 1, '2024-03-05', 0, 0), (3, 2, 'MO', 'Mão de obra', 1, '2024-03-05', 0, 0), " +
                           "(4, 1, 'REF-A', 'Pastilhas em stock', 1, '2024-03-05', 1, 0), (5, 1, 'REF-A', 'Pastilhas oferta', 1, '2024-03-05', 0, 0.01)";
             string Linhas(string tabela, string tipo, string numero, string documento) =>
-                "INSERT INTO " + tabela + " (" + tipo + ", " + numero + ", inNumero_Linha, inArtigo, teReferencia, teDescricao, nuQuantidade, dhData, loStock, nuDesconto_Linha_Primeiro_Percentagem) VALUES " + valores.Replace("(", "(" + documento + ", ") + ";";
+                "INSERT INTO " + tabela + " (" + tipo + ", " + numero + ", inCodigo, inNumero_Linha, inArtigo, teReferencia, teDescricao, nuQuantidade, dhData, loStock, nuDesconto_Linha_Primeiro_Percentagem) VALUES " + System.Text.RegularExpressions.Regex.Replace(valores, @"\((\d+)", "(" + documento + ", $1, $1") + ";";
             new Connection(bd).SetExecuta(
                 "INSERT INTO tbArtigos (inNumero, teReferencia, loServico_Interno, loServico_Externo, teCodigo_Barras) VALUES (1, 'REF-A', 0, 0, '5601234'), (2, 'MO', 1, 0, '');" +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, inEntidade) VALUES ('FT', 10, 7), ('GR', 11, 7), ('EC', 12, 8);" +

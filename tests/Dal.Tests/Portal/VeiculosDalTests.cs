@@ -21,7 +21,7 @@ namespace Dal.Tests.Portal
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, byTipo, teProcesso, dhData_Emissao, teQuilometros, moTotal_Mercadoria, moTotal_Liquido) VALUES " +
                 "('FT', 1, 0, 'AA-11-BB', '2024-01-10', '80000', 100, 123), ('FT', 2, 0, 'AA-11-BB', '2024-02-10', '82000', 200, 246), ('OR', 1, 1, 'AA-11-BB', '2024-03-10', '84000', 50, 61.5), ('FT', 3, 0, 'CC-22-DD', '2024-01-10', '1', 1, 1);" +
                 "INSERT INTO tbVendas_Linhas (teDocumento_Tipo, inDocumento_Numero, inNumero_Linha, teReferencia, teDescricao, nuQuantidade, moPreco_Total_Liquido, nuDesconto_Percentagem) VALUES ('FT', 2, 1, 'F1', 'Filtro de óleo', 2, 20, 0), ('FT', 2, 2, 'P1', 'Pastilhas', 1, 40, 0.01);" +
-                "INSERT INTO tbVendas_Guias_Linhas (teGuia_Tipo, inGuia_Numero, teReferencia, teDescricao, nuQuantidade, inEstado, loAprovado) VALUES ('OR', 1, 'E1', 'Escovas', 2, 1, 0), ('OR', 1, 'L1', 'Lâmpada', 1, 1, 0);" +
+                "INSERT INTO tbVendas_Guias_Linhas (inCodigo, teGuia_Tipo, inGuia_Numero, teReferencia, teDescricao, nuQuantidade, inEstado, loAprovado) VALUES (1, 'OR', 1, 'E1', 'Escovas', 2, 1, 0), (2, 'OR', 1, 'L1', 'Lâmpada', 1, 1, 0);" +
                 "INSERT INTO tbDossier (inCodigo, teDocumento_Tipo, inDocumento_Numero) VALUES (8, 'OR', 1);" +
                 "INSERT INTO tbDossier_Conteudo (inCodigo, inDossier, teChave, teDesignacao) VALUES (1, 8, 'k/or1.pdf', 'Orçamento')");
             return true;

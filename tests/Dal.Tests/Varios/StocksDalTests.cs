@@ -8,11 +8,15 @@ namespace Dal.Tests.Varios
 {
     public class StocksDalTests
     {
-        private static readonly string cs = StandIn.ConnectionString(nameof(StocksDalTests));
+        // A consulta nomeia as bases de dados Gestoc e Gestoc_Historico (Gestoc.dbo.*, Gestoc_Historico.dbo.*).
+        private static readonly string cs = StandIn.ConnectionString("Gestoc");
 
         [Fact]
         public void DevolveRegistos_MovimentosDeVendasECompras_NoPeriodo()
         {
+            new Connection(StandIn.ConnectionString("Gestoc_Historico")).SetExecuta(
+                "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, teRequisicao, dhData_Execucao) VALUES ('FT', 7, 'ANTIGA', '2024-05-04'); " +
+                "INSERT INTO tbVendas_Linhas (inCodigo, inNumero_Linha, teDocumento_Tipo, inDocumento_Numero, inArtigo, teReferencia, teDescricao, nuQuantidade) VALUES (1, 1, 'FT', 7, 1, 'P1', 'Pastilha', 3)");
             new Connection(cs).SetExecuta("INSERT INTO tbCCCliDocumentos (teCodigo, inResumo_Sinal) VALUES ('FT', -1); INSERT INTO tbCCForDocumentos (teCodigo, inResumo_Sinal) VALUES ('VFA', 1); " +
                 "INSERT INTO tbArtigos (inNumero, teReferencia, nuStock_Real) VALUES (1, 'P1', 7); " +
                 "INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, teRequisicao, dhData_Execucao) VALUES ('FT', 1, 'REQ', '2024-05-02 10:00:00'), ('FT', 2, '', '2024-07-01'); " +
@@ -30,6 +34,7 @@ namespace Dal.Tests.Varios
             Assert.Equal(5, compra.inDocumento_Numero);
             Assert.Equal(10m, compra.nuQuantidade);
             Assert.DoesNotContain(movimentos, x => x.inArtigo == -1 || x.inDocumento_Numero == 2);
+            Assert.Equal(new[] { (1, false), (5, false), (7, true) }, movimentos.Select(x => (x.inDocumento_Numero, x.Apgado)).OrderBy(x => x));
         }
     }
 }

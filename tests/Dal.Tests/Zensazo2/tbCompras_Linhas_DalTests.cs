@@ -50,5 +50,16 @@ namespace Dal.Tests.Zensazo2
             Assert.True(dal.ApagaLinha(filtro, out mensagem), mensagem);
             Assert.Empty(dal.DevolveRegistos(filtro.inCodigo, 0, "", "", "", 0, "", lista));
         }
+
+        [Fact]
+        public void ComprasLinhas_NumeradoresAtualizados_DevolvemOCodigoGravado()
+        {
+            var novas = dal.AdicionaLinhaNumeradoresAtualizados(new List<tbCompras_Linhas_Model>
+            {
+                new tbCompras_Linhas_Model { inDocumento_Numero = 41, teDocumento_Tipo = "FCF", inEntidade = 3, inArtigo = -1, teReferencia = "PT", teDescricao = "Portes", nuQuantidade = 1, moPreco_Unitario_Bruto = 5 },
+            }, false, out var mensagem);
+            Assert.Equal("OK", mensagem);
+            Assert.Equal(novas, dal.DevolveRegistos(0, 41, "FCF", "", "", 0, "", lista).Select(l => l.inCodigo));
+        }
     }
 }

@@ -11,8 +11,8 @@ namespace Dal.Tests.Zensazo3
         public void HorasTrabalhadas_FiltraPelaListaDeGuias()
         {
             var cs = Bd.Cs(nameof(tbTemposHorasTrabalhadas_DalTests));
-            Bd.Sql(cs, "INSERT INTO tbVendas_Guias_Linhas (teGuia_Tipo, inGuia_Numero, inArtigo, teDescricao, nuQuantidade) " +
-                "VALUES ('GS', 1, 900, 'Mão de obra', 2.5), ('GS', 2, 900, 'Mão de obra', 1), ('GS', 3, 901, 'Diagnóstico', 0.5)");
+            Bd.Sql(cs, "INSERT INTO tbVendas_Guias_Linhas (inCodigo, teGuia_Tipo, inGuia_Numero, inArtigo, teDescricao, nuQuantidade) " +
+                "VALUES (1, 'GS', 1, 900, 'Mão de obra', 2.5), (2, 'GS', 2, 900, 'Mão de obra', 1), (3, 'GS', 3, 901, 'Diagnóstico', 0.5)");
             var dal = new tbTemposHorasTrabalhadas_Dal(cs);
             var f = Bd.Q("tbTemposHorasTrabalhadas_DevolveRegistos");
 
