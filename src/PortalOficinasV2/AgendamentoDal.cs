@@ -164,7 +164,7 @@ namespace Dal.PortalOficinasV2
             pagina--;
             sqlC = sqlC + "SELECT COUNT(*) " +
                             " FROM tbWebAgendamento " +
-                            " WHERE Id>0 " + ( (!String.IsNullOrEmpty( matricula )) ? "AND UtilizadorCriacao='" + matricula.Replace( "'", "''" ) + "' " : "" );
+                            " WHERE Id>0 " + ( (!String.IsNullOrEmpty( matricula )) ? "AND UtilizadorCriacao='" + matricula.Replace( "'", "''" ) + "' " : "" ) + ((idCliente > 0) ? String.Format( "AND IdCliente='{0}' ", idCliente ) : "");
 
             sqlQ = sqlQ +
                             "SELECT " +

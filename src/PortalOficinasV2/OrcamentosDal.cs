@@ -169,7 +169,7 @@ namespace Dal.PortalOficinasV2
             pagina--;
             sqlC = sqlC + "SELECT COUNT(*) " +
                             " FROM tbWeb_Orcamentos " +
-                            " WHERE Id>0 " + ( (!String.IsNullOrEmpty( matricula )) ? "AND Matricula='" + matricula.Replace( "'", "''" ) + "' " : "" );
+                            " WHERE Id>0 " + ( (!String.IsNullOrEmpty( matricula )) ? "AND Matricula='" + matricula.Replace( "'", "''" ) + "' " : "" ) + ((idCliente > 0) ? String.Format( "AND IdCliente='{0}' ", idCliente ) : "");
 
             sqlQ = sqlQ +
                             "SELECT " +

@@ -61,17 +61,19 @@ namespace Dal.Zensazo
         {
             var parametros = new List<Connection.ParametrosSql>();
             string sqlQuery = QueryPrincipal();
-            string sqlQueryCount = "SELECT COUNT(*) FROM tbFamilias WHERE inCodigo> 0";
+            string sqlQueryCount = "SELECT COUNT(*) FROM tbFamilias WHERE teDescricao != '' ";
 
             if (id > 0)
             {
                 sqlQuery += "   AND inCodigo= @inCodigo ";
+                sqlQueryCount += "   AND inCodigo= @inCodigo ";
                 parametros.Add(new Connection.ParametrosSql("@inCodigo", id.ToString()));
             }
 
             if (!string.IsNullOrEmpty(designacao))
             {
                 sqlQuery += "   AND teDescricao like '%'+@teDescricao+'%' ";
+                sqlQueryCount += "   AND teDescricao like '%'+@teDescricao+'%' ";
                 parametros.Add(new Connection.ParametrosSql("@teDescricao", designacao));
             }
 
@@ -111,17 +113,19 @@ namespace Dal.Zensazo
             sqlQuery += "      @paginado ";
             sqlQuery += "FROM tbFamilias ";
             sqlQuery += " WHERE teDescricao != '' ";
-            string sqlQueryCount = "SELECT COUNT(*) FROM tbFamilias WHERE inCodigo> 0";
+            string sqlQueryCount = "SELECT COUNT(*) FROM tbFamilias WHERE teDescricao != '' ";
 
             if (id > 0)
             {
                 sqlQuery += "   AND inCodigo= @inCodigo ";
+                sqlQueryCount += "   AND inCodigo= @inCodigo ";
                 parametros.Add(new Connection.ParametrosSql("@inCodigo", id.ToString()));
             }
 
             if (!string.IsNullOrEmpty(designacao))
             {
                 sqlQuery += "   AND teDescricao like '%'+@teDescricao+'%' ";
+                sqlQueryCount += "   AND teDescricao like '%'+@teDescricao+'%' ";
                 parametros.Add(new Connection.ParametrosSql("@teDescricao", designacao));
             }
 

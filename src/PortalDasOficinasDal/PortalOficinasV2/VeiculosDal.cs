@@ -85,6 +85,7 @@ namespace Dal.PortalOficinasV2
             if (!string.IsNullOrEmpty(search))
             {
                 strSql += " AND teMatricula LIKE '%" + Escapa(search) + "%'";
+                strSqlTotalRegistos += " AND teMatricula LIKE '%" + Escapa(search) + "%'";
             }
 
             strSql += $" ORDER BY Matricula " +
@@ -191,7 +192,10 @@ namespace Dal.PortalOficinasV2
             }
             string_listaDocumentos = string_listaDocumentos.Substring(0, string_listaDocumentos.Length - 1);
 
-            var strSqlTotalRegistos = $"SELECT count(*) FROM tbVendas_Cabecalhos where teProcesso='{Escapa(matricula)}' and teDocumento_Tipo in ({string_listaDocumentos}) ";
+            var strSqlTotalRegistos = $"SELECT count(*) FROM tbVendas_Cabecalhos where teProcesso='{Escapa(matricula)}' and teDocumento_Tipo in ({string_listaDocumentos}) " +
+                                      $" and (EXISTS (SELECT 1 FROM tbVendas_Linhas WHERE tbVendas_Linhas.teDocumento_Tipo = tbVendas_Cabecalhos.teDocumento_Tipo and tbVendas_Linhas.inDocumento_Numero = tbVendas_Cabecalhos.inDocumento_Numero and tbVendas_Linhas.teDescricao LIKE '%{Escapa(pesquisa)}%')" +
+                                      $" or EXISTS (SELECT 1 FROM tbVendas_Guias_Linhas WHERE tbVendas_Guias_Linhas.teGuia_Tipo = tbVendas_Cabecalhos.teDocumento_Tipo and tbVendas_Guias_Linhas.inGuia_Numero = tbVendas_Cabecalhos.inDocumento_Numero and tbVendas_Guias_Linhas.teDescricao LIKE '%{Escapa(pesquisa)}%')" +
+                                      $" or EXISTS (SELECT 1 FROM tbVendas_Encomendas_Linhas WHERE tbVendas_Encomendas_Linhas.teEncomenda_Tipo = tbVendas_Cabecalhos.teDocumento_Tipo and tbVendas_Encomendas_Linhas.inEncomenda_Numero = tbVendas_Cabecalhos.inDocumento_Numero and tbVendas_Encomendas_Linhas.teDescricao LIKE '%{Escapa(pesquisa)}%'))";
 
             var strSql = "SELECT      tbVendas_Cabecalhos.teDocumento_Tipo 'TipoDocumento', " +
                                     "     tbVendas_Cabecalhos.inDocumento_Numero 'NumeroDocumento', " +
@@ -292,7 +296,7 @@ namespace Dal.PortalOficinasV2
                     break;
             }
             var strSqlTotalRegistos = $"select  COUNT(*)  from {defTable}  " +
-                                              $" where {defTipo}='{Escapa(tipoDocumento)}' and {defField}={numeroDocumento} ";
+                                              $" where {defTipo}='{Escapa(tipoDocumento)}' and {defField}={numeroDocumento} AND nuDesconto_Percentagem!=0.01";
             var strSql = "select       inCodigo 'Id', " +
            "      ISNULL(teReferencia,'') 'Referencia', " +
             "      ISNULL(teDescricao,'')  'Designacao', " +

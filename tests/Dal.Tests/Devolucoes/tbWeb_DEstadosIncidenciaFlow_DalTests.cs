@@ -29,5 +29,15 @@ namespace Dal.Tests.Devolucoes
             Assert.True(dal.ApagaRegisto(aprovar.Id, out mensagem), mensagem);
             Assert.Equal(3, Assert.Single(dal.DevolveRegistos(0, 1, 0, 0, 0, null, null, out total)).EstadoFlow);
         }
+
+        [Fact]
+        public void Flow_TotalDoGrupoUtilizador()
+        {
+            var outra = StandIn.ConnectionString(nameof(tbWeb_DEstadosIncidenciaFlow_DalTests) + "_grupo");
+            new Connection(outra).SetExecuta("INSERT INTO tbWeb_DEstadosGruposUtilizador (Id, Estado, GruposUtilizador) VALUES (1, 3, 5);" +
+                "INSERT INTO tbWeb_DEstadosIncidenciaFlow (Id, TipoIncidencia, Estado, EstadoFlow) VALUES (1, 1, 1, 2), (2, 1, 1, 3)", new List<Connection.ParametrosSql>());
+            Assert.Single(new tbWeb_DEstadosIncidenciaFlow_Dal(outra).DevolveRegistos(0, 0, 0, 0, 5, 1, 10, out var total));
+            Assert.Equal(1, total);
+        }
     }
 }

@@ -60,5 +60,14 @@ namespace Dal.Tests.Portal
             Assert.True(new AgendamentoDal().AdicionaRegisto(new AgendamentosModel { IdEstado = 1, Matricula = "ZZ-99-ZZ", Titulo = "Pela configuração", Data = new DateTime(2024, 8, 1), UtilizadorCriacao = "ZZ-99-ZZ" }, out var mensagem), mensagem);
             Assert.Equal("Pela configuração", Assert.Single(new AgendamentoDal(cs).DevolveRegistos("ZZ-99-ZZ", 1, 10, 0, out _)).Titulo);
         }
+
+        [Fact]
+        public void Agendamentos_DevolveRegistos_TotalSoDoCliente()
+        {
+            Novo("EE-33-FF", 2, 7, new DateTime(2024, 5, 1), "Revisão");
+            Novo("EE-33-FF", 2, 8, new DateTime(2024, 6, 1), "Pneus");
+            Assert.Single(dal.DevolveRegistos("EE-33-FF", 1, 10, 7, out var total));
+            Assert.Equal(1, total);
+        }
     }
 }

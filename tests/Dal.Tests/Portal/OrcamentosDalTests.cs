@@ -39,5 +39,15 @@ namespace Dal.Tests.Portal
             Assert.True(dal.ApagaRegisto(orcamento.Id, out mensagem), mensagem);
             Assert.Null(dal.DevolveRegistoId(orcamento.Id));
         }
+
+        [Fact]
+        public void Orcamentos_DevolveRegistos_TotalSoDoCliente()
+        {
+            var outra = new OrcamentosDal(StandIn.ConnectionString(nameof(OrcamentosDalTests) + "_cliente"));
+            foreach (var cliente in new[] { 7, 8 })
+                Assert.True(outra.AdicionaRegisto(new OrcamentosModel { IdEstado = 1, IdCliente = cliente, Matricula = "EE-33-FF", Data = new DateTime(2024, 5, cliente), DataCriacao = new DateTime(2024, 5, 1) }, out var mensagem), mensagem);
+            Assert.Single(outra.DevolveRegistos("EE-33-FF", 1, 10, 7, out var total));
+            Assert.Equal(1, total);
+        }
     }
 }

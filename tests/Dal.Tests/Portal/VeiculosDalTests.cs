@@ -70,7 +70,7 @@ namespace Dal.Tests.Portal
             Assert.Equal("82000", fatura.Kms);
 
             var linhas = dal.DevolveCadastroDetalhe("FT", 2, 1, 10, out total);
-            Assert.Equal(2, total);
+            Assert.Equal(1, total);
             Assert.Equal("Filtro de óleo", Assert.Single(linhas).Designacao);
             Assert.Equal(2m, linhas[0].Quantidade);
 
@@ -112,6 +112,15 @@ namespace Dal.Tests.Portal
             Assert.Equal(new[] { "EE-33-FF", "AA-11-BB", "CC-22-DD" }, seguros.Select(s => s.Matricula));
             Assert.Equal(new DateTime(2019, 9, 1), seguros[0].DataSeguro);
             Assert.Equal(new[] { "CC-22-DD" }, dal.DevolveTop5VeiculosSeguro(new DateTime(2021, 5, 1), 5).Select(s => s.Matricula));
+        }
+
+        [Fact]
+        public void Veiculos_TotaisComOsFiltrosDaLista()
+        {
+            Assert.Single(dal.DevolveTodos(5, "22", 1, 10, out var total));
+            Assert.Equal(1, total);
+            Assert.Single(dal.DevolveCadastroPesquisa("AA-11-BB", 1, 10, faturas, "Pastilhas", out total));
+            Assert.Equal(1, total);
         }
     }
 }

@@ -44,5 +44,16 @@ namespace Dal.Tests.Zensazo2
             Assert.Equal("Pneus e jantes", familia.teDescricao);
             Assert.Equal(9, familia.inOrdem);
         }
+
+        [Fact]
+        public void Familias_TotalComOsFiltrosDaLista()
+        {
+            new Connection(cs).SetExecuta("INSERT INTO tbFamilias (inCodigo, teDescricao) VALUES (4, '')");
+            Assert.Equal(3, dal.DevolveRegistos("", 0, 1, 10, out _)[0].Total);
+            Assert.Equal(1, Assert.Single(dal.DevolveRegistos("filt", 0, 1, 1, out var paginas)).Total);
+            Assert.Equal(1, paginas);
+            Assert.Equal(1, Assert.Single(dal.DevolveRegistosFiltro("", 3, 1, 1, out paginas)).Total);
+            Assert.Equal(1, paginas);
+        }
     }
 }

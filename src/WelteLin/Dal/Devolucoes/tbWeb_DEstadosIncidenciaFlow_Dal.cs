@@ -45,7 +45,7 @@ namespace Dal.Devolucoes
             string strOrdem = "";
             string strSqlPrincipal = QueryPrincipal();
             //selet do total
-            string somatorio = "Select Count(*) from tbWeb_DEstadosIncidenciaFlow where tbWeb_DEstadosIncidenciaFlow.Id >= 1";
+            string somatorio = "Select Count(*) from tbWeb_DEstadosIncidenciaFlow LEFT JOIN  tbWeb_DEstadosGruposUtilizador on tbWeb_DEstadosIncidenciaFlow.EstadoFlow = tbWeb_DEstadosGruposUtilizador.Estado where tbWeb_DEstadosIncidenciaFlow.Id >= 1";
 
             if (id > 0)
             {
@@ -82,6 +82,7 @@ namespace Dal.Devolucoes
             if (grupoUtilizador > 0)
             {
                 strSqlPrincipal += " AND tbWeb_DEstadosGruposUtilizador.GruposUtilizador = @grupoUtilizador";
+                somatorio += " AND tbWeb_DEstadosGruposUtilizador.GruposUtilizador = @grupoUtilizador";
 
                 parametros.Add(new Connection.ParametrosSql("@grupoUtilizador", grupoUtilizador.ToString()));
             }
