@@ -36,5 +36,14 @@ namespace Dal.Tests.Zensazo2
             Assert.Equal("Ana Silva Santos", funcionario.teNome);
             Assert.True(funcionario.loInactivo);
         }
+
+        [Fact]
+        public void Funcionarios_AdicionaRegisto_GuardaADataDeNascimento()
+        {
+            var outro = new tbFuncionarios_Dal(StandIn.ConnectionString(nameof(tbFuncionarios_DalTests) + "_nascimento"));
+            var eva = outro.AdicionaRegisto(new tbFuncionarios_Model { teNome = "Eva Reis", dhData_Nascimento = new DateTime(1985, 7, 4) }, out var mensagem);
+            Assert.True(eva > 0, mensagem);
+            Assert.Equal(new DateTime(1985, 7, 4), outro.DevolveRegistos(eva, 0, "", 0, null, null, null, null, lista)[0].dhData_Nascimento);
+        }
     }
 }

@@ -169,7 +169,7 @@ namespace Dal.Zensazo
                    , new Connection.ParametrosSql("@moSalEncontro",model.moSalEncontro)
                    , new Connection.ParametrosSql("@inLocalidade",model.inLocalidade)
                    , new Connection.ParametrosSql("@inCodigo_Postal",model.inCodigo_Postal)
-                   , new Connection.ParametrosSql("@dhData_Nascimento",model.dhData_Nascimento.ToString("dd/MM/yyyy"))
+                   , new Connection.ParametrosSql("@dhData_Nascimento",model.dhData_Nascimento)
                    , new Connection.ParametrosSql("@inServico",model.inServico)
                    , new Connection.ParametrosSql("@byFilial",model.byFilial)
                    , new Connection.ParametrosSql("@teCodigo_Barras",model.teCodigo_Barras)
