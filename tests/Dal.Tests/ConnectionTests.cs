@@ -43,5 +43,14 @@ namespace Dal.Tests
             Assert.Equal(new[] { "@teCodigo", "@teDescricao", "@inQtd", "@dhData", "@dhFim" }, p.ConvertAll(x => x.Parametro));
             Assert.Equal("3", p[2].Valor);
         }
+
+        [Fact]
+        public void QueryBuilder_FiltraBoolComoNumero()
+        {
+            var query = "SELECT * FROM tbArtigos WHERE 1=1 @loInactivo @loVendedor";
+            var p = new Connection("").QueryBuilder("tbArtigos", new List<(string parametros, object valor)> { ("loInactivo", true), ("loVendedor", false) }, ref query);
+            Assert.Equal("SELECT * FROM tbArtigos WHERE 1=1  AND tbArtigos.loInactivo = @loInactivo ", query);
+            Assert.Equal("1", Assert.Single(p).Valor);
+        }
     }
 }

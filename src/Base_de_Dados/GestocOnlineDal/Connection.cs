@@ -137,7 +137,7 @@ namespace Dal
                         case TypeCode.Double:
 
 
-                            if (decimal.Parse(item.valor.ToString()) > 0)
+                            if (Convert.ToDecimal(item.valor) > 0)
                             {
                                 str = " AND " + tabela + "." + whereAux + " = @" + whereAux;
                                 query = query.Replace("@" + whereAux, str);
