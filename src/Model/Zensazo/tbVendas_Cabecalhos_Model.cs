@@ -236,7 +236,7 @@ namespace Model.Zensazo
             teSerie = "";
             teQuilometros_Finais = "";
             teQrCode = "";
-            imQrCode = null;
+            imQrCode = new byte[0];
         }
 
         public tbVendas_Cabecalhos_Model(DataRow linha) : this()
@@ -353,7 +353,7 @@ namespace Model.Zensazo
             if (linha.Table.Columns.Contains("teSerie")) teSerie = linha["teSerie"].ToString();
             if (linha.Table.Columns.Contains("teQuilometros_Finais")) teQuilometros_Finais = linha["teQuilometros_Finais"].ToString();
             if (linha.Table.Columns.Contains("teQrCode")) teQrCode = linha["teQrCode"].ToString();
-            if (linha.Table.Columns.Contains("imQrCode")) imQrCode = (linha["imQrCode"] as byte[]);
+            if (linha.Table.Columns.Contains("imQrCode")) imQrCode = (linha["imQrCode"] as byte[]) ?? new byte[0];
         }
         #endregion
     }

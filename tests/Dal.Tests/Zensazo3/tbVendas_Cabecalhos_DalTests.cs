@@ -141,5 +141,15 @@ namespace Dal.Tests.Zensazo3
             Assert.Equal(2, Assert.Single(dal.DevolveRegistos_OrPendentesTempos(new List<int>(), new List<string> { "EN" }, null, 0, nada, 6, t)).inDocumento_Numero);
             Assert.Equal(new[] { 2 }, dal.DevolveRegistos_Devolucoes(new DateTime(2024, 5, 2), Bd.Q("tbVendas_Cabecalhos_DevolveRegistos_Devolucoes")).Where(x => x.teDocumento_Tipo == "EN").Select(x => x.inDocumento_Numero));
         }
+
+        [Fact]
+        public void Cabecalhos_AlteraRegistoSemImagemQr()
+        {
+            Assert.True(dal.AdicionaRegisto(new tbVendas_Cabecalhos_Model { teDocumento_Tipo = "OR", inDocumento_Numero = 3, teNome = "Ana Silva" }, false, out var msg), msg);
+            var lido = dal.DevolveRegistoTipoNrDoc("OR", 3, f);
+            lido.teNome = "Rui Costa";
+            Assert.True(dal.AlteraRegisto(lido, out msg), msg);
+            Assert.Equal("Rui Costa", dal.DevolveRegistoTipoNrDoc("OR", 3, f).teNome);
+        }
     }
 }
