@@ -403,7 +403,7 @@ static class Functions
             if (v is not string s) return 1L;
             var t = SqlType.Parse(type);
             s = s.Trim();
-            if (t.K == TK.Decimal ? decimal.TryParse(s, NumberStyles.Number & ~NumberStyles.AllowThousands, Inv, out _)
+            if (t.K == TK.Decimal ? decimal.TryParse(s, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, Inv, out _)
                 : t.K is TK.Float or TK.Real ? s.Length == 0 || double.TryParse(s, NumberStyles.Float, Inv, out _)
                 : s.Length == 0 || long.TryParse(s, NumberStyles.AllowLeadingSign, Inv, out _)) return 1L;
             throw t.K is TK.Decimal or TK.Float or TK.Real
