@@ -839,17 +839,25 @@ static class Translator
         }
     }
 
+    // INSERT [INTO] [db.dbo.]t ...: the table of the schema, and the position after its name.
+    static Table InsertTable(List<Node> l, Ctx ctx, out int next)
+    {
+        next = -1;
+        if (l.Count < 3 || !l[0].Is("INSERT") || ctx.Schema == null) return null;
+        int i = l[1].Is("INTO") ? 2 : 1;
+        if (i >= l.Count || !l[i].IsName) return null;
+        string name = l[i].Text;
+        while (i + 2 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName) { i += 2; name = l[i].Text; }
+        next = i + 1;
+        return ctx.Schema.Find(name);
+    }
+
     // INSERT INTO t (columns) ...: an IDENTITY column among them is error 544 unless SET IDENTITY_INSERT t ON; a column left
     // out whose DEFAULT SQLite can't hold (it reads a table, through a function of the schema) gets it in each row.
     static void InsertTarget(List<Node> l, Ctx ctx)
     {
-        if (l.Count < 3 || !l[0].Is("INSERT") || ctx.Schema == null) return;
-        int i = l[1].Is("INTO") ? 2 : 1;
-        if (i >= l.Count || !l[i].IsName) return;
-        string name = l[i].Text;
-        while (i + 2 < l.Count && l[i + 1].K == K.Dot && l[i + 2].IsName) { i += 2; name = l[i].Text; }
-        var t = ctx.Schema.Find(name);
-        if (t == null || ++i >= l.Count || l[i].K != K.Group) return;
+        var t = InsertTable(l, ctx, out int i);
+        if (t == null || i >= l.Count || l[i].K != K.Group) return;
         var cols = SplitCommas(l[i].Kids).Where(c => c.Count == 1).Select(c => t.Find(c[0].Text)).ToList();
         var id = cols.Find(c => c != null && c.Identity);
         if (id != null && !t.Name.Equals(ctx.IdentityInsert, StringComparison.OrdinalIgnoreCase))
@@ -869,15 +877,8 @@ static class Translator
     // INSERT INTO t VALUES (...) without a column list: SQL Server leaves out the IDENTITY, computed and rowversion columns.
     static void InsertColumns(List<Node> l, Ctx ctx)
     {
-        if (l.Count < 3 || !l[0].Is("INSERT") || ctx.Schema == null) return;
-        int i = l[1].Is("INTO") ? 2 : 1;
-        if (i >= l.Count || !l[i].IsName) return;
-        string name = l[i].Text;
-        while (i + 2 < l.Count && l[i + 1].K == K.Dot) { i += 2; name = l[i].Text; }
-        i++;
-        if (i >= l.Count || l[i].K == K.Group || !l[i].IsAny("VALUES", "SELECT")) return;
-        var t = ctx.Schema.Find(name);
-        if (t == null) return;
+        var t = InsertTable(l, ctx, out int i);
+        if (t == null || i >= l.Count || l[i].K == K.Group || !l[i].IsAny("VALUES", "SELECT")) return;
         var cols = t.Columns.Where(c => !c.Identity && c.Computed == null && !Regex.IsMatch(c.Decl ?? "", "^(timestamp|rowversion)$", RegexOptions.IgnoreCase)).ToList();
         if (cols.Count == t.Columns.Count) return;
         var kids = new List<Node>();
