@@ -9,9 +9,10 @@ namespace Dal.Tests.Portal
         private static List<(string, string, string)> Elementos(XmlReader xml)
         {
             var elementos = new List<(string, string, string)>();
-            while (xml.Read())
-                if (xml.NodeType == XmlNodeType.Element)
-                    elementos.Add((xml.Name, xml.GetAttribute("Nome"), xml.GetAttribute("Ativo")));
+            using (xml)
+                while (xml.Read())
+                    if (xml.NodeType == XmlNodeType.Element)
+                        elementos.Add((xml.Name, xml.GetAttribute("Nome"), xml.GetAttribute("Ativo")));
             return elementos;
         }
 
