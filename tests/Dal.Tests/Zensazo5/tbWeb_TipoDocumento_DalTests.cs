@@ -23,6 +23,8 @@ namespace Dal.Tests.Zensazo5
             tipo.teObservacao = "Interno";
             Assert.True(dal.AtualizaRegisto(tipo, out mensagem), mensagem);
             Assert.Equal("Interno", Assert.Single(dal.DevolveRegistos(id, "", ficheiro)).teObservacao);
+            tipo.teObservacao = null;
+            Assert.True(dal.AtualizaRegisto(tipo, out mensagem), mensagem);
             Assert.True(dal.ApagaRegisto(id, out mensagem), mensagem);
             Assert.Empty(dal.DevolveRegistos(id, "", ficheiro));
         }

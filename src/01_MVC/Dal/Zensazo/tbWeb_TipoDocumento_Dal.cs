@@ -143,7 +143,7 @@ namespace Dal.Zensazo
             List<Connection.ParametrosSql> ListaSqlParametros = new List<Connection.ParametrosSql>();
             ListaSqlParametros.Add(new Connection.ParametrosSql("@inId", model.inId));
             ListaSqlParametros.Add(new Connection.ParametrosSql("@teDesignacao", model.teDesignacao));
-            ListaSqlParametros.Add(new Connection.ParametrosSql("@teObservacao", model.teObservacao.ToString()));
+            ListaSqlParametros.Add(new Connection.ParametrosSql("@teObservacao", model.teObservacao));
             ListaSqlParametros.Add(new Connection.ParametrosSql("@teUtilizadorCriacao", model.teUtilizadorCriacao));
             ListaSqlParametros.Add(new Connection.ParametrosSql("@dhDataCriacao", model.dhDataCriacao));
             ListaSqlParametros.Add(new Connection.ParametrosSql("@teUtilizadorAlteracao", model.teUtilizadorAlteracao));
