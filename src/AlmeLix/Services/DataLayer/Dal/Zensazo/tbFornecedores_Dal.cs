@@ -12,6 +12,7 @@ namespace Dal.Zensazo
     public class tbFornecedores_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioCodigo = new object();
 
         /// <summary>
         /// Construtor da class tbFornecedores_Dal
@@ -296,7 +297,12 @@ namespace Dal.Zensazo
                  };
             try
             {
-                coneccao.SetExecuta(query.ToString(), parametros);
+                lock (bloqueioCodigo)
+                {
+                    maxcodigo = GetMaxInCodigo();
+                    parametros[0] = new Connection.ParametrosSql("@inCodigo", maxcodigo.ToString());
+                    coneccao.SetExecuta(query.ToString(), parametros);
+                }
                 saiMensagem = "OK";
                 return maxcodigo;
             }
