@@ -195,7 +195,7 @@ namespace Dal.Zensazo
                 queryString.Append("\t\t    ,moLimite_Dinheiro = @moLimite_Dinheiro");
                 queryString.Append("\t\t    ,inLimite_Dias = @inLimite_Dias");
                 queryString.Append("      WHERE");
-                queryString.Append("\t\t        inCodigo = @inCodigo  AND inEntidade = @inEntidade");
+                queryString.Append("\t\t        inCodigo = @inCodigo");
                 queryString.Append("      EXEC WebTrataCamposNulls 'tbRestricoes'");
 
                 var parametros = new List<ParametrosSql>

@@ -26,11 +26,13 @@ namespace Dal.Tests.Zensazo3
 
             restricao.moLimite_Dinheiro = 2000m;
             restricao.loSuspenso = true;
+            restricao.inEntidade = 6;
             Assert.Equal(new[] { id }, dal.AtualizaRestricoes(new List<tbRestricoes_Model> { restricao }, out var mensagens));
             Assert.Empty(mensagens);
             var alterada = Assert.Single(dal.DevolveRegistos(id, 0, 0, null, f));
             Assert.Equal(2000m, alterada.moLimite_Dinheiro);
             Assert.True(alterada.loSuspenso);
+            Assert.Equal(6, alterada.inEntidade);
         }
     }
 }
