@@ -250,6 +250,7 @@ namespace Dal.Zensazo
                       " , @byCompras_Tipo" +
                       " , @byIntegracao_Tipo" +
                       "   ) ";
+                sql = "SET XACT_ABORT ON; BEGIN TRAN; SELECT @inCodigo = ISNULL(MAX(inCodigo),1)+1 FROM tbVendas_Encomendas_Linhas WITH (UPDLOCK, HOLDLOCK); " + sql + "; COMMIT TRAN; SELECT @inCodigo";
 
                 List<Connection.ParametrosSql> lista = new List<Connection.ParametrosSql>();
                 lista.Add(new Connection.ParametrosSql("@inCodigo", inCodigo));
@@ -333,7 +334,7 @@ namespace Dal.Zensazo
                 lista.Add(new Connection.ParametrosSql("@byIntegracao_Tipo", m.byIntegracao_Tipo));
                 try
                 {
-                    coneccao.SetExecuta(sql, lista);
+                    inCodigo = Convert.ToInt32(coneccao.GetRegistos(sql, lista).Tables[0].Rows[0].ItemArray[0]);
                     linhasIds.Add(inCodigo);
                 }
                 catch (Exception ex)
@@ -503,7 +504,7 @@ namespace Dal.Zensazo
                       " , byCompras_Tipo" +
                       " , byIntegracao_Tipo" +
                       "   ) " +
-                      "    VALUES" +
+                      "    OUTPUT INSERTED.inCodigo VALUES" +
                       "   (" +
                       "        @inEntidade, " +
                       "        @dhData, " +
@@ -662,7 +663,7 @@ namespace Dal.Zensazo
                 lista.Add(new Connection.ParametrosSql("@byIntegracao_Tipo", m.byIntegracao_Tipo));
                 try
                 {
-                    coneccao.SetExecuta(sql, lista);
+                    inCodigo = Convert.ToInt32(coneccao.GetRegistos(sql, lista).Tables[0].Rows[0].ItemArray[0]);
                     linhasIds.Add(inCodigo);
                 }
                 catch (Exception ex)
@@ -1278,6 +1279,7 @@ namespace Dal.Zensazo
                       " , @inMotivo_Isencao" +
                       " , @moPreco_Unitario_Descontado" +
                       "   ) ";
+                sql = "SET XACT_ABORT ON; BEGIN TRAN; SELECT @inCodigo = ISNULL(MAX(inCodigo),1)+1 FROM tbVendas_Encomendas_Linhas WITH (UPDLOCK, HOLDLOCK); " + sql + "; COMMIT TRAN; SELECT @inCodigo";
 
                 List<Connection.ParametrosSql> lista = new List<Connection.ParametrosSql>();
                 lista.Add(new Connection.ParametrosSql("@inCodigo", inCodigo));
@@ -1354,7 +1356,7 @@ namespace Dal.Zensazo
                 lista.Add(new Connection.ParametrosSql("@moPreco_Unitario_Descontado", m.moPreco_Unitario_Descontado));
                 try
                 {
-                    coneccao.SetExecuta(sql, lista);
+                    inCodigo = Convert.ToInt32(coneccao.GetRegistos(sql, lista).Tables[0].Rows[0].ItemArray[0]);
                     linhasIds.Add(inCodigo);
                 }
                 catch (Exception ex)
