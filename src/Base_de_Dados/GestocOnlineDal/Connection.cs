@@ -212,7 +212,7 @@ namespace Dal
             bool grava_querys = !string.IsNullOrEmpty(guardarquerys) && bool.Parse(guardarquerys);
 
             string pastaquerys = HttpContext.Current == null ? "" : HttpContext.Current.Server.MapPath("~/QuerysExecutadas/");
-            if (grava_querys && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS)
+            if (grava_querys && Directory.Exists(pastaquerys) && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS)
             {
                 try
                 {
@@ -254,7 +254,7 @@ namespace Dal
             bool grava_querys = !string.IsNullOrEmpty(guardarquerys) && bool.Parse(guardarquerys);
 
             string pastaquerys = HttpContext.Current == null ? "" : HttpContext.Current.Server.MapPath("~/QuerysExecutadas/");
-            grava_querys = grava_querys && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS;
+            grava_querys = grava_querys && Directory.Exists(pastaquerys) && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS;
 
             string fichquery = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss_fff_GET") + ".sql";
             string querys = "\n";
@@ -271,7 +271,7 @@ namespace Dal
                         }
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { grava_querys = false; }
             }
             using (SqlConnection objligacao = DbBaseDadosGestoc())
             {
@@ -419,7 +419,7 @@ namespace Dal
             bool grava_querys = !string.IsNullOrEmpty(guardarquerys) && bool.Parse(guardarquerys);
 
             string pastaquerys = HttpContext.Current == null ? "" : System.Web.HttpContext.Current.Server.MapPath("~/QuerysExecutadas/");
-            if (grava_querys && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS)
+            if (grava_querys && Directory.Exists(pastaquerys) && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS)
             {
                 try
                 {
@@ -460,7 +460,7 @@ namespace Dal
             bool grava_querys = !string.IsNullOrEmpty(guardarquerys) && bool.Parse(guardarquerys);
 
             string pastaquerys = HttpContext.Current == null ? "" : HttpContext.Current.Server.MapPath("~/QuerysExecutadas/");
-            grava_querys = grava_querys && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS;
+            grava_querys = grava_querys && Directory.Exists(pastaquerys) && new DirectoryInfo(pastaquerys).GetFiles().Length < MAX_FICHEIROS_QUERYS_GRAVADAS;
 
             #region Grava linhas da query
             
@@ -478,7 +478,7 @@ namespace Dal
                         }
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { grava_querys = false; }
             }
 
             #endregion
