@@ -35,6 +35,7 @@ namespace Dal.Tests.Varios
             Assert.Equal(10m, compra.nuQuantidade);
             Assert.DoesNotContain(movimentos, x => x.inArtigo == -1 || x.inDocumento_Numero == 2);
             Assert.Equal(new[] { (1, false), (5, false), (7, true) }, movimentos.Select(x => (x.inDocumento_Numero, x.Apgado)).OrderBy(x => x));
+            Assert.Equal(movimentos.Count, new StocksDal(cs).DevolveRegistos(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), new List<string> { "FT" }, new List<string> { "VFA" }).Count);
         }
     }
 }

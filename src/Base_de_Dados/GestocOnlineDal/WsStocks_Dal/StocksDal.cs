@@ -20,8 +20,8 @@ namespace Dal.WsStocks
         {
             var docvendaarray = string.Join("','", docsVenda.Select(d => (d ?? "").Replace("'", "''")));
             var doccompraarray = string.Join("','", docsCompra.Select(d => (d ?? "").Replace("'", "''")));
-            docvendaarray = "'"+ docvendaarray.Substring(0, docvendaarray.Length - 2);
-            doccompraarray = "'" + doccompraarray.Substring(0, doccompraarray.Length - 2);
+            docvendaarray = "'"+ docvendaarray + "'";
+            doccompraarray = "'" + doccompraarray + "'";
 
             string sql =
      @"select tbVendas_Cabecalhos.teDocumento_Tipo,tbVendas_Cabecalhos.inDocumento_Numero, tbVendas_Cabecalhos.teRequisicao,
