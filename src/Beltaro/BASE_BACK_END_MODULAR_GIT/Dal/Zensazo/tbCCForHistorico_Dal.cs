@@ -224,7 +224,7 @@ namespace Dal.Zensazo
             sb.Append(" \t\t    ,@moValor_Letras");
             sb.Append(" \t\t    ,@loLiquidacao");
             sb.Append(" \t\t    ,@loLiquidado");
-            sb.Append(" \t\t    ,@inOrdem");
+            sb.Append(" \t\t    ,(SELECT ISNULL(MAX(inOrdem),0) + 1 FROM tbCCForHistorico WITH (UPDLOCK, HOLDLOCK))");
             sb.Append(" \t\t    ,@loLetras");
             sb.Append(" \t\t    ,@teLetTipo");
             sb.Append(" \t\t    ,@inLetNumero");
