@@ -71,7 +71,7 @@ namespace Dal.Zensazo
             Query.Append(" )");
             Query.Append(" VALUES");
             Query.Append(" (");
-            Query.Append("          @inCodigo");
+            Query.Append("          (SELECT ISNULL(MAX(inCodigo),0) + 1 FROM tbFinanceiros_Linhas WITH (UPDLOCK, HOLDLOCK))");
             Query.Append("          ,@inLinha");
             Query.Append(" 		   ,@teCabecalho_Tipo");
             Query.Append(" 		   ,@inCabecalho_Numero");
