@@ -32,6 +32,7 @@ namespace Dal.Tests.Zensazo2
             Assert.Equal("FT-07", filtro.teReferencia);
             Assert.Equal(20m, filtro.moPreco_Total_Bruto);
             Assert.Equal(24.6m, filtro.moPreco_Total_Liquido);
+            Assert.Equal(12.3m, filtro.moPreco_Unitario_Liquido);
             Assert.Equal(codigos[1], Assert.Single(dal.DevolveRegistos(0, 0, "", "", "obra", 3, "", lista)).inCodigo);
             Assert.Equal(filtro.inCodigo, Assert.Single(dal.DevolveRegistos(0, 0, "", "", "", 0, "A1", lista)).inCodigo);
 

@@ -101,6 +101,7 @@ namespace Dal.Zensazo
                         TotalBruto = moPreco_Custo * (decimal)tabela.nuQuantidade;
                         TotalDes = moPreco_Custo * (decimal)tabela.nuQuantidade;
                         TotalLiquido = TotalDes * (((decimal)taxa / 100) + 1);
+                        dePrecoFinal = moPreco_Custo * (((decimal)taxa / 100) + 1);
 
                     }
                     else
@@ -452,6 +453,7 @@ namespace Dal.Zensazo
                     TotalBruto = moPreco_Custo * (decimal)tabela.nuQuantidade;
                     TotalDes = moPreco_Custo * (decimal)tabela.nuQuantidade;
                     TotalLiquido = TotalDes * (((decimal)taxa / 100) + 1);
+                    dePrecoFinal = moPreco_Custo * (((decimal)taxa / 100) + 1);
 
                 }
                 else
@@ -548,7 +550,7 @@ namespace Dal.Zensazo
                         "    byVendas_Tipo, " +
                         "    inVenda_Numero, " +
                         "    teVenda_Tipo  ) " +
-                        "   VALUES   " +
+                        "   OUTPUT INSERTED.inCodigo VALUES   " +
                         " (     " +
                         "     @inEntidade, " +
                         "       @dhData, " +
@@ -711,7 +713,7 @@ namespace Dal.Zensazo
                 #region Try/Catch
                 try
                 {
-                    coneccao.SetExecuta(sequery, parametros);
+                    intCodigo = Convert.ToInt32(coneccao.GetRegistos(sequery, parametros).Tables[0].Rows[0].ItemArray[0]);
                     saidatbCompras_Linhas.Add(intCodigo);
                 }
                 catch (SqlException sqlEx)
