@@ -10,6 +10,7 @@ namespace Dal.Zensazo
     public class tbWebViaturas_Modelos_Series_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioNovoCodigo = new object();
 
         public tbWebViaturas_Modelos_Series_Dal(string bd)
         {
@@ -89,6 +90,8 @@ namespace Dal.Zensazo
 
         public Int32 NovoViatura_Modelo_Serie(Model.Zensazo.tbWebViaturas_Modelos_Series_Model viatura_Modelo_Serie, out string saiMensagem)
         {
+            lock (bloqueioNovoCodigo)
+            {
             Int32 inCodigo = GetMaxInCodigo();
 
 
@@ -134,6 +137,7 @@ namespace Dal.Zensazo
             {
                 saiMensagem = "Erro - " + err.Message;
                 return 0;
+            }
             }
         }
 
