@@ -108,6 +108,9 @@ namespace Dal.Zensazo
 
             StringBuilder sb = new StringBuilder();
 
+            sb.Append(" SET XACT_ABORT ON;");
+            sb.Append(" BEGIN TRAN;");
+            sb.Append(" SELECT @Id = ISNULL(MAX(Id),0) + 1 FROM tbWebAgendamento WITH (UPDLOCK, HOLDLOCK);");
             sb.Append(" INSERT INTO tbWebAgendamento");
             sb.Append(" (");
             sb.Append("          Id");
@@ -134,6 +137,8 @@ namespace Dal.Zensazo
             sb.Append(" \t\t       ,@DataCriacao");
             sb.Append(" \t\t       ,@UtilizadorCriacao");
             sb.Append(" )");
+            sb.Append(" COMMIT TRAN;");
+            sb.Append(" SELECT @Id;");
             sb.Append("EXEC WebTrataCamposNulls 'tbWebAgendamento'");
 
             List<Connection.ParametrosSql> lstParam = new List<Connection.ParametrosSql>();
@@ -151,7 +156,7 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(sb.ToString(), lstParam);
+                inregisto = Int32.Parse(coneccao.GetRegistos(sb.ToString(), lstParam).Tables[0].Rows[0].ItemArray[0].ToString());
                 saiMensagem = "OK";
 
                 return inregisto;
