@@ -99,7 +99,7 @@ namespace Dal.Agenda
                 queryPrincipal = queryPrincipal.Replace("@docsFechados", string.Empty);
             }
 
-            if (fechoTipoExcluidos != null && fechoTipoExcluidos.Any())
+            if (fechoTipoExcluidos != null && fechoTipoExcluidos.Any(x => !String.IsNullOrEmpty(x)))
             {
                 query = " AND Cabecalho.teFecho_Tipo NOT IN (";
                 int indice = 0;
