@@ -99,7 +99,7 @@ namespace Dal.AnaliseGrafica
                 campo = "moPreco_Total_Descontado";
             }
 
-            if (listaClientes != null)
+            if (listaClientes != null && listaClientes.Count > 0)
             {
                 query = query.Replace("@filtroPeloCliente", "and tbVendas_Linhas.inEntidade IN " +filtroClientes);
                
