@@ -77,7 +77,7 @@ namespace Dal.Devolucoes
             }
             if (dataEmissao != DateTime.MinValue)
             {
-                sql += " AND tbVendas_Cabecalhos.dhData_Emissao >= '" + dataEmissao.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                sql += " AND tbVendas_Cabecalhos.dhData_Emissao >= '" + dataEmissao.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "'";
             }
             if (idCliente > 0)
             {
@@ -128,7 +128,7 @@ namespace Dal.Devolucoes
             }
             if (dataEmissao != DateTime.MinValue)
             {
-                sql += " AND tbVendas_Cabecalhos.dhData_Emissao >= '" + dataEmissao.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                sql += " AND tbVendas_Cabecalhos.dhData_Emissao >= '" + dataEmissao.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "'";
             }
             if (idCliente > 0)
             {
