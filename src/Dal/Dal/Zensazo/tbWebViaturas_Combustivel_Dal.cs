@@ -133,7 +133,7 @@ namespace Dal.Zensazo
         /// </summary>
         public int AdicionaRegisto(tbWebViaturas_Combustivel_Model model, out string saiMensagem)
         {
-            int codigoNovoRegisto = GetMaxInCodigo();
+            int codigoNovoRegisto = 0;
 
             StringBuilder sql = new StringBuilder();
 
@@ -147,16 +147,16 @@ namespace Dal.Zensazo
             sql.Append(" 		    ,moPreco_Litro");
             sql.Append(" 		    ,dhData");
             sql.Append(" )");
-            sql.Append(" VALUES");
-            sql.Append(" (");
-            sql.Append("          @inCodigo");
+            sql.Append(" OUTPUT INSERTED.inCodigo");
+            sql.Append(" SELECT");
+            sql.Append("          ISNULL(MAX(inCodigo),0) + 1");
             sql.Append("          ,@teMatricula");
             sql.Append(" 		    ,@byOperador");
             sql.Append(" 		    ,@teLocal");
             sql.Append(" 		    ,@moLitros");
             sql.Append(" 		    ,@moPreco_Litro");
             sql.Append(" 		    ,@dhData");
-            sql.Append(" )");
+            sql.Append(" FROM tbWebViaturas_Combustivel WITH (UPDLOCK, HOLDLOCK)");
 
             List<ParametrosSql> parametros = new List<ParametrosSql>();
             parametros.Add(new ParametrosSql("@inCodigo", codigoNovoRegisto.ToString()));
@@ -169,7 +169,7 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(sql.ToString(), parametros);
+                codigoNovoRegisto = Int32.Parse(coneccao.GetRegistos(sql.ToString(), parametros).Tables[0].Rows[0].ItemArray[0].ToString());
 
                 saiMensagem = "OK";
 
