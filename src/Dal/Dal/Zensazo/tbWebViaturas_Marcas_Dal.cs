@@ -15,6 +15,8 @@ namespace Dal.Zensazo
     {
         private Connection coneccao;
 
+        private static readonly object bloqueioNovoCodigo = new object();
+
         public tbWebViaturas_Marcas_Dal(string bd)
         {
             coneccao = new Connection(bd);
@@ -88,7 +90,7 @@ namespace Dal.Zensazo
         /// </summary>
         public int NovaViatura_Marca(tbWebViaturas_Marcas_Model viatura_Marca, out string saiMensagem)
         {
-            int codigoNovoRegisto = GetMaxInCodigo();
+            int codigoNovoRegisto = 0;
 
             StringBuilder sql = new StringBuilder();
             sql.Append("INSERT INTO tbWebViaturas_Marcas");
@@ -118,7 +120,12 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(sql.ToString(), parametros);
+                lock (bloqueioNovoCodigo)
+                {
+                    codigoNovoRegisto = GetMaxInCodigo();
+                    parametros[0] = new ParametrosSql("@inCodigo", codigoNovoRegisto.ToString());
+                    coneccao.SetExecuta(sql.ToString(), parametros);
+                }
 
                 saiMensagem = "OK";
 
