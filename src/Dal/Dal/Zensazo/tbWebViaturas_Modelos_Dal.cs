@@ -173,7 +173,7 @@ namespace Dal.Zensazo
             sql.Append("		    ,teCilindrada = @teCilindrada");
             sql.Append("		    ,moValor_Estimado = @moValor_Estimado");
             sql.Append("      WHERE");
-            sql.Append("		        inCodigo = @inCodigo AND inMarca = @inMarca");
+            sql.Append("		        inCodigo = @inCodigo");
 
             List<ParametrosSql> parametros = new List<ParametrosSql>();
             parametros.Add(new ParametrosSql("@inCodigo", viatura_Modelo.inCodigo.ToString()));
