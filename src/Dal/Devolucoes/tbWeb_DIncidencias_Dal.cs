@@ -190,9 +190,9 @@ namespace Dal.Devolucoes
             parte1.Append("          ,TipoDocumentoCreditoFornecedorGerado");
             parte1.Append("          ,NumeroDocumentoCreditoFornecedorGerado");
             parte1.Append("		)");
-            parte1.Append("      VALUES");
-            parte1.Append("         (");
-            parte1.Append("          @Id");
+            parte1.Append("      OUTPUT INSERTED.Id");
+            parte1.Append("      SELECT");
+            parte1.Append("          ISNULL(MAX(Id),0) + 1");
             parte1.Append("          ,@NumeroDocumento");
             parte1.Append("          ,@TipoDocumento");
             parte1.Append("          ,@Linha");
@@ -219,7 +219,7 @@ namespace Dal.Devolucoes
             parte1.Append("          ,@NumeroDocumentoCreditoClienteGerado");
             parte1.Append("          ,@TipoDocumentoCreditoFornecedorGerado");
             parte1.Append("          ,@NumeroDocumentoCreditoFornecedorGerado");
-            parte1.Append("         )");
+            parte1.Append("      FROM tbWeb_DIncidencias WITH (UPDLOCK, HOLDLOCK)");
 
             List<Connection.ParametrosSql> parametros = new List<Connection.ParametrosSql>();
             parametros.Add(new Connection.ParametrosSql("@Id", seq));
@@ -253,7 +253,7 @@ namespace Dal.Devolucoes
             //Execução da query
             try
             {
-                coneccao.SetExecuta(parte1.ToString(), parametros);
+                seq = int.Parse(coneccao.GetRegistos(parte1.ToString(), parametros).Tables[0].Rows[0].ItemArray[0].ToString());
                 idIncidencia = seq;
                 saiMensagem = "OK";
                 return true;
