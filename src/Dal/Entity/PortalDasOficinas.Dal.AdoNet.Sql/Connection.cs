@@ -176,7 +176,13 @@ namespace PortalDasOficinas.Dal.AdoNet.Sql
                 using (var cmd = new SqlCommand(strsql, connection))
                 {
                     connection.Open();
-                    retorno = cmd.ExecuteXmlReader();
+                    var xml = new StringBuilder();
+                    using (var xr = cmd.ExecuteXmlReader())
+                    using (var xw = XmlWriter.Create(xml, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+                    {
+                        xw.WriteNode(xr, true);
+                    }
+                    retorno = XmlReader.Create(new System.IO.StringReader(xml.ToString()), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment });
                     connection.Close();
                     return retorno;
                 }
