@@ -133,7 +133,7 @@ namespace Dal.GestocSistema
 
                 string passwordEncriptada = GetEncriptaPasswordGestoc(password);
 
-                if (registos.Any(x => x.teChave == $@"{passwordEncriptada}"))
+                if (registos.Count(x => x.teChave == $@"{passwordEncriptada}") == 1)
                 {
                     return registos.Single(x => x.teChave == $@"{passwordEncriptada}");
                 }

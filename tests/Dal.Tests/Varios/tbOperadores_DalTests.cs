@@ -44,6 +44,15 @@ namespace Dal.Tests.Varios
         }
 
         [Fact]
+        public void Login_SoPelaSenha_RecusaUmaSenhaPartilhada()
+        {
+            Assert.Equal(1, dal.DevolveRegistoValidaLogin("", "abc", "mestra", ficheiro, true, true).byNumero);
+            new Connection(cs).SetExecuta("UPDATE tbOperadores SET teChave = @chave WHERE byNumero = 2",
+                new List<Connection.ParametrosSql> { new Connection.ParametrosSql("@chave", dal.GetEncriptaPasswordGestoc("abc")) });
+            Assert.Equal(0, dal.DevolveRegistoValidaLogin("", "abc", "mestra", ficheiro, true, true).byNumero);
+        }
+
+        [Fact]
         public void DadosEmailENomes()
         {
             var email = dal.DevolveDadosEmailOperador(1);
