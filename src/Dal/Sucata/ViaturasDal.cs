@@ -55,8 +55,8 @@ namespace Dal.Sucata
                 "		teContribuinte 'Nif'," +
                 "		teCombustivel 'Combustivel'," +
                 "		teChassi 'Vin'," +
-                "		dhData_Matricula 'DataLivrete'," +
-                "		dhData_Livrete 'DataMatricula'," +
+                "		dhData_Matricula 'DataMatricula'," +
+                "		dhData_Livrete 'DataLivrete'," +
                 "		teNumero_Motor 'CodigoMotor'," +
                 "		teComplementar_1 'CodigoTecdoc'," +
                 "		teComplementar_2 'NumeroPortas'," +

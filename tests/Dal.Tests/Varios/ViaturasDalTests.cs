@@ -27,7 +27,7 @@ namespace Dal.Tests.Varios
             var excel = dal.DevolveViaturasExcel();
             Assert.Equal(new[] { "11-AA-11", "22-BB-22" }, excel.Select(x => x.Matricula));
             Assert.Equal("Parque A", excel[0].Localizacao);
-            Assert.Equal(new DateTime(2009, 5, 1), excel[0].DataLivrete);
+            Assert.Equal(new DateTime(2009, 5, 1), excel[0].DataMatricula);
             Assert.Equal("V2", excel[1].Referencia);
         }
     }
