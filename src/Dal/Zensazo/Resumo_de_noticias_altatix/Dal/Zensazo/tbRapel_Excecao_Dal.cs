@@ -57,7 +57,7 @@ namespace Dal.Zensazo
 			saiMensagem = "";
 			string sql = "";
 			modelo.inCodigo = GetMaxInCodigo();
-			sql = "INSERT INTO  tbRapel_Excecao (inCodigo,inRapel,inMarca,inFamilia,inSubFamilia,inArtigo_Grupo) VALUES(@inCodigo, @inRapel, @inMarca, @inFamilia, @inSubFamilia, @inArtigo_Grupo)";
+			sql = "INSERT INTO  tbRapel_Excecao (inCodigo,inRapel,inMarca,inFamilia,inSubFamilia,inArtigo_Grupo) OUTPUT inserted.inCodigo SELECT ISNULL(MAX(inCodigo),0) + 1, @inRapel, @inMarca, @inFamilia, @inSubFamilia, @inArtigo_Grupo FROM tbRapel_Excecao WITH (UPDLOCK, HOLDLOCK)";
 			List<ParametrosSql> lstParametros = new List<ParametrosSql>();
 			lstParametros.Add(new ParametrosSql("@inCodigo",(object)modelo.inCodigo));
 			lstParametros.Add(new ParametrosSql("@inRapel",(object)modelo.inRapel));
@@ -67,7 +67,8 @@ namespace Dal.Zensazo
 			lstParametros.Add(new ParametrosSql("@inArtigo_Grupo",(object)modelo.inArtigo_Grupo));
 			try
 			{
-				coneccao.SetExecuta(sql, lstParametros);
+				DataSet dsInserido = coneccao.GetRegistos(sql, lstParametros);
+				modelo.inCodigo = Convert.ToInt32(dsInserido.Tables[0].Rows[0][0]);
 				saiMensagem = "OK";
 				saiId = modelo.inCodigo;
 				return true;
