@@ -13,6 +13,7 @@ namespace Dal.Zensazo
     public class tbContactos_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioCodigo = new object();
 
         public tbContactos_Dal(string bd)
         {
@@ -52,6 +53,8 @@ namespace Dal.Zensazo
         public int NovoContacto(tbContactos_Model modelo, out string saiMensagem)
         {
             saiMensagem = "0";
+            lock (bloqueioCodigo)
+            {
             var inCodigo = GetMaxInCodigo();
             StringBuilder sql = new StringBuilder();
             sql.Append("INSERT INTO tbContactos");
@@ -156,6 +159,7 @@ namespace Dal.Zensazo
             {
                 saiMensagem = "Erro - " + e.Message;
                 return 0;
+            }
             }
         }
         private int GetMaxInCodigo()
