@@ -13,6 +13,7 @@ namespace Dal.Zensazo
     public class tbArtigos_Caracteristicas_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioNovoRegisto = new object();
         public tbArtigos_Caracteristicas_Dal(string bd)
         {
             coneccao = new Connection(bd);
@@ -83,6 +84,8 @@ namespace Dal.Zensazo
         public Int32 NovoRegisto(Model.Gestoc.tbArtigos_Caracteristicas_Model modelo, out string saiMensagem)
         {
             saiMensagem = "0";
+            lock (bloqueioNovoRegisto)
+            {
             int newInNumero = GetMaxInCodigo();
             StringBuilder sbQry = new StringBuilder();
 
@@ -118,6 +121,7 @@ namespace Dal.Zensazo
             {
                 saiMensagem = "Erro - " + ex.Message;
                 return 0;
+            }
             }
         }
 
