@@ -295,7 +295,7 @@ namespace Dal.Zensazo
             #endregion
 
             #region Verifica se veio paginacao
-            if (pagina >= 0 && nrRegistos > 0)
+            if (pagina > 0 && nrRegistos > 0)
             {
                 pagina = pagina - 1;
 
