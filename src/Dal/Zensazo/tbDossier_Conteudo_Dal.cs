@@ -13,6 +13,7 @@ namespace Dal.Zensazo
     public class tbDossier_Conteudo_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioNovo = new object();
 
         public tbDossier_Conteudo_Dal(string bd)
         {
@@ -72,6 +73,8 @@ namespace Dal.Zensazo
         public int NovoDossier_Conteudo(tbDossier_Conteudo_Model modelo, out string saiMensagem)
         {
             saiMensagem = "0";
+            lock (bloqueioNovo)
+            {
             var inCodigo = GetMaxInCodigo();
             var inProgenitor = GetMaxInProgenitor();
             StringBuilder sql = new StringBuilder();
@@ -122,6 +125,7 @@ namespace Dal.Zensazo
             {
                 saiMensagem = "Erro - " + e.Message;
                 return 0;
+            }
             }
         }
 
