@@ -13,6 +13,7 @@ namespace Dal.Zensazo
     public class tbDossier_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioInCodigo = new object();
 
         public tbDossier_Dal(string bd)
         {
@@ -70,6 +71,8 @@ namespace Dal.Zensazo
         }
         public int AdicionaRegisto(tbDossier_Model modelo, out string saiMensagem)
         {
+            lock (bloqueioInCodigo)
+            {
             var inCodigo = GetMaxInCodigo();
             StringBuilder sql = new StringBuilder();
             sql.Append("INSERT INTO tbDossier");
@@ -105,6 +108,7 @@ namespace Dal.Zensazo
             {
                 saiMensagem = "Erro - " + e.Message;
                 return 0;
+            }
             }
         }
 
