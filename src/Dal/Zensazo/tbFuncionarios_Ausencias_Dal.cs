@@ -206,7 +206,7 @@ namespace Dal.Zensazo
 
             if ((dataInicio != DateTime.MinValue) && (dataFim != DateTime.MinValue))
             {
-                textQuery.Replace("@datas", " AND(tbFuncionarios_Ausencias.dhData_Inicio BETWEEN @dataInicio AND @dataFim OR tbFuncionarios_Ausencias.dhData_Fim BETWEEN @dataInicio AND @dataFim) ");
+                textQuery.Replace("@datas", " AND(tbFuncionarios_Ausencias.dhData_Inicio <= @dataFim AND tbFuncionarios_Ausencias.dhData_Fim >= @dataInicio) ");
                 parametros.Add(new Connection.ParametrosSql("@dataInicio", dataInicio));
                 parametros.Add(new Connection.ParametrosSql("@dataFim", dataFim));
             }

@@ -34,6 +34,7 @@ namespace Dal.Tests.Zensazo2
             Assert.Equal(abril, Assert.Single(pagina).inCodigo);
             Assert.Equal(3, pagina[0].Total);
             Assert.Equal(new[] { marco, outro }, dal.DevolveRegistosExisteAusencia(0, 0, 0, 0, 0, new DateTime(2024, 3, 5), new DateTime(2024, 3, 10), null, null, lista).Select(a => a.inCodigo));
+            Assert.Equal(marco, Assert.Single(dal.DevolveRegistosExisteAusencia(0, 1, 0, 0, 0, new DateTime(2024, 3, 5), new DateTime(2024, 3, 5), null, null, lista)).inCodigo);
 
             var ausencia = dal.DevolveRegistos(abril, 0, 0, 0, 0, nada, nada, null, null, lista)[0];
             Assert.Equal(new DateTime(2024, 4, 2), ausencia.dhData_Fim);
