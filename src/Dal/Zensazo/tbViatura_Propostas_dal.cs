@@ -345,8 +345,8 @@ namespace Dal.Zensazo
             parametros.Add(new Connection.ParametrosSql("@inSerieRetoma", viatura_Proposta.inSerieRetoma.ToString()));
             parametros.Add(new Connection.ParametrosSql("@moValorRetoma", viatura_Proposta.moValorRetoma));
             parametros.Add(new Connection.ParametrosSql("@moDescontoRetoma", viatura_Proposta.moDescontoRetoma));
-            parametros.Add(new Connection.ParametrosSql("@dhData_MatriculaRetoma", viatura_Proposta.dhData_MatriculaRetoma.ToString("yyyy-MM-dd HH:mm:ss")));
-            parametros.Add(new Connection.ParametrosSql("@dhData_Contacto", viatura_Proposta.dhData_Contacto.ToString("yyyy-MM-dd HH:mm:ss")));
+            parametros.Add(new Connection.ParametrosSql("@dhData_MatriculaRetoma", viatura_Proposta.dhData_MatriculaRetoma));
+            parametros.Add(new Connection.ParametrosSql("@dhData_Contacto", viatura_Proposta.dhData_Contacto));
             parametros.Add(new Connection.ParametrosSql("@teCor_Viatura_Proposta", viatura_Proposta.teCor_Viatura_Proposta));
             parametros.Add(new Connection.ParametrosSql("@teObservacoesCliente", viatura_Proposta.teObservacoesCliente));
             parametros.Add(new Connection.ParametrosSql("@moValorISV", viatura_Proposta.moValorISV));
