@@ -21,7 +21,7 @@ namespace Dal.Zensazo
         {
             int codigo = int.Parse(coneccao.GetValor("SELECT ISNULL(MAX(inCodigo),0) from tbWebS_ArtigosHistorico")) + 1;
 
-            string sql = "INSERT INTO tbWebS_ArtigosHistorico VALUES(@inCodigo,@inArtigo,@teResultado,GETDATE(),@teUtilizador) ";
+            string sql = "INSERT INTO tbWebS_ArtigosHistorico SELECT ISNULL(MAX(inCodigo),0) + 1,@inArtigo,@teResultado,GETDATE(),@teUtilizador FROM tbWebS_ArtigosHistorico WITH (UPDLOCK, HOLDLOCK) ";
 
             List<Connection.ParametrosSql> listSql = new List<Connection.ParametrosSql>();
             listSql.Add(new Connection.ParametrosSql("@inCodigo", codigo.ToString()));
