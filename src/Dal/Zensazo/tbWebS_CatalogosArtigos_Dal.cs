@@ -123,7 +123,7 @@ namespace Dal.Zensazo
             query.Append(" )");
             query.Append(" VALUES");
             query.Append(" (");
-            query.Append(" \t\t        @inCodigo");
+            query.Append(" \t\t        (SELECT ISNULL(MAX(inCodigo),0) + 1 FROM tbWebS_CatalogosArtigos WITH (UPDLOCK, HOLDLOCK))");
             query.Append(" \t\t       ,@inArtigo");
             query.Append(" \t\t       ,@teMatricula");
             query.Append(" \t\t       ,@nuStock");
