@@ -513,7 +513,7 @@ namespace Dal.Zensazo
                                         byIntegracao_Tipo
                                     )
 
-                                    VALUES
+                                    OUTPUT INSERTED.inCodigo VALUES
                                     (
                                         @inEntidade,  
                                         @dhData,  
@@ -677,7 +677,7 @@ namespace Dal.Zensazo
 
                     try
                     {
-                        coneccao.SetExecuta(sql, paramsLinha);
+                        cod = System.Convert.ToInt32(coneccao.GetRegistos(sql, paramsLinha).Tables[0].Rows[0].ItemArray[0]);
                         devolver.Add(cod);
                         break;
                     }
