@@ -31,10 +31,12 @@ namespace Dal.Tests.Zensazo2
 
             funcionario.teNome = "Ana Silva Santos";
             funcionario.loInactivo = true;
+            funcionario.inNumeroDiasFerias = 25;
             Assert.True(dal.AlteraRegisto(funcionario, out mensagem), mensagem);
             funcionario = dal.DevolveRegistos(ana, 0, "", 0, null, null, null, null, lista)[0];
             Assert.Equal("Ana Silva Santos", funcionario.teNome);
             Assert.True(funcionario.loInactivo);
+            Assert.Equal(25, funcionario.inNumeroDiasFerias);
         }
 
         [Fact]

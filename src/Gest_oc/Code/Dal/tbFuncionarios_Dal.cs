@@ -217,6 +217,7 @@ namespace Dal.Zensazo
             sb.Append("\t\t    , moPreco_Custo=@moPreco_Custo");
             sb.Append("\t\t    , teMail=@teMail");
             sb.Append("\t\t    , inGrupo=@inGrupo");
+            sb.Append("\t\t    , inNumeroDiasFerias=@inNumeroDiasFerias");
             sb.Append("\t\t    WHERE byCodigo=@byCodigo");
 
             List<Connection.ParametrosSql> parametros = new List<Connection.ParametrosSql>() {
@@ -239,6 +240,7 @@ namespace Dal.Zensazo
                    , new Connection.ParametrosSql("@moPreco_Custo",model.moPreco_Custo)
                    , new Connection.ParametrosSql("@teMail",model.teMail)
                    , new Connection.ParametrosSql("@inGrupo",model.inGrupo)
+                   , new Connection.ParametrosSql("@inNumeroDiasFerias",model.inNumeroDiasFerias)
                 };
             try
             {
