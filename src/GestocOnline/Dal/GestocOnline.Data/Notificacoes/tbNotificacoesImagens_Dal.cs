@@ -109,10 +109,10 @@ namespace Dal.GestocOnline.Data.Notificacoes
             query.Append("           ([Id]");
             query.Append("           ,[IdNotificacao]");
             query.Append("           ,[Imagem])");
-            query.Append("     VALUES");
-            query.Append("           ('@Id'");
+            query.Append("     SELECT ISNULL(MAX([Id]),0) + 1");
             query.Append("           ,'@Notificacao'");
-            query.Append("           ,'@Imagem')");
+            query.Append("           ,'@Imagem'");
+            query.Append("       FROM [tbNotificacoesImagens] WITH (UPDLOCK, HOLDLOCK)");
 
             query.Replace("@Id", maxId.ToString());
             query.Replace("@Notificacao", modelo.IdNotificacao.ToString());
