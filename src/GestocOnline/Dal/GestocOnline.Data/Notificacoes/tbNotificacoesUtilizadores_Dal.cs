@@ -101,11 +101,12 @@ namespace Dal.GestocOnline.Data.Notificacoes
             query.Append("           ,[IdNotificacao]");
             query.Append("           ,[IdUtilizador]");
             query.Append("           ,[Data])");
-            query.Append("     VALUES");
-            query.Append("           ('@Id'");
+            query.Append("     SELECT");
+            query.Append("           ISNULL(MAX([Id]),0) + 1");
             query.Append("           ,'@Notificacao'");
             query.Append("           ,'@Utilizador'");
-            query.Append("           ,'@Data')");
+            query.Append("           ,'@Data'");
+            query.Append("      FROM [tbNotificacoesUtilizadores] WITH (UPDLOCK, HOLDLOCK)");
 
             query.Replace("@Id", maxId.ToString());
             query.Replace("@Notificacao", modelo.IdNotificacao.ToString());
