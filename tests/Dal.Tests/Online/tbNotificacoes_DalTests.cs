@@ -39,6 +39,7 @@ namespace Dal.Tests.Online
 
             Assert.True(dal.RemoveRegisto(id, out mensagem), mensagem);
             Assert.Empty(dal.DevolveRegistosParametro("Id", id.ToString()));
+            Nova(null, new DateTime(2024, 5, 1, 9, 0, 0));
             Assert.Throws<ArgumentException>(() => dal.DevolveRegistosParametro("Id; DROP TABLE tbNotificacoes", "1"));
         }
     }

@@ -167,7 +167,7 @@ namespace Dal.GestocOnline.Data.Notificacoes
 
             query.Replace("@Id", maxId.ToString());
             query.Replace("@Data", modelo.Data.ToString("yyyy-MM-dd HH:mm:ss"));
-            query.Replace("@Observacoes", modelo.Observacoes.ToString().Replace("'", "''"));
+            query.Replace("@Observacoes", (modelo.Observacoes ?? "").Replace("'", "''"));
             query.Replace("@UtilizadorCriacao", (modelo.UtilizadorCriacao ?? "").Replace("'", "''"));
 
             try
