@@ -75,9 +75,8 @@ namespace Dal.Devolucoes
             strInsert.Append("          ,DataAlteracao");
             strInsert.Append("          ,GuidUnico");
             strInsert.Append("		)");
-            strInsert.Append("      VALUES");
-            strInsert.Append("         (");
-            strInsert.Append("          @Id");
+            strInsert.Append("      SELECT");
+            strInsert.Append("          (SELECT ISNULL(MAX(Id),0) + 1 FROM tbWeb_DConteudoIncidencias WITH (UPDLOCK, HOLDLOCK))");
             strInsert.Append("          ,@Incidencia");
             strInsert.Append("          ,@Caminho");
             strInsert.Append("          ,@Estado");
@@ -87,7 +86,6 @@ namespace Dal.Devolucoes
             strInsert.Append("          ,@UtilizadorAlteracao");
             strInsert.Append("          ,@DataAlteracao");
             strInsert.Append("          ,@GuidUnico");
-            strInsert.Append("         )");
 
 
             List<Connection.ParametrosSql> parametros = new List<Connection.ParametrosSql>();
