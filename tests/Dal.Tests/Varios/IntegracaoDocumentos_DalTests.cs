@@ -12,7 +12,7 @@ namespace Dal.Tests.Varios
         public IntegracaoDocumentos_DalTests()
         {
             new Connection(cs).SetExecuta("DELETE FROM tbVendas_Linhas; DELETE FROM tbVendas_Guias_Linhas; DELETE FROM tbVendas_Encomendas_Linhas; DELETE FROM tbCompras_Linhas; " +
-                "INSERT INTO tbVendas_Linhas (inNumero_Linha, inCodigo, teDocumento_Tipo, inDocumento_Numero, tePosicao, teGuia_Tipo, inGuia_Numero) VALUES (1, 1, 'FT', 1, 'GT;12', NULL, NULL), (1, 2, 'FT', 2, '', 'GT', 12), (1, 3, 'FT', 3, '', 'GT', 13); " +
+                "INSERT INTO tbVendas_Linhas (inNumero_Linha, inCodigo, teDocumento_Tipo, inDocumento_Numero, tePosicao, teGuia_Tipo, inGuia_Numero) VALUES (1, 1, 'FT', 1, 'GT;12', NULL, NULL), (1, 2, 'FT', 2, '', 'GT', 12), (1, 3, 'FT', 3, '', 'GT', 13), (1, 4, 'FT', 4, 'GT;123', NULL, NULL); " +
                 "INSERT INTO tbVendas_Guias_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero) VALUES (10, 'GT', 12), (11, 'GT', 14); " +
                 "INSERT INTO tbVendas_Encomendas_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, teGuia_Tipo, inGuia_Numero) VALUES (20, 'EC', 1, 'GT', 12); " +
                 "INSERT INTO tbCompras_Linhas (inCodigo, teVenda_Tipo, inVenda_Numero) VALUES (31, 'GT', 12), (32, 'GT', 99)");

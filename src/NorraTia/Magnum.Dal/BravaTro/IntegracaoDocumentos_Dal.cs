@@ -26,7 +26,7 @@ namespace Dal.BravaTro
                             ISNULL(teEncomenda_Tipo,'') teEncomenda_Tipo,
                             ISNULL(inEncomenda_Numero,0) inEncomenda_Numero
                         FROM tbVendas_Linhas (NOLOCK) " +
-                        $"WHERE tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao}%' " +
+                        $"WHERE (tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao};%' OR tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao}') " +
                         $"    OR (teGuia_Tipo=@tipoDocIntegracao AND inGuia_Numero={nrDocIntegracao}) " +
                         $"    OR (teEncomenda_Tipo=@tipoDocIntegracao AND inEncomenda_Numero={nrDocIntegracao})";
             var parametros = new List<Connection.ParametrosSql>()
@@ -53,7 +53,7 @@ namespace Dal.BravaTro
                             ISNULL(teEncomenda_Tipo,'') teEncomenda_Tipo,
                             ISNULL(inEncomenda_Numero,0) inEncomenda_Numero
                         FROM tbVendas_Guias_Linhas (NOLOCK) " +
-                        $"WHERE tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao}%' " +
+                        $"WHERE (tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao};%' OR tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao}') " +
                         $"    OR (teDocumento_Tipo=@tipoDocIntegracao AND inDocumento_Numero={nrDocIntegracao}) " +
                         $"    OR (teEncomenda_Tipo=@tipoDocIntegracao AND inEncomenda_Numero={nrDocIntegracao})";
             var parametros = new List<Connection.ParametrosSql>()
@@ -80,7 +80,7 @@ namespace Dal.BravaTro
                             ISNULL(teEncomenda_Tipo,'') teEncomenda_Tipo,
                             ISNULL(inEncomenda_Numero,0) inEncomenda_Numero
                         FROM tbVendas_Encomendas_Linhas (NOLOCK) " +
-                        $"WHERE tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao}%' " +
+                        $"WHERE (tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao};%' OR tePosicao LIKE '%'+@tipoDocIntegracao+';{nrDocIntegracao}') " +
                         $"    OR (teGuia_Tipo=@tipoDocIntegracao AND inGuia_Numero={nrDocIntegracao}) " +
                         $"    OR (teDocumento_Tipo=@tipoDocIntegracao AND inDocumento_Numero={nrDocIntegracao})";
             var parametros = new List<Connection.ParametrosSql>()
