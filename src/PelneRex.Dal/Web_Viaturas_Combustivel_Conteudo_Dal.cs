@@ -13,6 +13,7 @@ namespace Dal.PelneRex
 	public class Web_Viaturas_Combustivel_Conteudo_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioAdiciona = new object();
 
         public Web_Viaturas_Combustivel_Conteudo_Dal(string bd)
         {
@@ -71,6 +72,8 @@ namespace Dal.PelneRex
 
         public int AdicionaRegisto(Web_Viaturas_Combustivel_Conteudo_Model model, out string saiM)
         {
+            lock (bloqueioAdiciona)
+            {
             var inRegisto = GetMaxInRegisto();
 
             var query = new StringBuilder();
@@ -108,6 +111,7 @@ namespace Dal.PelneRex
             {
                 saiM = "Erro - " + ex.Message;
                 return 0;
+            }
             }
         }
 
