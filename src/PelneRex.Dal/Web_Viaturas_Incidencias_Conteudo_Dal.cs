@@ -13,6 +13,7 @@ namespace Dal.PelneRex
 	public class Web_Viaturas_Incidencias_Conteudo_Dal
     {
         private Connection coneccao;
+        private static readonly object bloqueioRegisto = new object();
 
         public Web_Viaturas_Incidencias_Conteudo_Dal(string bd)
         {
@@ -71,6 +72,8 @@ namespace Dal.PelneRex
 
         public int AdicionaRegisto(Web_Viaturas_Incidencias_Conteudo_Model model, out string saiM)
         {
+            lock (bloqueioRegisto)
+            {
             var inRegisto = GetMaxInRegisto();
 
             var query = new StringBuilder();
@@ -108,6 +111,7 @@ namespace Dal.PelneRex
             {
                 saiM = "Erro - " + ex.Message;
                 return 0;
+            }
             }
         }
 
