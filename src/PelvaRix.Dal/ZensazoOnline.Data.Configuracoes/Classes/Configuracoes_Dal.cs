@@ -36,7 +36,7 @@ namespace Dal.ZensazoOnline.Data.Configuracoes.Classes
                 return true;
             }
 
-            return true;
+            return false;
         }
 
         public Configuracoes_Model DevolveRegistoUnico(string ficheiro, string id)
@@ -96,7 +96,7 @@ namespace Dal.ZensazoOnline.Data.Configuracoes.Classes
                 return true;
             }
 
-            return true;
+            return false;
         }
 
         public Impressoras_Model DevolveRegistoUnico(string ficheiro, string id)
