@@ -66,7 +66,7 @@ namespace Dal.PortalOficinasV2
                 "      ISNULL(tbViaturas.tePneu_Traseiro_Indice_Velocidade,'') 'PneuTraseiroIndiceVelocidade', " +
                 "      Estados.teDesignacao 'DescricaoEstado', " +
             "      ISNULL( CASE WHEN tePeriodicidade='Semestral' THEN DATEADD(MONTH, 6,ISNULL(dhData_Matricula,'1980-01-01')) " +
-                "WHEN tePeriodicidade='Trimestral' THEN DATEADD(MONTH, 4,ISNULL(dhData_Matricula,'1980-01-01')) " +
+                "WHEN tePeriodicidade='Trimestral' THEN DATEADD(MONTH, 3,ISNULL(dhData_Matricula,'1980-01-01')) " +
           "WHEN tePeriodicidade='Mensal' THEN DATEADD(MONTH, 1,ISNULL(dhData_Matricula,'1980-01-01')) " +
            "WHEN tePeriodicidade='Anual' THEN DATEADD(year, 1,ISNULL(dhData_Matricula,'1980-01-01')) END,'1980-01-01') 'DataSeguro', " +
            "      ISNULL(DBO.Gestoc_1005501_Data_Inspeccao(dhData_Livrete, " +
@@ -127,7 +127,7 @@ namespace Dal.PortalOficinasV2
                 "      ISNULL(tbViaturas.tePneu_Traseiro_Indice_Velocidade,'') 'PneuTraseiroIndiceVelocidade', " +
                 "      Estados.teDesignacao 'DescricaoEstado', " +
             "      ISNULL( CASE WHEN tePeriodicidade='Semestral' THEN DATEADD(MONTH, 6,ISNULL(dhData_Matricula,'1980-01-01')) " +
-                "WHEN tePeriodicidade='Trimestral' THEN DATEADD(MONTH, 4,ISNULL(dhData_Matricula,'1980-01-01')) " +
+                "WHEN tePeriodicidade='Trimestral' THEN DATEADD(MONTH, 3,ISNULL(dhData_Matricula,'1980-01-01')) " +
           "WHEN tePeriodicidade='Mensal' THEN DATEADD(MONTH, 1,ISNULL(dhData_Matricula,'1980-01-01')) " +
            "WHEN tePeriodicidade='Anual' THEN DATEADD(year, 1,ISNULL(dhData_Matricula,'1980-01-01')) END,'1980-01-01') 'DataSeguro', " +
            "      ISNULL(DBO.Gestoc_1005501_Data_Inspeccao(dhData_Livrete, " +
@@ -550,7 +550,7 @@ namespace Dal.PortalOficinasV2
      "      Viaturas.inProprietario 'Proprietario' " +
       "FROM (SELECT teMatricula,     " +
            "      ISNULL( CASE WHEN tePeriodicidade='Semestral' THEN DATEADD(MONTH, 6,ISNULL(dhData_Matricula,'1980-01-01')) " +
-                 "WHEN tePeriodicidade='Trimestral' THEN DATEADD(MONTH, 4,ISNULL(dhData_Matricula,'1980-01-01')) " +
+                 "WHEN tePeriodicidade='Trimestral' THEN DATEADD(MONTH, 3,ISNULL(dhData_Matricula,'1980-01-01')) " +
            "WHEN tePeriodicidade='Mensal' THEN DATEADD(MONTH, 1,ISNULL(dhData_Matricula,'1980-01-01')) " +
            "WHEN tePeriodicidade='Anual' THEN DATEADD(year, 1,ISNULL(dhData_Matricula,'1980-01-01')) END,'1980-01-01') 'DataSeguro', " +
             "      inProprietario " +

@@ -106,6 +106,17 @@ namespace Dal.Tests.Portal
         }
 
         [Fact]
+        public void Veiculos_SeguroTrimestral_TresMesesDepoisDaMatricula()
+        {
+            var trimestral = StandIn.ConnectionString(nameof(VeiculosDalTests) + "_Trimestral");
+            new Connection(trimestral).SetExecuta("INSERT INTO tbViaturas (teMatricula, inProprietario, dhData_Matricula, dhData_Livrete, tePeriodicidade, teTipo) VALUES ('GG-44-HH', 7, '2022-01-15', '2022-01-15', 'Trimestral', '10')");
+            var veiculos = new VeiculosDal(trimestral);
+            Assert.Equal(new DateTime(2022, 4, 15), Assert.Single(veiculos.DevolveTodos(7, "", 1, 10, out _)).DataSeguro);
+            Assert.Equal(new DateTime(2022, 4, 15), veiculos.DevolveMatricula("GG-44-HH").DataSeguro);
+            Assert.Equal(new DateTime(2022, 4, 15), Assert.Single(veiculos.DevolveTop5VeiculosSeguro(new DateTime(2022, 1, 1), 7)).DataSeguro);
+        }
+
+        [Fact]
         public void Veiculos_Top5Seguros_DesdeAData()
         {
             var seguros = dal.DevolveTop5VeiculosSeguro(new DateTime(2019, 1, 1), 0);
