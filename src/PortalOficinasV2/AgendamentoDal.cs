@@ -53,17 +53,17 @@ namespace Dal.PortalOficinasV2
             int.TryParse( _con.GetValue( sql ), out id );
             id++;
 
-            sql = "INSERT INTO tbWebAgendamento VALUES ("
-                + String.Format( "{0},", id )
+            sql = "INSERT INTO tbWebAgendamento SELECT "
+                + "ISNULL(MAX(Id),1)+1,"
                 + String.Format( "{0},", model.IdEstado )
                 + String.Format( "{0},", model.IdCliente )
                 + "@Matricula,"
                 + "@Titulo,"
                 + "@Descricao,"
                 + "@Kms,"
-                + "'" + model.Data.ToString( "yyyy-MM-dd HH:mm:ss") + "',"
-                + "'" + model.DataCriacao.ToString( "yyyy-MM-dd HH:mm:ss") + "',"
-                + "@UtilizadorCriacao)";
+                + "'" + model.Data.ToString( "yyyy-MM-dd'T'HH:mm:ss") + "',"
+                + "'" + model.DataCriacao.ToString( "yyyy-MM-dd'T'HH:mm:ss") + "',"
+                + "@UtilizadorCriacao FROM tbWebAgendamento WITH (UPDLOCK, HOLDLOCK)";
             var parameters = new List<SqlParameter>();
             parameters.Add( Parametro( "@Matricula", model.Matricula ) );
             parameters.Add( Parametro( "@Titulo", model.Titulo ) );
@@ -99,7 +99,7 @@ namespace Dal.PortalOficinasV2
                     + "  Titulo=@Titulo, "
                     + "  Descricao=@Descricao, "
                     + "  Kms=@Kms, "
-                    + "  Data='" + model.Data.ToString( "yyyy-MM-dd HH:mm:ss") + "' "
+                    + "  Data='" + model.Data.ToString( "yyyy-MM-dd'T'HH:mm:ss") + "' "
                     + "WHERE Id=" + model.Id.ToString();
             var parameters = new List<SqlParameter>();
             parameters.Add( Parametro( "@Matricula", model.Matricula ) );
