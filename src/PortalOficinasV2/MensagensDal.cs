@@ -17,6 +17,8 @@ namespace Dal.PortalOficinasV2
 
         private readonly PortalDasOficinas.Dal.AdoNet.Sql.IConnection _con;
 
+        private static readonly object _lockInCodigo = new object();
+
         /// <summary>
         /// Definição de Connection para dados do site
         /// </summary>
@@ -44,7 +46,8 @@ namespace Dal.PortalOficinasV2
             var sqlC = "";
             sqlC = sqlC + "select COUNT(*) " +
                             "  from tbWeb_Mensagens_Oficina " +
-                            String.Format( " where tbWeb_Mensagens_Oficina.inCliente={0} ", idCliente );
+                            String.Format( " where tbWeb_Mensagens_Oficina.inCliente={0} ", idCliente ) +
+                            ( (broadCast.HasValue && !broadCast.Value ) ? "AND tbWeb_Mensagens_Oficina.loBroadcast=0 " : "" );
 
             sqlQ = sqlQ +
                             "select " +
@@ -94,6 +97,8 @@ namespace Dal.PortalOficinasV2
         /// <returns></returns>
         public int AdicionaRegisto( MensagensModel model, out string saiMensagem  )
         {
+            lock ( _lockInCodigo )
+            {
             var id = GetMaxInCodigo();
             var sql = new System.Text.StringBuilder();
             sql.Append( " INSERT INTO tbWeb_Mensagens_Oficina" );
@@ -149,6 +154,7 @@ namespace Dal.PortalOficinasV2
             {
                 saiMensagem = "Erro - " + ex.Message;
                 return 0;
+            }
             }
         }
 

@@ -41,7 +41,7 @@ namespace Dal.Tests.Portal
             Assert.True(dal.MarcaBroadCast(segunda, "chave-1", out saida), saida);
             Assert.Equal("chave-1", dal.DevolveId(segunda).SocketKey);
             var naoDifundidas = dal.DevolveRegistos(5, 1, 10, false, out var total);
-            Assert.Equal(2, total);
+            Assert.Equal(1, total);
             Assert.Equal(primeira, Assert.Single(naoDifundidas).Id);
             Assert.Equal(2, dal.DevolveRegistos(5, 1, 10, null, out _).Count);
         }
