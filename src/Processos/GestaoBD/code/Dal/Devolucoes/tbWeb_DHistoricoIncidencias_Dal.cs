@@ -84,16 +84,14 @@ namespace Dal.Devolucoes
             sql.Append("          ,UtilizadorAlteracao");
             sql.Append("          ,DataAlteracao");
             sql.Append("		)");
-            sql.Append("      VALUES");
-            sql.Append("         (");
-            sql.Append("          @Id");
+            sql.Append("      SELECT");
+            sql.Append("          (SELECT ISNULL(MAX(Id),0) + 1 FROM tbWeb_DHistoricoIncidencias WITH (UPDLOCK, HOLDLOCK))");
             sql.Append("          ,@IdIncidencia");
             sql.Append("          ,@Estado");
             sql.Append("          ,@UtilizadorCriacao");
             sql.Append("          ,@DataCriacao");
             sql.Append("          ,@UtilizadorAlteracao");
             sql.Append("          ,@DataAlteracao");
-            sql.Append("         )");
             //Efetua o insert
             List<ParametrosSql> lstParametros = new List<ParametrosSql>();
             lstParametros.Add(new ParametrosSql("@Id", idNovo));
