@@ -539,7 +539,7 @@ namespace Dal.Zensazo
                                "       byCompras_Tipo," +
                                "       byIntegracao_Tipo" +
                                "   ) " +
-	                           "   VALUES " +
+	                           "   OUTPUT INSERTED.inCodigo VALUES " +
 	                           "  ( " +
 		                       "   @inEntidade, " +
 		                       "   @dhData, " +
@@ -699,7 +699,7 @@ namespace Dal.Zensazo
 
                 try
                 {
-                    coneccao.SetExecuta(sqlExpression, ps);
+                    inCodigo = Convert.ToInt32(coneccao.GetRegistos(sqlExpression, ps).Tables[0].Rows[0].ItemArray[0]);
                     inCodigosRetorno.Add(inCodigo);
 
                 }
