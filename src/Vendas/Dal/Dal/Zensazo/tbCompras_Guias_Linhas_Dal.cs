@@ -534,7 +534,7 @@ namespace Dal.Zensazo
                 + "teVenda_Tipo   "
                 + ")"
                 ////Valores"
-                + "  VALUES "
+                + "  OUTPUT INSERTED.inCodigo VALUES "
                 + "("
                 + "    @inEntidade,      "
                 + "    @dhData,      "
@@ -686,7 +686,7 @@ namespace Dal.Zensazo
                 try
                 {
                     //executa a gravação
-                    coneccao.SetExecuta(Query, parametros);
+                    inCodigo = Convert.ToInt32(coneccao.GetRegistos(Query, parametros).Tables[0].Rows[0].ItemArray[0]);
                     //adiciona o código da tabela inserida à lista
                     retorno.Add(inCodigo);
                 }
