@@ -145,9 +145,9 @@ namespace Dal.RececaoAtiva
 
             try
             {
-                coneccao.SetExecuta(Query.ToString(), ligacao);
+                var resultado = coneccao.GetRegistos(Query.ToString() + "; SELECT SCOPE_IDENTITY()", ligacao);
                 saiMensagem = "OK";
-                return Convert.ToInt32(coneccao.GetValor("SELECT MAX(Id) FROM tbWeb_CheckUpItem"));
+                return Convert.ToInt32(resultado.Tables[0].Rows[0][0]);
             }
             catch (Exception ex)
             {
