@@ -33,7 +33,7 @@ namespace Dal.Devolucoes
                 "       LEFT JOIN tbWeb_DEstados Estados on tbWeb_DEstadosIncidenciaFlow.Estado = Estados.Id" +
                 "       LEFT JOIN tbWeb_DEstados EstadosFlow on tbWeb_DEstadosIncidenciaFlow.EstadoFlow = EstadosFlow.Id" +
                 "       LEFT JOIN tbWeb_DTiposIncidencia TiposIncidencia on tbWeb_DEstadosIncidenciaFlow.TipoIncidencia = TiposIncidencia.Id" +
-                "       LEFT JOIN  tbWeb_DEstadosGruposUtilizador on tbWeb_DEstadosIncidenciaFlow.EstadoFlow = tbWeb_DEstadosGruposUtilizador.Estado " +
+                "       LEFT JOIN  tbWeb_DEstadosGruposUtilizador on tbWeb_DEstadosIncidenciaFlow.EstadoFlow = tbWeb_DEstadosGruposUtilizador.Estado AND @grupoUtilizador > 0 AND tbWeb_DEstadosGruposUtilizador.GruposUtilizador = @grupoUtilizador " +
                 " WHERE tbWeb_DEstadosIncidenciaFlow.Id > 0 ";
         }
 
@@ -45,7 +45,7 @@ namespace Dal.Devolucoes
             string strOrdem = "";
             string strSqlPrincipal = QueryPrincipal();
             //selet do total
-            string somatorio = "Select Count(*) from tbWeb_DEstadosIncidenciaFlow LEFT JOIN  tbWeb_DEstadosGruposUtilizador on tbWeb_DEstadosIncidenciaFlow.EstadoFlow = tbWeb_DEstadosGruposUtilizador.Estado where tbWeb_DEstadosIncidenciaFlow.Id >= 1";
+            string somatorio = "Select Count(*) from tbWeb_DEstadosIncidenciaFlow LEFT JOIN  tbWeb_DEstadosGruposUtilizador on tbWeb_DEstadosIncidenciaFlow.EstadoFlow = tbWeb_DEstadosGruposUtilizador.Estado AND @grupoUtilizador > 0 AND tbWeb_DEstadosGruposUtilizador.GruposUtilizador = @grupoUtilizador where tbWeb_DEstadosIncidenciaFlow.Id >= 1";
 
             if (id > 0)
             {
@@ -83,9 +83,8 @@ namespace Dal.Devolucoes
             {
                 strSqlPrincipal += " AND tbWeb_DEstadosGruposUtilizador.GruposUtilizador = @grupoUtilizador";
                 somatorio += " AND tbWeb_DEstadosGruposUtilizador.GruposUtilizador = @grupoUtilizador";
-
-                parametros.Add(new Connection.ParametrosSql("@grupoUtilizador", grupoUtilizador.ToString()));
             }
+            parametros.Add(new Connection.ParametrosSql("@grupoUtilizador", grupoUtilizador.ToString()));
 
             if (pagina != null && numeroRegistos != null && pagina > 0 && numeroRegistos > 0)
             {
