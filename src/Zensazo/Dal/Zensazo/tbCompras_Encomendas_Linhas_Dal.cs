@@ -483,7 +483,7 @@ namespace Dal.Zensazo
                         inVenda_Numero,
                         teVenda_Tipo
                     ) 
-                    VALUES
+                    OUTPUT INSERTED.inCodigo VALUES
                     (
                         @inEntidade,
                         @dhData,
@@ -627,7 +627,7 @@ namespace Dal.Zensazo
                 colparametros.Add(new Connection.ParametrosSql("@teVenda_Tipo", mod.teVenda_Tipo));
                 try
                 {
-                    coneccao.SetExecuta(query, colparametros);
+                    codigo = Convert.ToInt32(coneccao.GetRegistos(query, colparametros).Tables[0].Rows[0].ItemArray[0]);
                     listCodigos.Add(codigo);
                 }
                 catch (Exception e)
