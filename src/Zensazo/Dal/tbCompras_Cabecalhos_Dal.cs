@@ -1018,14 +1018,12 @@ namespace Dal.Zensazo
          var indiceDocumento = 0;
          foreach (var item in docs)
          {
-            docsTy += $"@listaDocumento{indiceDocumento},";
+            docsTy += $"(tbCompras_Cabecalhos.teDocumento_Tipo=@listaDocumento{indiceDocumento} AND tbCompras_Cabecalhos.inDocumento_Numero={item.Item2}) OR ";
             parametrosSql.Add(new Connection.ParametrosSql($"@listaDocumento{indiceDocumento}", item.Item1));
             indiceDocumento++;
          }
 
-         docsTy = docsTy.Substring(0, docsTy.Length - 1);
-
-         var docsNr = string.Join(",", docs.Select(x => x.Item2).ToList());
+         docsTy = docsTy.Substring(0, docsTy.Length - 4);
 
          #region Busca Query e Substitui valores
 
@@ -1039,7 +1037,7 @@ namespace Dal.Zensazo
                         "    ISNULL(tbCompras_Linhas.inArtigo,0) inArtigo " +
                         "FROM tbCompras_Linhas (NOLOCK) " +
                         "    INNER JOIN tbCompras_Cabecalhos(NOLOCK) ON tbCompras_Cabecalhos.inDocumento_Numero=tbCompras_Linhas.inDocumento_Numero AND tbCompras_Cabecalhos.teDocumento_Tipo=tbCompras_Linhas.teDocumento_Tipo" +
-                        $" WHERE tbCompras_Cabecalhos.teDocumento_Tipo IN ({docsTy}) AND tbCompras_Cabecalhos.inDocumento_Numero IN ({docsNr}) " +
+                        $" WHERE ({docsTy}) " +
                         "UNION ALL " +
                         "    SELECT " +
                         "        ISNULL(tbCompras_Cabecalhos.teDocumento_Tipo,'') teDocumento_Tipo, " +
@@ -1051,7 +1049,7 @@ namespace Dal.Zensazo
                         "        ISNULL(tbCompras_Guias_Linhas.inArtigo,0) inArtigo " +
                         "    FROM tbCompras_Guias_Linhas (NOLOCK) " +
                         "        INNER JOIN tbCompras_Cabecalhos (NOLOCK) ON tbCompras_Cabecalhos.inDocumento_Numero=tbCompras_Guias_Linhas.inGuia_Numero AND tbCompras_Cabecalhos.teDocumento_Tipo=tbCompras_Guias_Linhas.teGuia_Tipo" +
-                        $"    WHERE tbCompras_Cabecalhos.teDocumento_Tipo IN ({docsTy}) AND tbCompras_Cabecalhos.inDocumento_Numero IN ({docsNr}) " +
+                        $"    WHERE ({docsTy}) " +
                         "UNION ALL " +
                         "    SELECT " +
                         "        ISNULL(tbCompras_Cabecalhos.teDocumento_Tipo,'') teDocumento_Tipo, " +
@@ -1063,7 +1061,7 @@ namespace Dal.Zensazo
                         "        ISNULL(tbCompras_Encomendas_Linhas.inArtigo,0) inArtigo " +
                         "    FROM tbCompras_Encomendas_Linhas (NOLOCK) " +
                         "        INNER JOIN tbCompras_Cabecalhos (NOLOCK) ON tbCompras_Cabecalhos.inDocumento_Numero=tbCompras_Encomendas_Linhas.inEncomenda_Numero and tbCompras_Cabecalhos.teDocumento_Tipo=tbCompras_Encomendas_Linhas.teEncomenda_Tipo" +
-                        $"    WHERE tbCompras_Cabecalhos.teDocumento_Tipo IN ({docsTy}) AND tbCompras_Cabecalhos.inDocumento_Numero IN ({docsNr})";
+                        $"    WHERE ({docsTy})";
 
 
          #endregion

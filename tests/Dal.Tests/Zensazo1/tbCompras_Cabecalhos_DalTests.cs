@@ -90,6 +90,7 @@ namespace Dal.Tests.Zensazo1
             var giaf = Assert.Single(dal.DevolveNrEncomendasGiaf(new List<Tuple<string, int>> { Tuple.Create("VFA", 1) }));
             Assert.Equal(77, giaf.inArtigo);
             Assert.Equal("Fornecedor 501000001", giaf.teNome);
+            Assert.Equal(new[] { 1 }, dal.DevolveNrEncomendasGiaf(new List<Tuple<string, int>> { Tuple.Create("VFA", 1), Tuple.Create("VEN", 2) }).Select(g => g.inDocumento_Numero).Distinct());
         }
     }
 }
