@@ -172,7 +172,7 @@ namespace Dal.Zensazo
             SQL.Append("		    ,teCilindrada = @teCilindrada");
             SQL.Append("		    ,moValor_Estimado = @moValor_Estimado");
             SQL.Append("      WHERE");
-            SQL.Append("		        inCodigo = @inCodigo AND inMarca = @inMarca");
+            SQL.Append("		        inCodigo = @inCodigo");
 
 
             var Param = new List<ParametrosSql>{

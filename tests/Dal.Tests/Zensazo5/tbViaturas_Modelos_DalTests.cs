@@ -24,8 +24,10 @@ namespace Dal.Tests.Zensazo5
             Assert.Equal(8500.25m, clio.moValor_Estimado);
 
             clio.teCilindrada = "1500";
+            clio.inMarca = 2;
             Assert.True(dal.AtualizaViatura_Modelo(clio, out mensagem), mensagem);
             Assert.Equal("1500", Assert.Single(dal.DevolveRegistos(1, "", 0, ficheiro, 0, 0)).teCilindrada);
+            Assert.Equal(2, Assert.Single(dal.DevolveRegistos(1, "", 0, ficheiro, 0, 0)).inMarca);
             Assert.True(dal.ApagaViatura_Modelo(1, out mensagem), mensagem);
             Assert.Empty(dal.DevolveRegistos(1, "", 0, ficheiro, 0, 0));
         }
