@@ -125,8 +125,8 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(sb.ToString(), parametros);
-                string saiResultado = coneccao.GetValor($@"SELECT ISNULL(MAX(inCodigo),0) FROM tbFuncionarios_Tarefas");
+                sb.Append("; SELECT CAST(ISNULL(SCOPE_IDENTITY(),0) AS INT)");
+                string saiResultado = coneccao.GetRegistos(sb.ToString(), parametros).Tables[0].Rows[0][0].ToString();
                 saiMensagem = "OK";
                 return int.Parse(saiResultado);
             }
