@@ -190,9 +190,9 @@ namespace Dal.Zensazo
             if (dhDataFim != null && dhDataFim != default(DateTime))
             {
                 DateTime d = (DateTime)dhDataFim;
-                d = d.Date;
+                d = d.Date.AddDays(1);
 
-                predicado = " AND tbGaveta_Movimentos.dhData <= @dhFim ";
+                predicado = " AND tbGaveta_Movimentos.dhData < @dhFim ";
                 sql = sql.Replace("@dhFim", predicado);
                 parametros.Add(new ParametrosSql("@dhFim", d));
             }
@@ -303,7 +303,7 @@ namespace Dal.Zensazo
             parametros.Add(new ParametrosSql("@inCodigo", modelo.inCodigo));
             parametros.Add(new ParametrosSql("@teDocumento_Tipo", modelo.teDocumento_Tipo));
             parametros.Add(new ParametrosSql("@inDocumento_Numero", modelo.inDocumento_Numero.ToString()));
-            parametros.Add(new ParametrosSql("@dhData", modelo.dhData.ToString("yyyy-MM-dd HH:mm:ss")));
+            parametros.Add(new ParametrosSql("@dhData", modelo.dhData));
             parametros.Add(new ParametrosSql("@inOperador", modelo.inOperador.ToString()));
             parametros.Add(new ParametrosSql("@inGaveta", modelo.inGaveta.ToString()));
             parametros.Add(new ParametrosSql("@moValor", modelo.moValor));

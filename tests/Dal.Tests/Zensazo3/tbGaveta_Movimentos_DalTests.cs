@@ -29,6 +29,7 @@ namespace Dal.Tests.Zensazo3
             var dia2 = Assert.Single(dal.DevolveRegistos(0, "", 0, 1, null, 7, new DateTime(2024, 5, 2), new DateTime(2024, 5, 3), f));
             Assert.Equal(b, dia2.inCodigo);
             Assert.Equal(20.5m, dia2.moValor);
+            Assert.Equal(b, Assert.Single(dal.DevolveRegistos(0, "", 0, 1, null, 7, new DateTime(2024, 5, 2), new DateTime(2024, 5, 2), f)).inCodigo);
             Assert.Equal(c, Assert.Single(dal.DevolveRegistos(0, "FS", 102, 0, null, 0, null, null, f)).inCodigo);
 
             var ultimo = dal.DevolveUltimoMovimento(1, 1, 7, f);
