@@ -51,7 +51,7 @@ namespace Dal.Zensazo
 
             if (!string.IsNullOrEmpty(teCodigo))
             {
-                if (teCodigoContido.Value)
+                if (teCodigoContido == true)
                 {
                     Campos = "   AND tbMarcas_Descontos.teCodigo LIKE '%'+@teCodigo+'%' ";
                     Query = Query.Replace("@teCodigo", Campos);
