@@ -142,7 +142,7 @@ namespace Dal.Zensazo
 
 			if (dataIni != DateTime.MinValue && dataFim != DateTime.MinValue)
 			{
-				sql = " AND (tbFuncionarios_Ferias.dhInicio BETWEEN @dataIni AND @dataFinal OR tbFuncionarios_Ferias.dhFim BETWEEN @dataIni AND @dataFinal)";
+				sql = " AND (tbFuncionarios_Ferias.dhInicio <= @dataFinal AND tbFuncionarios_Ferias.dhFim >= @dataIni)";
 				sCount += sql;
 				query = query.Replace("@dataIni", sql);
 				query = query.Replace("@dataFim", "");

@@ -36,6 +36,7 @@ namespace Dal.Tests.Zensazo2
             Assert.Equal(3, total);
 
             Assert.Equal(new[] { agosto, rui }, dal.DevolveRegistosExisteFerias(0, null, new DateTime(2024, 8, 14), new DateTime(2024, 8, 25), null, null, null, null, out total, lista).Select(f => f.inCodigo));
+            Assert.Equal(agosto, Assert.Single(dal.DevolveRegistosExisteFerias(0, 1, new DateTime(2024, 8, 5), new DateTime(2024, 8, 6), null, null, null, null, out total, lista)).inCodigo);
             var ferias = dal.DevolveRegistos(natal, null, nada, nada, null, null, null, null, out total, lista)[0];
             ferias.loAprovado = true;
             Assert.True(dal.AlteraRegisto(ferias, out var mensagem), mensagem);
