@@ -25,7 +25,7 @@ namespace Dal.Zensazo
 		/// <param name="inGrupo">Código chave, enviar 0 para devolver todos os registos</param>
 		public List<tbFuncionarios_Grupo_Servico_Model> DevolveRegistos(int inGrupo, int inServico, int inFuncionario)
 		{
-			string sql = "SELECT " +
+			string sql = "SELECT DISTINCT " +
 						"      tbFuncionarios_Grupo_Servico.inGrupo, " +
 						"      Grupos.teDescricao 'teDescricaoGrupo', " +
 						"      tbFuncionarios_Grupo_Servico.inServico, " +
