@@ -95,7 +95,7 @@ namespace Dal.Tests.Zensazo1
             Assert.Equal(ventilado, tecdoc.inNumero);
             Assert.Equal(23m, tecdoc.nmTaxaIva);
             Assert.Equal("Textar", Assert.Single(dal.DevolveArtigosTecdoc()).teMarca_Descricao);
-            Assert.Equal(55, Assert.Single(dal.DevolveArtigoTecdoc("09 86", 0)).inTecDoc);
+            Assert.Equal(55, Assert.Single(dal.DevolveArtigoTecdoc("09 86", 55)).inTecDoc);
             Assert.Equal(ventilado, Assert.Single(dal.DevolveArtigosAlterados()).inNumero);
 
             Assert.Equal(oleo, Assert.Single(dal.DevolveRegistos_AutoComplete("OLE-5W", false, 1)).inNumero);

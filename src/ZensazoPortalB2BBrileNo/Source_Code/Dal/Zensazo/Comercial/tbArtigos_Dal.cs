@@ -998,7 +998,7 @@ namespace Dal.Zensazo
                 {
                     query += " LEFT JOIN tbStocks ON tbStocks.inArtigo = inNumero";
                     query += " LEFT JOIN tbArmazens ON tbArmazens.byCodigo = tbStocks.byArmazem";
-                    query += " WHERE tbArmazens.byFilial = (Select tbArtigos.byArmazem from tbEmpresas where byCodigo = @Filial)" +
+                    query += " WHERE tbArmazens.byFilial = (Select tbEmpresas.byArmazem from tbEmpresas where byCodigo = @Filial)" +
                              "  AND ((tbStocks.nuStock > 0 and tbArtigos.loStock=0 ) OR loStock=1)";
                     query += " AND (" +
                              "      REPLACE(tbArtigos.teReferencia, ' ', '') LIKE '%' + @pesquisa + '%' " +
@@ -1137,7 +1137,7 @@ namespace Dal.Zensazo
                         "   tbArtigos.moPreco_Terceiro " +
                         " from tbArtigos   " +
                         "   inner join tbMarcas on tbMarcas.inCodigo = tbArtigos.inMarca " +
-                        $" where REPLACE(teReferencia_Terceira,' ','') = @refTecdoc AND tbMarcas.inTecDoc>{idMarca}";
+                        $" where REPLACE(teReferencia_Terceira,' ','') = @refTecdoc AND tbMarcas.inTecDoc={idMarca}";
 
             List<Connection.ParametrosSql> parametros = new List<Connection.ParametrosSql>()
             {
