@@ -155,7 +155,7 @@ namespace Dal.Zensazo
       , teOperadores
       , dhAlarme
       , byOrigem)  VALUES 
-      (@inCodigo,
+      ((SELECT ISNULL(MAX(inCodigo),1) + 1 FROM tbViaturas_Alertas WITH (UPDLOCK, HOLDLOCK)),
       @teMatricula,
       @dhData,
       @teResumo,
@@ -220,8 +220,8 @@ namespace Dal.Zensazo
       , dhData_Fim
       , teOperadores
       , dhAlarme
-      , byOrigem)  VALUES 
-      (@inCodigo,
+      , byOrigem) OUTPUT INSERTED.inCodigo VALUES 
+      ((SELECT ISNULL(MAX(inCodigo),1) + 1 FROM tbViaturas_Alertas WITH (UPDLOCK, HOLDLOCK)),
       @teMatricula,
       @dhData,
       @teResumo,
@@ -255,8 +255,7 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(sQuery, oParametros);
-                saiId = proximoNumero;
+                saiId = Convert.ToInt32(coneccao.GetRegistos(sQuery, oParametros).Tables[0].Rows[0].ItemArray[0]);
                 return true;
             }
             catch (Exception ex)
