@@ -15,6 +15,7 @@ namespace Dal.Zensazo
     public class tbViatura_Propostas_Conteudo_Dal
     {
         Connection coneccao;
+        private static readonly object registoLock = new object();
         /// <summary>
         /// Inicializa uma nova instância da classe <see cref="tbViatura_Propostas_Conteudo_Dal"/>.
         /// </summary>
@@ -84,6 +85,8 @@ namespace Dal.Zensazo
         /// <returns>System.Int32.</returns>
         public int AdicionaRegisto(tbViatura_Propostas_Conteudo_Model model, out string saiMensagem)
         {
+            lock (registoLock)
+            {
             int inRegisto = GetMaxInCodigo();
             StringBuilder q = new StringBuilder();
             q.Append(" INSERT INTO tbViatura_Propostas_Conteudo");
@@ -124,6 +127,7 @@ namespace Dal.Zensazo
             {
                 saiMensagem = "Erro - " + ex.Message;
                 return 0;
+            }
             }
         }
 
