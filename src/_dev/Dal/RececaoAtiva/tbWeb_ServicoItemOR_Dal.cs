@@ -170,7 +170,7 @@ namespace Dal.RececaoAtiva
             query.Append("		       ,@UtilizadorCriacao");
             query.Append("		       ,GETDATE()");
             query.Append("		       ,@UtilizadorAlteracao");
-            query.Append("             ,(SELECT ISNULL(MAX(Ordem),0) + 1 FROM tbWeb_ServicoItemOR)");            
+            query.Append("             ,(SELECT ISNULL(MAX(Ordem),0) + 1 FROM tbWeb_ServicoItemOR WHERE DocTipo = @DocTipo AND DocNum = @DocNum)");
             query.Append("             ,@Observacao");
             query.Append("         )");
 
@@ -193,9 +193,8 @@ namespace Dal.RececaoAtiva
 
             try
             {
-                coneccao.SetExecuta(query.ToString(), listaParams);           
+                idOR = Convert.ToInt32(coneccao.GetRegistos(query.ToString() + " SELECT SCOPE_IDENTITY()", listaParams).Tables[0].Rows[0][0]);
                 saiMensagem = "1";
-                idOR = Convert.ToInt32(coneccao.GetValor("SELECT MAX(Id) FROM tbWeb_ServicoItemOR"));
             }
             catch (Exception e)
             {
