@@ -29,6 +29,10 @@ namespace Dal.Tests.Zensazo3
             Assert.Equal(new DateTime(2024, 6, 3, 10, 30, 0), fechado.dhFim);
             Assert.False(dal.AlteraRegisto(aberto, new DateTime(2024, 6, 3, 11, 0, 0), out msg));
             Assert.Equal("Erro Grave: Erro ao calcular tempos", msg);
+
+            Assert.True(dal.AdicionaRegisto(new tbTempos_Model { inFuncionario = 5, teDocumento_Tipo = "OR", inDocumento_Numero = 52, dhInicio = new DateTime(2024, 6, 3, 22, 0, 0) }, out msg), msg);
+            Assert.True(dal.AlteraRegisto(Assert.Single(dal.DevolveRegisto(5, nada, nada, "", 52, true, f)), new DateTime(2024, 6, 3, 6, 0, 0), out msg), msg);
+            Assert.Equal(28799m, Assert.Single(dal.DevolveRegisto(5, nada, nada, "", 52, false, f)).nuTempo);
         }
     }
 }

@@ -276,14 +276,14 @@ namespace Dal.Zensazo
       {
          string query = "SELECT "
             + "CASE "
-            + "         WHEN Datediff(second, dhinicio, '" + dataFim.ToString("MM/dd/yyyy HH:mm:ss") + "') < 0 "
+            + "         WHEN Datediff(second, dhinicio, @dataFim) < 0 "
             + "              AND Replace(CONVERT(VARCHAR(10), dhinicio, 101), '-', '/') =" +
-            "                   Replace(CONVERT(VARCHAR(10), '" + dataFim.ToString("MM/dd/yyyy HH:mm:ss") + "', 101), '-', '/') "
-            + "              AND Year('" + dataFim.ToString("MM/dd/yyyy HH:mm:ss") + "') <> '1980' THEN "
-            + "         Datediff(second, dhinicio, CONVERT(VARCHAR(10), dhinicio, 101) + ' ' + '23:59:59') "
-            + "         + Datediff(second, CONVERT(VARCHAR(10), '" + dataFim.ToString("MM/dd/yyyy HH:mm:ss") + "', 101) +"
-            + "          ' ' + '00:00:00', '" + dataFim.ToString("MM/dd/yyyy HH:mm:ss") + "') "
-            + "         ELSE Datediff(second, dhinicio, '" + dataFim.ToString("MM/dd/yyyy HH:mm:ss") + "') "
+            "                   Replace(CONVERT(VARCHAR(10), CAST(@dataFim AS datetime), 101), '-', '/') "
+            + "              AND Year(@dataFim) <> '1980' THEN "
+            + "         Datediff(second, dhinicio, CONVERT(VARCHAR(10), dhinicio, 112) + ' ' + '23:59:59') "
+            + "         + Datediff(second, CONVERT(VARCHAR(10), CAST(@dataFim AS datetime), 112) +"
+            + "          ' ' + '00:00:00', @dataFim) "
+            + "         ELSE Datediff(second, dhinicio, @dataFim) "
             + "        END"
             + " FROM   tbTempos"
             + " WHERE  inFuncionario = @inFuncionario"
@@ -291,6 +291,7 @@ namespace Dal.Zensazo
 
          var param = new List<ParametrosSql>();
          param.Add(new ParametrosSql("@inFuncionario", inFuncionario));
+         param.Add(new ParametrosSql("@dataFim", dataFim));
          try
          {
             var result = coneccao.GetRegistos(query, param);
