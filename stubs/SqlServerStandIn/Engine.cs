@@ -463,8 +463,7 @@ sealed class Session
     {
         if (t.Count >= 3 && t[1].K == K.Param)
         {
-            var name = t[1].Text;
-            if (!vars.TryGetValue(name, out var v)) throw new SqlError(137, $"Must declare the scalar variable \"@{name}\".");
+            var v = Variable(t[1].Text);
             var expr = t.Skip(3).ToList();
             if (t[2].K == K.Op && t[2].Text.Length == 2 && t[2].Text[1] == '=')
                 expr = new List<Node> { t[1], new Node(K.Op, t[2].Text.Substring(0, 1)), Node.Grp(expr) };
@@ -483,6 +482,10 @@ sealed class Session
         var r = Query(q, false);
         return r != null && r.Rows.Count > 0 ? r.Rows[0][0] : null;
     }
+
+    // A variable of the batch, or a parameter of it (sp_executesql's parameters take values as its variables do).
+    Param Variable(string name) =>
+        vars.TryGetValue(name, out var v) ? v : pars.TryGetValue(name, out var p) ? p : throw new SqlError(137, $"Must declare the scalar variable \"@{name}\".");
 
     void Assign(Param v, object value) => v.Value = Values.IsNull(value) ? null : Values.ToClr(Values.ToStore(value), v.Type);
 
@@ -514,8 +517,7 @@ sealed class Session
         foreach (var item in items)
         {
             if (item.Count < 3 || item[0].K != K.Param || !item[1].IsOp("=")) throw new SqlError(141, "A SELECT statement that assigns a value to a variable must not be combined with data-retrieval operations.");
-            if (!vars.TryGetValue(item[0].Text, out var v)) throw new SqlError(137, $"Must declare the scalar variable \"@{item[0].Text}\".");
-            targets.Add(v);
+            targets.Add(Variable(item[0].Text));
             if (q.Count > 1) q.Add(new Node(K.Comma, ","));
             q.AddRange(item.Skip(2));
         }

@@ -59,7 +59,7 @@ sealed class SqlType
         return Unknown;
     }
 
-    public override string ToString() => K == TK.Decimal ? $"decimal({P},{S})" : K.ToString().ToLowerInvariant();
+    public override string ToString() => K == TK.Decimal ? $"decimal({P},{S})" : K == TK.String ? "nvarchar" : K.ToString().ToLowerInvariant();
 }
 
 sealed class Column

@@ -862,9 +862,11 @@ static class Translator
         var id = cols.Find(c => c != null && c.Identity);
         if (id != null && !t.Name.Equals(ctx.IdentityInsert, StringComparison.OrdinalIgnoreCase))
             throw new SqlError(544, $"Cannot insert explicit value for identity column in table '{t.Name}' when IDENTITY_INSERT is set to OFF.");
+        int v = i + 1;
+        if (v < l.Count && l[v].Is("OUTPUT"))   // INSERT INTO t (columns) OUTPUT INSERTED.x VALUES/SELECT ...
+            while (v < l.Count && !l[v].IsAny("VALUES", "SELECT")) v++;
         foreach (var c in t.Columns.Where(c => c.DefaultPerRow && !cols.Contains(c)))
         {
-            int v = i + 1;
             if (v < l.Count && l[v].Is("VALUES"))
                 for (int k = v + 1; k < l.Count && l[k].K == K.Group; k += 2) l[k].Kids.AddRange(new[] { new Node(K.Comma, ","), Node.Grp(c.Default.Select(n => n.Clone()).ToList()) });
             else if (v < l.Count && l[v].Is("SELECT") && !l.Any(n => n.IsAny("UNION", "EXCEPT", "INTERSECT")))
