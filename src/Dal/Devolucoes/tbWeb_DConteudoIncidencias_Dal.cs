@@ -60,7 +60,6 @@ namespace Dal.Devolucoes
 
         public bool NovoConteudo(tbWeb_DConteudoIncidencias_Model model, out string saiMensagem)
         {
-            int stocMaxId = GetMaxInRegisto();
             StringBuilder strInsert = new StringBuilder();
             strInsert.Append("INSERT INTO tbWeb_DConteudoIncidencias");
             strInsert.Append("      (");
@@ -89,7 +88,6 @@ namespace Dal.Devolucoes
 
 
             List<Connection.ParametrosSql> parametros = new List<Connection.ParametrosSql>();
-            parametros.Add(new Connection.ParametrosSql("@Id", stocMaxId));
             parametros.Add(new Connection.ParametrosSql("@Incidencia", model.Incidencia));
             parametros.Add(new Connection.ParametrosSql("@Caminho", model.Caminho));
             parametros.Add(new Connection.ParametrosSql("@Estado", model.Estado));
@@ -162,11 +160,6 @@ namespace Dal.Devolucoes
                 saiMensagem = "Erro - " + ex.Message;
                 return false;
             }
-        }
-
-        private int GetMaxInRegisto()
-        {
-            return int.Parse(coneccao.GetValor("SELECT ISNULL(MAX(Id),0) from tbWeb_DConteudoIncidencias")) + 1;
         }
     }
 }

@@ -70,8 +70,6 @@ namespace Dal.Devolucoes
 
         public bool NovoRegisto(Model.Devolucoes.tbWeb_DHistoricoIncidencias_Model model, out string saiMensagem)
         {
-            //vai buscar o valor a inserir no campo sequencial
-            int idNovo = GetMaxInRegisto();
 
             StringBuilder sql = new StringBuilder();
             sql.Append("INSERT INTO tbWeb_DHistoricoIncidencias");
@@ -94,7 +92,6 @@ namespace Dal.Devolucoes
             sql.Append("          ,@DataAlteracao");
             //Efetua o insert
             List<ParametrosSql> lstParametros = new List<ParametrosSql>();
-            lstParametros.Add(new ParametrosSql("@Id", idNovo));
             lstParametros.Add(new ParametrosSql("@IdIncidencia", model.IdIncidencia));
             lstParametros.Add(new ParametrosSql("@Estado", model.Estado));
             lstParametros.Add(new ParametrosSql("@UtilizadorCriacao", model.UtilizadorCriacao));
@@ -137,13 +134,6 @@ namespace Dal.Devolucoes
                 return false;
             }
 
-
-        }
-
-        private int GetMaxInRegisto()
-        {
-            string sql = "SELECT ISNULL(MAX(Id),0) from tbWeb_DHistoricoIncidencias";
-            return int.Parse(coneccao.GetValor(sql)) + 1;
 
         }
     }

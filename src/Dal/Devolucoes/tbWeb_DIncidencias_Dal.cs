@@ -157,7 +157,7 @@ namespace Dal.Devolucoes
 
         public bool NovaIncidencia(tbWeb_DIncidencias_Model model, out string saiMensagem, out int idIncidencia)
         {
-            int seq = GetMaxInRegisto();
+            int seq;
 
             StringBuilder parte1 = new StringBuilder();
             parte1.Append("INSERT INTO tbWeb_DIncidencias");
@@ -222,7 +222,6 @@ namespace Dal.Devolucoes
             parte1.Append("      FROM tbWeb_DIncidencias WITH (UPDLOCK, HOLDLOCK)");
 
             List<Connection.ParametrosSql> parametros = new List<Connection.ParametrosSql>();
-            parametros.Add(new Connection.ParametrosSql("@Id", seq));
             parametros.Add(new Connection.ParametrosSql("@NumeroDocumento", model.NumeroDocumento));
             parametros.Add(new Connection.ParametrosSql("@TipoDocumento", model.TipoDocumento));
             parametros.Add(new Connection.ParametrosSql("@Linha", model.Linha));
@@ -368,11 +367,6 @@ namespace Dal.Devolucoes
                 saiMensagem = "Erro - " + e.Message;
                 return false;
             }
-        }
-
-        private int GetMaxInRegisto()
-        {
-            return int.Parse(coneccao.GetValor("SELECT ISNULL(MAX(Id),0) from tbWeb_DIncidencias")) + 1;
         }
 
         public List<IncidenciasTopArtigosModel> DevolveTop10ArtigosIncidentes()

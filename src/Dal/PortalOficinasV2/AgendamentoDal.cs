@@ -48,10 +48,6 @@ namespace Dal.PortalOficinasV2
         public bool AdicionaRegisto( AgendamentosModel model, out string saiMensagem  )
         {
             var sql = "";
-            sql = "select ISNULL(MAX(Id),1) from tbWebAgendamento ";
-            var id = 0;
-            int.TryParse( _con.GetValue( sql ), out id );
-            id++;
 
             sql = "INSERT INTO tbWebAgendamento SELECT "
                 + "ISNULL(MAX(Id),1)+1,"

@@ -362,8 +362,6 @@ namespace Dal.Zensazo
             saiMensagem = "OK";
             foreach (tbCompras_Encomendas_Linhas_Model mod in modelo)
             {
-                // carrega novo código                
-                codigo = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbCompras_Encomendas_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
                 List<Connection.ParametrosSql> parametrosLinha = new List<Connection.ParametrosSql>();
                 parametrosLinha.Add(new Connection.ParametrosSql("@inEncomenda_Numero", mod.inEncomenda_Numero));
                 parametrosLinha.Add(new Connection.ParametrosSql("@teEncomenda_Tipo", mod.teEncomenda_Tipo ?? string.Empty));

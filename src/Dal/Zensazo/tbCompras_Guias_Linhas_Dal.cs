@@ -404,8 +404,6 @@ namespace Dal.Zensazo
             foreach (tbCompras_Guias_Linhas_Model item in modelo)
             {
                 //itera sempre que existam registos na lista
-                //vai buscar o código da tabela atual
-                inCodigo = Int32.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbCompras_Guias_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
 
                 inNumero_Linha = Convert.ToInt32(coneccao.GetRegistos("SELECT ISNULL(MAX(inNumero_Linha),0)+1 FROM tbCompras_Guias_Linhas WHERE inGuia_Numero = " + item.inGuia_Numero.ToString() + "AND teGuia_Tipo = @teGuia_Tipo", new List<Connection.ParametrosSql>() { new Connection.ParametrosSql("@teGuia_Tipo", item.teGuia_Tipo ?? "") }).Tables[0].Rows[0].ItemArray[0]);
 

@@ -415,8 +415,6 @@ namespace Dal.Zensazo
             {
 
                 #region Validação
-                //Obtem o valor do código
-                intCodigo = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbCompras_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
 
 
                 intLinha = System.Convert.ToInt32(

@@ -107,7 +107,6 @@ namespace Dal.Zensazo
             // Atribuição de texto aos parâmetros
             List<ParametrosSql> listaParemetros = new List<ParametrosSql>()
             {
-                    new ParametrosSql("@inCodigo", GetMaxInCodigo()),
                     new ParametrosSql("@inLinha", model.inLinha),
                     new ParametrosSql("@teCabecalho_Tipo", model.teCabecalho_Tipo),
                     new ParametrosSql("@inCabecalho_Numero", model.inCabecalho_Numero),

@@ -56,10 +56,8 @@ namespace Dal.Zensazo
         {
 			saiMensagem = "";
 			string sql = "";
-			modelo.inCodigo = GetMaxInCodigo();
 			sql = "INSERT INTO  tbRapel_Excecao (inCodigo,inRapel,inMarca,inFamilia,inSubFamilia,inArtigo_Grupo) OUTPUT inserted.inCodigo SELECT ISNULL(MAX(inCodigo),0) + 1, @inRapel, @inMarca, @inFamilia, @inSubFamilia, @inArtigo_Grupo FROM tbRapel_Excecao WITH (UPDLOCK, HOLDLOCK)";
 			List<ParametrosSql> lstParametros = new List<ParametrosSql>();
-			lstParametros.Add(new ParametrosSql("@inCodigo",(object)modelo.inCodigo));
 			lstParametros.Add(new ParametrosSql("@inRapel",(object)modelo.inRapel));
 			lstParametros.Add(new ParametrosSql("@inMarca",(object)modelo.inMarca));
 			lstParametros.Add(new ParametrosSql("@inFamilia",(object)modelo.inFamilia));
@@ -105,13 +103,6 @@ namespace Dal.Zensazo
 				return false;
 
 			}
-		}
-		private int GetMaxInCodigo()
-
-		{
-
-			return int.Parse(coneccao.GetValor("SELECT ISNULL(MAX(inCodigo),0) from tbRapel_Excecao")) + 1;
-
 		}
 	}
 }

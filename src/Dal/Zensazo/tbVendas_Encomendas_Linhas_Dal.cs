@@ -51,8 +51,6 @@ namespace Dal.Zensazo
             saiMensagem = "OK";
             foreach (tbVendas_Encomendas_Linhas_Model m in modelo)
             {
-                // código da tabela campo nvarchar
-                inCodigo = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbVendas_Encomendas_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
                 // calculo do numero da linha do documento
                 nuNumero_Linha = Convert.ToInt32(coneccao.GetRegistos("SELECT ISNULL(MAX(inNumero_Linha),0)+1 FROM tbVendas_Encomendas_Linhas WHERE inEncomenda_Numero = @inEncomenda_Numero AND teEncomenda_Tipo = @teEncomenda_Tipo",
                     new List<Connection.ParametrosSql>() { new Connection.ParametrosSql("inEncomenda_Numero", m.inEncomenda_Numero), new Connection.ParametrosSql("teEncomenda_Tipo", m.teEncomenda_Tipo ?? "") }).Tables[0].Rows[0].ItemArray[0]);
@@ -384,8 +382,6 @@ namespace Dal.Zensazo
             saiMensagem = "OK";
             foreach (tbVendas_Encomendas_Linhas_Model m in modelo)
             {
-                // código da tabela campo nvarchar
-                inCodigo = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbVendas_Encomendas_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
                 // calculo do numero da linha do documento
                 nuNumero_Linha = Convert.ToInt32(coneccao.GetRegistos("SELECT ISNULL(MAX(inNumero_Linha),0)+1 FROM tbVendas_Encomendas_Linhas WHERE inEncomenda_Numero = @inEncomenda_Numero AND teEncomenda_Tipo = @teEncomenda_Tipo",
                     new List<Connection.ParametrosSql>() { new Connection.ParametrosSql("inEncomenda_Numero", m.inEncomenda_Numero), new Connection.ParametrosSql("teEncomenda_Tipo", m.teEncomenda_Tipo ?? "") }).Tables[0].Rows[0].ItemArray[0]);
@@ -1104,8 +1100,6 @@ namespace Dal.Zensazo
             saiMensagem = "OK";
             foreach (tbVendas_Encomendas_Linhas_Model m in modelo)
             {
-                // código da tabela campo nvarchar
-                inCodigo = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbVendas_Encomendas_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
                 // calculo do numero da linha do documento
                 nuNumero_Linha = Convert.ToInt32(coneccao.GetRegistos("SELECT ISNULL(MAX(inNumero_Linha),0)+1 FROM tbVendas_Encomendas_Linhas WHERE inEncomenda_Numero = @inEncomenda_Numero AND teEncomenda_Tipo = @teEncomenda_Tipo",
                     new List<Connection.ParametrosSql>() { new Connection.ParametrosSql("inEncomenda_Numero", m.inEncomenda_Numero), new Connection.ParametrosSql("teEncomenda_Tipo", m.teEncomenda_Tipo ?? "") }).Tables[0].Rows[0].ItemArray[0]);

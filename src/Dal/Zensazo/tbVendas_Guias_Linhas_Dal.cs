@@ -410,7 +410,6 @@ namespace Dal.Zensazo
 
             foreach (var item in modelo)
             {
-                inCodigo = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbVendas_Guias_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
                 //Calcula o número da nova linha
                 inNumero_Linha_Prov = Convert.ToInt32(coneccao.GetRegistos("SELECT ISNULL(MAX(inNumero_Linha),0)+1 FROM tbVendas_Guias_Linhas WHERE inGuia_Numero = " + item.inGuia_Numero + " AND teGuia_Tipo = @teGuia_Tipo", new List<Connection.ParametrosSql>() { new Connection.ParametrosSql("@teGuia_Tipo", item.teGuia_Tipo ?? "") }).Tables[0].Rows[0].ItemArray[0]);
 

@@ -391,7 +391,6 @@ namespace Dal.Zensazo
             {
                 while (true)
                 {
-                    cod = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbVendas_Linhas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
                     nLinha = System.Convert.ToInt32(coneccao.GetRegistos("SELECT ISNULL(MAX(inNumero_Linha),0)+1 FROM tbVendas_Linhas WHERE inDocumento_Numero = @inDocumento_Numero AND teDocumento_Tipo = @teDocumento_Tipo", new System.Collections.Generic.List<ParametrosSql> { new ParametrosSql("@inDocumento_Numero", item.inDocumento_Numero), new ParametrosSql("@teDocumento_Tipo", item.teDocumento_Tipo ?? "") }).Tables[0].Rows[0].ItemArray[0]);
 
                     //adicionar campos da descrição e da referencia

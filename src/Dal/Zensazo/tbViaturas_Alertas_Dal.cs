@@ -137,8 +137,6 @@ namespace Dal.Zensazo
             saiMensagem = "OK";
 
             string sQuery = "";
-            int proximoNumero = 0;
-            proximoNumero = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbViaturas_Alertas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
 
             sQuery = @" INSERT INTO tbViaturas_Alertas
       (inCodigo
@@ -172,7 +170,6 @@ namespace Dal.Zensazo
       EXEC WebTrataCamposNulls 'tbViaturas_Alertas'";
 
             List<Connection.ParametrosSql> oParametros = new List<Connection.ParametrosSql>();
-            oParametros.Add(new Connection.ParametrosSql("@inCodigo", proximoNumero.ToString()));
             oParametros.Add(new Connection.ParametrosSql("@teMatricula", modelo.teMatricula));
             oParametros.Add(new Connection.ParametrosSql("@dhData", modelo.dhData));
             oParametros.Add(new Connection.ParametrosSql("@teResumo", modelo.teResumo));
@@ -203,8 +200,6 @@ namespace Dal.Zensazo
             saiMensagem = "OK";
 
             string sQuery = "";
-            int proximoNumero = 0;
-            proximoNumero = int.Parse(coneccao.GetRegistos("SELECT ISNULL(MAX(inCodigo),1) FROM tbViaturas_Alertas").Tables[0].Rows[0].ItemArray[0].ToString()) + 1;
 
             sQuery = @" INSERT INTO tbViaturas_Alertas
       (inCodigo
@@ -238,7 +233,6 @@ namespace Dal.Zensazo
       EXEC WebTrataCamposNulls 'tbViaturas_Alertas'";
 
             List<Connection.ParametrosSql> oParametros = new List<Connection.ParametrosSql>();
-            oParametros.Add(new Connection.ParametrosSql("@inCodigo", proximoNumero.ToString()));
             oParametros.Add(new Connection.ParametrosSql("@teMatricula", modelo.teMatricula));
             oParametros.Add(new Connection.ParametrosSql("@dhData", modelo.dhData));
             oParametros.Add(new Connection.ParametrosSql("@teResumo", modelo.teResumo));

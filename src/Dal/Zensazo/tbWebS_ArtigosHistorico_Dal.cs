@@ -19,12 +19,10 @@ namespace Dal.Zensazo
         /// </summary>
         public bool AdiconarRegisto(Model.Zensazo.tbWebS_ArtigosHistorico_Model modelo, out string saiMensagem)
         {
-            int codigo = int.Parse(coneccao.GetValor("SELECT ISNULL(MAX(inCodigo),0) from tbWebS_ArtigosHistorico")) + 1;
 
             string sql = "INSERT INTO tbWebS_ArtigosHistorico SELECT ISNULL(MAX(inCodigo),0) + 1,@inArtigo,@teResultado,GETDATE(),@teUtilizador FROM tbWebS_ArtigosHistorico WITH (UPDLOCK, HOLDLOCK) ";
 
             List<Connection.ParametrosSql> listSql = new List<Connection.ParametrosSql>();
-            listSql.Add(new Connection.ParametrosSql("@inCodigo", codigo.ToString()));
             listSql.Add(new Connection.ParametrosSql("@inArtigo", modelo.inArtigo.ToString()));
             listSql.Add(new Connection.ParametrosSql("@teResultado", modelo.teResultado.Replace("'", "")));
             listSql.Add(new Connection.ParametrosSql("@teUtilizador", modelo.teUtilizador ?? ""));

@@ -88,7 +88,6 @@ namespace Dal.Zensazo
         public bool AdicionaRegisto(tbWebS_CatalogosArtigos_Model model, out string saiMensagem)
         {
 
-            int inCodigo = GetMaxInCodigo();
 
 
             StringBuilder query = new StringBuilder();
@@ -153,7 +152,6 @@ namespace Dal.Zensazo
             query.Append("EXEC WebTrataCamposNulls 'tbWebS_CatalogosArtigos'");
 
             List<ParametrosSql> parms = new List<ParametrosSql>();
-            parms.Add(new ParametrosSql("@inCodigo", inCodigo.ToString()));
             parms.Add(new ParametrosSql("@inArtigo", model.inArtigo.ToString()));
             parms.Add(new ParametrosSql("@teMatricula", model.teMatricula.ToString()));
             parms.Add(new ParametrosSql("@nuStock", model.nuStock));
@@ -297,11 +295,6 @@ namespace Dal.Zensazo
         /// <summary>
         /// obtem codigo para novo registo
         /// </summary>
-        private int GetMaxInCodigo()
-        {
-            var maxInCodigo = coneccao.GetValor("SELECT ISNULL(MAX(inCodigo),0) from tbWebS_CatalogosArtigos");
-            return int.Parse(maxInCodigo) + 1;
-        }
 
     }
 }

@@ -159,7 +159,6 @@ namespace Dal.Zensazo
             sql.Append(" FROM tbWebViaturas_Combustivel WITH (UPDLOCK, HOLDLOCK)");
 
             List<ParametrosSql> parametros = new List<ParametrosSql>();
-            parametros.Add(new ParametrosSql("@inCodigo", codigoNovoRegisto.ToString()));
             parametros.Add(new ParametrosSql("@teMatricula", model.teMatricula));
             parametros.Add(new ParametrosSql("@byOperador", model.byOperador));
             parametros.Add(new ParametrosSql("@teLocal", model.teLocal));
@@ -183,13 +182,6 @@ namespace Dal.Zensazo
                 return 0;
 
             }
-        }
-
-
-
-        private int GetMaxInCodigo()
-        {
-            return (Int32.Parse(coneccao.GetValor("SELECT ISNULL(MAX(inCodigo),0) from tbWebViaturas_Combustivel")) + 1);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace Dal.Zensazo
 
         public int AdicionaRegisto(Model.tbWeb_Agendamento_Model model, out string saiMensagem)
         {
-            Int32 inregisto = GetMaxInCodigo();
+            Int32 inregisto = 0;
 
 
             StringBuilder sb = new StringBuilder();
@@ -231,11 +231,6 @@ namespace Dal.Zensazo
                 saiMensagem = "Erro - " + err.Message;
                 return false;
             }
-        }
-
-        private Int32 GetMaxInCodigo()
-        {
-            return Int32.Parse(coneccao.GetValor("SELECT ISNULL(MAX(Id),0) from tbWebAgendamento")) + 1;
         }
     }
 }

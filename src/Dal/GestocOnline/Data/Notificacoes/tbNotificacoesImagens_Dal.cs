@@ -103,7 +103,6 @@ namespace Dal.GestocOnline.Data.Notificacoes
         public bool AdicionaRegisto(tbNotificacoesImagens_Model modelo, out string saiMensagem)
         {
             System.Text.StringBuilder query = new System.Text.StringBuilder();
-            int maxId = GetMaxInId();
 
             query.Append("INSERT INTO [tbNotificacoesImagens]");
             query.Append("           ([Id]");
@@ -114,7 +113,6 @@ namespace Dal.GestocOnline.Data.Notificacoes
             query.Append("           ,'@Imagem'");
             query.Append("       FROM [tbNotificacoesImagens] WITH (UPDLOCK, HOLDLOCK)");
 
-            query.Replace("@Id", maxId.ToString());
             query.Replace("@Notificacao", modelo.IdNotificacao.ToString());
             query.Replace("@Imagem", (modelo.Imagem ?? "").Replace("'", "''"));
             try

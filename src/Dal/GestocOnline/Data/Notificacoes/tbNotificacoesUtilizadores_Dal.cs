@@ -94,7 +94,6 @@ namespace Dal.GestocOnline.Data.Notificacoes
         public bool AdicionaRegisto(tbNotificacoesUtilizadores_Model modelo, out string saiMensagem)
         {
             System.Text.StringBuilder query = new System.Text.StringBuilder();
-            int maxId = GetMaxInId();
 
             query.Append("INSERT INTO [tbNotificacoesUtilizadores]");
             query.Append("           ([Id]");
@@ -108,7 +107,6 @@ namespace Dal.GestocOnline.Data.Notificacoes
             query.Append("           ,'@Data'");
             query.Append("      FROM [tbNotificacoesUtilizadores] WITH (UPDLOCK, HOLDLOCK)");
 
-            query.Replace("@Id", maxId.ToString());
             query.Replace("@Notificacao", modelo.IdNotificacao.ToString());
             query.Replace("@Utilizador", modelo.IdUtilizador.ToString());
             query.Replace("@Data", modelo.Data.ToString("yyyy-MM-dd HH:mm:ss"));
