@@ -24,7 +24,7 @@ namespace PortalDasOficinas.Dal.AdoNet
             var parametros = new List<SqlParameter>();
             var connection = new Connection(con);
             //busca primary key para ignorar nos campos do insert
-            var irgnorarCampos = connection.GetPrimaryKey(nomeTabela).Tables[0].AsEnumerable()
+            var ignorarCampos = connection.GetPrimaryKey(nomeTabela).Tables[0].AsEnumerable()
                 .Where(x => x[2].ToString().ToLower() == "true")
                 .Select(x => x[1])
                 .ToList();
@@ -33,8 +33,8 @@ namespace PortalDasOficinas.Dal.AdoNet
                 if (!property.Name.ToLower().StartsWith("nm", StringComparison.Ordinal))
                 {
                     //garantir que não é usado id para o insert
-                    if (irgnorarCampos.Count != 0 && (irgnorarCampos.Count <= 0 ||
-                        !irgnorarCampos.All(x => x.ToString().ToLower() != property.Name.ToLower())))
+                    if (ignorarCampos.Count != 0 && (ignorarCampos.Count <= 0 ||
+                        !ignorarCampos.All(x => x.ToString().ToLower() != property.Name.ToLower())))
                     { 
                         continue;
                     }
@@ -113,7 +113,7 @@ namespace PortalDasOficinas.Dal.AdoNet
             var condicao = new StringBuilder();
             var nomeTabela = typeof(TEntity).Name;
             var properties = input.GetType().GetProperties();
-            var postos = new Connection(con).GetPrimaryKey(nomeTabela).Tables[0].AsEnumerable().Select(x => x[1]).ToList();
+            var chavesPrimarias = new Connection(con).GetPrimaryKey(nomeTabela).Tables[0].AsEnumerable().Select(x => x[1]).ToList();
             foreach (var property in properties)
             {
                 //saltar essas colunas neste update
@@ -121,7 +121,7 @@ namespace PortalDasOficinas.Dal.AdoNet
                 {
                     continue;
                 }
-                if (postos.Any(x => string.Equals(x.ToString(), property.Name, StringComparison.CurrentCultureIgnoreCase)))
+                if (chavesPrimarias.Any(x => string.Equals(x.ToString(), property.Name, StringComparison.CurrentCultureIgnoreCase)))
                 {
                     if (property.PropertyType == typeof(string))
                     {
