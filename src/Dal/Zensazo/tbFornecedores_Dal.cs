@@ -136,7 +136,7 @@ namespace Dal.Zensazo
         public int NovoFornecedor(tbFornecedores_Model modelo, out string saiMensagem)
         {
             saiMensagem = "0";
-            int maxcodigo = GetMaxInCodigo();
+            int maxcodigo = 0;
             StringBuilder query = new StringBuilder();
             query.Append("INSERT INTO tbFornecedores");
             query.Append("      (");
