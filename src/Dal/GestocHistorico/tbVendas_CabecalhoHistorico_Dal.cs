@@ -194,9 +194,9 @@ namespace Dal.GestocHistorico
              * Fim - GESTOR 4.04
             ================================*/
             sqlQuery.Append(")                                           ");
-            sqlQuery.Append("VALUES                                      ");
+            sqlQuery.Append("OUTPUT INSERTED.inCodigo_Alteracao VALUES   ");
             sqlQuery.Append("(                                           ");
-            sqlQuery.Append("   @inCodigo_Alteracao                      ");
+            sqlQuery.Append("   (SELECT ISNULL(MAX(inCodigo_Alteracao),1) + 1 FROM tbVendas_Cabecalhos WITH (UPDLOCK, HOLDLOCK))");
             sqlQuery.Append("   ,@dhData_Alteracao                       ");
             sqlQuery.Append("   ,@byOperador_Alteracao                   ");
             sqlQuery.Append("	 ,@teDocumento_Tipo                      ");
@@ -491,7 +491,7 @@ namespace Dal.GestocHistorico
 
             try
             {
-                coneccao.SetExecuta(sqlQuery.ToString(), parms);
+                maximoCodigoAlteracao = modelo.inCodigo_Alteracao = Convert.ToInt32(coneccao.GetRegistos(sqlQuery.ToString(), parms).Tables[0].Rows[0][0]);
 
                 saiMensagem = "OK";
                 return maximoCodigoAlteracao;

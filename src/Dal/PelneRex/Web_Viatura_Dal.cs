@@ -210,9 +210,9 @@ namespace Dal.PelneRex
             comando.Append("\t\t    ,[teObservacoes_Finais]");
             comando.Append("\t\t    ,[teObservacoes_Resumo]");
             comando.Append("\t\t)");
-            comando.Append("      VALUES");
+            comando.Append("      OUTPUT INSERTED.inRegisto VALUES");
             comando.Append("         (");
-            comando.Append("           @inRegisto");
+            comando.Append("           (SELECT ISNULL(MAX(inRegisto),0) + 1 FROM tbWeb_Viaturas WITH (UPDLOCK, HOLDLOCK))");
             comando.Append("\t\t    ,@teMatricula");
             comando.Append("          ,@dhDataSaida");
             comando.Append("\t\t    ,@dhDataEntrada");
@@ -246,7 +246,7 @@ namespace Dal.PelneRex
             };
             try
             {
-                coneccao.SetExecuta(comando.ToString(), ligacao);
+                maxinRegisto = Convert.ToInt32(coneccao.GetRegistos(comando.ToString(), ligacao).Tables[0].Rows[0][0]);
                 saiM = "OK";
                 return maxinRegisto;
             }

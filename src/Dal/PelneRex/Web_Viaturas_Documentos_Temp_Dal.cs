@@ -135,9 +135,9 @@ namespace Dal.PelneRex
             query.Append("\t\t    ,[teDocumento_Tipo]");
             query.Append("\t\t    ,[dhData_Criacao]");
             query.Append("\t\t)");
-            query.Append("      VALUES");
+            query.Append("      OUTPUT INSERTED.inCodigo VALUES");
             query.Append("         (");
-            query.Append("           @inCodigo");
+            query.Append("           (SELECT ISNULL(MAX(inCodigo),0) + 1 FROM tbWeb_Viaturas_Documentos_Temp WITH (UPDLOCK, HOLDLOCK))");
             query.Append("\t\t    ,@teMatricula");
             query.Append("          ,@byOperador");
             query.Append("\t\t    ,@inDocumento_Numero");
@@ -158,7 +158,7 @@ namespace Dal.PelneRex
 
             try
             {
-                coneccao.SetExecuta(query.ToString(), parametros);
+                inCodigo = Convert.ToInt32(coneccao.GetRegistos(query.ToString(), parametros).Tables[0].Rows[0][0]);
                 saiM = "OK";
                 return inCodigo;
             }

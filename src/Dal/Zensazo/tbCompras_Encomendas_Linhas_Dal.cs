@@ -169,9 +169,9 @@ namespace Dal.Zensazo
                         inVenda_Numero,
                         teVenda_Tipo
                     ) 
-                    VALUES
+                    OUTPUT INSERTED.inCodigo VALUES
                     (
-                        @inCodigo,
+                        (SELECT ISNULL(MAX(inCodigo),1) + 1 FROM tbCompras_Encomendas_Linhas WITH (UPDLOCK, HOLDLOCK)),
                         @inEntidade,
                         @dhData,
                         @inNumero_Linha,
@@ -315,7 +315,7 @@ namespace Dal.Zensazo
                 colparametros.Add(new Connection.ParametrosSql("@teVenda_Tipo", mod.teVenda_Tipo));
                 try
                 {
-                    coneccao.SetExecuta(query, colparametros);
+                    codigo = Convert.ToInt32(coneccao.GetRegistos(query, colparametros).Tables[0].Rows[0].ItemArray[0]);
                     listCodigos.Add(codigo);
                 }
                 catch (Exception e)

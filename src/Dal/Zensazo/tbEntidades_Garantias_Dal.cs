@@ -63,9 +63,9 @@ namespace Dal.Zensazo
             sqlQuery.Append("           [inCodigo]");
             sqlQuery.Append("		    ,[teDesignacao]");
             sqlQuery.Append("		)");
-            sqlQuery.Append("      VALUES");
+            sqlQuery.Append("      OUTPUT INSERTED.inCodigo VALUES");
             sqlQuery.Append("         (");
-            sqlQuery.Append("		        @inCodigo");
+            sqlQuery.Append("		        (SELECT ISNULL(MAX(inCodigo),0) + 1 FROM tbEntidades_Garantias WITH (UPDLOCK, HOLDLOCK))");
             sqlQuery.Append("		       ,@teDesignacao");
             sqlQuery.Append("         )");
             sqlQuery.Append("EXEC WebTrataCamposNulls 'tbEntidades_Garantias'");
@@ -74,7 +74,7 @@ namespace Dal.Zensazo
             parametros.Add(new Connection.ParametrosSql("@teDesignacao", model.teDesignacao));
             try
             {
-                coneccao.SetExecuta(sqlQuery.ToString(), parametros);
+                inCodigo = Convert.ToInt32(coneccao.GetRegistos(sqlQuery.ToString(), parametros).Tables[0].Rows[0][0]);
 
                 saiMensagem = "OK";
                 return inCodigo;

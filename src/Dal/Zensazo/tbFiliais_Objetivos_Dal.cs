@@ -69,7 +69,7 @@ namespace Dal.Zensazo
             modelo.inCodigo = GetMaxInCodigo();
 
             Query = @" INSERT INTO tbFiliais_Objetivos (inCodigo, byFilial,loTempo,moValor,inAno,inMes,inArtigo_Grupo,inFamilia,inSubfamilia,inMarca,nuQuantidade) " +
-                @" VALUES(@inCodigo,@byFilial, @loTempo, @moValor,@inAno,@inMes,@inArtigo_Grupo,@inFamilia,@inSubfamilia,@inMarca,@nuQuantidade) ";
+                @" OUTPUT INSERTED.inCodigo SELECT ISNULL(MAX(inCodigo),0) + 1,@byFilial, @loTempo, @moValor,@inAno,@inMes,@inArtigo_Grupo,@inFamilia,@inSubfamilia,@inMarca,@nuQuantidade FROM tbFiliais_Objetivos WITH (UPDLOCK, HOLDLOCK) ";
 
 
 
@@ -89,7 +89,7 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(Query, listaParametros);
+                modelo.inCodigo = Convert.ToInt32(coneccao.GetRegistos(Query, listaParametros).Tables[0].Rows[0][0]);
                 saiMensagem = "OK";
                 return true;
             }

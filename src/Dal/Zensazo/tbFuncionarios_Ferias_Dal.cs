@@ -225,9 +225,9 @@ namespace Dal.Zensazo
 			sql.Append("\t\t    ,inUtilizador");
 			sql.Append("\t\t    ,dhData_Criacao");
 			sql.Append("\t\t)");
-			sql.Append("      VALUES");
+			sql.Append("      OUTPUT INSERTED.inCodigo VALUES");
 			sql.Append("         (");
-			sql.Append("\t\t        @inCodigo");
+			sql.Append("\t\t        (SELECT ISNULL(MAX(inCodigo),0) + 1 FROM tbFuncionarios_Ferias WITH (UPDLOCK, HOLDLOCK))");
 			sql.Append("\t\t       ,@inFuncionario");
 			sql.Append("             ,@inPeriodo");
 			sql.Append("\t\t       ,@loAlterado");
@@ -270,7 +270,7 @@ namespace Dal.Zensazo
 			
 			try
 			{	
-				coneccao.SetExecuta(sql.ToString(), parametros);
+				inCodigo = Convert.ToInt32(coneccao.GetRegistos(sql.ToString(), parametros).Tables[0].Rows[0][0]);
 				saiMensagem = "OK";
 				return inCodigo;
 			}

@@ -79,9 +79,9 @@ namespace Dal.Zensazo
             sQuery.Append("          ,[inArtigo]");
             sQuery.Append("          ,[inArtigo_IUC]");
             sQuery.Append("		)");
-            sQuery.Append("      VALUES");
+            sQuery.Append("      OUTPUT INSERTED.inCodigo VALUES");
             sQuery.Append("         (");
-            sQuery.Append("		        @inCodigo");
+            sQuery.Append("		        (SELECT ISNULL(MAX(inCodigo),0) + 1 FROM tbViaturas_Cilindradas WITH (UPDLOCK, HOLDLOCK))");
             sQuery.Append("		       ,@teDescricao");
             sQuery.Append("		       ,@inArtigo");
             sQuery.Append("		       ,@inArtigo_IUC");
@@ -97,7 +97,7 @@ namespace Dal.Zensazo
 
             try
             {
-                coneccao.SetExecuta(sQuery.ToString(), oParametros);
+                modelo_inCodigo = Convert.ToInt32(coneccao.GetRegistos(sQuery.ToString(), oParametros).Tables[0].Rows[0][0]);
                 saiMensagem = "OK";
                 return modelo_inCodigo;
 
