@@ -25,6 +25,10 @@ namespace Dal.Tests.Online
             Assert.Equal(300m, resumo.ValorRecebidoMes);
             Assert.Equal(270m, resumo.TotalPendente);
             Assert.Equal(200m, resumo.TotalPendenteMes);
+
+            new Connection(cs).SetExecuta("INSERT INTO tbCompras_Linhas (inCodigo, teDocumento_Tipo, inDocumento_Numero, byVendedor) VALUES (1, 'VFA', 1, 3), (2, 'VFA', 5, 4)");
+            var doVendedor = new Pagamentos_Dal(cs).DevolveRegistos(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), 3, StandIn.Ficheiro("Querys/Pagamentos_DevolveRegistos.sql"));
+            Assert.Equal(new[] { 500m, 300m, 200m }, new[] { doVendedor.ValorPrevisto, doVendedor.ValorTotalRecebido, doVendedor.TotalPendente });
         }
     }
 }

@@ -25,6 +25,10 @@ namespace Dal.Tests.Online
             Assert.Equal(60m, resumo.ValorRecebidoMes);
             Assert.Equal(120m, resumo.TotalPendente);
             Assert.Equal(40m, resumo.TotalPendenteMes);
+
+            new Connection(cs).SetExecuta("INSERT INTO tbVendas_Cabecalhos (teDocumento_Tipo, inDocumento_Numero, byVendedor) VALUES ('FT', 2, 3), ('FT', 9, 3), ('FT', 7, 4)");
+            var doVendedor = new Recebimentos_Dal(cs).DevolveRegistos(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31, 23, 59, 59), 3, StandIn.Ficheiro("Querys/Recebimentos_DevolveRegistos.sql"));
+            Assert.Equal(new[] { 0m, 45m, 80m }, new[] { doVendedor.ValorPrevisto, doVendedor.ValorTotalRecebido, doVendedor.TotalPendente });
         }
     }
 }

@@ -51,10 +51,11 @@ namespace Dal.GestocOnline.Data.Pendentes.Classes
             LitaParametrosExecucao.Add(new Connection.ParametrosSql("@CampoDataInicial", dataInicio));
             LitaParametrosExecucao.Add(new Connection.ParametrosSql("@CampoDataFinal", dataFim));
 
-            //Remove o campo do vendedor da query
+            //Filtra pelo vendedor do documento, ou remove o campo do vendedor da query
             if (idVendedor > 0)
             {
-                query = query.Replace("@CampoIdVendedor ", "");
+                query = query.Replace("@CampoIdVendedor ", " AND EXISTS (SELECT 1 FROM tbCompras_Linhas WHERE tbCompras_Linhas.teDocumento_Tipo = teDocTipo AND tbCompras_Linhas.inDocumento_Numero = inDocNumero AND tbCompras_Linhas.byVendedor = @idVendedor) ");
+                LitaParametrosExecucao.Add(new Connection.ParametrosSql("@idVendedor", idVendedor));
             }
             else
             {

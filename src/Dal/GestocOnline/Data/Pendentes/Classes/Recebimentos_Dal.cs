@@ -51,10 +51,11 @@ namespace Dal.GestocOnline.Data.Pendentes.Classes
             LitaParametrosExecucao.Add(new Connection.ParametrosSql("@CampoDataInicial", dataInicio));
             LitaParametrosExecucao.Add(new Connection.ParametrosSql("@CampoDataFinal", dataFim));
 
-            //Remove o campo do vendedor da query
+            //Filtra pelo vendedor do documento, ou remove o campo do vendedor da query
             if (idVendedor > 0)
             {
-                query = query.Replace("@CampoIdVendedor ", "");
+                query = query.Replace("@CampoIdVendedor ", " AND EXISTS (SELECT 1 FROM tbVendas_Cabecalhos WHERE tbVendas_Cabecalhos.teDocumento_Tipo = teDocTipo AND tbVendas_Cabecalhos.inDocumento_Numero = inDocNumero AND tbVendas_Cabecalhos.byVendedor = @idVendedor) ");
+                LitaParametrosExecucao.Add(new Connection.ParametrosSql("@idVendedor", idVendedor));
             }
             else
             {
