@@ -53,7 +53,7 @@ namespace Dal.GestocSistema
 
             if (byNumero > 0)
             {
-                strWhere = " WHERE byNumero = @byNumero";
+                strWhere = (strWhere == "" ? " WHERE" : " AND") + " byNumero = @byNumero";
                 strSqlPrincipal = strSqlPrincipal.Replace("@byNumero", strWhere);
                 lstParametrosClause.Add(new ParametrosSql("@byNumero", byNumero));
             }
@@ -64,7 +64,7 @@ namespace Dal.GestocSistema
 
             if (byCodigo > 0)
             {
-                strWhere = " WHERE byNumero<200 AND byCodigo = @byCodigo";
+                strWhere = (strWhere == "" ? " WHERE" : " AND") + " byNumero<200 AND byCodigo = @byCodigo";
                 strSqlPrincipal = strSqlPrincipal.Replace("@byCodigo", strWhere);
                 lstParametrosClause.Add(new ParametrosSql("@byCodigo", byCodigo));
             }
@@ -137,7 +137,7 @@ namespace Dal.GestocSistema
                 {
                     return registos.Single(x => x.teChave == $@"{passwordEncriptada}");
                 }
-                else if (validaPasswordAdmin && password == passwordAdmin && ignoraNome == false) //se o utilizador for de faturação utiliza a password global
+                else if (validaPasswordAdmin && !string.IsNullOrEmpty(passwordAdmin) && password == passwordAdmin && ignoraNome == false) //se o utilizador for de faturação utiliza a password global
                 {
                     return registos.FirstOrDefault() ?? new tbOperadores_Model();
                 }

@@ -27,6 +27,7 @@ namespace Dal.Tests.Varios
             Assert.Equal(1, Assert.Single(porNome).byNumero);
             Assert.Equal("Rui Ramos", Assert.Single(dal.DevolveRegistos("", 2, 0, ficheiro)).teNome);
             Assert.Equal(2, Assert.Single(dal.DevolveRegistos("", 0, 12, ficheiro)).byNumero);
+            Assert.Equal(1, Assert.Single(dal.DevolveRegistos("ana", 1, 11, ficheiro)).byNumero);
             Assert.Equal(new[] { "Ana Sistema", "Ana Sousa", "Rui Ramos" }, dal.DevolveRegistos("", 0, 0, ficheiro).Select(x => x.teNome));
         }
 
@@ -41,6 +42,7 @@ namespace Dal.Tests.Varios
             Assert.Equal(1, dal.DevolveRegistoValidaLogin("Ana Sousa", "mestra", "mestra", ficheiro).byNumero);
             Assert.Equal(0, dal.DevolveRegistoValidaLogin("Ana Sousa", "mestra", "mestra", ficheiro, false).byNumero);
             Assert.Equal(0, dal.DevolveRegistoValidaLogin("Ana Sousa", "xyzw", "mestra", ficheiro).byNumero);
+            Assert.Equal(0, dal.DevolveRegistoValidaLogin("Ana Sousa", "", ficheiro: ficheiro).byNumero);
         }
 
         [Fact]
